@@ -1,0 +1,25 @@
+using System;
+using System.Globalization;
+using System.Windows.Data;
+
+namespace QuaveNix
+{
+    /// <summary>
+    /// Maps a stored "Yes"/"No" string to a bool binding and back.
+    /// </summary>
+    public class BatchPrintToBooleanConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // Case is ignored; null or any text other than "Yes" gives false.
+            if (String.Equals((String)value, "Yes", StringComparison.CurrentCultureIgnoreCase)) return true;
+            else return false;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if ((Boolean)value) return "Yes";
+            else return "No";
+        }
+    }
+}

@@ -1,0 +1,272 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Linq;
+using QuaveNix.Printing;
+
+namespace QuaveNix.Data {
+    /// <summary>
+    /// Record for one Form 3922 payee, stored in the "3922s" table; dates, per-share values and
+    /// share count map to boxes 1 through 8.
+    /// </summary>
+    [Serializable]
+    [Table("3922s")]
+    public class Payee3922 : Payee, IFIRESystemPayee<Payee3922> {
+        #region TableName FileType Fields
+        //Table name
+        public const string TableName = "3922s";
+        //1096 File Type
+        public const string FileType = "3922";
+        //List of known fields for the table and their configuration
+        protected static Fields fields;
+        #endregion
+
+        #region Columns
+
+
+        [QuaveNixAttribute(ShortDescription = "Box 1: Date option granted")]
+        public DateTime? DateGranted {
+            get { return dih; }
+            set {
+                // Setting the same value again raises no change notification, so unchanged edits
+                // never mark the record dirty.
+                if (Nullable.Equals(dih, value)) return;
+                dih = value;
+                OnPropertyChanged("DateGranted");
+            }
+        }
+        private DateTime? dih;
+
+        [QuaveNixAttribute(ShortDescription = "Box 2: Date option exercised")]
+        public DateTime? DateExercised {
+            get { return dii; }
+            set {
+                if (Nullable.Equals(dii, value)) return;
+                dii = value;
+                OnPropertyChanged("DateExercised");
+            }
+        }
+        private DateTime? dii;
+
+        [QuaveNixAttribute(ShortDescription = "Box 3: Fair market value on grant date")]
+        public decimal? FMVGranted {
+            get { return dij; }
+            set {
+                if (Nullable.Equals(dij, value)) return;
+                dij = value;
+                OnPropertyChanged("FMVGranted");
+            }
+        }
+        private decimal? dij;
+
+        [QuaveNixAttribute(ShortDescription = "Box 4: Fair market value on exercise date")]
+        public decimal? FMVExercised {
+            get { return dik; }
+            set {
+                if (Nullable.Equals(dik, value)) return;
+                dik = value;
+                OnPropertyChanged("FMVExercised");
+            }
+        }
+        private decimal? dik;
+
+        [QuaveNixAttribute(ShortDescription = "Box 5: Exercise price paid per share")]
+        public decimal? PriceExercised {
+            get { return dil; }
+            set {
+                if (Nullable.Equals(dil, value)) return;
+                dil = value;
+                OnPropertyChanged("PriceExercised");
+            }
+        }
+        private decimal? dil;
+
+        /// <summary>
+        /// Stored as double rather than decimal, so it is left out of the payment amount arrays and
+        /// totals.
+        /// </summary>
+        [QuaveNixAttribute(ShortDescription = "Box 6: No of shares transferred")]
+        public double? Shares {
+            get { return dim; }
+            set {
+                if (Nullable.Equals(dim, value)) return;
+                dim = value;
+                OnPropertyChanged("Shares");
+            }
+        }
+        private double? dim;
+
+        [QuaveNixAttribute(ShortDescription = "Box 7: Date legal title transferred")]
+        public DateTime? DateTransferred {
+            get { return din; }
+            set {
+                if (Nullable.Equals(din, value)) return;
+                din = value;
+                OnPropertyChanged("DateTransferred");
+            }
+        }
+        private DateTime? din;
+
+        /// <summary>
+        /// A double like Shares, so every place that lists it as money converts it to decimal
+        /// first.
+        /// </summary>
+        [QuaveNixAttribute(ShortDescription = "Box 8: Exercise price per share on option date")]
+        public double? PriceGrantedDate {
+            get { return dio; }
+            set {
+                if (Nullable.Equals(dio, value)) return;
+                dio = value;
+                OnPropertyChanged("PriceGrantedDate");
+            }
+        }
+        private double? dio;
+
+        #endregion
+
+        #region IRecipient Members
+
+        /// <summary>
+        /// Field metadata is built on first use and then cached in the static field shared by all
+        /// instances.
+        /// </summary>
+        [NotMapped]
+        public static Fields Fields {
+            get {
+                if (fields == null)
+                    fields = GetFields(typeof(Payee3922));
+                return fields;
+            }
+        }
+
+        /// <summary>
+        /// Slots follow the 18 payment amount positions; only positions 3, 4, 5 and 8 (indexes 2,
+        /// 3, 4, 7) are named, and they must line up with GetPaymentAmounts.
+        /// </summary>
+        public static string[] GetPaymentAmountNames() {
+            return new string[] { null, null, Fields[_.FMVGranted].ShortDescription, Fields[_.FMVExercised].ShortDescription,
+                Fields[_.PriceExercised].ShortDescription, null, null, Fields[_.PriceGrantedDate].ShortDescription,
+                null, null, null, null, null, null, null, null, null, null }; // 10 - 18
+        }
+
+        public decimal?[] GetPaymentAmounts() {
+            // Convert.ToDecimal on a null double gives 0, so slot 8 holds 0 rather than null when
+            // PriceGrantedDate is empty.
+            return new decimal?[] { null, null, FMVGranted, FMVExercised, PriceExercised, null, null, Convert.ToDecimal(PriceGrantedDate),
+                null, null, null, null, null, null, null, null, null, null }; // 10 - 18
+        }
+
+        /// <summary>
+        /// Get value to display on 1099 forms.
+        /// </summary>
+        /// <returns>Item1 is sales amount. Item2 is header amount.</returns>
+        public Tuple<decimal?, decimal?, bool> Get1096Values() {
+            var values = GetPaymentAmounts();
+            // Lifted decimal addition gives null if any of boxes 3, 4 or 5 is null; for example 10
+            // + 12 + 8 gives 30, but 10 + null + 8 gives null. Box 8 is not part of the total.
+            return new Tuple<decimal?, decimal?, bool>(0, values[2] + values[3] + values[4], false);
+        }
+
+        /// <summary>
+        /// Builds a corrected copy whose amounts are zero. Dates are copied unchanged, and amounts
+        /// that were null stay null, so only boxes that had values print as zero.
+        /// </summary>
+        public Payee3922 CreateSecondCorrection() {
+            Payee3922 p = Copy<Payee3922>();
+            p.Corrected = "Y";
+            p.DateGranted = DateGranted;
+            p.DateExercised = DateExercised;
+            if (FMVGranted != null)
+                p.FMVGranted = 0;
+            if (FMVExercised != null)
+                p.FMVExercised = 0;
+            if (PriceExercised != null)
+                p.PriceExercised = 0;
+            if (Shares != null)
+                p.Shares = 0;
+            p.DateTransferred = DateTransferred;
+            if (PriceGrantedDate != null)
+                p.PriceGrantedDate = 0;
+            return p;
+        }
+
+        public override IEnumerable<Amount> GetAmounts() {
+            Fields fields = Fields;
+            yield return new Amount(_.FMVGranted, fields[_.FMVGranted].ShortDescription, FMVGranted, "A");
+            yield return new Amount(_.FMVExercised, fields[_.FMVExercised].ShortDescription, FMVExercised, "B");
+            yield return new Amount(_.PriceExercised, fields[_.PriceExercised].ShortDescription, PriceExercised, "C");
+            decimal? v = null;
+            // Convert.ToDecimal throws OverflowException for doubles outside the decimal range and
+            // for NaN or infinity; in that case the amount is reported as null. A null double
+            // converts to 0.
+            try {
+                v = Convert.ToDecimal(PriceGrantedDate);
+            } catch { }
+            yield return new Amount(_.PriceGrantedDate, fields[_.PriceGrantedDate].ShortDescription, v, "D");
+        }
+
+        /// <summary>
+        /// Looks the parent record up through Context on every read; it returns null when ParentId
+        /// is blank or no row matches.
+        /// </summary>
+        [NotMapped]
+        public virtual Payee3922 Parent {
+            get {
+                if (!string.IsNullOrWhiteSpace(ParentId))
+                    return Context.Payee3922s.FirstOrDefault(p => p.Id == ParentId);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Copies every box value onto the copy made by the base class, so a new box column must be
+        /// added here and in CreateSecondCorrection.
+        /// </summary>
+        public Payee3922 Copy() {
+            Payee3922 p = Copy<Payee3922>();
+            p.DateGranted = DateGranted;
+            p.DateExercised = DateExercised;
+            p.FMVGranted = FMVGranted;
+            p.FMVExercised = FMVExercised;
+            p.PriceExercised = PriceExercised;
+            p.Shares = Shares;
+            p.DateTransferred = DateTransferred;
+            p.PriceGrantedDate = PriceGrantedDate;
+            return p;
+        }
+
+        /// <summary>
+        /// Zero passes; only negative values are rejected, even though the messages say "positive".
+        /// </summary>
+        public override IEnumerable<ValidationResult> Validate2(ValidationContext validationContext) {
+            if (ValueIsNegative(FMVGranted))
+                yield return new ValidationResult(
+                    "FMV when granted must be a positive amount",
+                    new string[] { _.FMVGranted });
+
+            if (ValueIsNegative(FMVExercised))
+                yield return new ValidationResult(
+                    "FMV when exercised must be a positive amount",
+                    new string[] { _.FMVExercised });
+
+            if (ValueIsNegative(PriceExercised))
+                yield return new ValidationResult(
+                    "Price exercised must be a positive amount",
+                    new string[] { _.PriceExercised });
+
+            if (ValueIsNegative(Shares))
+                yield return new ValidationResult(
+                    "Shares must be a positive amount",
+                    new string[] { _.Shares });
+
+            if (ValueIsNegative(PriceGrantedDate))
+                yield return new ValidationResult(
+                    "Price on granted date must be a positive amount",
+                    new string[] { _.PriceGrantedDate });
+        }
+        #endregion
+
+
+    }
+}

@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace QuaveNix.Data
+{
+    [Serializable]
+    [Table("1099Gs")]
+    public class Payee1099G : Payee, IFIRESystemPayee<Payee1099G>
+    {
+        public const string TableName = "1099Gs";
+        public const string FileType = "1099G";
+
+        protected static Fields fields;
+
+        #region Properties
+
+        private decimal? pm;
+        [QuaveNix(ShortDescription = "Box 1: Unemployment compensation")]
+        public decimal? UnComp { get { return pm; } set { var o = this; if (pm == value) return; pm = value; o.OnPropertyChanged("UnComp"); } }
+
+        private decimal? pn;
+        [QuaveNix(ShortDescription = "Box 2: State/local income tax refunds, credits, offsets")]
+        public decimal? StRef { get { return pn; } set { var o = this; if (pn == value) return; pn = value; o.OnPropertyChanged("StRef"); } }
+
+        private string po;
+        [MaxLength(4)]
+        [QuaveNix(ShortDescription = "Box 3: Box 2 amount is for tax year")]
+        public string YearCode { get { return po; } set { var o = this; if (string.Equals(po, value, StringComparison.Ordinal)) return; po = value; o.OnPropertyChanged("YearCode"); } }
+
+        private decimal? pp;
+        [QuaveNix(ShortDescription = "Box 4: Federal income tax withheld")]
+        public decimal? FedTax { get { return pp; } set { var o = this; if (pp == value) return; pp = value; o.OnPropertyChanged("FedTax"); } }
+
+        private decimal? pq;
+        [QuaveNix(ShortDescription = "Box 5: RTAA payments")]
+        [Column("AtaaPmts")]
+        public decimal? RtaaPmts { get { return pq; } set { var o = this; if (pq == value) return; pq = value; o.OnPropertyChanged("RtaaPmts"); } }
+
+        private decimal? pr;
+        [QuaveNix(ShortDescription = "Box 6: Taxable grants")]
+        public decimal? Grants { get { return pr; } set { var o = this; if (pr == value) return; pr = value; o.OnPropertyChanged("Grants"); } }
+
+        private decimal? ps;
+        [QuaveNix(ShortDescription = "Box 7: Agriculture payments")]
+        public decimal? AgPmts { get { return ps; } set { var o = this; if (ps == value) return; ps = value; o.OnPropertyChanged("AgPmts"); } }
+
+        private string pt;
+        [MaxLength(1)]
+        [Column("Trade")]
+        private string _Trade { get { return pt; } set { var o = this; if (string.Equals(pt, value, StringComparison.Ordinal)) return; pt = value; o.OnPropertyChanged("Trade"); o.OnPropertyChanged("_Trade"); } }
+
+        [NotMapped]
+        [QuaveNix(ShortDescription = "Box 8: Box 2 is trade/business income")]
+        public string Trade { get {
+            // The value is compared with the current Trade before conversion, so a value that
+            // converts to the same stored letter still passes this check. The later _Trade setter
+            // then returns early without raising a change notification.
+            return _Trade; } set { var o = this; if (string.Equals(Trade,value,StringComparison.Ordinal)) return; 
+                 _Trade = ConvertValueToYesNo(value); o.OnPropertyChanged("Trade"); } }
+
+        private decimal? pu;
+        [QuaveNix(ShortDescription = "Box 9: Market gain")]
+        public decimal? Gain { get { return pu; } set { var o = this; if (pu == value) return; pu = value; o.OnPropertyChanged("Gain"); } }
+
+        private string pv;
+        [MaxLength(2)]
+        [QuaveNix(ShortDescription = "Box 10a: State 1")]
+        public string St1 { get { return pv; } set { var o = this; if (string.Equals(pv, value, StringComparison.Ordinal)) return; pv = value; o.OnPropertyChanged("St1"); } }
+
+        private decimal? pw;
+        [QuaveNix(ShortDescription = "Box 11: State income tax withheld 1")]
+        public decimal? StTax1 { get { return pw; } set { var o = this; if (pw == value) return; pw = value; o.OnPropertyChanged("StTax1"); } }
+
+        private string px;
+        [MaxLength(2)]
+        [QuaveNix(ShortDescription = "Box 10a: State 2")]
+        public string St2 { get { return px; } set { var o = this; if (string.Equals(px, value, StringComparison.Ordinal)) return; px = value; o.OnPropertyChanged("St2"); } }
+
+        private decimal? py;
+        [QuaveNix(ShortDescription = "Box 11: State income tax withheld 2")]
+        public decimal? StTax2 { get { return py; } set { var o = this; if (py == value) return; py = value; o.OnPropertyChanged("StTax2"); } }
+
+
+        [NotMapped]
+        public static new Fields Fields => fields ?? (fields = QuaveNix.Data.Item.GetFields(typeof(Payee1099G)));
+
+
+        #endregion
+
+        /// <summary>
+        /// Setting defaults here means a new record starts with Trade set to "N".
+        /// </summary>
+        public Payee1099G() { SetDefaultValues(); }
+
+        public static string[] GetPaymentAmountNames()
+        {
+            // The names are kept parallel to GetPaymentAmounts. A null entry marks a position this
+            // form does not use, so there are 16 entries even though only seven are filled.
+            return new[] { Fields["UnComp"].ShortDescription,
+               Fields["StRef"].ShortDescription,
+               default(string),
+               Fields["FedTax"].ShortDescription,
+               Fields["RtaaPmts"].ShortDescription,
+               Fields["Grants"].ShortDescription,
+               Fields["AgPmts"].ShortDescription,
+               default(string),
+               Fields["Gain"].ShortDescription,
+               default(string),
+               default(string),
+               default(string),
+               default(string),
+               default(string),
+               default(string),
+               default(string)};
+        }
+
+        public decimal?[] GetPaymentAmounts()
+        {
+            // Each position here must line up with the same position in GetPaymentAmountNames. The
+            // null slots keep later amounts at fixed indexes, so Gain stays at 8 and FedTax at 3.
+            return new decimal?[] { UnComp,
+                StRef,
+                default(decimal?),
+                FedTax,
+                RtaaPmts,
+                Grants,
+                AgPmts,
+                default(decimal?),
+                Gain,
+                default(decimal?),
+                default(decimal?),
+                default(decimal?),
+                default(decimal?),
+                default(decimal?),
+                default(decimal?),
+                default(decimal?)
+            };
+
+        }
+
+        public Tuple<decimal?, decimal?, bool> Get1096Values()
+        {
+            // Get1096Values reads slot 3 by position, which is FedTax in GetPaymentAmounts, so
+            // reordering that array changes this total. The second value is always 0 and the flag
+            // always false.
+            return new Tuple<decimal?, decimal?, bool>(GetPaymentAmounts()[3], 0, false);
+        }
+
+        public Payee1099G CreateSecondCorrection()
+        {
+            // Every amount and state field is copied onto the new record before any zeroing below.
+            // Swapping the order would copy zeros instead of the real amounts.
+            var returnVal = Utilities.CopyPayeeForSecondCorrection<Payee1099G>(this);
+            returnVal.AgPmts = AgPmts;
+            returnVal.RtaaPmts = RtaaPmts;
+            returnVal.FedTax = FedTax;
+            returnVal.Gain = Gain;
+            returnVal.Grants = Grants;
+            returnVal.StRef = StRef;
+            returnVal.St1 = St1;
+            returnVal.StTax1 = StTax1;
+            returnVal.St2 = St2;
+            returnVal.StTax2 = StTax2;
+            returnVal.Trade = Trade;
+            returnVal.YearCode = YearCode;
+            // Only amounts that hold a value are set to 0, so an empty box stays null rather than
+            // becoming a zero amount. State codes, Trade and YearCode are left unchanged on this
+            // record.
+            if (AgPmts.HasValue) AgPmts = 0;
+            if (RtaaPmts.HasValue) RtaaPmts = 0;
+            if (FedTax.HasValue) FedTax = 0;
+            if (Gain.HasValue) Gain = 0;
+            if (Grants.HasValue) Grants = 0;
+            if (StRef.HasValue) StRef = 0;
+            if (StTax1.HasValue)StTax1 = 0;
+            if (StTax2.HasValue)StTax2 = 0;
+            if (UnComp.HasValue) UnComp = 0;
+            return returnVal;
+        }
+
+        public override void SetDefaultValues()
+        {
+            base.SetDefaultValues();
+            // This runs after the base defaults so that Trade ends up as "N" even if the base
+            // method changes it.
+            Trade = "N";
+        }
+
+        public override IEnumerable<ValidationResult> Validate2(ValidationContext validationContext)
+        {
+            if (ValueIsNegative(UnComp)) yield return new ValidationResult("Unemployment compensation must be a positive amount", new[] { "UnComp" });
+            if (ValueIsNegative(StRef)) yield return new ValidationResult("State/local income tax refunds... must be a positive amount", new[] { "StRef" });
+            if (ValueIsNegative(FedTax)) yield return new ValidationResult("Federal income tax withheld must be a positive amount", new[] { "FedTax" });
+            if (ValueIsNegative(Grants)) yield return new ValidationResult("Taxable grants must be a positive amount", new[] { "Grants" });
+            if (ValueIsNegative(AgPmts)) yield return new ValidationResult("Ag Payments must be a positive amount", new[] { "AgPmts" });
+            if (ValueIsNegative(Gain)) yield return new ValidationResult("Market Gain must be a positive amount", new[] { "Gain" });
+            if (ValueIsNegative(StTax1)) yield return new ValidationResult("State Tax must be a positive amount", new[] { "StTax1" });
+            // An empty or null year passes this check. Only the length is checked, so any four
+            // characters are accepted.
+            if (!String.IsNullOrEmpty(YearCode) && YearCode.Length != 4) yield return new ValidationResult("Tax year must be in YYYY format", new[] { "YearCode" });
+            // The state conflict check runs only when the payer uses combined filing, both states
+            // are found among the IRS state codes, and they differ regardless of case. For
+            // example, St1 "ca" and St2 "CA" do not trigger it. The error is reported against St2
+            // and StTax2.
+            if (Payer?.FedStateFiling == "Y" && !string.Equals(St1, St2, StringComparison.CurrentCultureIgnoreCase)
+                && Utilities.GetIRSStateCodes().ContainsValue(St1) && Utilities.GetIRSStateCodes().ContainsValue(St2))
+                yield return new ValidationResult($"{St1} and {St2} can't be on the same form when using Combined Federal/State Filing", new[] { "St2","StTax2"});
+        }
+    }
+}
