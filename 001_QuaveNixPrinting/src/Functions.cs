@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using QuaveNix.Data;
 
-namespace QuaveNix.Printing
+namespace QuaveNix.Printing.Functions
 {
 	public static class Functions
 	{

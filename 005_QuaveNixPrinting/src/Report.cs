@@ -39,7 +39,7 @@ namespace QuaveNix.Printing
             {
                 // Only the first StrongName in the evidence is used. An assembly without a strong
                 // name gets no trust here at all.
-                foreach( object objevid in Assembly.GetAssembly( typeof( Functions ) ).Evidence )
+                foreach( object objevid in Assembly.GetAssembly( typeof( Functions.Functions ) ).Evidence )
                 {
                     if( objevid is System.Security.Policy.StrongName )
                     {
