@@ -1,5 +1,4 @@
 using QuaveNix.Data;
-using QuaveNix.Fileworks;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

@@ -93,7 +93,7 @@ namespace QuaveNix.Data
 		private WeakReference context;
 		private bool modified;
 		#endregion
-		protected void OnPropertyChanged(string name)
+		protected void OnPropertyChanged([System.Runtime.CompilerServices.CallerMemberName] string name = null)
 		{
 			// Any property change, including Modified itself, invalidates cached validation.
 			this.validationResults = null;

@@ -27,367 +27,367 @@ namespace QuaveNix.Data
 		/// <summary>
 		/// The age is stored as a nullable byte, so values from 0 to 255 or no value are allowed.
 		/// </summary>
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Employee's Age on January 1")]
+		[QuaveNixAttribute(ShortDescription = "Employee's Age on January 1")]
 		public byte? Age { get => age; set { if (EqualityComparer<byte?>.Default.Equals(age, value)) return; age = value; OnPropertyChanged(); } } private byte? age;
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Plan Start Month")]
+		[QuaveNixAttribute(ShortDescription = "Plan Start Month")]
 		public byte? StartMonth { get => startMonth; set { if (EqualityComparer<byte?>.Default.Equals(startMonth, value)) return; startMonth = value; OnPropertyChanged(); } } private byte? startMonth;
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeAll))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeAll { get => coverageCodeAll; set { if (string.Equals(coverageCodeAll, value, StringComparison.Ordinal)) return; coverageCodeAll = value; OnPropertyChanged(nameof(CoverageCodeAll)); OnPropertyChanged(nameof(_CoverageCodeAll)); } } private string coverageCodeAll;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeAll { get => _CoverageCodeAll; set { if (string.Equals(CoverageCodeAll, value, StringComparison.Ordinal)) return; _CoverageCodeAll = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeAll)) { CoverageCodeJan = null; CoverageCodeFeb = null; CoverageCodeMar = null; CoverageCodeApr = null; CoverageCodeMay = null; CoverageCodeJun = null; CoverageCodeJul = null; CoverageCodeAug = null; CoverageCodeSep = null; CoverageCodeOct = null; CoverageCodeNov = null; CoverageCodeDec = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeJan))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeJan { get => coverageCodeJan; set { if (string.Equals(coverageCodeJan, value, StringComparison.Ordinal)) return; coverageCodeJan = value; OnPropertyChanged(nameof(CoverageCodeJan)); OnPropertyChanged(nameof(_CoverageCodeJan)); } } private string coverageCodeJan;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeJan { get => _CoverageCodeJan; set { if (string.Equals(CoverageCodeJan, value, StringComparison.Ordinal)) return; _CoverageCodeJan = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeJan)) CoverageCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeFeb))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeFeb { get => coverageCodeFeb; set { if (string.Equals(coverageCodeFeb, value, StringComparison.Ordinal)) return; coverageCodeFeb = value; OnPropertyChanged(nameof(CoverageCodeFeb)); OnPropertyChanged(nameof(_CoverageCodeFeb)); } } private string coverageCodeFeb;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeFeb { get => _CoverageCodeFeb; set { if (string.Equals(CoverageCodeFeb, value, StringComparison.Ordinal)) return; _CoverageCodeFeb = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeFeb)) CoverageCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeMar))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeMar { get => coverageCodeMar; set { if (string.Equals(coverageCodeMar, value, StringComparison.Ordinal)) return; coverageCodeMar = value; OnPropertyChanged(nameof(CoverageCodeMar)); OnPropertyChanged(nameof(_CoverageCodeMar)); } } private string coverageCodeMar;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeMar { get => _CoverageCodeMar; set { if (string.Equals(CoverageCodeMar, value, StringComparison.Ordinal)) return; _CoverageCodeMar = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeMar)) CoverageCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeApr))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeApr { get => coverageCodeApr; set { if (string.Equals(coverageCodeApr, value, StringComparison.Ordinal)) return; coverageCodeApr = value; OnPropertyChanged(nameof(CoverageCodeApr)); OnPropertyChanged(nameof(_CoverageCodeApr)); } } private string coverageCodeApr;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeApr { get => _CoverageCodeApr; set { if (string.Equals(CoverageCodeApr, value, StringComparison.Ordinal)) return; _CoverageCodeApr = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeApr)) CoverageCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeMay))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeMay { get => coverageCodeMay; set { if (string.Equals(coverageCodeMay, value, StringComparison.Ordinal)) return; coverageCodeMay = value; OnPropertyChanged(nameof(CoverageCodeMay)); OnPropertyChanged(nameof(_CoverageCodeMay)); } } private string coverageCodeMay;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeMay { get => _CoverageCodeMay; set { if (string.Equals(CoverageCodeMay, value, StringComparison.Ordinal)) return; _CoverageCodeMay = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeMay)) CoverageCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeJun))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeJun { get => coverageCodeJun; set { if (string.Equals(coverageCodeJun, value, StringComparison.Ordinal)) return; coverageCodeJun = value; OnPropertyChanged(nameof(CoverageCodeJun)); OnPropertyChanged(nameof(_CoverageCodeJun)); } } private string coverageCodeJun;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeJun { get => _CoverageCodeJun; set { if (string.Equals(CoverageCodeJun, value, StringComparison.Ordinal)) return; _CoverageCodeJun = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeJun)) CoverageCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeJul))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeJul { get => coverageCodeJul; set { if (string.Equals(coverageCodeJul, value, StringComparison.Ordinal)) return; coverageCodeJul = value; OnPropertyChanged(nameof(CoverageCodeJul)); OnPropertyChanged(nameof(_CoverageCodeJul)); } } private string coverageCodeJul;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeJul { get => _CoverageCodeJul; set { if (string.Equals(CoverageCodeJul, value, StringComparison.Ordinal)) return; _CoverageCodeJul = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeJul)) CoverageCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeAug))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeAug { get => coverageCodeAug; set { if (string.Equals(coverageCodeAug, value, StringComparison.Ordinal)) return; coverageCodeAug = value; OnPropertyChanged(nameof(CoverageCodeAug)); OnPropertyChanged(nameof(_CoverageCodeAug)); } } private string coverageCodeAug;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeAug { get => _CoverageCodeAug; set { if (string.Equals(CoverageCodeAug, value, StringComparison.Ordinal)) return; _CoverageCodeAug = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeAug)) CoverageCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeSep))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeSep { get => coverageCodeSep; set { if (string.Equals(coverageCodeSep, value, StringComparison.Ordinal)) return; coverageCodeSep = value; OnPropertyChanged(nameof(CoverageCodeSep)); OnPropertyChanged(nameof(_CoverageCodeSep)); } } private string coverageCodeSep;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeSep { get => _CoverageCodeSep; set { if (string.Equals(CoverageCodeSep, value, StringComparison.Ordinal)) return; _CoverageCodeSep = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeSep)) CoverageCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeOct))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeOct { get => coverageCodeOct; set { if (string.Equals(coverageCodeOct, value, StringComparison.Ordinal)) return; coverageCodeOct = value; OnPropertyChanged(nameof(CoverageCodeOct)); OnPropertyChanged(nameof(_CoverageCodeOct)); } } private string coverageCodeOct;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeOct { get => _CoverageCodeOct; set { if (string.Equals(CoverageCodeOct, value, StringComparison.Ordinal)) return; _CoverageCodeOct = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeOct)) CoverageCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeNov))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeNov { get => coverageCodeNov; set { if (string.Equals(coverageCodeNov, value, StringComparison.Ordinal)) return; coverageCodeNov = value; OnPropertyChanged(nameof(CoverageCodeNov)); OnPropertyChanged(nameof(_CoverageCodeNov)); } } private string coverageCodeNov;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeNov { get => _CoverageCodeNov; set { if (string.Equals(CoverageCodeNov, value, StringComparison.Ordinal)) return; _CoverageCodeNov = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeNov)) CoverageCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(CoverageCodeDec))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _CoverageCodeDec { get => coverageCodeDec; set { if (string.Equals(coverageCodeDec, value, StringComparison.Ordinal)) return; coverageCodeDec = value; OnPropertyChanged(nameof(CoverageCodeDec)); OnPropertyChanged(nameof(_CoverageCodeDec)); } } private string coverageCodeDec;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 14: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 14: ")]
 		public string CoverageCodeDec { get => _CoverageCodeDec; set { if (string.Equals(CoverageCodeDec, value, StringComparison.Ordinal)) return; _CoverageCodeDec = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_CoverageCodeDec)) CoverageCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribAll))] // database column name
 		private decimal? _ContribAll { get => contribAll; set { if (EqualityComparer<decimal?>.Default.Equals(contribAll, value)) return; contribAll = value; OnPropertyChanged(nameof(ContribAll)); OnPropertyChanged(nameof(_ContribAll)); } } private decimal? contribAll;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribAll { get => _ContribAll; set { if (EqualityComparer<decimal?>.Default.Equals(ContribAll, value)) return; _ContribAll = value; { if (_ContribAll != null) { ContribJan = ContribFeb = ContribMar = ContribApr = ContribMay = ContribJun = ContribJul = ContribAug = ContribSep = ContribOct = ContribNov = ContribDec = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribJan))] // database column name
 		private decimal? _ContribJan { get => contribJan; set { if (EqualityComparer<decimal?>.Default.Equals(contribJan, value)) return; contribJan = value; OnPropertyChanged(nameof(ContribJan)); OnPropertyChanged(nameof(_ContribJan)); } } private decimal? contribJan;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribJan { get => _ContribJan; set { if (EqualityComparer<decimal?>.Default.Equals(ContribJan, value)) return; _ContribJan = value; { if (_ContribJan != null) { ContribAll = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribFeb))] // database column name
 		private decimal? _ContribFeb { get => contribFeb; set { if (EqualityComparer<decimal?>.Default.Equals(contribFeb, value)) return; contribFeb = value; OnPropertyChanged(nameof(ContribFeb)); OnPropertyChanged(nameof(_ContribFeb)); } } private decimal? contribFeb;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribFeb { get => _ContribFeb; set { if (EqualityComparer<decimal?>.Default.Equals(ContribFeb, value)) return; _ContribFeb = value; { if (_ContribFeb != null) { ContribAll = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribMar))] // database column name
 		private decimal? _ContribMar { get => contribMar; set { if (EqualityComparer<decimal?>.Default.Equals(contribMar, value)) return; contribMar = value; OnPropertyChanged(nameof(ContribMar)); OnPropertyChanged(nameof(_ContribMar)); } } private decimal? contribMar;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribMar { get => _ContribMar; set { if (EqualityComparer<decimal?>.Default.Equals(ContribMar, value)) return; _ContribMar = value; { if (_ContribMar != null) { ContribAll = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribApr))] // database column name
 		private decimal? _ContribApr { get => contribApr; set { if (EqualityComparer<decimal?>.Default.Equals(contribApr, value)) return; contribApr = value; OnPropertyChanged(nameof(ContribApr)); OnPropertyChanged(nameof(_ContribApr)); } } private decimal? contribApr;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribApr { get => _ContribApr; set { if (EqualityComparer<decimal?>.Default.Equals(ContribApr, value)) return; _ContribApr = value; { if (_ContribApr != null) { ContribAll = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribMay))] // database column name
 		private decimal? _ContribMay { get => contribMay; set { if (EqualityComparer<decimal?>.Default.Equals(contribMay, value)) return; contribMay = value; OnPropertyChanged(nameof(ContribMay)); OnPropertyChanged(nameof(_ContribMay)); } } private decimal? contribMay;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribMay { get => _ContribMay; set { if (EqualityComparer<decimal?>.Default.Equals(ContribMay, value)) return; _ContribMay = value; { if (_ContribMay != null) { ContribAll = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribJun))] // database column name
 		private decimal? _ContribJun { get => contribJun; set { if (EqualityComparer<decimal?>.Default.Equals(contribJun, value)) return; contribJun = value; OnPropertyChanged(nameof(ContribJun)); OnPropertyChanged(nameof(_ContribJun)); } } private decimal? contribJun;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribJun { get => _ContribJun; set { if (EqualityComparer<decimal?>.Default.Equals(ContribJun, value)) return; _ContribJun = value; { if (_ContribJun != null) { ContribAll = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribJul))] // database column name
 		private decimal? _ContribJul { get => contribJul; set { if (EqualityComparer<decimal?>.Default.Equals(contribJul, value)) return; contribJul = value; OnPropertyChanged(nameof(ContribJul)); OnPropertyChanged(nameof(_ContribJul)); } } private decimal? contribJul;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribJul { get => _ContribJul; set { if (EqualityComparer<decimal?>.Default.Equals(ContribJul, value)) return; _ContribJul = value; { if (_ContribJul != null) { ContribAll = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribAug))] // database column name
 		private decimal? _ContribAug { get => contribAug; set { if (EqualityComparer<decimal?>.Default.Equals(contribAug, value)) return; contribAug = value; OnPropertyChanged(nameof(ContribAug)); OnPropertyChanged(nameof(_ContribAug)); } } private decimal? contribAug;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribAug { get => _ContribAug; set { if (EqualityComparer<decimal?>.Default.Equals(ContribAug, value)) return; _ContribAug = value; { if (_ContribAug != null) { ContribAll = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribSep))] // database column name
 		private decimal? _ContribSep { get => contribSep; set { if (EqualityComparer<decimal?>.Default.Equals(contribSep, value)) return; contribSep = value; OnPropertyChanged(nameof(ContribSep)); OnPropertyChanged(nameof(_ContribSep)); } } private decimal? contribSep;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribSep { get => _ContribSep; set { if (EqualityComparer<decimal?>.Default.Equals(ContribSep, value)) return; _ContribSep = value; { if (_ContribSep != null) { ContribAll = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribOct))] // database column name
 		private decimal? _ContribOct { get => contribOct; set { if (EqualityComparer<decimal?>.Default.Equals(contribOct, value)) return; contribOct = value; OnPropertyChanged(nameof(ContribOct)); OnPropertyChanged(nameof(_ContribOct)); } } private decimal? contribOct;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribOct { get => _ContribOct; set { if (EqualityComparer<decimal?>.Default.Equals(ContribOct, value)) return; _ContribOct = value; { if (_ContribOct != null) { ContribAll = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribNov))] // database column name
 		private decimal? _ContribNov { get => contribNov; set { if (EqualityComparer<decimal?>.Default.Equals(contribNov, value)) return; contribNov = value; OnPropertyChanged(nameof(ContribNov)); OnPropertyChanged(nameof(_ContribNov)); } } private decimal? contribNov;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribNov { get => _ContribNov; set { if (EqualityComparer<decimal?>.Default.Equals(ContribNov, value)) return; _ContribNov = value; { if (_ContribNov != null) { ContribAll = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ContribDec))] // database column name
 		private decimal? _ContribDec { get => contribDec; set { if (EqualityComparer<decimal?>.Default.Equals(contribDec, value)) return; contribDec = value; OnPropertyChanged(nameof(ContribDec)); OnPropertyChanged(nameof(_ContribDec)); } } private decimal? contribDec;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 15: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 15: ")]
 		public decimal? ContribDec { get => _ContribDec; set { if (EqualityComparer<decimal?>.Default.Equals(ContribDec, value)) return; _ContribDec = value; { if (_ContribDec != null) { ContribAll = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeAll))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeAll { get => otherCodeAll; set { if (string.Equals(otherCodeAll, value, StringComparison.Ordinal)) return; otherCodeAll = value; OnPropertyChanged(nameof(OtherCodeAll)); OnPropertyChanged(nameof(_OtherCodeAll)); } } private string otherCodeAll;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeAll { get => _OtherCodeAll; set { if (string.Equals(OtherCodeAll, value, StringComparison.Ordinal)) return; _OtherCodeAll = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeAll)) { OtherCodeJan = null; OtherCodeFeb = null; OtherCodeMar = null; OtherCodeApr = null; OtherCodeMay = null; OtherCodeJun = null; OtherCodeJul = null; OtherCodeAug = null; OtherCodeSep = null; OtherCodeOct = null; OtherCodeNov = null; OtherCodeDec = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeJan))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeJan { get => otherCodeJan; set { if (string.Equals(otherCodeJan, value, StringComparison.Ordinal)) return; otherCodeJan = value; OnPropertyChanged(nameof(OtherCodeJan)); OnPropertyChanged(nameof(_OtherCodeJan)); } } private string otherCodeJan;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeJan { get => _OtherCodeJan; set { if (string.Equals(OtherCodeJan, value, StringComparison.Ordinal)) return; _OtherCodeJan = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeJan)) OtherCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeFeb))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeFeb { get => otherCodeFeb; set { if (string.Equals(otherCodeFeb, value, StringComparison.Ordinal)) return; otherCodeFeb = value; OnPropertyChanged(nameof(OtherCodeFeb)); OnPropertyChanged(nameof(_OtherCodeFeb)); } } private string otherCodeFeb;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeFeb { get => _OtherCodeFeb; set { if (string.Equals(OtherCodeFeb, value, StringComparison.Ordinal)) return; _OtherCodeFeb = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeFeb)) OtherCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeMar))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeMar { get => otherCodeMar; set { if (string.Equals(otherCodeMar, value, StringComparison.Ordinal)) return; otherCodeMar = value; OnPropertyChanged(nameof(OtherCodeMar)); OnPropertyChanged(nameof(_OtherCodeMar)); } } private string otherCodeMar;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeMar { get => _OtherCodeMar; set { if (string.Equals(OtherCodeMar, value, StringComparison.Ordinal)) return; _OtherCodeMar = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeMar)) OtherCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeApr))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeApr { get => otherCodeApr; set { if (string.Equals(otherCodeApr, value, StringComparison.Ordinal)) return; otherCodeApr = value; OnPropertyChanged(nameof(OtherCodeApr)); OnPropertyChanged(nameof(_OtherCodeApr)); } } private string otherCodeApr;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeApr { get => _OtherCodeApr; set { if (string.Equals(OtherCodeApr, value, StringComparison.Ordinal)) return; _OtherCodeApr = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeApr)) OtherCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeMay))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeMay { get => otherCodeMay; set { if (string.Equals(otherCodeMay, value, StringComparison.Ordinal)) return; otherCodeMay = value; OnPropertyChanged(nameof(OtherCodeMay)); OnPropertyChanged(nameof(_OtherCodeMay)); } } private string otherCodeMay;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeMay { get => _OtherCodeMay; set { if (string.Equals(OtherCodeMay, value, StringComparison.Ordinal)) return; _OtherCodeMay = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeMay)) OtherCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeJun))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeJun { get => otherCodeJun; set { if (string.Equals(otherCodeJun, value, StringComparison.Ordinal)) return; otherCodeJun = value; OnPropertyChanged(nameof(OtherCodeJun)); OnPropertyChanged(nameof(_OtherCodeJun)); } } private string otherCodeJun;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeJun { get => _OtherCodeJun; set { if (string.Equals(OtherCodeJun, value, StringComparison.Ordinal)) return; _OtherCodeJun = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeJun)) OtherCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeJul))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeJul { get => otherCodeJul; set { if (string.Equals(otherCodeJul, value, StringComparison.Ordinal)) return; otherCodeJul = value; OnPropertyChanged(nameof(OtherCodeJul)); OnPropertyChanged(nameof(_OtherCodeJul)); } } private string otherCodeJul;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeJul { get => _OtherCodeJul; set { if (string.Equals(OtherCodeJul, value, StringComparison.Ordinal)) return; _OtherCodeJul = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeJul)) OtherCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeAug))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeAug { get => otherCodeAug; set { if (string.Equals(otherCodeAug, value, StringComparison.Ordinal)) return; otherCodeAug = value; OnPropertyChanged(nameof(OtherCodeAug)); OnPropertyChanged(nameof(_OtherCodeAug)); } } private string otherCodeAug;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeAug { get => _OtherCodeAug; set { if (string.Equals(OtherCodeAug, value, StringComparison.Ordinal)) return; _OtherCodeAug = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeAug)) OtherCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeSep))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeSep { get => otherCodeSep; set { if (string.Equals(otherCodeSep, value, StringComparison.Ordinal)) return; otherCodeSep = value; OnPropertyChanged(nameof(OtherCodeSep)); OnPropertyChanged(nameof(_OtherCodeSep)); } } private string otherCodeSep;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeSep { get => _OtherCodeSep; set { if (string.Equals(OtherCodeSep, value, StringComparison.Ordinal)) return; _OtherCodeSep = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeSep)) OtherCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeOct))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeOct { get => otherCodeOct; set { if (string.Equals(otherCodeOct, value, StringComparison.Ordinal)) return; otherCodeOct = value; OnPropertyChanged(nameof(OtherCodeOct)); OnPropertyChanged(nameof(_OtherCodeOct)); } } private string otherCodeOct;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeOct { get => _OtherCodeOct; set { if (string.Equals(OtherCodeOct, value, StringComparison.Ordinal)) return; _OtherCodeOct = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeOct)) OtherCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeNov))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeNov { get => otherCodeNov; set { if (string.Equals(otherCodeNov, value, StringComparison.Ordinal)) return; otherCodeNov = value; OnPropertyChanged(nameof(OtherCodeNov)); OnPropertyChanged(nameof(_OtherCodeNov)); } } private string otherCodeNov;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeNov { get => _OtherCodeNov; set { if (string.Equals(OtherCodeNov, value, StringComparison.Ordinal)) return; _OtherCodeNov = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeNov)) OtherCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(OtherCodeDec))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(2)] // database column maximum length
 		private string _OtherCodeDec { get => otherCodeDec; set { if (string.Equals(otherCodeDec, value, StringComparison.Ordinal)) return; otherCodeDec = value; OnPropertyChanged(nameof(OtherCodeDec)); OnPropertyChanged(nameof(_OtherCodeDec)); } } private string otherCodeDec;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 16: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 16: ")]
 		public string OtherCodeDec { get => _OtherCodeDec; set { if (string.Equals(OtherCodeDec, value, StringComparison.Ordinal)) return; _OtherCodeDec = value?.Trim()?.ToUpper(); { if (!string.IsNullOrWhiteSpace(_OtherCodeDec)) OtherCodeAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipAll))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipAll { get => zipAll; set { if (string.Equals(zipAll, value, StringComparison.Ordinal)) return; zipAll = value; OnPropertyChanged(nameof(ZipAll)); OnPropertyChanged(nameof(_ZipAll)); } } private string zipAll;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipAll { get => _ZipAll; set { if (string.Equals(ZipAll, value, StringComparison.Ordinal)) return; _ZipAll = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipAll)) { ZipJan = null; ZipFeb = null; ZipMar = null; ZipApr = null; ZipMay = null; ZipJun = null; ZipJul = null; ZipAug = null; ZipSep = null; ZipOct = null; ZipNov = null; ZipDec = null; } }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipJan))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipJan { get => zipJan;  set { if (string.Equals(zipJan, value, StringComparison.Ordinal)) return; zipJan = value; OnPropertyChanged(nameof(ZipJan)); OnPropertyChanged(nameof(_ZipJan)); } } private string zipJan;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipJan { get => _ZipJan; set { if (string.Equals(ZipJan, value, StringComparison.Ordinal)) return; _ZipJan = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipJan)) ZipAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipFeb))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipFeb { get => zipFeb; set { if (string.Equals(zipFeb, value, StringComparison.Ordinal)) return; zipFeb = value; OnPropertyChanged(nameof(ZipFeb)); OnPropertyChanged(nameof(_ZipFeb)); } } private string zipFeb;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipFeb { get => _ZipFeb; set { if (string.Equals(ZipFeb, value, StringComparison.Ordinal)) return; _ZipFeb = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipFeb)) ZipAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipMar))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipMar { get => zipMar; set { if (string.Equals(zipMar, value, StringComparison.Ordinal)) return; zipMar = value; OnPropertyChanged(nameof(ZipMar)); OnPropertyChanged(nameof(_ZipMar)); } } private string zipMar;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipMar { get => _ZipMar; set { if (string.Equals(ZipMar, value, StringComparison.Ordinal)) return; _ZipMar = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipMar)) ZipAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipApr))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipApr { get => zipApr; set { if (string.Equals(zipApr, value, StringComparison.Ordinal)) return; zipApr = value; OnPropertyChanged(nameof(ZipApr)); OnPropertyChanged(nameof(_ZipApr)); } } private string zipApr;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipApr { get => _ZipApr; set { if (string.Equals(ZipApr, value, StringComparison.Ordinal)) return; _ZipApr = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipApr)) ZipAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipMay))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipMay { get => zipMay; set { if (string.Equals(zipMay, value, StringComparison.Ordinal)) return; zipMay = value; OnPropertyChanged(nameof(ZipMay)); OnPropertyChanged(nameof(_ZipMay)); } } private string zipMay;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipMay { get => _ZipMay; set { if (string.Equals(ZipMay, value, StringComparison.Ordinal)) return; _ZipMay = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipMay)) ZipAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipJun))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipJun { get => zipJun; set { if (string.Equals(zipJun, value, StringComparison.Ordinal)) return; zipJun = value; OnPropertyChanged(nameof(ZipJun)); OnPropertyChanged(nameof(_ZipJun)); } } private string zipJun;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipJun { get => _ZipJun; set { if (string.Equals(ZipJun, value, StringComparison.Ordinal)) return; _ZipJun = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipJun)) ZipAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipJul))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipJul { get => zipJul; set { if (string.Equals(zipJul, value, StringComparison.Ordinal)) return; zipJul = value; OnPropertyChanged(nameof(ZipJul)); OnPropertyChanged(nameof(_ZipJul)); } } private string zipJul;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipJul { get => _ZipJul; set { if (string.Equals(ZipJul, value, StringComparison.Ordinal)) return; _ZipJul = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipJul)) ZipAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipAug))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipAug { get => zipAug; set { if (string.Equals(zipAug, value, StringComparison.Ordinal)) return; zipAug = value; OnPropertyChanged(nameof(ZipAug)); OnPropertyChanged(nameof(_ZipAug)); } } private string zipAug;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipAug { get => _ZipAug; set { if (string.Equals(ZipAug, value, StringComparison.Ordinal)) return; _ZipAug = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipAug)) ZipAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipSep))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipSep { get => zipSep; set { if (string.Equals(zipSep, value, StringComparison.Ordinal)) return; zipSep = value; OnPropertyChanged(nameof(ZipSep)); OnPropertyChanged(nameof(_ZipSep)); } } private string zipSep;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipSep { get => _ZipSep; set { if (string.Equals(ZipSep, value, StringComparison.Ordinal)) return; _ZipSep = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipSep)) ZipAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipOct))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipOct { get => zipOct; set { if (string.Equals(zipOct, value, StringComparison.Ordinal)) return; zipOct = value; OnPropertyChanged(nameof(ZipOct)); OnPropertyChanged(nameof(_ZipOct)); } } private string zipOct;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipOct { get => _ZipOct; set { if (string.Equals(ZipOct, value, StringComparison.Ordinal)) return; _ZipOct = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipOct)) ZipAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipNov))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipNov { get => zipNov; set { if (string.Equals(zipNov, value, StringComparison.Ordinal)) return; zipNov = value; OnPropertyChanged(nameof(ZipNov)); OnPropertyChanged(nameof(_ZipNov)); } } private string zipNov;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipNov { get => _ZipNov; set { if (string.Equals(ZipNov, value, StringComparison.Ordinal)) return; _ZipNov = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipNov)) ZipAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(ZipDec))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(10)] // database column maximum length
 		private string _ZipDec { get => zipDec; set { if (string.Equals(zipDec, value, StringComparison.Ordinal)) return; zipDec = value; OnPropertyChanged(nameof(ZipDec)); OnPropertyChanged(nameof(_ZipDec)); } } private string zipDec;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "Box 17: ")]
+		[QuaveNixAttribute(ShortDescription = "Box 17: ")]
 		public string ZipDec { get => _ZipDec; set { if (string.Equals(ZipDec, value, StringComparison.Ordinal)) return; _ZipDec = value?.Trim(); { if (!string.IsNullOrWhiteSpace(_ZipDec)) ZipAll = null; }; OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(SelfInsured))] // database column name
 		[System.ComponentModel.DataAnnotations.MaxLength(1)] // database column maximum length
 		private string _SelfInsured { get => selfInsured; set { if (string.Equals(selfInsured, value, StringComparison.Ordinal)) return; selfInsured = value; OnPropertyChanged(nameof(SelfInsured)); OnPropertyChanged(nameof(_SelfInsured)); } } private string selfInsured;
 		[System.ComponentModel.DataAnnotations.Schema.NotMapped]
-		[QuaveNix.Fields.QuaveNixAttribute(ShortDescription = "")]
+		[QuaveNixAttribute(ShortDescription = "")]
 		public string SelfInsured { get => _SelfInsured; set { if (string.Equals(SelfInsured, value, StringComparison.Ordinal)) return; _SelfInsured = ConvertValueToYesNo(value); OnPropertyChanged(); } }
 
 		[System.ComponentModel.DataAnnotations.Schema.Column(nameof(Individuals))]

@@ -1,5 +1,4 @@
 using QuaveNix.Printing;
-using QuaveNix.Utility;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

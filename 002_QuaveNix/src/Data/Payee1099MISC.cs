@@ -1,6 +1,5 @@
 using CsvHelper.Configuration.Attributes;
 using Newtonsoft.Json;
-using Shared;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

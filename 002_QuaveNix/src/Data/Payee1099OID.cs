@@ -1,4 +1,3 @@
-using QuaveNix.Interfaces;
 using QuaveNix.Printing;
 using System;
 using System.Collections.Generic;

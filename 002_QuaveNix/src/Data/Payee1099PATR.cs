@@ -1,4 +1,3 @@
-using QuaveNix.Extensions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

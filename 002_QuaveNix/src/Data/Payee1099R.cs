@@ -7,7 +7,6 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;
 using System.Windows;
 using QuaveNix.Printing;
-using QuaveNix.Iris;
 
 namespace QuaveNix.Data
 {

@@ -1,4 +1,3 @@
-using QuaveNix.Utility;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

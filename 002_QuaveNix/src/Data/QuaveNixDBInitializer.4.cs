@@ -1,4 +1,3 @@
-using QuaveNix.Properties;
 using System.Data;
 using System.Data.Entity;
 

@@ -611,6 +611,84 @@ namespace QuaveNix.Data {
             }
         }
 
+        private string parentId;
+        private string interfaceId;
+        private string efileDescription;
+
+        /// <summary>
+        /// The Id of the payee record this one corrects (set by Copy), or null.
+        /// </summary>
+        [MaxLength(40)]
+        public string ParentId
+        {
+            get { return parentId; }
+            set { if (string.Equals(parentId, value)) return; parentId = value; OnPropertyChanged("ParentId"); }
+        }
+
+        /// <summary>
+        /// The record's id at the e-file interface that accepted it (IRIS or AIR).
+        /// </summary>
+        [MaxLength(50)]
+        public string InterfaceId
+        {
+            get { return interfaceId; }
+            set { if (string.Equals(interfaceId, value)) return; interfaceId = value; OnPropertyChanged("InterfaceId"); }
+        }
+
+        /// <summary>
+        /// The interface's message about the record, shown as a validation warning.
+        /// </summary>
+        [MaxLength(255)]
+        public string EfileDescription
+        {
+            get { return efileDescription; }
+            set { if (string.Equals(efileDescription, value)) return; efileDescription = value; OnPropertyChanged("EfileDescription"); }
+        }
+
+        /// <summary>
+        /// An id given by IRIS, whose receipt ids begin with the tax year ("2025-...").
+        /// </summary>
+        [NotMapped]
+        public bool InterfaceIdIsIris => InterfaceId != null && System.Text.RegularExpressions.Regex.IsMatch(InterfaceId, @"^\d{4}-");
+
+        [NotMapped]
+        public bool EmailIsValid => !string.IsNullOrWhiteSpace(Email) && System.Text.RegularExpressions.Regex.IsMatch(Email.Trim(), @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
+
+        /// <summary>
+        /// A new payee of the same form for the same payer with this record's values (not its keys
+        /// nor its e-file and e-mail state), and ParentId pointing at this record.
+        /// </summary>
+        protected T Copy<T>() where T : Payee, new()
+        {
+            var result = new T();
+            var skipped = new[] { nameof(RecordNumber), nameof(Id), nameof(RowVersion), nameof(Modified), nameof(ParentId), nameof(InterfaceId), nameof(EfileStatus), nameof(EfileDate), nameof(EfileDescription), nameof(EmailSent), nameof(EmailConfirmed), nameof(Other) };
+            foreach (var property in typeof(T).GetProperties())
+            {
+                if (property.CanWrite && property.GetIndexParameters().Length == 0 && !skipped.Contains(property.Name)
+                    && (property.PropertyType == typeof(string) || property.PropertyType.IsValueType))
+                    property.SetValue(result, property.GetValue(this));
+            }
+            result.Payer = Payer;
+            result.ParentId = Id;
+            return result;
+        }
+
+        /// <summary>
+        /// The printable amounts of the form, for totals; a form without amounts has none.
+        /// </summary>
+        public virtual IEnumerable<QuaveNix.Printing.Amount> GetAmounts()
+        {
+            yield break;
+        }
+
+        /// <summary>
+        /// Whether the other payee is the same form with the same values (a duplicate).
+        /// </summary>
+        public virtual bool MatchesExactly<T>(T payee) where T : Payee
+        {
+            return false;
+        }
+
         [ForeignKey("PayerRecordNumber")]
         public virtual Payer Payer
         {
@@ -634,19 +712,19 @@ namespace QuaveNix.Data {
         /// <summary>
         /// Null is not negative, and neither is zero.
         /// </summary>
-        protected bool ValueIsNegative(decimal? value) {
+        public static bool ValueIsNegative(decimal? value) {
             if (value != null && value < 0)
                 return true;
             return false;
         }
 
-        protected bool ValueIsNegative(double? value) {
+        public static bool ValueIsNegative(double? value) {
             if (value != null && value < 0)
                 return true;
             return false;
         }
 
-        protected string ConvertValueToYesNo(string value)
+        public static string ConvertValueToYesNo(string value)
         {
             // "1", "X" or "Y" (case-insensitive) map to "Y". Everything else, including null and
             // empty, maps to "N".
@@ -833,7 +911,7 @@ namespace QuaveNix.Data {
             }
 
             // Note that, at least on 1042S, for some payees, the TIN is invalid, and that is fine.
-            if (!(this is Payee1042S) && !Data.Utilities.ValidateTin(Tin)) {
+            if (!(this is Payee1042S) && !Utilities.ValidateTin(Tin)) {
                 hasError = true;
                 yield return new ValidationResult("Tax ID Number (Tax Number) may be invalid.  Please check your records.  Leave blank if missing.", new string[] { "Tin" });
             }

@@ -390,6 +390,8 @@ namespace QuaveNix.Data
             );
         }
 
+        public Payee1099INT Copy() => this.Copy<Payee1099INT>();
+
         /// <summary>
         /// The copy takes every current amount and text field, and then this record's amounts are
         /// set to zero. Text fields and state codes stay unchanged on this record.

@@ -628,6 +628,8 @@ namespace QuaveNix.Data
 			return new Tuple<decimal?, decimal?, bool>(array[3], array[0], false);
 		}
 
+		public Payee1099K Copy() => this.Copy<Payee1099K>();
+
 		/// <summary>
 		/// Builds the second-correction pair: the returned copy keeps every value this record had,
 		/// while this record has each amount it holds set to zero. The copying must come first,

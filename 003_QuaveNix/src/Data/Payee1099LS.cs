@@ -186,6 +186,8 @@ namespace QuaveNix.Data
 			return new Tuple<decimal?, decimal?, bool>(array[3], array[0], false);
 		}
 
+		public Payee1099LS Copy() => this.Copy<Payee1099LS>();
+
 		/// <summary>
 		/// Same pattern as the 1099-K version: the copy keeps all values, and then only AmtPaid on
 		/// this record is set to zero if it has a value. The copy must be made before that reset.

@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using QuaveNix.Common;
 using QuaveNix.Data.Security;
 using System;
 using System.Collections.Generic;
@@ -433,6 +432,8 @@ namespace QuaveNix.Data
             // example, 1200.00 in box 1 and 300.00 in box 2 give 1500.00.
             return new Tuple<decimal?, decimal?, bool>(0m, Decimal.Add(new decimal?[] { paymentAmounts[0], paymentAmounts[1] }), false);
         }
+        public Payee1099LTC Copy() => this.Copy<Payee1099LTC>();
+
         public Payee1099LTC CreateSecondCorrection()
         {
             // The base payee data is copied by the utility, and the form-specific fields are
