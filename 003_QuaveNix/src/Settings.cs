@@ -27,11 +27,15 @@ namespace QuaveNix
         public static bool IsEFileActivated { get { return MagDataIni.ActivationKey == "NOTYET"; } }
         public static string ApplicationPath { get { return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location); } }
         /// <summary>
-        /// A fixed local drive gives a per-user folder, for example AppData\Roaming\QuaveNix\2020.
+        /// A fixed local drive gives a per-user folder, for example AppData\Roaming\QuaveNix\2025.
         /// Any other drive keeps data beside the executable.
         /// </summary>
-        public static string ApplicationDataPath { get { if (IsRunningLocal) return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "QuaveNix", 2020.ToString()); else return ApplicationPath; } }
+        public static string ApplicationDataPath { get { if (IsRunningLocal) return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "QuaveNix", 2025.ToString()); else return ApplicationPath; } }
         public static string DatabaseName { get { return MagDataIni.DatabaseName; } set { MagDataIni.DatabaseName = value; } }
+        /// <summary>
+        /// Set by the command line: a missing database is created instead of asking the user.
+        /// </summary>
+        public static bool AutoCreateDatabase { get; set; }
         /// <summary>
         /// DatabaseName must be a file path, because its folder becomes DataPath.
         /// </summary>

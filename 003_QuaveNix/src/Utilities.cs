@@ -18,7 +18,7 @@ namespace QuaveNix
    {
       public static readonly int[] Version = new[]
         {
-            2020,
+            2025,
             2,
         };
 
@@ -26,8 +26,8 @@ namespace QuaveNix
 
       public const string EFileKey = "NOTYET";
 
-      public const int CurrentYear = 2020;  // Also increment the Version number above
-      public const string CurrentYearString = "2020";
+      public const int CurrentYear = 2025;  // Also increment the Version number above
+      public const string CurrentYearString = "2025";
 
       /// <summary>
       /// Returns "r", "w" or "rw" for the rights the current user holds on the path through any

@@ -8,17 +8,17 @@ namespace QuaveNix.Data {
 		/// with this one last.
 		/// </summary>
 		public string Individual4Months {
-			get { return cew; }
+			get { return individual4Months; }
 			set {
 				// The static string.Equals compares ordinally and treats two nulls as equal.
 				// Re-setting the same text raises nothing. Changing only case, as "Smith" to
 				// "smith", counts as a change and raises the full list below. Null and "" are
 				// different values, so switching between them also notifies.
-				if (string.Equals (cew, value))
+				if (string.Equals (individual4Months, value))
 					return;
 				// The backing field is written before any notification, so a handler that reads
 				// the getter while handling an event always sees the new value.
-				cew = value;
+				individual4Months = value;
 				// Each field of one covered person notifies all of that person's other fields,
 				// plus All and the twelve month flags. Anything that reads a combination of them
 				// is then re-read after a change to any one. The names are plain strings, so
@@ -53,11 +53,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix (ShortDescription = "Box 27a: Name")]
 		public string Individual5Name {
-			get { return cex; }
+			get { return individual5Name; }
 			set {
-				if (string.Equals (cex, value))
+				if (string.Equals (individual5Name, value))
 					return;
-				cex = value;
+				individual5Name = value;
 				// The list order is the same in every setter: the other identity fields (Name,
 				// Tin, Dob, Months, minus the one being set), then All, then Jan through Dec, then
 				// the setter's own name.
@@ -90,11 +90,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix (ShortDescription = "Box 27b: SSN or other TIN")]
 		public string Individual5Tin {
-			get { return cey; }
+			get { return individual5Tin; }
 			set {
-				if (string.Equals (cey, value))
+				if (string.Equals (individual5Tin, value))
 					return;
-				cey = value;
+				individual5Tin = value;
 				OnPropertyChanged ("Individual5Name");
 				OnPropertyChanged ("Individual5Dob");
 				OnPropertyChanged ("Individual5Months");
@@ -121,14 +121,14 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix (ShortDescription = "Box 27c: DOB (MM/DD/YYYY)")]
 		public DateTime? Individual5Dob {
-			get { return cez; }
+			get { return individual5Dob; }
 			set {
 				// Nullable.Equals treats two nulls as equal and otherwise compares the whole
 				// DateTime, time of day included. Clearing an already empty date is a no-op, but
 				// the same day with a different time still counts as a change and notifies.
-				if (Nullable.Equals (cez, value))
+				if (Nullable.Equals (individual5Dob, value))
 					return;
-				cez = value;
+				individual5Dob = value;
 				OnPropertyChanged ("Individual5Name");
 				OnPropertyChanged ("Individual5Tin");
 				OnPropertyChanged ("Individual5Months");
@@ -154,11 +154,11 @@ namespace QuaveNix.Data {
 		/// ShortDescription. Their setters still notify the same related set as the boxed fields.
 		/// </summary>
 		public string Individual5Months {
-			get { return cfa; }
+			get { return individual5Months; }
 			set {
-				if (string.Equals (cfa, value))
+				if (string.Equals (individual5Months, value))
 					return;
-				cfa = value;
+				individual5Months = value;
 				OnPropertyChanged ("Individual5Name");
 				OnPropertyChanged ("Individual5Tin");
 				OnPropertyChanged ("Individual5Dob");
@@ -185,11 +185,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix (ShortDescription = "Box 28a: Name")]
 		public string Individual6Name {
-			get { return cfb; }
+			get { return individual6Name; }
 			set {
-				if (string.Equals (cfb, value))
+				if (string.Equals (individual6Name, value))
 					return;
-				cfb = value;
+				individual6Name = value;
 				OnPropertyChanged ("Individual6Tin");
 				OnPropertyChanged ("Individual6Dob");
 				OnPropertyChanged ("Individual6Months");
@@ -212,11 +212,11 @@ namespace QuaveNix.Data {
 
 		[QuaveNix (ShortDescription = "Box 28b: SSN or other TIN")]
 		public string Individual6Tin {
-			get { return cfc; }
+			get { return individual6Tin; }
 			set {
-				if (string.Equals (cfc, value))
+				if (string.Equals (individual6Tin, value))
 					return;
-				cfc = value;
+				individual6Tin = value;
 				OnPropertyChanged ("Individual6Name");
 				OnPropertyChanged ("Individual6Dob");
 				OnPropertyChanged ("Individual6Months");
@@ -243,11 +243,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix (ShortDescription = "Box 28c: DOB (MM/DD/YYYY)")]
 		public DateTime? Individual6Dob {
-			get { return cfd; }
+			get { return individual6Dob; }
 			set {
-				if (Nullable.Equals (cfd, value))
+				if (Nullable.Equals (individual6Dob, value))
 					return;
-				cfd = value;
+				individual6Dob = value;
 				OnPropertyChanged ("Individual6Name");
 				OnPropertyChanged ("Individual6Tin");
 				OnPropertyChanged ("Individual6Months");
@@ -269,11 +269,11 @@ namespace QuaveNix.Data {
 		}
 
 		public string Individual6Months {
-			get { return cfe; }
+			get { return individual6Months; }
 			set {
-				if (string.Equals (cfe, value))
+				if (string.Equals (individual6Months, value))
 					return;
-				cfe = value;
+				individual6Months = value;
 				OnPropertyChanged ("Individual6Name");
 				OnPropertyChanged ("Individual6Tin");
 				OnPropertyChanged ("Individual6Dob");
@@ -301,11 +301,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix (ShortDescription = "Box 29a: Name")]
 		public string Individual7Name {
-			get { return cff; }
+			get { return individual7Name; }
 			set {
-				if (string.Equals (cff, value))
+				if (string.Equals (individual7Name, value))
 					return;
-				cff = value;
+				individual7Name = value;
 				OnPropertyChanged ("Individual7Tin");
 				OnPropertyChanged ("Individual7Dob");
 				OnPropertyChanged ("Individual7Months");
@@ -328,11 +328,11 @@ namespace QuaveNix.Data {
 
 		[QuaveNix (ShortDescription = "Box 29b: SSN or other TIN")]
 		public string Individual7Tin {
-			get { return cfg; }
+			get { return individual7Tin; }
 			set {
-				if (string.Equals (cfg, value))
+				if (string.Equals (individual7Tin, value))
 					return;
-				cfg = value;
+				individual7Tin = value;
 				OnPropertyChanged ("Individual7Name");
 				OnPropertyChanged ("Individual7Dob");
 				OnPropertyChanged ("Individual7Months");
@@ -355,11 +355,11 @@ namespace QuaveNix.Data {
 
 		[QuaveNix (ShortDescription = "Box 29c: DOB (MM/DD/YYYY)")]
 		public DateTime? Individual7Dob {
-			get { return cfh; }
+			get { return individual7Dob; }
 			set {
-				if (Nullable.Equals (cfh, value))
+				if (Nullable.Equals (individual7Dob, value))
 					return;
-				cfh = value;
+				individual7Dob = value;
 				OnPropertyChanged ("Individual7Name");
 				OnPropertyChanged ("Individual7Tin");
 				OnPropertyChanged ("Individual7Months");
@@ -381,11 +381,11 @@ namespace QuaveNix.Data {
 		}
 
 		public string Individual7Months {
-			get { return cfi; }
+			get { return individual7Months; }
 			set {
-				if (string.Equals (cfi, value))
+				if (string.Equals (individual7Months, value))
 					return;
-				cfi = value;
+				individual7Months = value;
 				OnPropertyChanged ("Individual7Name");
 				OnPropertyChanged ("Individual7Tin");
 				OnPropertyChanged ("Individual7Dob");
@@ -412,11 +412,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix (ShortDescription = "Box 30a: Name")]
 		public string Individual8Name {
-			get { return cfj; }
+			get { return individual8Name; }
 			set {
-				if (string.Equals (cfj, value))
+				if (string.Equals (individual8Name, value))
 					return;
-				cfj = value;
+				individual8Name = value;
 				OnPropertyChanged ("Individual8Tin");
 				OnPropertyChanged ("Individual8Dob");
 				OnPropertyChanged ("Individual8Months");
@@ -439,11 +439,11 @@ namespace QuaveNix.Data {
 
 		[QuaveNix (ShortDescription = "Box 30b: SSN or other TIN")]
 		public string Individual8Tin {
-			get { return cfk; }
+			get { return individual8Tin; }
 			set {
-				if (string.Equals (cfk, value))
+				if (string.Equals (individual8Tin, value))
 					return;
-				cfk = value;
+				individual8Tin = value;
 				OnPropertyChanged ("Individual8Name");
 				OnPropertyChanged ("Individual8Dob");
 				OnPropertyChanged ("Individual8Months");
@@ -466,11 +466,11 @@ namespace QuaveNix.Data {
 
 		[QuaveNix (ShortDescription = "Box 30c: DOB (MM/DD/YYYY)")]
 		public DateTime? Individual8Dob {
-			get { return cfl; }
+			get { return individual8Dob; }
 			set {
-				if (Nullable.Equals (cfl, value))
+				if (Nullable.Equals (individual8Dob, value))
 					return;
-				cfl = value;
+				individual8Dob = value;
 				OnPropertyChanged ("Individual8Name");
 				OnPropertyChanged ("Individual8Tin");
 				OnPropertyChanged ("Individual8Months");
@@ -492,11 +492,11 @@ namespace QuaveNix.Data {
 		}
 
 		public string Individual8Months {
-			get { return cfm; }
+			get { return individual8Months; }
 			set {
-				if (string.Equals (cfm, value))
+				if (string.Equals (individual8Months, value))
 					return;
-				cfm = value;
+				individual8Months = value;
 				OnPropertyChanged ("Individual8Name");
 				OnPropertyChanged ("Individual8Tin");
 				OnPropertyChanged ("Individual8Dob");
@@ -523,11 +523,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix (ShortDescription = "Box 31a: Name")]
 		public string Individual9Name {
-			get { return cfn; }
+			get { return individual9Name; }
 			set {
-				if (string.Equals (cfn, value))
+				if (string.Equals (individual9Name, value))
 					return;
-				cfn = value;
+				individual9Name = value;
 				OnPropertyChanged ("Individual9Tin");
 				OnPropertyChanged ("Individual9Dob");
 				OnPropertyChanged ("Individual9Months");
@@ -550,11 +550,11 @@ namespace QuaveNix.Data {
 
 		[QuaveNix (ShortDescription = "Box 31b: SSN or other TIN")]
 		public string Individual9Tin {
-			get { return cfo; }
+			get { return individual9Tin; }
 			set {
-				if (string.Equals (cfo, value))
+				if (string.Equals (individual9Tin, value))
 					return;
-				cfo = value;
+				individual9Tin = value;
 				OnPropertyChanged ("Individual9Name");
 				OnPropertyChanged ("Individual9Dob");
 				OnPropertyChanged ("Individual9Months");
@@ -577,11 +577,11 @@ namespace QuaveNix.Data {
 
 		[QuaveNix (ShortDescription = "Box 31c: DOB (MM/DD/YYYY)")]
 		public DateTime? Individual9Dob {
-			get { return cfp; }
+			get { return individual9Dob; }
 			set {
-				if (Nullable.Equals (cfp, value))
+				if (Nullable.Equals (individual9Dob, value))
 					return;
-				cfp = value;
+				individual9Dob = value;
 				OnPropertyChanged ("Individual9Name");
 				OnPropertyChanged ("Individual9Tin");
 				OnPropertyChanged ("Individual9Months");
@@ -603,11 +603,11 @@ namespace QuaveNix.Data {
 		}
 
 		public string Individual9Months {
-			get { return cfq; }
+			get { return individual9Months; }
 			set {
-				if (string.Equals (cfq, value))
+				if (string.Equals (individual9Months, value))
 					return;
-				cfq = value;
+				individual9Months = value;
 				OnPropertyChanged ("Individual9Name");
 				OnPropertyChanged ("Individual9Tin");
 				OnPropertyChanged ("Individual9Dob");
@@ -634,11 +634,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix (ShortDescription = "Box 32a: Name")]
 		public string Individual10Name {
-			get { return cfr; }
+			get { return individual10Name; }
 			set {
-				if (string.Equals (cfr, value))
+				if (string.Equals (individual10Name, value))
 					return;
-				cfr = value;
+				individual10Name = value;
 				OnPropertyChanged ("Individual10Tin");
 				OnPropertyChanged ("Individual10Dob");
 				OnPropertyChanged ("Individual10Months");
@@ -661,11 +661,11 @@ namespace QuaveNix.Data {
 
 		[QuaveNix (ShortDescription = "Box 32b: SSN or other TIN")]
 		public string Individual10Tin {
-			get { return cfs; }
+			get { return individual10Tin; }
 			set {
-				if (string.Equals (cfs, value))
+				if (string.Equals (individual10Tin, value))
 					return;
-				cfs = value;
+				individual10Tin = value;
 				OnPropertyChanged ("Individual10Name");
 				OnPropertyChanged ("Individual10Dob");
 				OnPropertyChanged ("Individual10Months");
@@ -692,11 +692,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix (ShortDescription = "Box 32c: DOB (MM/DD/YYYY)")]
 		public DateTime? Individual10Dob {
-			get { return cft; }
+			get { return individual10Dob; }
 			set {
-				if (Nullable.Equals (cft, value))
+				if (Nullable.Equals (individual10Dob, value))
 					return;
-				cft = value;
+				individual10Dob = value;
 				OnPropertyChanged ("Individual10Name");
 				OnPropertyChanged ("Individual10Tin");
 				OnPropertyChanged ("Individual10Months");

@@ -10,16 +10,16 @@ namespace QuaveNix.Data {
 		/// refresh when the other fields are edited.
 		/// </summary>
 		public string Individual10Months {
-			get { return cfu; }
+			get { return individual10Months; }
 			set {
 				// Ordinal comparison counts a change of letter case as a real edit. It also counts
 				// null and the empty string as different values, so clearing a field from null to
 				// empty still stores the value and raises every event below. Equal values return
 				// here before any event fires, so a handler that writes the same value back cannot
 				// start a loop of notifications.
-				if (string.Equals(cfu, value, StringComparison.Ordinal))
+				if (string.Equals(individual10Months, value, StringComparison.Ordinal))
 					return;
-				cfu = value;
+				individual10Months = value;
 				OnPropertyChanged(nameof(Individual10Name));
 				OnPropertyChanged(nameof(Individual10Tin));
 				OnPropertyChanged(nameof(Individual10Dob));
@@ -47,14 +47,14 @@ namespace QuaveNix.Data {
 		[QuaveNix(ShortDescription = "Box 33a: Name")]
 		public string Individual11Name {
 			// The backing fields run in sequence, one per property, in the order Name, Tin, Dob,
-			// Months. For individual 11 these are cfv, cfw, cfx and cfy, and individual 12
-			// continues with cfz. A setter that writes a neighbouring field would update another
+			// Months. For individual 11 these are individual11Name, individual11Tin, individual11Dob and individual11Months, and individual 12
+			// continues with individual12Name. A setter that writes a neighbouring field would update another
 			// property or another individual without any matching event.
-			get { return cfv; }
+			get { return individual11Name; }
 			set {
-				if (string.Equals(cfv, value, StringComparison.Ordinal))
+				if (string.Equals(individual11Name, value, StringComparison.Ordinal))
 					return;
-				cfv = value;
+				individual11Name = value;
 				// The Name setter leaves Name out of the sibling list and raises it last, so the
 				// same property is never raised twice per edit.
 				OnPropertyChanged(nameof(Individual11Tin));
@@ -82,11 +82,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix(ShortDescription = "Box 33b: SSN or other TIN")]
 		public string Individual11Tin {
-			get { return cfw; }
+			get { return individual11Tin; }
 			set {
-				if (string.Equals(cfw, value, StringComparison.Ordinal))
+				if (string.Equals(individual11Tin, value, StringComparison.Ordinal))
 					return;
-				cfw = value;
+				individual11Tin = value;
 				OnPropertyChanged(nameof(Individual11Name));
 				OnPropertyChanged(nameof(Individual11Dob));
 				OnPropertyChanged(nameof(Individual11Months));
@@ -112,14 +112,14 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix(ShortDescription = "Box 33c: DOB (MM/DD/YYYY)")]
 		public DateTime? Individual11Dob {
-			get { return cfx; }
+			get { return individual11Dob; }
 			set {
 				// Nullable DateTime equality compares only ticks when both sides hold a date. A
 				// new date that differs only in its Kind counts as unchanged and is not stored.
 				// Two nulls are equal, and null against any date is a change.
-				if (cfx == value)
+				if (individual11Dob == value)
 					return;
-				cfx = value;
+				individual11Dob = value;
 				OnPropertyChanged(nameof(Individual11Name));
 				OnPropertyChanged(nameof(Individual11Tin));
 				OnPropertyChanged(nameof(Individual11Months));
@@ -145,11 +145,11 @@ namespace QuaveNix.Data {
 		/// identity fields.
 		/// </summary>
 		public string Individual11Months {
-			get { return cfy; }
+			get { return individual11Months; }
 			set {
-				if (string.Equals(cfy, value, StringComparison.Ordinal))
+				if (string.Equals(individual11Months, value, StringComparison.Ordinal))
 					return;
-				cfy = value;
+				individual11Months = value;
 				OnPropertyChanged(nameof(Individual11Name));
 				OnPropertyChanged(nameof(Individual11Tin));
 				OnPropertyChanged(nameof(Individual11Dob));
@@ -174,11 +174,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix(ShortDescription = "Box 34a: Name")]
 		public string Individual12Name {
-			get { return cfz; }
+			get { return individual12Name; }
 			set {
-				if (string.Equals(cfz, value, StringComparison.Ordinal))
+				if (string.Equals(individual12Name, value, StringComparison.Ordinal))
 					return;
-				cfz = value;
+				individual12Name = value;
 				OnPropertyChanged(nameof(Individual12Tin));
 				OnPropertyChanged(nameof(Individual12Dob));
 				OnPropertyChanged(nameof(Individual12Months));
@@ -200,11 +200,11 @@ namespace QuaveNix.Data {
 		}
 		[QuaveNix(ShortDescription = "Box 34b: SSN or other TIN")]
 		public string Individual12Tin {
-			get { return cga; }
+			get { return individual12Tin; }
 			set {
-				if (string.Equals(cga, value, StringComparison.Ordinal))
+				if (string.Equals(individual12Tin, value, StringComparison.Ordinal))
 					return;
-				cga = value;
+				individual12Tin = value;
 				OnPropertyChanged(nameof(Individual12Name));
 				OnPropertyChanged(nameof(Individual12Dob));
 				OnPropertyChanged(nameof(Individual12Months));
@@ -226,13 +226,13 @@ namespace QuaveNix.Data {
 		}
 		[QuaveNix(ShortDescription = "Box 34c: DOB (MM/DD/YYYY)")]
 		public DateTime? Individual12Dob {
-			get { return cgb; }
+			get { return individual12Dob; }
 			set {
 				// The equality check on the nullable date follows the same rules as for individual
 				// 11. Ticks decide the result, and null differs from any date.
-				if (cgb == value)
+				if (individual12Dob == value)
 					return;
-				cgb = value;
+				individual12Dob = value;
 				OnPropertyChanged(nameof(Individual12Name));
 				OnPropertyChanged(nameof(Individual12Tin));
 				OnPropertyChanged(nameof(Individual12Months));
@@ -257,11 +257,11 @@ namespace QuaveNix.Data {
 		/// with Months itself.
 		/// </summary>
 		public string Individual12Months {
-			get { return cgc; }
+			get { return individual12Months; }
 			set {
-				if (string.Equals(cgc, value, StringComparison.Ordinal))
+				if (string.Equals(individual12Months, value, StringComparison.Ordinal))
 					return;
-				cgc = value;
+				individual12Months = value;
 				OnPropertyChanged(nameof(Individual12Name));
 				OnPropertyChanged(nameof(Individual12Tin));
 				OnPropertyChanged(nameof(Individual12Dob));
@@ -286,11 +286,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix(ShortDescription = "Box 35a: Name")]
 		public string Individual13Name {
-			get { return cgd; }
+			get { return individual13Name; }
 			set {
-				if (string.Equals(cgd, value, StringComparison.Ordinal))
+				if (string.Equals(individual13Name, value, StringComparison.Ordinal))
 					return;
-				cgd = value;
+				individual13Name = value;
 				OnPropertyChanged(nameof(Individual13Tin));
 				OnPropertyChanged(nameof(Individual13Dob));
 				OnPropertyChanged(nameof(Individual13Months));
@@ -316,11 +316,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix(ShortDescription = "Box 35b: SSN or other TIN")]
 		public string Individual13Tin {
-			get { return cge; }
+			get { return individual13Tin; }
 			set {
-				if (string.Equals(cge, value, StringComparison.Ordinal))
+				if (string.Equals(individual13Tin, value, StringComparison.Ordinal))
 					return;
-				cge = value;
+				individual13Tin = value;
 				OnPropertyChanged(nameof(Individual13Name));
 				OnPropertyChanged(nameof(Individual13Dob));
 				OnPropertyChanged(nameof(Individual13Months));
@@ -342,11 +342,11 @@ namespace QuaveNix.Data {
 		}
 		[QuaveNix(ShortDescription = "Box 35c: DOB (MM/DD/YYYY)")]
 		public DateTime? Individual13Dob {
-			get { return cgf; }
+			get { return individual13Dob; }
 			set {
-				if (cgf == value)
+				if (individual13Dob == value)
 					return;
-				cgf = value;
+				individual13Dob = value;
 				OnPropertyChanged(nameof(Individual13Name));
 				OnPropertyChanged(nameof(Individual13Tin));
 				OnPropertyChanged(nameof(Individual13Months));
@@ -371,11 +371,11 @@ namespace QuaveNix.Data {
 		/// null and empty, raises all seventeen events.
 		/// </summary>
 		public string Individual13Months {
-			get { return cgg; }
+			get { return individual13Months; }
 			set {
-				if (string.Equals(cgg, value, StringComparison.Ordinal))
+				if (string.Equals(individual13Months, value, StringComparison.Ordinal))
 					return;
-				cgg = value;
+				individual13Months = value;
 				OnPropertyChanged(nameof(Individual13Name));
 				OnPropertyChanged(nameof(Individual13Tin));
 				OnPropertyChanged(nameof(Individual13Dob));
@@ -400,11 +400,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix(ShortDescription = "Box 36a: Name")]
 		public string Individual14Name {
-			get { return cgh; }
+			get { return individual14Name; }
 			set {
-				if (string.Equals(cgh, value, StringComparison.Ordinal))
+				if (string.Equals(individual14Name, value, StringComparison.Ordinal))
 					return;
-				cgh = value;
+				individual14Name = value;
 				OnPropertyChanged(nameof(Individual14Tin));
 				OnPropertyChanged(nameof(Individual14Dob));
 				OnPropertyChanged(nameof(Individual14Months));
@@ -426,11 +426,11 @@ namespace QuaveNix.Data {
 		}
 		[QuaveNix(ShortDescription = "Box 36b: SSN or other TIN")]
 		public string Individual14Tin {
-			get { return cgi; }
+			get { return individual14Tin; }
 			set {
-				if (string.Equals(cgi, value, StringComparison.Ordinal))
+				if (string.Equals(individual14Tin, value, StringComparison.Ordinal))
 					return;
-				cgi = value;
+				individual14Tin = value;
 				OnPropertyChanged(nameof(Individual14Name));
 				OnPropertyChanged(nameof(Individual14Dob));
 				OnPropertyChanged(nameof(Individual14Months));
@@ -452,12 +452,12 @@ namespace QuaveNix.Data {
 		}
 		[QuaveNix(ShortDescription = "Box 36c: DOB (MM/DD/YYYY)")]
 		public DateTime? Individual14Dob {
-			get { return cgj; }
+			get { return individual14Dob; }
 			set {
 				// The same-value guard also stops a repeated null from raising events.
-				if (cgj == value)
+				if (individual14Dob == value)
 					return;
-				cgj = value;
+				individual14Dob = value;
 				OnPropertyChanged(nameof(Individual14Name));
 				OnPropertyChanged(nameof(Individual14Tin));
 				OnPropertyChanged(nameof(Individual14Months));
@@ -478,11 +478,11 @@ namespace QuaveNix.Data {
 			}
 		}
 		public string Individual14Months {
-			get { return cgk; }
+			get { return individual14Months; }
 			set {
-				if (string.Equals(cgk, value, StringComparison.Ordinal))
+				if (string.Equals(individual14Months, value, StringComparison.Ordinal))
 					return;
-				cgk = value;
+				individual14Months = value;
 				OnPropertyChanged(nameof(Individual14Name));
 				OnPropertyChanged(nameof(Individual14Tin));
 				OnPropertyChanged(nameof(Individual14Dob));
@@ -507,11 +507,11 @@ namespace QuaveNix.Data {
 		/// </summary>
 		[QuaveNix(ShortDescription = "Box 37a: Name")]
 		public string Individual15Name {
-			get { return cgl; }
+			get { return individual15Name; }
 			set {
-				if (string.Equals(cgl, value, StringComparison.Ordinal))
+				if (string.Equals(individual15Name, value, StringComparison.Ordinal))
 					return;
-				cgl = value;
+				individual15Name = value;
 				OnPropertyChanged(nameof(Individual15Tin));
 				OnPropertyChanged(nameof(Individual15Dob));
 				OnPropertyChanged(nameof(Individual15Months));
@@ -533,11 +533,11 @@ namespace QuaveNix.Data {
 		}
 		[QuaveNix(ShortDescription = "Box 37b: SSN or other TIN")]
 		public string Individual15Tin {
-			get { return cgm; }
+			get { return individual15Tin; }
 			set {
-				if (string.Equals(cgm, value, StringComparison.Ordinal))
+				if (string.Equals(individual15Tin, value, StringComparison.Ordinal))
 					return;
-				cgm = value;
+				individual15Tin = value;
 				OnPropertyChanged(nameof(Individual15Name));
 				OnPropertyChanged(nameof(Individual15Dob));
 				OnPropertyChanged(nameof(Individual15Months));
@@ -559,11 +559,11 @@ namespace QuaveNix.Data {
 		}
 		[QuaveNix(ShortDescription = "Box 37c: DOB (MM/DD/YYYY)")]
 		public DateTime? Individual15Dob {
-			get { return cgn; }
+			get { return individual15Dob; }
 			set {
-				if (cgn == value)
+				if (individual15Dob == value)
 					return;
-				cgn = value;
+				individual15Dob = value;
 				OnPropertyChanged(nameof(Individual15Name));
 				OnPropertyChanged(nameof(Individual15Tin));
 				OnPropertyChanged(nameof(Individual15Months));
@@ -584,15 +584,15 @@ namespace QuaveNix.Data {
 			}
 		}
 		/// <summary>
-		/// Months of individual 15 sits in cgo, the last field of that individual's group.
-		/// Individual 16 starts again at cgp.
+		/// Months of individual 15 sits in individual15Months, the last field of that individual's group.
+		/// Individual 16 starts again at individual16Name.
 		/// </summary>
 		public string Individual15Months {
-			get { return cgo; }
+			get { return individual15Months; }
 			set {
-				if (string.Equals(cgo, value, StringComparison.Ordinal))
+				if (string.Equals(individual15Months, value, StringComparison.Ordinal))
 					return;
-				cgo = value;
+				individual15Months = value;
 				OnPropertyChanged(nameof(Individual15Name));
 				OnPropertyChanged(nameof(Individual15Tin));
 				OnPropertyChanged(nameof(Individual15Dob));
@@ -613,16 +613,16 @@ namespace QuaveNix.Data {
 			}
 		}
 		/// <summary>
-		/// Individual 16 maps to Box 38, which is 16 + 22. Its Name, Tin and Dob use cgp, cgq and
-		/// cgr.
+		/// Individual 16 maps to Box 38, which is 16 + 22. Its Name, Tin and Dob use individual16Name, individual16Tin and
+		/// individual16Dob.
 		/// </summary>
 		[QuaveNix(ShortDescription = "Box 38a: Name")]
 		public string Individual16Name {
-			get { return cgp; }
+			get { return individual16Name; }
 			set {
-				if (string.Equals(cgp, value, StringComparison.Ordinal))
+				if (string.Equals(individual16Name, value, StringComparison.Ordinal))
 					return;
-				cgp = value;
+				individual16Name = value;
 				OnPropertyChanged(nameof(Individual16Tin));
 				OnPropertyChanged(nameof(Individual16Dob));
 				OnPropertyChanged(nameof(Individual16Months));
@@ -644,11 +644,11 @@ namespace QuaveNix.Data {
 		}
 		[QuaveNix(ShortDescription = "Box 38b: SSN or other TIN")]
 		public string Individual16Tin {
-			get { return cgq; }
+			get { return individual16Tin; }
 			set {
-				if (string.Equals(cgq, value, StringComparison.Ordinal))
+				if (string.Equals(individual16Tin, value, StringComparison.Ordinal))
 					return;
-				cgq = value;
+				individual16Tin = value;
 				OnPropertyChanged(nameof(Individual16Name));
 				OnPropertyChanged(nameof(Individual16Dob));
 				OnPropertyChanged(nameof(Individual16Months));
@@ -672,11 +672,11 @@ namespace QuaveNix.Data {
 		public DateTime? Individual16Dob {
 			// The date guard matches the other individuals. Ticks alone decide equality, so a
 			// value that differs only in Kind is neither stored nor announced.
-			get { return cgr; }
+			get { return individual16Dob; }
 			set {
-				if (cgr == value)
+				if (individual16Dob == value)
 					return;
-				cgr = value;
+				individual16Dob = value;
 				OnPropertyChanged(nameof(Individual16Name));
 				OnPropertyChanged(nameof(Individual16Tin));
 				OnPropertyChanged(nameof(Individual16Months));

@@ -19,13 +19,13 @@ namespace QuaveNix.Data
         /// </summary>
         public string Individual16Months
         {
-            get { return cgs; }
+            get { return individual16Months; }
             set
             {
                 // Ordinal comparison makes the guard an exact match, so an identical value raises
                 // no notices.
-                if (string.Equals(cgs, value, StringComparison.Ordinal)) return;
-                cgs = value;
+                if (string.Equals(individual16Months, value, StringComparison.Ordinal)) return;
+                individual16Months = value;
                 OnPropertyChanged(nameof(Individual16Name));
                 OnPropertyChanged(nameof(Individual16Tin));
                 OnPropertyChanged(nameof(Individual16Dob));
@@ -52,13 +52,13 @@ namespace QuaveNix.Data
         [QuaveNix(ShortDescription = "Box 39a: Name")]
         public string Individual17Name
         {
-            get { return cgt; }
+            get { return individual17Name; }
             set
             {
                 // Returns early on an unchanged value, so reassigning the same name does not
                 // cascade seventeen notices.
-                if (string.Equals(cgt, value, StringComparison.Ordinal)) return;
-                cgt = value;
+                if (string.Equals(individual17Name, value, StringComparison.Ordinal)) return;
+                individual17Name = value;
                 OnPropertyChanged(nameof(Individual17Tin));
                 OnPropertyChanged(nameof(Individual17Dob));
                 OnPropertyChanged(nameof(Individual17Months));
@@ -81,11 +81,11 @@ namespace QuaveNix.Data
         [QuaveNix(ShortDescription = "Box 39b: SSN or other TIN")]
         public string Individual17Tin
         {
-            get { return cgu; }
+            get { return individual17Tin; }
             set
             {
-                if (string.Equals(cgu, value, StringComparison.Ordinal)) return;
-                cgu = value;
+                if (string.Equals(individual17Tin, value, StringComparison.Ordinal)) return;
+                individual17Tin = value;
                 OnPropertyChanged(nameof(Individual17Name));
                 OnPropertyChanged(nameof(Individual17Dob));
                 OnPropertyChanged(nameof(Individual17Months));
@@ -112,13 +112,13 @@ namespace QuaveNix.Data
         [QuaveNix(ShortDescription = "Box 39c: DOB (MM/DD/YYYY)")]
         public DateTime? Individual17Dob
         {
-            get { return cgv; }
+            get { return individual17Dob; }
             set
             {
                 // Nullable equality compares the values, so assigning the same date again raises
                 // nothing.
-                if (cgv == value) return;
-                cgv = value;
+                if (individual17Dob == value) return;
+                individual17Dob = value;
                 OnPropertyChanged(nameof(Individual17Name));
                 OnPropertyChanged(nameof(Individual17Tin));
                 OnPropertyChanged(nameof(Individual17Months));
@@ -144,11 +144,11 @@ namespace QuaveNix.Data
         /// </summary>
         public string Individual17Months
         {
-            get { return cgw; }
+            get { return individual17Months; }
             set
             {
-                if (string.Equals(cgw, value, StringComparison.Ordinal)) return;
-                cgw = value;
+                if (string.Equals(individual17Months, value, StringComparison.Ordinal)) return;
+                individual17Months = value;
                 OnPropertyChanged(nameof(Individual17Name));
                 OnPropertyChanged(nameof(Individual17Tin));
                 OnPropertyChanged(nameof(Individual17Dob));
@@ -171,11 +171,11 @@ namespace QuaveNix.Data
         [QuaveNix(ShortDescription = "Box 40a: Name")]
         public string Individual18Name
         {
-            get { return cgx; }
+            get { return individual18Name; }
             set
             {
-                if (string.Equals(cgx, value, StringComparison.Ordinal)) return;
-                cgx = value;
+                if (string.Equals(individual18Name, value, StringComparison.Ordinal)) return;
+                individual18Name = value;
                 OnPropertyChanged(nameof(Individual18Tin));
                 OnPropertyChanged(nameof(Individual18Dob));
                 OnPropertyChanged(nameof(Individual18Months));
@@ -198,11 +198,11 @@ namespace QuaveNix.Data
         [QuaveNix(ShortDescription = "Box 40b: SSN or other TIN")]
         public string Individual18Tin
         {
-            get { return cgy; }
+            get { return individual18Tin; }
             set
             {
-                if (string.Equals(cgy, value, StringComparison.Ordinal)) return;
-                cgy = value;
+                if (string.Equals(individual18Tin, value, StringComparison.Ordinal)) return;
+                individual18Tin = value;
                 OnPropertyChanged(nameof(Individual18Name));
                 OnPropertyChanged(nameof(Individual18Dob));
                 OnPropertyChanged(nameof(Individual18Months));
@@ -225,11 +225,11 @@ namespace QuaveNix.Data
         [QuaveNix(ShortDescription = "Box 40c: DOB (MM/DD/YYYY)")]
         public DateTime? Individual18Dob
         {
-            get { return cgz; }
+            get { return individual18Dob; }
             set
             {
-                if (cgz == value) return;
-                cgz = value;
+                if (individual18Dob == value) return;
+                individual18Dob = value;
                 OnPropertyChanged(nameof(Individual18Name));
                 OnPropertyChanged(nameof(Individual18Tin));
                 OnPropertyChanged(nameof(Individual18Months));
@@ -255,11 +255,11 @@ namespace QuaveNix.Data
         /// </summary>
         public string Individual18Months
         {
-            get { return cha; }
+            get { return individual18Months; }
             set
             {
-                if (string.Equals(cha, value, StringComparison.Ordinal)) return;
-                cha = value;
+                if (string.Equals(individual18Months, value, StringComparison.Ordinal)) return;
+                individual18Months = value;
                 OnPropertyChanged(nameof(Individual18Name));
                 OnPropertyChanged(nameof(Individual18Tin));
                 OnPropertyChanged(nameof(Individual18Dob));

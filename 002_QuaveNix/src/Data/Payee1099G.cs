@@ -226,31 +226,31 @@ namespace QuaveNix.Data
         {
             // Each negative amount yields its own result, so several errors can be reported at
             // once; null values are passed to ValueIsNegative as they are.
-            if (this.ValueIsNegative(UnComp))
+            if (ValueIsNegative(UnComp))
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Unemployment compensation must be a positive amount", new string[] { "UnComp" });
             }
-            if (this.ValueIsNegative(StRef))
+            if (ValueIsNegative(StRef))
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("State/local income tax refunds... must be a positive amount", new string[] { "StRef" });
             }
-            if (this.ValueIsNegative(FedTax))
+            if (ValueIsNegative(FedTax))
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Federal income tax withheld must be a positive amount", new string[] { "FedTax" });
             }
-            if (this.ValueIsNegative(Grants))
+            if (ValueIsNegative(Grants))
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Taxable grants must be a positive amount", new string[] { "Grants" });
             }
-            if (this.ValueIsNegative(AgPmts))
+            if (ValueIsNegative(AgPmts))
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Ag Payments must be a positive amount", new string[] { "AgPmts" });
             }
-            if (this.ValueIsNegative(Gain))
+            if (ValueIsNegative(Gain))
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("Market Gain must be a positive amount", new string[] { "Gain" });
             }
-            if (this.ValueIsNegative(StTax1))
+            if (ValueIsNegative(StTax1))
             {
                 yield return new System.ComponentModel.DataAnnotations.ValidationResult("State Tax must be a positive amount", new string[] { "StTax1" });
             }

@@ -18,6 +18,18 @@ namespace QuaveNix.Data {
         public const string TableName = "3922s";
         //1096 File Type
         public const string FileType = "3922";
+
+        /// <summary>
+        /// The property names the field lookups and amounts use.
+        /// </summary>
+        private static class _
+        {
+            public const string FMVExercised = nameof(Payee3922.FMVExercised);
+            public const string FMVGranted = nameof(Payee3922.FMVGranted);
+            public const string PriceExercised = nameof(Payee3922.PriceExercised);
+            public const string PriceGrantedDate = nameof(Payee3922.PriceGrantedDate);
+            public const string Shares = nameof(Payee3922.Shares);
+        }
         //List of known fields for the table and their configuration
         protected static Fields fields;
         #endregion

@@ -226,7 +226,7 @@ namespace QuaveNix.Data
             // which boxes are counted. Decimal.Add here takes many nullable values, which the
             // built-in Decimal.Add does not, so it resolves to an extension not shown here. The
             // first tuple item is always 0 and the flag always false for this form.
-            return new Tuple<decimal?, decimal?, bool>(0m, Decimal.Add(s[0], s[1], s[2], s[3], s[4], s[7], s[8], s[9], s[10], s[11], s[12]), false); 
+            return new Tuple<decimal?, decimal?, bool>(0m, QuaveNix.Decimal.Add(s[0], s[1], s[2], s[3], s[4], s[7], s[8], s[9], s[10], s[11], s[12]), false); 
         }
 
 		public Payee5498 CreateSecondCorrection()

@@ -18,6 +18,15 @@ namespace QuaveNix.Data {
         public const string TableName = "5498ESAs";
         //1096 File Type
         public const string FileType = "5498ESA";
+
+        /// <summary>
+        /// The property names the field lookups and amounts use.
+        /// </summary>
+        private static class _
+        {
+            public const string CoverdellESA = nameof(Payee5498ESA.CoverdellESA);
+            public const string Rollover = nameof(Payee5498ESA.Rollover);
+        }
         //List of known fields for the table and their configuration
         protected static Fields fields;
         #endregion

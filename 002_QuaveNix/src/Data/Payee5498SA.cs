@@ -18,6 +18,18 @@ namespace QuaveNix.Data {
         public const string TableName = "5498SAs";
         //1096 File Type
         public const string FileType = "5498SA";
+
+        /// <summary>
+        /// The property names the field lookups and amounts use.
+        /// </summary>
+        private static class _
+        {
+            public const string EmployeeMSA = nameof(Payee5498SA.EmployeeMSA);
+            public const string FMV = nameof(Payee5498SA.FMV);
+            public const string MSARollover = nameof(Payee5498SA.MSARollover);
+            public const string TotalMSALastYr = nameof(Payee5498SA.TotalMSALastYr);
+            public const string TotalMSAThisYr = nameof(Payee5498SA.TotalMSAThisYr);
+        }
         //List of known fields for the table and their configuration
         protected static Fields fields;
         #endregion

@@ -112,6 +112,8 @@ namespace QuaveNix.Data
         public DbSet<Payee5498SA> Payee5498SAs { get; set; }
         public DbSet<PayeeW2> PayeeW2s { get; set; }
         public DbSet<PayeeW2G> PayeeW2Gs { get; set; }
+        public DbSet<Payee1095B> Payee1095Bs { get; set; }
+        public DbSet<Payee1095C> Payee1095Cs { get; set; }
 
         public DbSet<User> Users { get; set; }
         public DbSet<Transmit> Transmits { get; set; }
@@ -245,6 +247,10 @@ namespace QuaveNix.Data
             {
                 case "1042S":
                     return "1042Ss";
+                case "1095B":
+                    return "1095Bs";
+                case "1095C":
+                    return "1095Cs";
                 case "1097BTC":
                     return "1097BTCs";
                 case "1098":
@@ -527,6 +533,14 @@ namespace QuaveNix.Data
                 {
                     Payee1042Ss.Remove(entry.Entity as Payee1042S);
                 }
+                else if (entry.Entity is Payee1095B)
+                {
+                    Payee1095Bs.Remove(entry.Entity as Payee1095B);
+                }
+                else if (entry.Entity is Payee1095C)
+                {
+                    Payee1095Cs.Remove(entry.Entity as Payee1095C);
+                }
                 else if (entry.Entity is Payee1097BTC)
                 {
                     Payee1097BTCs.Remove(entry.Entity as Payee1097BTC);
@@ -719,7 +733,7 @@ namespace QuaveNix.Data
 
         /// <summary>
         /// True only when the file exists, opens with the password, and its Metadata row keyed
-        /// "Year" holds the text "2020". A missing row makes ExecuteScalar return null, which gives
+        /// "Year" holds the text "2025". A missing row makes ExecuteScalar return null, which gives
         /// false. Any error also gives false.
         /// </summary>
         public static bool CheckIfCurrentYear(string filename)
@@ -740,8 +754,8 @@ namespace QuaveNix.Data
                             command.CommandText = string.Format("SELECT Value FROM Metadata WHERE (Key = '{0}')", "Year");
                             var year = command.ExecuteScalar();
                             // ExecuteScalar returns an object. The comparison is against the
-                            // string "2020", so a numeric column value would never match.
-                            return object.Equals(year, 2020.ToString());
+                            // string "2025", so a numeric column value would never match.
+                            return object.Equals(year, 2025.ToString());
                         }
                     }
                 }
@@ -868,8 +882,8 @@ namespace QuaveNix.Data
             transmit.BusinessPhone = transmit.Phone;
             transmit.BusinessEmail = transmit.TransmitterEmail;
             transmit.BusinessContact = transmit.TransmitterContact;
-            // Formats the year to four digits. For example, 2020 gives "2020".
-            transmit.YearToFile = string.Format("{0:0000}", 2020);
+            // Formats the year to four digits. For example, 2025 gives "2025".
+            transmit.YearToFile = string.Format("{0:0000}", 2025);
             context.Transmits.Add(transmit);
 
             context.SaveChanges();
@@ -2539,7 +2553,6 @@ namespace QuaveNix.Data
                     payee.Med = GetRandomAmount();
                     payee.NQDC = GetRandomAmount();
                     payee.Sec409ADeferral = GetRandomAmount();
-                    payee.GPara = GetRandomAmount();
                     payee.PmtAttorney = GetRandomAmount();
                     payee.SubPmt = GetRandomAmount();
                     if (random.Next(10) >= 5)
