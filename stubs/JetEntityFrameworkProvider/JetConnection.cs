@@ -68,7 +68,8 @@ namespace JetEntityFrameworkProvider
         {
             DataSource = DataSource,
             FailIfMissing = true,
-            ForeignKeys = true,
+            ForeignKeys = true,                    // Jet enforces relationships
+            JournalMode = SQLiteJournalModeEnum.Wal, // a save on one connection while another still reads, as Jet allows
             Pooling = false,
         }.ConnectionString;
 

@@ -456,7 +456,10 @@ namespace JetEntityFrameworkProvider
             // DELETE * FROM -> DELETE FROM
             var s = tokens.Where(t => t.Kind != Kind.Space).ToList();
             if (s.Count > 2 && s[0].Is("DELETE") && s[1].IsSymbol('*'))
-                tokens.Remove(s[1]);
+            {
+                int star = tokens.IndexOf(s[1]);
+                tokens.RemoveRange(star, star + 1 < tokens.Count && tokens[star + 1].Kind == Kind.Space ? 2 : 1);
+            }
 
             // SELECT [DISTINCT] TOP n [PERCENT] -> ... LIMIT n, one SELECT at a time.
             while (true)
@@ -504,7 +507,7 @@ namespace JetEntityFrameworkProvider
                     throw new JetException("SELECT TOP n PERCENT needs a FROM clause and a whole number in this provider.");
                 limit = $"(SELECT (count(*) * {count} + 99) / 100 FROM (SELECT 1 {Span(from, orderBy >= 0 ? orderBy : end)}))";
             }
-            return Render(tokens.Take(At(top))) + Span(afterTop, end) + " LIMIT " + limit + " " + Render(tokens.Skip(At(end)));
+            return (Render(tokens.Take(At(top))) + Span(afterTop, end) + " LIMIT " + limit + " " + Render(tokens.Skip(At(end)))).TrimEnd();
         }
     }
 }
