@@ -4,8 +4,6 @@ using System.Net.Http;
 using Newtonsoft.Json;
 using System.Windows.Controls;
 using System.Diagnostics;
-using System.Runtime.InteropServices;
-using System.Windows.Interop;
 using System.Windows.Documents;
 
 namespace QuaveNix
@@ -16,14 +14,6 @@ namespace QuaveNix
     public partial class UpgradeWindow
     {
         #region Members
-
-        private const int GWL_STYLE = -16;
-        private const int WS_SYSMENU = 0x80000;
-        [DllImport("user32.dll", SetLastError = true)]
-        private static extern int GetWindowLong(IntPtr hWnd, int nIndex);
-
-        [DllImport("user32.dll")]
-        private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
 
         public int NumberOfPayees { get; }
         /// <summary>
@@ -64,8 +54,7 @@ namespace QuaveNix
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            IntPtr hwnd = new WindowInteropHelper(this).Handle;
-            SetWindowLong(hwnd, GWL_STYLE, GetWindowLong(hwnd, GWL_STYLE) & ~WS_SYSMENU);
+            WpfWindowHelper.HideSysMenu(this);
         }
 
         #endregion

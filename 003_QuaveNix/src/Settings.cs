@@ -48,5 +48,10 @@ namespace QuaveNix
         /// </summary>
         public static string PrivateLabelName { get; set; }
         public static string PrivateLabelEMail { get; set; }
+
+        /// <summary>
+        /// Base address of the helpdesk service that takes the support tickets.
+        /// </summary>
+        public static string SupportServiceAddress { get; set; } = "https://helpdesk.example/api/v2/";
     }
 }

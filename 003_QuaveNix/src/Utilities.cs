@@ -1822,5 +1822,54 @@ namespace QuaveNix
          "ESQ",
          "LTD",
       };
+
+      /// <summary>
+      /// Trial is the evaluation (not activated); Light and Unlimited are the editions sold.
+      /// </summary>
+      public enum Editions
+      {
+         Trial,
+         Light,
+         Unlimited,
+      }
+
+      private static Editions? currentEdition;
+
+      /// <summary>
+      /// The edition found by the last GetEdition; found on first use.
+      /// </summary>
+      public static Editions CurrentEdition => currentEdition ?? GetEdition();
+
+      /// <summary>
+      /// Not activated, or a trial licence, is Trial. An activated copy is Light until a licence
+      /// is registered in the License window, which makes it Unlimited.
+      /// </summary>
+      public static Editions GetEdition()
+      {
+         var license = Licensing.LicenseManager.CurrentLicense;
+         if (!Settings.IsActivated || license?.IsTrial == true)
+         {
+            currentEdition = Editions.Trial;
+         }
+         else
+         {
+            currentEdition = license == null ? Editions.Light : Editions.Unlimited;
+         }
+         return currentEdition.Value;
+      }
+
+      /// <summary>
+      /// Finds the edition again (the licence may have been registered since the program started)
+      /// and greets a user whose edition went up.
+      /// </summary>
+      public static async System.Threading.Tasks.Task CheckEditionAsync(Window owner)
+      {
+         var previousEdition = CurrentEdition;
+         var edition = await System.Threading.Tasks.Task.Run(() => GetEdition());
+         if (edition > previousEdition)
+         {
+            MessageBox.Show(owner, $"Thank you for upgrading to QUAVENIX {edition} Edition.");
+         }
+      }
    }
 }

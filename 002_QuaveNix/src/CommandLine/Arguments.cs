@@ -43,6 +43,11 @@ namespace QuaveNix.CommandLine
                 Settings.DatabaseName = System.IO.Path.ChangeExtension(Database, "mdb");
                 Settings.AutoCreateDatabase = true;
             }
+            if (PrivateLabel != null)
+            {
+                Settings.PrivateLabelName = PrivateLabel.Name;
+                Settings.PrivateLabelEMail = PrivateLabel.EMail;
+            }
             return 0;
         }
     }

@@ -1,3 +1,5 @@
+using System.Windows;
+
 namespace QuaveNix.CommandLine
 {
     public class ImportPayersVerb
@@ -14,10 +16,18 @@ namespace QuaveNix.CommandLine
         }
 
         /// <summary>
-        /// Accepts the options but performs no import and always returns 0.
+        /// Imports the payers of the batch without their payees.
         /// </summary>
         public int Execute()
         {
+            if (System.IO.File.Exists(Source))
+            {
+                // Needs a running WPF Application with a main window to act as owner, as the
+                // Import verb does.
+                var importer = new Import.ImportBatch() { Owner = Application.Current.MainWindow, ImportPayersOnly = true };
+                importer.Import(Source);
+            }
+
             return 0;
         }
     }

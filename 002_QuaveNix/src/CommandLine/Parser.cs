@@ -65,7 +65,7 @@ namespace QuaveNix.CommandLine
             // Padding is the longest name plus 5; verbs get plus 7 to make up for having no "--"
             // prefix, so both columns line up.
             Console.WriteLine(Environment.NewLine + "  --" + "help".PadRight(longestStringLength + 5) + "Display this help screen");
-            foreach (var optionItem in optionItems)
+            foreach (var optionItem in optionItems.Where(o => !o.Attribute.Hidden))
             {
                 Console.WriteLine(Environment.NewLine + "  --" + optionItem.Attribute.Name.PadRight(longestStringLength + 5) + optionItem.Attribute.HelpText);
             }
