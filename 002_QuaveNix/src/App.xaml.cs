@@ -68,8 +68,15 @@ namespace QuaveNix
                 return;
             }
 
-            // the Import verbs use the main window as owner
+            // the Import verbs use the main window as owner; a silent run keeps it hidden
             MainWindow = payersWindow;
+            if (!Globals.Silent)
+            {
+                ShutdownMode = ShutdownMode.OnMainWindowClose;
+                payersWindow.Show();
+                splashWindow.Close();
+            }
+
             int exitCode = arguments.RepairDatabase?.Execute() ?? 0;
             exitCode = arguments.Import?.Execute() ?? exitCode;
             exitCode = arguments.ImportPayers?.Execute() ?? exitCode;
@@ -79,12 +86,7 @@ namespace QuaveNix
             if (Globals.Silent)
             {
                 Shutdown(exitCode);
-                return;
             }
-
-            ShutdownMode = ShutdownMode.OnMainWindowClose;
-            payersWindow.Show();
-            splashWindow.Close();
         }
 
         private void App_DispatcherUnhandledException(object sender, DispatcherUnhandledExceptionEventArgs e)
