@@ -5,21 +5,21 @@ using System.Windows.Data;
 namespace QuaveNix
 {
     /// <summary>
-    /// Maps a stored "Yes"/"No" string to a bool binding and back.
+    /// Maps a stored "Y"/"N" string to a bool binding and back.
     /// </summary>
     public class BatchPrintToBooleanConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Case is ignored; null or any text other than "Yes" gives false.
-            if (String.Equals((String)value, "Yes", StringComparison.CurrentCultureIgnoreCase)) return true;
+            // Case is ignored; null or any text other than "Y" gives false.
+            if (String.Equals((String)value, "Y", StringComparison.CurrentCultureIgnoreCase)) return true;
             else return false;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if ((Boolean)value) return "Yes";
-            else return "No";
+            if ((bool)value) return "Y";
+            else return "N";
         }
     }
 }

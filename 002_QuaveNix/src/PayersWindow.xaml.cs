@@ -13,6 +13,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using QuaveNix.Data;
 using AutoUpdaterDotNET;
+using AsyncAwaitBestPractices;
 using System.Diagnostics;
 using System.Data;
 using System.Net.Http;
@@ -184,7 +185,7 @@ namespace QuaveNix
         }
         public void CheckForEFileUpdates()
         {
-            new EFileActivityWindow() { Owner = this }.ShowDialog(isSilent: true);
+            new EFileActivityWindow() { Owner = this }.ShowDialog(refresh: true);
         }
 
         #region ComboBoxPayerState // typing 'ca' quickly before returning to the GUI should select "CA"
@@ -917,7 +918,7 @@ namespace QuaveNix
         private void importPayersCSVRibbomMenuItem_Click(object sender, RoutedEventArgs e)
         {
             CSVMappingWindow csvMappingWindow = new CSVMappingWindow();
-            if (csvMappingWindow.ShowDialog(owner: this, fromTableType: typeof(Payer)) == true)
+            if (csvMappingWindow.ShowDialog(owner: this, type: typeof(Payer)) == true)
             {
                 ImportBase importBase = ImportFactory.Create(csvMappingWindow.DC1, ref csvMappingWindow.SourceFilename);
                 importBase.Owner = this;
@@ -1331,7 +1332,7 @@ namespace QuaveNix
                         // we just pass in the report and its parameter
                         ReportWindow window = new ReportWindow();
                         window.Owner = this;
-                        window.Run(validationWarnings, subtitle: "Warnings");
+                        window.Run(validationWarnings, title: "Warnings");
                         window.ShowDialog();
                         window.reportViewer.Dispose();
                     }

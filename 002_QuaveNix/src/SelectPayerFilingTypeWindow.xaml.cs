@@ -1,5 +1,5 @@
 using System.Windows;
-using QuaveNix.Data.Payer;
+using static QuaveNix.Data.Payer;
 
 namespace QuaveNix
 {

@@ -14,7 +14,7 @@ using WinForms = System.Windows.Forms;
 
 namespace QuaveNix
 {
-   public class Utilities
+   public static class Utilities
    {
       public static readonly int[] Version = new[]
         {
@@ -1822,5 +1822,24 @@ namespace QuaveNix
          "ESQ",
          "LTD",
       };
+
+      /// <summary>
+      /// Puts the columns every payee list shares (account, name, TIN) in front of the columns the
+      /// form has added, in place of the columns the grid would make by itself.
+      /// </summary>
+      public static void LoadColumns(this System.Windows.Controls.DataGrid dataGrid)
+      {
+         dataGrid.AutoGenerateColumns = false;
+
+         string[,] columns = { { "Account", "Account" }, { "Name", "Name" }, { "TIN", "Tin" } };
+         for (int i = 0; i < columns.GetLength(0); i++)
+         {
+            dataGrid.Columns.Insert(i, new System.Windows.Controls.DataGridTextColumn()
+            {
+               Header = columns[i, 0],
+               Binding = new System.Windows.Data.Binding(columns[i, 1]) { Mode = System.Windows.Data.BindingMode.OneWay },
+            });
+         }
+      }
    }
 }

@@ -1,5 +1,4 @@
 using QuaveNix.Payees;
-using QuaveNix.Reports;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,6 +1,5 @@
 using QuaveNix.Data;
 using QuaveNix.Printing;
-using Microsoft.Reporting.WinForms;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -16,10 +15,6 @@ namespace QuaveNix.Payees
 
         public Payee1099INTsWindow(int payerRecordNumber) : base(payerRecordNumber)
         {
-            // Subscribes before the pickers are wired, so context changes raised from this point
-            // on reach Context_OnChange.
-            context.OnChange += Context_OnChange;
-
             this.payeeState1ComboBox.ItemsSource = statesList;
             this.payeeState1ComboBox.Loaded += PayeeStateComboBox_Loaded;
             this.payeeState2ComboBox.ItemsSource = statesList;

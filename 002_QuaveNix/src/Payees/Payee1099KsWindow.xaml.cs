@@ -1,6 +1,5 @@
 using QuaveNix.Data;
 using QuaveNix.Printing;
-using Microsoft.Reporting.WinForms;
 using System.Windows;
 using System.Windows.Controls;
 

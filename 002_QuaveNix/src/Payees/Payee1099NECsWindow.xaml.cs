@@ -1,6 +1,5 @@
 using QuaveNix.Data;
 using QuaveNix.Printing;
-using Microsoft.Reporting.WinForms;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;

@@ -968,5 +968,18 @@ namespace QuaveNix.Data {
                 return result;
             }
         }
+
+        private string tinStatus;
+
+        /// <summary>
+        /// The answer of the last TIN match of this TIN, or "Excluded" when it is kept out of TIN
+        /// matching; null while it has not been matched.
+        /// </summary>
+        [MaxLength(100)]
+        public string TinStatus
+        {
+            get { return tinStatus; }
+            set { if (string.Equals(tinStatus, value)) return; tinStatus = value; OnPropertyChanged("TinStatus"); }
+        }
     }
 }

@@ -72,7 +72,7 @@ namespace QuaveNix.Data
         private string _KindCheckbox1;
         private string _KindCheckbox2;
         private DateTime? _EFiled;
-        private int _PayeeCount;
+        private int? _PayeeCount;
         private double? _AmtTIN;
         private decimal? _Amt1;
         private decimal? _Amt2;
@@ -362,8 +362,39 @@ namespace QuaveNix.Data
         public string KindCheckbox2 { get { return _KindCheckbox2; } set { if (string.Equals(_KindCheckbox2, value)) return; _KindCheckbox2 = value; OnPropertyChanged("KindCheckbox2"); } }
         [QuaveNix(ShortDescription = "Date e-filed")]
         public DateTime? EFiled { get { return _EFiled; } set { if (_EFiled == value) return; _EFiled = value; OnPropertyChanged("EFiled"); } }
-        [QuaveNix(ShortDescription = "Number of payees")]
-        public int PayeeCount { get { return _PayeeCount; } set { if (_PayeeCount == value) return; _PayeeCount = value; OnPropertyChanged("PayeeCount"); } }
+        /// <summary>
+        /// The number of the payer's payees in the database, counted (with a context of its own) the
+        /// first time it is read; the payees in memory when the payer belongs to no context.
+        /// </summary>
+        [NotMapped, QuaveNix(ShortDescription = "Number of payees")]
+        public int PayeeCount
+        {
+            get
+            {
+                if (_PayeeCount == null)
+                {
+                    if (Context == null)
+                    {
+                        _PayeeCount = Payees().Count();
+                    }
+                    else
+                    {
+                        using (var countContext = new QuaveNixContext())
+                        {
+                            _PayeeCount = (int)typeof(Payer).GetMethod(nameof(CountPayees), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                                .MakeGenericMethod(GetPayeesType()).Invoke(this, new object[] { countContext });
+                        }
+                    }
+                }
+                return _PayeeCount.Value;
+            }
+        }
+
+        private int CountPayees<T>(QuaveNixContext countContext) where T : Payee
+        {
+            int recordNumber = RecordNumber;
+            return countContext.Set<T>().Count(p => p.PayerRecordNumber == recordNumber);
+        }
         [QuaveNix(ShortDescription = "Amt TIN")]
         public double? AmtTIN { get { return _AmtTIN; } set { if (_AmtTIN == value) return; _AmtTIN = value; OnPropertyChanged("AmtTIN"); } }
         [QuaveNix(ShortDescription = "Amt 1")]
