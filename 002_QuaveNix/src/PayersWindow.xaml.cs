@@ -1331,7 +1331,7 @@ namespace QuaveNix
                         // we just pass in the report and its parameter
                         ReportWindow window = new ReportWindow();
                         window.Owner = this;
-                        window.Run(validationWarnings, subtitle: "Warnings");
+                        window.Run(validationWarnings, title: "Warnings");
                         window.ShowDialog();
                         window.reportViewer.Dispose();
                     }

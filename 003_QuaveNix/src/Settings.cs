@@ -48,5 +48,9 @@ namespace QuaveNix
         /// </summary>
         public static string PrivateLabelName { get; set; }
         public static string PrivateLabelEMail { get; set; }
+        /// <summary>
+        /// The tax year the forms and reports are printed for.
+        /// </summary>
+        public static string ReportYear { get { return Utilities.CurrentYearString; } }
     }
 }

@@ -40,5 +40,9 @@ namespace QuaveNix.Printing
             report.Run(this);
             return report;
         }
+        /// <summary>
+        /// Set when the form goes out by e-mail rather than on paper.
+        /// </summary>
+        public bool EMailing { get; set; }
     }
 }

@@ -3,7 +3,7 @@ using System.Text;
 
 namespace QuaveNix.Data
 {
-    public class IniFile
+    public partial class IniFile
     {
         [DllImport("kernel32", EntryPoint = "WritePrivateProfileString", CharSet = CharSet.Unicode)]
         static extern long WritePrivateProfileString(string Section, string Key, string Value, string FilePath);
@@ -13,6 +13,7 @@ namespace QuaveNix.Data
 
         protected static string Read(string filename, string Key, string Section = null)
         {
+            if (!hasProfileApi) return ReadText(filename, Section, Key);
             int size = 255;
             var returnValue = new StringBuilder(size);
             while (GetPrivateProfileString(Section, Key, "", returnValue, size, filename) == size - 1)
@@ -25,6 +26,7 @@ namespace QuaveNix.Data
 
         protected static void Write(string filename, string Key, string Value, string Section = null)
         {
+            if (!hasProfileApi) { WriteText(filename, Section, Key, Value); return; }
             WritePrivateProfileString(Section, Key, Value, filename);
         }
 

@@ -1,0 +1,217 @@
+using Microsoft.Reporting.WinForms;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace QuaveNix.Printing {
+    /// <summary>
+    /// What ReportWindow.Run sets on its viewer for a form request and for the totals summary. It
+    /// stands outside the window (a WPF type) so that these reports are also made where WPF does not
+    /// run (under Mono, in the tests).
+    /// </summary>
+    public static class ReportViewerRuns {
+        public static void Run(this ReportViewer reportViewer, ReportRequest request) {
+            if (string.IsNullOrEmpty(request.DisplayName)) {
+                // The checks match anywhere in ReportName and the first hit wins, so each longer
+                // code must come before any shorter code it contains. For example, "Form1099CAP"
+                // contains "Form1099C", "Form1098T" contains "Form1098", "Form1099SB" contains
+                // "Form1099S", "Form5498ESA" contains "Form5498SA" and "FormW2G" contains
+                // "FormW2". Moving a shorter code above its longer forms would give the wrong
+                // title.
+                if (request.ReportName.IndexOf("Form1042S", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1042-S";
+                } else if (request.ReportName.IndexOf("Form1095B", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1095-B";
+                } else if (request.ReportName.IndexOf("Form1095C", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1095-C";
+                } else if (request.ReportName.IndexOf("Form1097BTC", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1097-BTC";
+                } else if (request.ReportName.IndexOf("Form1098C", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1098-C";
+                } else if (request.ReportName.IndexOf("Form1098E", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1098-E";
+                } else if (request.ReportName.IndexOf("Form1098F", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1098-F";
+                } else if (request.ReportName.IndexOf("Form1098T", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1098-T";
+                } else if (request.ReportName.IndexOf("Form1098Q", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1098-Q";
+                } else if (request.ReportName.IndexOf("Form1098", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1098";
+                } else if (request.ReportName.IndexOf("Form1099A", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-A";
+                } else if (request.ReportName.IndexOf("Form1099B", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-B";
+                } else if (request.ReportName.IndexOf("Form1099CAP", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-CAP";
+                } else if (request.ReportName.IndexOf("Form1099C", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-C";
+                } else if (request.ReportName.IndexOf("Form1099DIV", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-DIV";
+                } else if (request.ReportName.IndexOf("Form1099G", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-G";
+                } else if (request.ReportName.IndexOf("Form1099INT", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-INT";
+                } else if (request.ReportName.IndexOf("Form1099K", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-K";
+                } else if (request.ReportName.IndexOf("Form1099LTC", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-LTC";
+                } else if (request.ReportName.IndexOf("Form1099LS", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-LS";
+                } else if (request.ReportName.IndexOf("Form1099MISC", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-MISC";
+                } else if (request.ReportName.IndexOf("Form1099NEC", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-NEC";
+                } else if (request.ReportName.IndexOf("Form1099OID", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-OID";
+                } else if (request.ReportName.IndexOf("Form1099PATR", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-PATR";
+                } else if (request.ReportName.IndexOf("Form1099Q", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-Q";
+                } else if (request.ReportName.IndexOf("Form1099R", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-R";
+                } else if (request.ReportName.IndexOf("Form1099SA", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-SA";
+                } else if (request.ReportName.IndexOf("Form1099SB", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-SB";
+                } else if (request.ReportName.IndexOf("Form1099S", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 1099-S";
+                } else if (request.ReportName.IndexOf("Form3921", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 3921";
+                } else if (request.ReportName.IndexOf("Form3922", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 3922";
+                } else if (request.ReportName.IndexOf("Form5498ESA", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 5498-ESA";
+                } else if (request.ReportName.IndexOf("Form5498SA", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 5498-SA";
+                } else if (request.ReportName.IndexOf("Form5498", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form 5498";
+                } else if (request.ReportName.IndexOf("FormW2G", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form W-2G";
+                } else if (request.ReportName.IndexOf("FormW2", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName = "Form W-2";
+                }
+
+                // This runs even when no form code matched. In that case the title becomes just "
+                // Substitute", with a leading space.
+                if (request.ReportName.IndexOf("Substitute", StringComparison.CurrentCultureIgnoreCase) != -1) {
+                    request.DisplayName += " Substitute";
+                }
+            }
+
+            // Margin adjustments are added to the viewer's current page settings, not to fixed
+            // values. Applying them only when the report changes keeps a second Run of the same
+            // report from adding them again. For example, a left margin of 25 with an adjustment
+            // of 10 gives 35 on the first run; it would become 45 on a repeat run.
+            if (reportViewer.LocalReport.ReportEmbeddedResource != request.ReportName) {
+                reportViewer.LocalReport.ReportEmbeddedResource = request.ReportName;
+                reportViewer.LocalReport.DisplayName = request.DisplayName;
+
+                System.Drawing.Printing.PageSettings page = reportViewer.GetPageSettings();
+                // Margins are in hundredths of an inch and are clamped at zero. For example, 25
+                // plus an adjustment of -40 gives -15, which is stored as 0.
+                int left = page.Margins.Left + request.LeftMarginAdjustment;
+                page.Margins.Left = left < 0 ? 0 : left;
+                int top = page.Margins.Top + request.TopMarginAdjustment;
+                page.Margins.Top = top < 0 ? 0 : top;
+                reportViewer.SetPageSettings(page);
+            }
+
+            // Clearing first means a repeated Run leaves exactly one "DataSetPayees" source
+            // instead of piling up duplicates.
+            reportViewer.LocalReport.DataSources.Clear();
+            reportViewer.LocalReport.DataSources.Add(new ReportDataSource("DataSetPayees", request.DataSet.Tables[0].DefaultView));
+
+            // The parameter list is read after ReportEmbeddedResource is set, so it reflects the
+            // report just selected. Each parameter below is set only if that report declares it,
+            // so one request can drive reports with different parameter sets.
+            var parameters = reportViewer.LocalReport.GetParameters();
+
+            // SingleOrDefault throws if the report declares two parameters whose names differ only
+            // by case.
+            if (parameters.SingleOrDefault(p => p.Name.Equals("PrePrinted", StringComparison.CurrentCultureIgnoreCase)) != null) {
+                // Booleans are passed as "True" or "False" text, the form bool.ToString produces.
+                reportViewer.LocalReport.SetParameters(new ReportParameter("PrePrinted", request.PrePrinted.ToString()));
+            }
+
+            if (parameters.SingleOrDefault(p => p.Name.Equals("MaskTin", StringComparison.CurrentCultureIgnoreCase)) != null) {
+                reportViewer.LocalReport.SetParameters(new ReportParameter("MaskTin", request.MaskTin.ToString()));
+            }
+
+            if (parameters.SingleOrDefault(p => p.Name.Equals("ShowInstructions", StringComparison.CurrentCultureIgnoreCase)) != null) {
+                reportViewer.LocalReport.SetParameters(new ReportParameter("ShowInstructions", request.ShowInstructions.ToString()));
+            }
+
+            if (parameters.SingleOrDefault(p => p.Name.Equals("Year", StringComparison.CurrentCultureIgnoreCase)) != null) {
+                reportViewer.LocalReport.SetParameters(new ReportParameter("Year", request.Year));
+            }
+
+            if (parameters.SingleOrDefault(p => p.Name.Equals("Copy", StringComparison.CurrentCultureIgnoreCase)) != null) {
+                reportViewer.LocalReport.SetParameters(new ReportParameter("Copy", request.Copy));
+            }
+
+            if (parameters.SingleOrDefault(p => p.Name.Equals("SecondFormAdjustment", StringComparison.CurrentCultureIgnoreCase)) != null) {
+                reportViewer.LocalReport.SetParameters(new ReportParameter("SecondFormAdjustment", request.SecondFormAdjustment.ToString()));
+            }
+
+            if (parameters.SingleOrDefault(p => p.Name.Equals("ThirdFormAdjustment", StringComparison.CurrentCultureIgnoreCase)) != null) {
+                reportViewer.LocalReport.SetParameters(new ReportParameter("ThirdFormAdjustment", request.ThirdFormAdjustment.ToString()));
+            }
+
+            if (parameters.SingleOrDefault(p => p.Name.Equals("EMailing", StringComparison.CurrentCultureIgnoreCase)) != null) {
+                reportViewer.LocalReport.SetParameters(new ReportParameter("EMailing", request.EMailing.ToString()));
+            }
+
+            // The watermark applies only to evaluation requests and only to reports that declare a
+            // Watermark parameter. The image is passed as a Base64 string parameter, not as an
+            // embedded image.
+            if (request.Evaluation) {
+                if (parameters.SingleOrDefault(p => p.Name.Equals("Watermark", StringComparison.CurrentCultureIgnoreCase)) != null) {
+                    // GetManifestResourceStream returns null when the resource name is not found,
+                    // so a renamed or unembedded image would fail at stream.Length.
+                    using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("QuaveNix.Printing.Watermark.png")) {
+                        // The buffer is sized from the stream length and filled with a single
+                        // Read.
+                        byte[] bytes = new byte[stream.Length];
+                        stream.Read(bytes, 0, bytes.Length);
+                        reportViewer.LocalReport.SetParameters(new ReportParameter("Watermark", Convert.ToBase64String(bytes)));
+                    }
+                }
+            }
+        }
+
+        public static void Run(this ReportViewer reportViewer, AmountsTotals amountsSummaries) {
+            List<AmountTotal> amountTotals = new List<AmountTotal>();
+            // Each payer contributes its amount rows followed by one extra row that holds its
+            // payee count.
+            foreach (AmountTotals totals in amountsSummaries) {
+                amountTotals.AddRange(totals.Values);
+                // The "z" sort key puts the payee-count row after that payer's amount rows,
+                // provided those rows use lower sort keys. Selected is false so the row does not
+                // count as a chosen amount.
+                amountTotals.Add(new AmountTotal {
+                    PayerRecordNumber = totals.Payer.RecordNumber,
+                    PayerName = totals.Payer.Name,
+                    PayerEin = totals.Payer.Ein,
+                    PayerFileType = totals.Payer.FileType,
+                    FieldName = "NumberOfPayees",
+                    Description = "Number of Payees",
+                    Value = totals.Payees.Count,
+                    Sort = "z",
+                    Selected = false
+                });
+            }
+
+            var dataSource = new ReportDataSource("DataSet1", amountTotals);
+            reportViewer.LocalReport.DataSources.Add(dataSource);
+
+            reportViewer.LocalReport.ReportEmbeddedResource = "QuaveNix.Printing.Reports.TotalsSummaryReport.rdlc";
+            reportViewer.LocalReport.DisplayName = "Totals";
+
+            // Corrected is passed as text to the report's Corrected parameter.
+            reportViewer.LocalReport.SetParameters(new ReportParameter("Corrected", amountsSummaries.Corrected));
+        }
+    }
+}
