@@ -53,5 +53,9 @@ namespace QuaveNix
         /// Base address of the helpdesk service that takes the support tickets.
         /// </summary>
         public static string SupportServiceAddress { get; set; } = "https://helpdesk.example/api/v2/";
+        /// <summary>
+        /// The tax year the forms and reports are printed for.
+        /// </summary>
+        public static string ReportYear { get { return Utilities.CurrentYearString; } }
     }
 }
