@@ -20,5 +20,10 @@ namespace QuaveNix {
         public static IEnumerable<T> ToSingleEnumerable<T>(this T value) {
             yield return value;
         }
+
+        /// <summary>The value cut to at most maxLength characters</summary>
+        public static string TrimToMaxLength(this string value, int maxLength) {
+            return Utilities.TrimToMaxLength(value, maxLength);
+        }
     }
 }

@@ -1822,5 +1822,38 @@ namespace QuaveNix
          "ESQ",
          "LTD",
       };
+
+      /// <summary>
+      /// Pads on the left with the given character, as numeric fixed-width fields need:
+      /// ("123", 5, '0') gives "00123".
+      /// </summary>
+      public static string SetLength(string value, int length, char paddingCharacter)
+      {
+         return SetLength(value, length, paddingCharacter, false);
+      }
+
+      /// <summary>
+      /// Cuts a value to at most maxLength characters; null and shorter values pass unchanged.
+      /// </summary>
+      public static string TrimToMaxLength(string value, int maxLength)
+      {
+         return value?.Length > maxLength ? value.Substring(0, maxLength) : value;
+      }
+
+      /// <summary>
+      /// Drops the characters a file name may not hold, so a payer name can name a file.
+      /// </summary>
+      public static string RemoveInvalidFileNameChars(string filename)
+      {
+         return new string(filename.Where(c => !Path.GetInvalidFileNameChars().Contains(c)).ToArray());
+      }
+
+      /// <summary>
+      /// The TIN type a formatted TIN shows: "1" (EIN) for "12-3456789", else "2" (SSN).
+      /// </summary>
+      public static string GetTinType(string tin)
+      {
+         return GetTinType(tin, "2");
+      }
    }
 }

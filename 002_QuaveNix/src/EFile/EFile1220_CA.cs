@@ -23,9 +23,9 @@ namespace QuaveNix.EFile
             return base.FormatARecord(payer).Remove(45, 1).Insert(45, "L");
         }
 
-        protected override String FormatCRecord(Int32 numberOfPayees, Decimal?[] controlTotals)
+        protected override String FormatCRecord(Int32 numberOfPayees, decimal?[] controlTotals)
         {
-            Decimal? income = null;
+            decimal? income = null;
             if (this.stateTotals.ContainsKey("CA")) income = this.stateTotals["CA"].StateIncomeTax;
 
             // Replaces the 18-character field at offset 706 with the CA state income tax total, or

@@ -1,8 +1,6 @@
 using System.Drawing.Imaging;
 using System.Net.Http;
 
-using Xceed.Wpf.Toolkit;
-
 namespace QuaveNix.EFile
 {
     // See IRS Publication 1220

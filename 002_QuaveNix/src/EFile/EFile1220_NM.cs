@@ -1,5 +1,3 @@
-using QuaveNix.Entities;
-
 namespace QuaveNix.EFile
 {
     public class EFile1220_NM : QuaveNix.EFile.EFile1220

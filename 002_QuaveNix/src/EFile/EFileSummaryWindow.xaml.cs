@@ -12,11 +12,11 @@ namespace QuaveNix.EFile
     /// </summary>
     public partial class EFileSummaryWindow : Window, System.ComponentModel.INotifyPropertyChanged
     {
-        private EFileResponse _eFileResponse;
+        private EFile.EFileResponse _eFileResponse;
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
-        public EFileResponse eFileResponse { get { return _eFileResponse; } set { if (Equals(_eFileResponse, value)) return; _eFileResponse = value; this.OnPropertyChanged("eFileResponse"); } }
+        public EFile.EFileResponse eFileResponse { get { return _eFileResponse; } set { if (Equals(_eFileResponse, value)) return; _eFileResponse = value; this.OnPropertyChanged("eFileResponse"); } }
 
         public EFileSummaryWindow()
         {
@@ -27,7 +27,7 @@ namespace QuaveNix.EFile
             this.DataContext = this;
         }
 
-        public bool? ShowDialog(EFileResponse eFileResponse)
+        public bool? ShowDialog(EFile.EFileResponse eFileResponse)
         {
             this.eFileResponse = eFileResponse;
 
@@ -189,7 +189,7 @@ namespace QuaveNix.EFile
                     }
                     else if (localEFile.Interface == "MAG_AIR")
                     {
-                        await EFile.IRS.AirService.SubmitAsync(localEFile);
+                        await IRS.AirService.SubmitAsync(localEFile);
                     }
                     else if (localEFile.Interface == "IRS_IRIS")
                     {

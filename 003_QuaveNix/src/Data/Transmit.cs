@@ -542,6 +542,49 @@ namespace QuaveNix.Data
             }
         }
 
+        /// <summary>
+        /// How the 1099, 1042-S or W-2 file goes out: MAG_FIRE, IRS_IRIS, IRS_PORTAL, SSA_EWRWS, or
+        /// blank for a manual upload.
+        /// </summary>
+        [MaxLength( 20 )]
+        public string Interface
+        {
+            get => _mInterface;
+            set
+            {
+                if ( string.Equals( _mInterface, value, StringComparison.Ordinal ) ) return;
+                _mInterface = value;
+                OnPropertyChanged();
+            }
+        }
+
+        /// <summary>
+        /// How the 1095 file goes out: MAG_AIR, IRS_AIR_UI or IRS_AIR_A2A.
+        /// </summary>
+        [MaxLength( 20 )]
+        public string Interface1095
+        {
+            get => _mInterface1095;
+            set
+            {
+                if ( string.Equals( _mInterface1095, value, StringComparison.Ordinal ) ) return;
+                _mInterface1095 = value;
+                OnPropertyChanged();
+            }
+        }
+
+        [MaxLength( 5 )]
+        public string TCC1095
+        {
+            get => _mTCC1095;
+            set
+            {
+                if ( string.Equals( _mTCC1095, value, StringComparison.Ordinal ) ) return;
+                _mTCC1095 = value;
+                OnPropertyChanged();
+            }
+        }
+
         #endregion
 
         #region Methods
@@ -799,6 +842,9 @@ namespace QuaveNix.Data
         private string _mNotificationCode;
         private string _mPreparerCode;
         private string _mStateFiling;
+        private string _mInterface;
+        private string _mInterface1095;
+        private string _mTCC1095;
 
         #endregion
     }
