@@ -124,13 +124,9 @@ namespace QuaveNix.EFile
         public virtual EFileResponse CreateEFile(EFileRequest eFileRequest)
         {
             this.eFileRequest = eFileRequest;
-            using (var context = new QuaveNixContext())
+            try
             {
-                // The payers go out in the order the request lists them.
-                var payers = eFileRequest.PayerIDs
-                    .Select(id => context.Payers.FirstOrDefault(p => p.RecordNumber == id))
-                    .Where(p => p != null)
-                    .ToList();
+                var payers = LoadPayers();
 
                 var warnings = GetValidationWarnings(payers);
                 if (warnings.Count > 0 && !ConfirmValidationWarnings(warnings))
@@ -152,11 +148,43 @@ namespace QuaveNix.EFile
                 var eFileResponse = WriteEFile(payers, newPayeesOnly.Value);
                 if (eFileResponse.Success)
                 {
-                    context.EFiles.Add(eFileResponse.eFile);
-                    context.SaveChanges();
+                    SaveEFile(eFileResponse.eFile);
                 }
                 return eFileResponse;
             }
+            finally
+            {
+                context?.Dispose();
+                context = null;
+            }
+        }
+
+        /// <summary>
+        /// The context the payers are loaded from and the e-file row is saved to; open while
+        /// CreateEFile runs.
+        /// </summary>
+        protected QuaveNixContext context;
+
+        /// <summary>
+        /// The requested payers, in the order the request lists them.
+        /// </summary>
+        protected virtual IList<Payer> LoadPayers()
+        {
+            context = new QuaveNixContext();
+            return eFileRequest.PayerIDs
+                .Select(id => context.Payers.FirstOrDefault(p => p.RecordNumber == id))
+                .Where(p => p != null)
+                .ToList();
+        }
+
+        /// <summary>
+        /// Saves the new e-file row (with its EFilePayers and attachments) and the payees and
+        /// payers marked as filed.
+        /// </summary>
+        protected virtual void SaveEFile(Data.EFile eFile)
+        {
+            context.EFiles.Add(eFile);
+            context.SaveChanges();
         }
 
         /// <summary>
@@ -295,7 +323,7 @@ namespace QuaveNix.EFile
 
         /// <summary>
         /// The validation messages of the transmitter, the payers and the payees to be filed,
-        /// keyed by the object they belong to; a payee's e-file message counts as one.
+        /// keyed by the object they belong to.
         /// </summary>
         protected Dictionary<object, List<ValidationResult>> GetValidationWarnings(IEnumerable<Payer> payers)
         {
@@ -313,10 +341,7 @@ namespace QuaveNix.EFile
                 add(payer, payer.Validate(new ValidationContext(payer)));
             foreach (var payee in GetPayeesToFile(payers, false))
             {
-                var results = payee.Validate(new ValidationContext(payee)).ToList();
-                if (!string.IsNullOrWhiteSpace(payee.EfileDescription))
-                    results.Add(new ValidationResult(payee.EfileDescription));
-                add(payee, results);
+                add(payee, payee.Validate(new ValidationContext(payee)));
             }
             return warnings;
         }

@@ -36,7 +36,7 @@ namespace QuaveNix.EFile
             // last payer.
             csvWriter = new CsvWriter(writer, new Configuration
             {
-                QuoteAllFields = true
+                ShouldQuote = (field, context) => true
             }, true);
         }
 
