@@ -167,7 +167,7 @@ namespace QuaveNix.EFile
             SetField(record, 13, 1, noTin ? "0" : payee.TinTypeQEIN == "Y" ? "3" : payee.TinType == Item.TinTypes.EIN ? "2" : "1");
             SetField(record, 14, 40, payee.Name);
             SetField(record, 54, 40, payee.Name2);
-            SetAddress(record, 134, payee.Address, payee.Address2, payee.City, payee.State, payee.Zip, payee.CountryCode);
+            SetAddress(record, 134, payee.Address, payee.Address2, payee.City, payee.State, payee.Zip, payee.RecipCountryCode);
             SetField(record, 269, 2, payee.IncomeCode);
             SetField(record, 271, 12, FormatAmount(payee.GrossIncome));
             SetField(record, 283, 12, FormatAmount(payee.Withholding));
@@ -187,12 +187,12 @@ namespace QuaveNix.EFile
             SetField(record, 380, 2, payee.RecipientCode3?.Split('-')[0].Trim());
             SetField(record, 382, 2, payee.RecipientCode4?.Split('-')[0].Trim());
             SetField(record, 384, 19, payee.RecipGIIN);
-            SetField(record, 403, 2, payee.RecipCountryCode);
+            SetField(record, 403, 2, payee.CountryCode);
             SetField(record, 405, 22, payee.RecipForeignTin);
             SetField(record, 427, 2, payee.LOBCode?.Split('-')[0].Trim());
             SetField(record, 429, 8, payee.RecipDOB);
             SetField(record, 437, 10, payee.UniqueFormId);
-            SetField(record, 447, 1, payee.AmendmentNumber);
+            SetField(record, 447, 1, payee.AmendmentNumber == Payee1042S.AmendmentNumbers.Original ? null : payee.AmendmentNumber);
             SetField(record, 448, 1, payee.TaxInd);
             SetField(record, 449, 12, FormatAmount(payee.StateIncTax1));
             SetField(record, 461, 2, payee.StateName1);
