@@ -22,10 +22,10 @@ namespace QuaveNix.EFile
 
     public partial class EFileActivityWindow : Window, INotifyPropertyChanged
     {
-        private ObservableCollection<EFile> _eFiles;
+        private ObservableCollection<Data.EFile> _eFiles;
         private QuaveNixContext context;
         private int? _payerRecordNumber;
-        public ObservableCollection<EFile> EFiles
+        public ObservableCollection<Data.EFile> EFiles
         {
             get => _eFiles;
             set
@@ -70,7 +70,7 @@ namespace QuaveNix.EFile
                 q = q.Where(e => e.EFilePayers.Any(p => p.PayerRecordNumber == _payerRecordNumber));
             }
             q = q.OrderByDescending(e => e.DateCreated);
-            EFiles = new ObservableCollection<EFile>(q);
+            EFiles = new ObservableCollection<Data.EFile>(q);
             eFilesDataGrid.ItemsSource = EFiles;
             this.ResizeDataGrids();
         }
@@ -114,7 +114,7 @@ namespace QuaveNix.EFile
             var textBox = sender as TextBlock;
             if (textBox != null)
             {
-                var eFile = textBox.DataContext as EFile;
+                var eFile = textBox.DataContext as Data.EFile;
                 // Created submissions have never been sent, so there is nothing to query.
                 if (eFile != null && eFile.Status != "Created")
                 {
@@ -182,7 +182,7 @@ namespace QuaveNix.EFile
 
         private async void SubmittedMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            var eFile = this.eFilesDataGrid.SelectedItem as EFile;
+            var eFile = this.eFilesDataGrid.SelectedItem as Data.EFile;
             if (eFile != null)
             {
                 // Resetting to Not Yet Processed lets the next refresh query the agency again. The
@@ -209,7 +209,7 @@ namespace QuaveNix.EFile
 
         private async void CreatedMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            var eFile = this.eFilesDataGrid.SelectedItem as EFile;
+            var eFile = this.eFilesDataGrid.SelectedItem as Data.EFile;
             if (eFile != null)
             {
                 // Returning to Created clears the status date and both FIRE audit reports, and
@@ -245,7 +245,7 @@ namespace QuaveNix.EFile
 
         private async void CancelMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            var eFile = this.eFilesDataGrid.SelectedItem as EFile;
+            var eFile = this.eFilesDataGrid.SelectedItem as Data.EFile;
             if (eFile != null)
             {
                 eFile.Status = "Cancelled";
@@ -263,7 +263,7 @@ namespace QuaveNix.EFile
 
         private async void GoodMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            var eFile = this.eFilesDataGrid.SelectedItem as EFile;
+            var eFile = this.eFilesDataGrid.SelectedItem as Data.EFile;
             if (eFile != null)
             {
                 eFile.Status = "GOOD";
@@ -281,7 +281,7 @@ namespace QuaveNix.EFile
 
         private async void BadMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            var eFile = this.eFilesDataGrid.SelectedItem as EFile;
+            var eFile = this.eFilesDataGrid.SelectedItem as Data.EFile;
             if (eFile != null)
             {
                 eFile.Status = "BAD";
@@ -302,7 +302,7 @@ namespace QuaveNix.EFile
 
         private async void DeleteMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            var eFile = this.eFilesDataGrid.SelectedItem as EFile;
+            var eFile = this.eFilesDataGrid.SelectedItem as Data.EFile;
             if (eFile != null)
             {
                 // After removal the list is rebuilt from the database, because the grid's
@@ -356,7 +356,7 @@ namespace QuaveNix.EFile
             this.refreshRibbonButton.IsEnabled = true;
         }
 
-        private async Task RefreshEFileAsync(EFile eFile)
+        private async Task RefreshEFileAsync(Data.EFile eFile)
         {
             // Only submissions still pending at the agency are queried; final states such as GOOD,
             // BAD, Rejected, Cancelled or Created are left as they are and do not update the
@@ -451,7 +451,7 @@ namespace QuaveNix.EFile
         public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // Only the first value, the EFile itself, is used. A non-EFile yields null.
-            var eFile = values?.FirstOrDefault() as EFile;
+            var eFile = values?.FirstOrDefault() as Data.EFile;
             if (eFile != null)
             {
                 var desc = eFile.Description;

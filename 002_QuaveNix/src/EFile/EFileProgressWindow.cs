@@ -46,10 +46,21 @@ namespace QuaveNix.EFile
             // cancelling depends on the generator checking its token.
             System.Threading.Tasks.Task.Run(() =>
             {
-                EFile eFile = EFileFactory.Create(cancellationToken, eFileRequest);
-                // Progress events arrive on the worker thread; OnProgress marshals them to the UI.
-                eFile.OnProgress += OnProgress;
-                eFileResponse = eFile.CreateEFile(eFileRequest);
+                try
+                {
+                    EFile eFile = EFileFactory.Create(cancellationToken, eFileRequest);
+                    // Progress events arrive on the worker thread; OnProgress marshals them to
+                    // the UI.
+                    eFile.OnProgress += OnProgress;
+                    eFileResponse = eFile.CreateEFile(eFileRequest);
+                }
+                catch (Exception ex)
+                {
+                    // A generator that throws (e.g. on a form the file can not hold) ends the run
+                    // with its message, so the dialog still closes.
+                    eFileResponse = new EFile.EFileResponse { EFileRequest = eFileRequest };
+                    Dispatcher.Invoke(() => MessageBox.Show(ex.Message, "E-File"));
+                }
 
                 // Closing has to run on the UI thread; canClose is set first so Window_Closing
                 // lets it through.

@@ -177,7 +177,7 @@ namespace QuaveNix.EFile
             EFileProgressWindow progressWindow = new EFileProgressWindow();
             progressWindow.Owner = this;
 
-            EFileRequest request = new EFileRequest();
+            EFile.EFileRequest request = new EFile.EFileRequest();
             int yearToFile;
             // A failed parse leaves the year at 0. A null selection would throw here.
             int.TryParse(taxYearToFileComboBox.SelectedItem.ToString(), out yearToFile);

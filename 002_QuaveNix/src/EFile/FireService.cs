@@ -1,5 +1,4 @@
 using QuaveNix.Data;
-using QuaveNix.Forms;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
