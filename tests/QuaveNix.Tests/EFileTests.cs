@@ -253,11 +253,53 @@ namespace QuaveNix.Tests
             return records;
         }
 
-        private class Fire1220 : EFile1220 { public List<Payer> Payers = new List<Payer>(); public Data.EFile Saved; public Dictionary<object, List<ValidationResult>> Warnings; public bool IgnoreWarnings, NewPayeesOnly; protected override IList<Payer> LoadPayers() => Payers; protected override void SaveEFile(Data.EFile eFile) => Saved = eFile; protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) { Warnings = warnings; return IgnoreWarnings; } protected override bool? AskNewPayeesOnly() => NewPayeesOnly; }
-        private class FireNC : EFile1220_NC { public List<Payer> Payers = new List<Payer>(); protected override IList<Payer> LoadPayers() => Payers; protected override void SaveEFile(Data.EFile eFile) { } protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false; }
-        private class Fire1187 : EFile1187 { public List<Payer> Payers = new List<Payer>(); protected override IList<Payer> LoadPayers() => Payers; protected override void SaveEFile(Data.EFile eFile) { } protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false; }
-        private class Ssa : EFileW2 { public List<Payer> Payers = new List<Payer>(); protected override IList<Payer> LoadPayers() => Payers; protected override void SaveEFile(Data.EFile eFile) { } protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false; }
-        private class SsaWI : EFileW2_WI { public List<Payer> Payers = new List<Payer>(); protected override IList<Payer> LoadPayers() => Payers; protected override void SaveEFile(Data.EFile eFile) { } protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false; }
+        /// <summary>
+        /// EFile1220 over the payers made here; records the warnings and answers the questions as
+        /// told.
+        /// </summary>
+        private class Fire1220 : EFile1220
+        {
+            public List<Payer> Payers = new List<Payer>();
+            public Data.EFile Saved;
+            public Dictionary<object, List<ValidationResult>> Warnings;
+            public bool IgnoreWarnings, NewPayeesOnly;
+            protected override IList<Payer> LoadPayers() => Payers;
+            protected override void SaveEFile(Data.EFile eFile) => Saved = eFile;
+            protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) { Warnings = warnings; return IgnoreWarnings; }
+            protected override bool? AskNewPayeesOnly() => NewPayeesOnly;
+        }
+
+        private class FireNC : EFile1220_NC
+        {
+            public List<Payer> Payers = new List<Payer>();
+            protected override IList<Payer> LoadPayers() => Payers;
+            protected override void SaveEFile(Data.EFile eFile) { }
+            protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false;
+        }
+
+        private class Fire1187 : EFile1187
+        {
+            public List<Payer> Payers = new List<Payer>();
+            protected override IList<Payer> LoadPayers() => Payers;
+            protected override void SaveEFile(Data.EFile eFile) { }
+            protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false;
+        }
+
+        private class Ssa : EFileW2
+        {
+            public List<Payer> Payers = new List<Payer>();
+            protected override IList<Payer> LoadPayers() => Payers;
+            protected override void SaveEFile(Data.EFile eFile) { }
+            protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false;
+        }
+
+        private class SsaWI : EFileW2_WI
+        {
+            public List<Payer> Payers = new List<Payer>();
+            protected override IList<Payer> LoadPayers() => Payers;
+            protected override void SaveEFile(Data.EFile eFile) { }
+            protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false;
+        }
         #endregion
     }
 }

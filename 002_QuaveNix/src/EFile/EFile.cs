@@ -136,7 +136,7 @@ namespace QuaveNix.EFile
 
                 // Payees filed before are left out unless the user asks for all of them.
                 bool? newPayeesOnly = false;
-                if (GetPayeesToFile(payers, false).Any(p => p.EfileStatus == Payee.EfileStatuses.EFiled))
+                if (GetPayeesToFile(payers).Any(p => p.EfileStatus == Payee.EfileStatuses.EFiled))
                 {
                     newPayeesOnly = AskNewPayeesOnly();
                     if (newPayeesOnly == null)
@@ -315,10 +315,10 @@ namespace QuaveNix.EFile
         /// <summary>
         /// The payees that the payee conditions select.
         /// </summary>
-        private IEnumerable<Payee> GetPayeesToFile(IEnumerable<Payer> payers, bool newPayeesOnly)
+        private IEnumerable<Payee> GetPayeesToFile(IEnumerable<Payer> payers)
         {
             var conditions = GetPayeeConditions();
-            return payers.SelectMany(payer => SelectPayees(payer, newPayeesOnly).Where(p => conditions.Any(c => c.Value(p))));
+            return payers.SelectMany(payer => SelectPayees(payer, false).Where(p => conditions.Any(c => c.Value(p))));
         }
 
         /// <summary>
@@ -339,10 +339,8 @@ namespace QuaveNix.EFile
                 add(eFileRequest.Transmit, eFileRequest.Transmit.Validate(new ValidationContext(eFileRequest.Transmit)));
             foreach (var payer in payers)
                 add(payer, payer.Validate(new ValidationContext(payer)));
-            foreach (var payee in GetPayeesToFile(payers, false))
-            {
+            foreach (var payee in GetPayeesToFile(payers))
                 add(payee, payee.Validate(new ValidationContext(payee)));
-            }
             return warnings;
         }
 
