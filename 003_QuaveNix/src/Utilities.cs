@@ -1822,5 +1822,13 @@ namespace QuaveNix
          "ESQ",
          "LTD",
       };
+
+      /// <summary>
+      /// The rest of the value from startIndex on; empty when the value is shorter.
+      /// </summary>
+      public static string Substring(string value, int startIndex)
+      {
+         return Substring(value, startIndex, int.MaxValue);
+      }
    }
 }

@@ -30,9 +30,11 @@ namespace QuaveNix.Import
         }
 
         /// <summary>
-        /// Gets or sets the owner window (used for the source selection dialog).
+        /// Gets or sets the owner window (used for the source selection dialog). Kept as an object
+        /// so the class loads where WPF is absent.
         /// </summary>
-        protected Window Owner { get; set; }
+        protected Window Owner { get { return owner as Window; } set { owner = value; } }
+        private object owner;
 
         /// <summary>
         /// Gets or sets the estimates of the number of payers and payees.
@@ -222,13 +224,13 @@ namespace QuaveNix.Import
                         // Numeric text goes through ImportBase.ProcessFunction with code 39 before
                         // parsing. If parsing fails, the property keeps its default value and no
                         // error is raised.
-                        if (Decimal.TryParse(ImportBase.ProcessFunction(value, 39), out value2))
+                        if (decimal.TryParse(ImportBase.ProcessFunction(value, 39), out value2))
                             prop.SetValue(obj, value2);
                     }
                     else if (prop.PropertyType == typeof(double) || prop.PropertyType == typeof(double?))
                     {
                         double value2;
-                        if (Double.TryParse(ImportBase.ProcessFunction(value, 39), out value2))
+                        if (double.TryParse(ImportBase.ProcessFunction(value, 39), out value2))
                             prop.SetValue(obj, value2);
                     }
                     else if (prop.PropertyType == typeof(float) || prop.PropertyType == typeof(float?))

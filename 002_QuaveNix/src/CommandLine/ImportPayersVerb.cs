@@ -14,10 +14,14 @@ namespace QuaveNix.CommandLine
         }
 
         /// <summary>
-        /// Accepts the options but performs no import and always returns 0.
+        /// Imports the payers of a batch file (its payees are left out); always returns 0.
         /// </summary>
         public int Execute()
         {
+            if (System.IO.File.Exists(Source))
+            {
+                new Import.ImportBatch() { ImportPayersOnly = true }.Import(Source);
+            }
             return 0;
         }
     }

@@ -36,7 +36,7 @@ namespace QuaveNix.Import
             this.DataContext = this;
         }
 
-        public bool? ShowDialog(Window owner, Type type)
+        public bool? ShowDialog(Window owner, Type fromTableType)
         {
             OpenFileDialog o = new OpenFileDialog();
             o.Multiselect = false;
@@ -44,7 +44,7 @@ namespace QuaveNix.Import
             o.InitialDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
             if (o.ShowDialog(owner) == true)
             {
-                return ShowDialog(owner, type, o.FileName);
+                return ShowDialog(owner, fromTableType, o.FileName);
             }
             return false;
         }

@@ -27,7 +27,7 @@ namespace QuaveNix.Import
                 // empty, because the header row is written only inside the loop.
                 using (var writer = new StreamWriter(fileName))
                 {
-                    using (var csv = new CsvWriter(writer, new CsvHelper.Configuration.Configuration { QuoteAllFields = true }))
+                    using (var csv = new CsvWriter(writer, new CsvHelper.Configuration.Configuration { ShouldQuote = (field, context) => true }))
                     {
                         // Write the headers since this is the first time
                         bool first = true;

@@ -280,7 +280,7 @@ namespace QuaveNix.Import
                 using (StreamWriter sw = new StreamWriter(Path.Combine(Path.GetDirectoryName(saveFileDialog.FileName), Path.GetFileNameWithoutExtension(saveFileDialog.FileName) + " Sample" + Path.GetExtension(saveFileDialog.FileName))))
                 {
                     //use CsvHelper to create CSV file
-                    using (CsvWriter csvWriter = new CsvWriter(sw, new CsvHelper.Configuration.Configuration { QuoteAllFields = true }))
+                    using (CsvWriter csvWriter = new CsvWriter(sw, new CsvHelper.Configuration.Configuration { ShouldQuote = (field, context) => true }))
                     {
                         var payees = new List<object>();
 

@@ -25,8 +25,8 @@ namespace QuaveNix.Import.Predefined {
     /// <summary>
     /// Initializes a new instance of the <see cref="PredefinedImportDelimited"/> class.
     /// </summary>
-    /// <param name="importLayout">The <see cref="ImportLayout"/>.</param>
-    public PredefinedImportDelimited(ImportLayout importLayout)
+    /// <param name="importLayout">The <see cref="DC1"/>.</param>
+    public PredefinedImportDelimited(DC1 importLayout)
       : base(importLayout) {
     }
 
@@ -118,11 +118,11 @@ namespace QuaveNix.Import.Predefined {
     /// <summary>
     /// Processes the field.
     /// </summary>
-    /// <param name="fieldMapping">The <see cref="QuaveNix.Data.FieldMapping" /> which defines the field.</param>
+    /// <param name="fieldMapping">The <see cref="QuaveNix.Data.DC2" /> which defines the field.</param>
     /// <param name="fields">The list of fields in a row.</param>
     /// <param name="record">Custom record.</param>
     /// <returns>Value of the field.</returns>
-    private string ProcessField(FieldMapping fieldMapping, string[] fields, Dictionary<string, string> record) {
+    private string ProcessField(DC2 fieldMapping, string[] fields, Dictionary<string, string> record) {
       string value = string.Empty;
       // Positions are 1-based, and zero, null or a column beyond the row is ignored. Pos1, Pos2
       // and Pos3 results are concatenated.

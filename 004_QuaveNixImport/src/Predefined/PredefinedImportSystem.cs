@@ -15,7 +15,7 @@ namespace QuaveNix.Import.Predefined
     {
         private StreamReader reader = null;
 
-        public PredefinedImportSystem(ImportLayout dc1) : base(dc1)
+        public PredefinedImportSystem(DC1 dc1) : base(dc1)
         {
         }
 
@@ -389,7 +389,7 @@ namespace QuaveNix.Import.Predefined
         /// Builds a field value from up to three segments, joined in order. A segment is used only
         /// when its position and length are positive and the line reaches its start.
         /// </summary>
-        private string ProcessField(FieldMapping mapping, string line, Dictionary<string, string> record)
+        private string ProcessField(DC2 mapping, string line, Dictionary<string, string> record)
         {
             var retVal = string.Empty;
             if (mapping.Pos1 > 0 && (mapping.Len1 > 0 && line.Length >= mapping.Pos1))

@@ -61,7 +61,7 @@ namespace QuaveNix.Import.Quickbooks
 
         private Rectangle Box17a = new Rectangle(5.6f, 4.7f, 1.05f, 0.15f);
 
-        public Quickbooks1099MISCsPDF(ImportLayout importLayout) : base(importLayout)
+        public Quickbooks1099MISCsPDF(DC1 importLayout) : base(importLayout)
         {
         }
 
@@ -143,7 +143,7 @@ namespace QuaveNix.Import.Quickbooks
                         {
                             string city, state, zip;
                             city = state = zip = string.Empty;
-                            Utilities.ParseCityToCityStateZip(addressLines[addressLines.Length - 1].Trim(), ref city, ref state, ref zip);
+                            Utilities.ParseCityToCityStateZip(addressLines[addressLines.Length - 1].Trim(), out city, out state, out zip);
                             record["City"] = city;
                             record["State"] = state;
                             record["Zip"] = zip;

@@ -311,8 +311,8 @@ namespace QuaveNix.Import.Quickbooks {
     /// <summary>
     /// Initializes a new instance of the <see cref="QuickbooksW2sPDF" /> class.
     /// </summary>
-    /// <param name="importLayout">The <see cref="ImportLayout" />.</param>
-    public QuickbooksW2sPDF(ImportLayout importLayout)
+    /// <param name="importLayout">The <see cref="DC1" />.</param>
+    public QuickbooksW2sPDF(DC1 importLayout)
       : base(importLayout) {
     }
 
@@ -372,7 +372,7 @@ namespace QuaveNix.Import.Quickbooks {
                   var city = string.Empty;
                   var state = string.Empty;
                   var zip = string.Empty;
-                  Utilities.ParseCityToCityStateZip(l4s[l4s.Length - 1].Trim(), ref city, ref state, ref zip);
+                  Utilities.ParseCityToCityStateZip(l4s[l4s.Length - 1].Trim(), out city, out state, out zip);
                   record["City"] = city;
                   record["State"] = state;
                   record["Zip"] = zip;

@@ -130,7 +130,7 @@ namespace QuaveNix.Import.Quickbooks
 						if (!string.IsNullOrEmpty(tin) || (names.Length > 0 && !string.IsNullOrEmpty(names[0])))
 						{
 							// Give estiamte of progress
-							CurrentRecordNumber += (1 / payeesPerPage);
+							CurrentRecordNumber += (1.0d / payeesPerPage);
 
 							// A fresh dictionary for storing the next person's data
 							var record = new Dictionary<string, string>();
