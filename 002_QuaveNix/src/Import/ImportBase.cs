@@ -151,6 +151,7 @@ namespace QuaveNix.Import
                     }
                     var payeeType = payer.GetPayeesType();
                     var payees = payer.Payees().ToList();
+                    var properties = payeeType.GetProperties().Select(p => new ChangeItem() { PropertyName = p.Name }).ToList();
                     foreach (var record in records)
                     {
                         cancellationToken.ThrowIfCancellationRequested();
@@ -158,6 +159,9 @@ namespace QuaveNix.Import
                         // The payer first: its Id is the key the TIN is encrypted with.
                         payee.Payer = payer;
                         SetValues(payee, record);
+                        // Put in the form the save gives it (names, TIN), to compare with the
+                        // payees already stored.
+                        payee.BeforeSave(properties);
                         CurrentRecordNumber += 0.5;
                         if (request.SkipDuplicatePayees && payees.Any(p => p.MatchesExactly(payee)))
                         {

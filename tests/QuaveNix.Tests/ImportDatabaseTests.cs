@@ -1,0 +1,282 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity;
+using System.IO;
+using System.Linq;
+using QuaveNix.CommandLine;
+using QuaveNix.Data;
+using QuaveNix.Import;
+using Xunit;
+
+namespace QuaveNix.Tests
+{
+    /// <summary>
+    /// Imports and the export into and out of a database made here, through the classes the
+    /// import and export menus and the command-line verbs call. The layouts (DC1/DC2 rows) are
+    /// made in the settings database and removed afterwards.
+    /// </summary>
+    [Collection("Database")]
+    public class ImportDatabaseTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "QuaveNixImportTests-" + Guid.NewGuid().ToString("N"));
+        private readonly string previousDatabaseName = Settings.DatabaseName;
+        private readonly List<int> layouts = new List<int>();
+
+        public ImportDatabaseTests()
+        {
+            Directory.CreateDirectory(folder);
+            UseDatabase(Path.Combine(folder, "MagData2025.mdb"));
+        }
+
+        public void Dispose()
+        {
+            using (var settingsContext = new MagSettingsContext())
+            {
+                settingsContext.DC1s.RemoveRange(settingsContext.DC1s.Include(d => d.Fields).Where(d => layouts.Contains(d.Link)));
+                settingsContext.SaveChanges();
+            }
+            Settings.DatabaseName = previousDatabaseName;
+            Directory.Delete(folder, true);
+        }
+
+        private static void UseDatabase(string filename)
+        {
+            QuaveNixContext.CreateDatabase(filename);
+            Settings.DatabaseName = filename;
+        }
+
+        private DC1 SaveLayout(DC1 dc1)
+        {
+            using (var settingsContext = new MagSettingsContext())
+            {
+                settingsContext.DC1s.Add(dc1);
+                settingsContext.SaveChanges();
+            }
+            layouts.Add(dc1.Link);
+            return dc1;
+        }
+
+        private static Payer AddPayer(string fileType, string ein, string name)
+        {
+            using (var context = new QuaveNixContext())
+            {
+                var payer = new Payer() { FileType = fileType, Ein = ein, Name = name };
+                context.Payers.Add(payer);
+                context.SaveChanges();
+                return payer;
+            }
+        }
+
+        private static List<T> Payees<T>(string ein) where T : Payee
+        {
+            using (var context = new QuaveNixContext())
+            {
+                return context.Payers.Single(p => p.Ein == ein).Payees<T>().OrderBy(p => p.Name).ToList();
+            }
+        }
+
+        private static DC2 Field(float pos1, string fld) => new DC2() { Pos1 = pos1, Fld = fld, Name = fld.ToUpper() };
+
+        [Fact]
+        public void CsvMappingImportsPayersAndPayeesAndAgainSkipsDuplicatesOrCombines()
+        {
+            // The layouts as CSVMappingWindow saves them: one column per field, first row headers.
+            var payerLayout = SaveLayout(ImportReaderTests.Layout("D", DC1.FormNums.Payer, 999,
+                Field(1, "Ein"), Field(2, "Payer"), Field(3, "Addr"), Field(4, "City"), Field(5, "State"), Field(6, "Zip"), Field(7, "FileType")));
+            payerLayout.FDescription = "LAST CSV MAPPING";
+            var payers = Path.Combine(folder, "payers.csv");
+            File.WriteAllText(payers, "EIN,NAME,ADDRESS,CITY,STATE,ZIP,TYPE\r\n" +
+                "12-3456789,ACME LAND,1 MAIN ST,PORTLAND,OR,97201,1099S\r\n" +
+                "98-7654321,BETA TITLE,2 OAK AVE,SALEM,OR,97301,1099S\r\n");
+
+            var source = payers;
+            ImportFactory.Create(payerLayout, ref source).ImportPayers(new ImportBase.ImportPayersRequest() { SourceFilename = payers });
+
+            using (var context = new QuaveNixContext())
+            {
+                Assert.Equal(new[] { "ACME LAND", "BETA TITLE" }, context.Payers.OrderBy(p => p.Name).Select(p => p.Name).ToArray());
+            }
+
+            var payeeLayout = SaveLayout(ImportReaderTests.Layout("D", DC1.FormNums.Payee1099S, 999,
+                Field(1, "Tin"), Field(2, "Payee"), Field(3, "Addr"), Field(4, "City"), Field(5, "State"), Field(6, "Zip"), Field(7, "CloseDate"), Field(8, "GProceeds")));
+            var payees = Path.Combine(folder, "payees.csv");
+            File.WriteAllText(payees, "TIN,NAME,ADDRESS,CITY,STATE,ZIP,CLOSED,PROCEEDS\r\n" +
+                "123-45-6789,JOHN SMITH,5 ELM ST,BEND,OR,97701,03/15/2025,\"250,000.00\"\r\n" +
+                "987-65-4321,ANN LEE,6 FIR ST,BEND,OR,97701,04/01/2025,180000\r\n");
+            Payer acme;
+            using (var context = new QuaveNixContext())
+            {
+                acme = context.Payers.Single(p => p.Ein == "12-3456789");
+            }
+            var importer = ImportFactory.Create(payeeLayout, ref source);
+
+            importer.ImportPayees(new ImportBase.ImportPayeesRequest() { Payer = acme, SourceFilename = payees });
+            Assert.Equal(new decimal?[] { 180000m, 250000m }, Payees<Payee1099S>("12-3456789").Select(p => p.GProceeds));
+
+            importer.ImportPayees(new ImportBase.ImportPayeesRequest() { Payer = acme, SourceFilename = payees, SkipDuplicatePayees = true });
+            Assert.Equal(2, Payees<Payee1099S>("12-3456789").Count);
+
+            importer.ImportPayees(new ImportBase.ImportPayeesRequest() { Payer = acme, SourceFilename = payees, CombineMatchingPayees = true });
+            Assert.Equal(new decimal?[] { 360000m, 500000m }, Payees<Payee1099S>("12-3456789").Select(p => p.GProceeds));
+
+            importer.ImportPayees(new ImportBase.ImportPayeesRequest() { Payer = acme, SourceFilename = payees, OverwriteExistingPayees = true });
+            Assert.Equal(new decimal?[] { 180000m, 250000m }, Payees<Payee1099S>("12-3456789").Select(p => p.GProceeds));
+            Assert.Empty(Payees<Payee1099S>("98-7654321"));
+        }
+
+        [Fact]
+        public void ImportPayeesVerbImportsAFileInAPredefinedLayout()
+        {
+            SaveLayout(new DC1() { FormNum = DC1.FormNums.PayeeW2, Format = 9001, FType = "S", Qualify = 1004, FDescription = "TEST EFW2 W-2s",
+                Fields =
+                {
+                    new DC2() { Fld_Number = 1, Fld = "Tin", Name = "TIN", Pos1 = 3, Len1 = 9 },
+                    new DC2() { Fld_Number = 2, Fld = "Payee", Name = "PAYEE", Pos1 = 12, Len1 = 54, Func1 = 42 },
+                    new DC2() { Fld_Number = 3, Fld = "Wages", Name = "WAGES", Pos1 = 188, Len1 = 11, Func1 = 11 },
+                } });
+            AddPayer("W2", "12-3456789", "ACME");
+            var file = Path.Combine(folder, "W2REPORT");
+            File.WriteAllLines(file, new[]
+            {
+                ImportReaderTests.Line(512, 0, "RE"),
+                ImportReaderTests.Line(512, 0, "RW123456789JOHN", 41, "SMITH", 187, "00005000000"),
+                ImportReaderTests.Line(512, 0, "RW987654321ANN", 41, "LEE", 187, "00000100000"),
+            });
+
+            Assert.Equal(0, new ImportPayeesVerb() { Source = file, PayerId = "123456789", Format = 9001 }.Execute());
+
+            var payees = Payees<PayeeW2>("12-3456789");
+            Assert.Equal(new[] { "LEE, ANN", "SMITH, JOHN" }, payees.Select(p => p.Name));
+            Assert.Equal(new decimal?[] { 1000m, 50000m }, payees.Select(p => p.Wages));
+            Assert.Equal("987-65-4321", payees[0].Tin);
+        }
+
+        /// <summary>The batch layouts: payer format 1 and the 1099-MISC payee format 1.</summary>
+        private void SaveBatchLayouts()
+        {
+            var payerLayout = ImportReaderTests.Layout("D", DC1.FormNums.Payer, 1003, Field(1, "FileType"), Field(2, "Ein"), Field(3, "Payer"), Field(4, "City"));
+            payerLayout.Format = 1;
+            SaveLayout(payerLayout);
+            var payeeLayout = ImportReaderTests.Layout("D", DC1.FormNums.Payee1099MISC, 1003, Field(1, "Tin"), Field(2, "Payee"), Field(3, "Rents"), Field(4, "EntryDate"));
+            payeeLayout.Format = 1;
+            SaveLayout(payeeLayout);
+        }
+
+        [Fact]
+        public void BatchImportAddsPayersWithTheirPayeesAndTheVerbPayersOnly()
+        {
+            SaveBatchLayouts();
+            var file = Path.Combine(folder, "batch.csv");
+            File.WriteAllText(file, "RecordInd,PayerFormat,PayeeFormat,FileType,Ein,Payer,City\r\n" +
+                "0,1,1,1099MISC,12-3456789,ACME,PORTLAND\r\n" +
+                "Tin,Payee,Rents,EntryDate\r\n" +
+                "123-45-6789,JOHN SMITH,1200.50,01/15/2025\r\n" +
+                "987-65-4321,ANN LEE,300,\r\n" +
+                "0,1,1,1099MISC,98-7654321,BETA,SALEM\r\n" +
+                "111-22-3333,BOB JONES,99\r\n");
+
+            Assert.True(new ImportBatch().Import(file));
+
+            Assert.Equal(new decimal?[] { 300m, 1200.50m }, Payees<Payee1099MISC>("12-3456789").Select(p => p.Rents));
+            Assert.Equal(new DateTime(2025, 1, 15), Payees<Payee1099MISC>("12-3456789")[1].EntryDate);
+            Assert.Equal("111-22-3333", Payees<Payee1099MISC>("98-7654321").Single().Tin);
+
+            Assert.Equal(0, new ImportPayersVerb() { Source = file }.Execute());
+            using (var context = new QuaveNixContext())
+            {
+                Assert.Equal(4, context.Payers.Count());
+                Assert.Equal(3, context.Payee1099MISCs.Count());
+            }
+        }
+
+        [Fact]
+        public void ExportWritesTheBatchLayoutThatImportsBack()
+        {
+            SaveBatchLayouts();
+            using (var context = new QuaveNixContext())
+            {
+                var payer = new Payer() { FileType = "1099MISC", Ein = "12-3456789", Name = "ACME", City = "PORTLAND" };
+                payer.Payee1099MISCs.Add(new Payee1099MISC() { Tin = "123-45-6789", Name = "SMITH, JOHN", Rents = 1200.25m, EntryDate = new DateTime(2025, 1, 15) });
+                context.Payers.Add(payer);
+                context.SaveChanges();
+            }
+            var file = Path.Combine(folder, "MagExportAll.csv");
+
+            using (var context = new QuaveNixContext())
+            {
+                new Export().ExportPayersAndPayees(file, context.Payers.OrderBy(p => p.Name).ToList(), 1, 1);
+            }
+
+            Assert.Equal(new[]
+            {
+                "\"RecordInd\",\"PayerFormat\",\"PayeeFormat\",\"FileType\",\"Ein\",\"Payer\",\"City\"",
+                "\"0\",\"1\",\"1\",\"1099MISC\",\"12-3456789\",\"ACME\",\"PORTLAND\"",
+                "\"Tin\",\"Payee\",\"Rents\",\"EntryDate\"",
+                "\"123-45-6789\",\"SMITH, JOHN\",\"1200.25\",\"01/15/2025\"",
+            }, File.ReadAllLines(file));
+
+            new ImportBatch().Import(file);
+            using (var context = new QuaveNixContext())
+            {
+                var copies = context.Payee1099MISCs.ToList();
+                Assert.Equal(2, copies.Count);
+                Assert.All(copies, p => Assert.Equal(new object[] { "123-45-6789", "SMITH, JOHN", 1200.25m }, new object[] { p.Tin, p.Name, p.Rents }));
+            }
+        }
+
+        [Fact]
+        public void QuickbooksW2PdfIsImportedIntoPayees()
+        {
+            var payer = AddPayer("W2", "12-3456789", "ACME");
+            var file = Path.Combine(folder, "w2s.pdf");
+            ImportReaderTests.WriteQuickbooksOnlineW2s(file,
+                ImportReaderTests.QuickbooksOnlineW2("123-45-6789", "JOHN SMITH\n1 MAIN ST\nPORTLAND OR 97201", "4321.00", "DD 250.00", "OR 123456789"),
+                ImportReaderTests.QuickbooksOnlineW2("987-65-4321", "ANN LEE\nPO BOX 9\nSALEM OR 97301", "1000.00", "", "OR 123456789"));
+            var source = file;
+            var importer = ImportFactory.Create(new DC1() { FDescription = "QuickBooks Online W-2s (PDF)", FormNum = DC1.FormNums.PayeeW2 }, ref source);
+
+            importer.ImportPayees(new ImportBase.ImportPayeesRequest() { Payer = payer, SourceFilename = file });
+
+            var payees = Payees<PayeeW2>("12-3456789");
+            Assert.Equal(new[] { "LEE, ANN", "SMITH, JOHN" }, payees.Select(p => p.Name));
+            Assert.Equal(new decimal?[] { 1000m, 4321m }, payees.Select(p => p.Wages));
+            Assert.Equal(new object[] { "DD", 250m, "OR", "SALEM" }, new object[] { payees[1].BoxCode1, payees[1].BoxAmt1, payees[1].St1, payees[0].City });
+        }
+
+        private class PreviousYearFile : ImportPreviousYear
+        {
+            /// <summary>The steps of Import(owner) after the file dialog.</summary>
+            public void Import(string filename)
+            {
+                sourceFilename = filename;
+                GetPayerAndPayeesRecords();
+                ConvertPayersAndPayees(false, false);
+            }
+        }
+
+        [Fact]
+        public void PreviousYearBringsPayersAndPayeeNamesWithoutAmounts()
+        {
+            var current = Settings.DatabaseName;
+            var previous = Path.Combine(folder, "MagData2024.mdb");
+            UseDatabase(previous);
+            using (var context = new QuaveNixContext())
+            {
+                var payer = new Payer() { FileType = "1099MISC", Ein = "12-3456789", Name = "ACME", Contact = "JANE DOE" };
+                payer.Payee1099MISCs.Add(new Payee1099MISC() { Tin = "123-45-6789", Name = "SMITH, JOHN", Address = "1 MAIN ST", Rents = 1200m });
+                context.Payers.Add(payer);
+                context.SaveChanges();
+            }
+            Settings.DatabaseName = current;
+
+            new PreviousYearFile().Import(previous);
+
+            using (var context = new QuaveNixContext())
+            {
+                Assert.Equal("JANE DOE", context.Payers.Single().Contact);
+            }
+            var payee = Assert.Single(Payees<Payee1099MISC>("12-3456789"));
+            Assert.Equal(new object[] { "123-45-6789", "SMITH, JOHN", "1 MAIN ST", null }, new object[] { payee.Tin, payee.Name, payee.Address, payee.Rents });
+        }
+    }
+}
