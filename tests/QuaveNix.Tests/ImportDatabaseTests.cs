@@ -91,6 +91,7 @@ namespace QuaveNix.Tests
 
             var source = payers;
             ImportFactory.Create(payerLayout, ref source).ImportPayers(new ImportBase.ImportPayersRequest() { SourceFilename = payers });
+            ImportFactory.Create(payerLayout, ref source).ImportPayers(new ImportBase.ImportPayersRequest() { SourceFilename = payers, CombineMatchingPayers = true });
 
             using (var context = new QuaveNixContext())
             {
