@@ -1923,5 +1923,13 @@ namespace QuaveNix
       {
          return GetTinType(tin, "2");
       }
+
+      /// <summary>
+      /// The rest of the value from startIndex on; empty when the value is shorter.
+      /// </summary>
+      public static string Substring(string value, int startIndex)
+      {
+         return Substring(value, startIndex, int.MaxValue);
+      }
    }
 }
