@@ -574,5 +574,14 @@ namespace QuaveNix.EFile
             record.Remove(position - 1, length).Insert(position - 1, Utilities.SetLength(value, length));
         }
         #endregion
+
+        /// <summary>
+        /// Runs the action on the UI thread, which owns what the generators make there (their
+        /// attachments, the report windows); the generator itself runs on a worker thread.
+        /// </summary>
+        protected virtual void InvokeOnUIThread(Action action)
+        {
+            Application.Current.Dispatcher.Invoke(action);
+        }
     }
 }

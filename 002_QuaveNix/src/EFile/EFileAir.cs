@@ -262,7 +262,7 @@ namespace QuaveNix.EFile
 
       // Runs on the WPF UI thread, so that attachments are added to eFile from the thread that
       // owns the app.
-      App.Current.Dispatcher.Invoke(delegate
+      InvokeOnUIThread(delegate
       {
         var eFileAttachment = new Data.EFileAttachment
         {

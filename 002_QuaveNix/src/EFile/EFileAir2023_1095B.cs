@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using Data = QuaveNix.Data;
-using Printing = QuaveNix.Printing;
+using QuaveNix.Printing;
 using Reports = QuaveNix.Printing.Reports;
 using Utilities = QuaveNix.Utilities;
 using XL = System.Xml.Linq;
@@ -399,23 +399,22 @@ namespace QuaveNix.EFile
           Contact = payer.Contact,
           Ein = payer.Ein,
           TinType = payer.TinType,
-          TopMarginAdjustment = 0.0,
-          LeftMarginAdjustment = 0.0,
+          TopMarginAdjustment = 0,
+          LeftMarginAdjustment = 0,
           NumForms = numberOfPayees
         };
-        // The report window is a UI object, so it is created on the application's dispatcher
+        // The report viewer is a UI object, so it is created on the application's dispatcher
         // thread. Invoke blocks until the PDF is loaded into the attachment.
-        Application.Current.Dispatcher.Invoke(() =>
+        InvokeOnUIThread(() =>
         {
           // GetTempFileName creates an empty file on disk. The report overwrites it, and the file
           // is deleted once the attachment has loaded it.
           var path = System.IO.Path.GetTempFileName();
-          var reportWindow = new QuaveNix.Printing.ReportWindow();
-          reportWindow.Run(form1094BRequest);
-          reportWindow.SaveToPDF(path);
-          reportWindow.Close();
-          // The report viewer is disposed explicitly after the window closes.
-          reportWindow.reportViewer.Dispose();
+          var reportViewer = new Microsoft.Reporting.WinForms.ReportViewer();
+          reportViewer.Run(form1094BRequest);
+          reportViewer.SaveToPDF(path);
+          // The report viewer is disposed explicitly.
+          reportViewer.Dispose();
           // Characters not allowed in file names are removed from the payer name before it becomes
           // the file name.
           var attachment = new Data.EFileAttachment { Kind = "Paper Filing 1094-B Transmittal", OriginalFilename = Utilities.RemoveInvalidFileNameChars(payer.Name + " - " + "Paper Filing 1094-B Transmittal.pdf"), EFilePayer = eFilePayer };

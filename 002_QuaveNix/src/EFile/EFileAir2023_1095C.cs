@@ -410,18 +410,17 @@ namespace QuaveNix.EFile
                     LeftMarginAdjustment = 0
                 };
                 // running on wrong thread
-                Application.Current.Dispatcher.Invoke(new Action(() =>
+                InvokeOnUIThread(new Action(() =>
                 {
                     // GetTempFileName creates an empty file with a unique name. SaveToPDF then
                     // writes the rendered transmittal into that file.
                     string outputPath = Path.GetTempFileName();
-                    ReportWindow reportWindow = new ReportWindow();
-                    reportWindow.Run(form1094CRequest);
-                    reportWindow.SaveToPDF(outputPath);
-                    reportWindow.Close();
-                    // The viewer is disposed explicitly after the window closes, so each
-                    // employer's report releases its resources before the next one is built.
-                    reportWindow.reportViewer.Dispose();
+                    ReportViewer reportViewer = new ReportViewer();
+                    reportViewer.Run(form1094CRequest);
+                    reportViewer.SaveToPDF(outputPath);
+                    // The viewer is disposed explicitly, so each employer's report releases its
+                    // resources before the next one is built.
+                    reportViewer.Dispose();
 
                     // Create PDF Attachment in DB
                     EFileAttachment attachment = new EFileAttachment

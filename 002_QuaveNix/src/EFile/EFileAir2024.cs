@@ -11,7 +11,7 @@ namespace QuaveNix.EFile
     public EFileAir2024()
     {
       p1Namespace = "urn:us:gov:treasury:irs:ext:aca:air:ty24";
-      SchemaDir = $"C:/src/QuaveNix/QuaveNix.{2025}/Documentation/IRS/AIR/2024";
+      SchemaDir = "..";
     }
 
     public override EFileResponse CreateEFile(EFileRequest eFileRequest)

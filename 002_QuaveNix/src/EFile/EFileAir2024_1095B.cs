@@ -1,4 +1,5 @@
 using QuaveNix.Data;
+using QuaveNix.Printing;
 using QuaveNix.Printing.Reports;
 using System;
 using System.Collections.Generic;
@@ -332,20 +333,19 @@ namespace QuaveNix.EFile
             {
                 // Ignore option of not pre-printed, since now there really isn't an option
                 Form1094BRequest report = new Form1094BRequest() { Year = eFileRequest.YearToFile.ToString(), PrePrinted = false, Name = payer.Name, Name2 = payer.Name2, Address = payer.Address, Address2 = payer.Address2, City = payer.City, State = payer.State, Zip = payer.Zip, Phone = payer.Phone, Contact = payer.Contact, Ein = payer.Ein, TinType = payer.TinType, TopMarginAdjustment = 0, LeftMarginAdjustment = 0, NumForms = numberOfPayees };
-                // The report window is a UI object, so it is created and run on the application
+                // The report viewer is a UI object, so it is created and run on the application
                 // dispatcher thread; Invoke blocks until the attachment is added.
-                App.Current.Dispatcher.Invoke(new Action(() =>
+                InvokeOnUIThread(new Action(() =>
                 {
                     // The PDF goes through a temp file because the attachment loads from a path;
                     // the file is deleted once loaded. An exception before the delete leaves it
                     // behind.
                     string tempFilename = Path.GetTempFileName();
-                    var window = new Printing.ReportWindow();
+                    var reportViewer = new Microsoft.Reporting.WinForms.ReportViewer();
                     {
-                        window.Run(report);
-                        window.SaveToPDF(tempFilename);
-                        window.Close();
-                        window.reportViewer.Dispose();
+                        reportViewer.Run(report);
+                        reportViewer.SaveToPDF(tempFilename);
+                        reportViewer.Dispose();
                     }
 
                     // Invalid file name characters are removed because the filer name becomes part

@@ -3,7 +3,7 @@ using QuaveNix.Data;
 
 namespace QuaveNix.EFile
 {
-	public partial class EFileIrisA2A_2024 : EFileIrisA2A
+	public partial class EFileIrisA2A_2024 : EFileIrisA2A_2025
 	{
 		/// <summary>
 		/// Create 1098-Q return in XML format.
@@ -13,7 +13,7 @@ namespace QuaveNix.EFile
 
 			// Every field below is appended to this element in call order, so reordering the
 			// SetChildElementValue calls reorders the XML elements.
-			XElement form1098QDetailElement = Ext.CreateChildElement(irSubmissionDetailElement, defaultNamespace + "Form1098QDetail", emptyFlag: false, canErase: true);
+			XElement form1098QDetailElement = Ext.CreateChildElement(irSubmissionDetailElement, defaultNamespace + "Form1098QDetail", false, true);
 			// The tax year comes from the filing request, not from the payee, so every record in
 			// one run carries the same year.
 			Ext.SetChildElementValue(form1098QDetailElement, defaultNamespace + "TaxYr", FormatYearType(eFileRequest.YearToFile), allowEmptyString: false);
@@ -89,7 +89,7 @@ namespace QuaveNix.EFile
 		/// </summary>
 		protected XElement CreateForm1098TDetailElement(XElement irSubmissionDetailElement, Payee1098T payee)
 		{
-			XElement form1098TDetailElement = Ext.CreateChildElement(irSubmissionDetailElement, defaultNamespace + "Form1098TDetail", emptyFlag: false, canErase: true);
+			XElement form1098TDetailElement = Ext.CreateChildElement(irSubmissionDetailElement, defaultNamespace + "Form1098TDetail", false, true);
 
 			Ext.SetChildElementValue(form1098TDetailElement, defaultNamespace + "TaxYr", FormatYearType(eFileRequest.YearToFile), allowEmptyString: false);
 			Ext.SetChildElementValue(form1098TDetailElement, defaultNamespace + "RecordId", payee.RecordNumber.ToString(), allowEmptyString: false);
@@ -135,7 +135,7 @@ namespace QuaveNix.EFile
 		/// </summary>
 		protected XElement CreateForm1099ADetailElement(XElement irSubmissionDetailElement, Payee1099A payee)
 		{
-			XElement form1099ADetailElement = Ext.CreateChildElement(irSubmissionDetailElement, defaultNamespace + "Form1099ADetail", emptyFlag: false, canErase: true);
+			XElement form1099ADetailElement = Ext.CreateChildElement(irSubmissionDetailElement, defaultNamespace + "Form1099ADetail", false, true);
 
 			Ext.SetChildElementValue(form1099ADetailElement, defaultNamespace + "TaxYr", FormatYearType(eFileRequest.YearToFile), allowEmptyString: false);
 			Ext.SetChildElementValue(form1099ADetailElement, defaultNamespace + "RecordId", payee.RecordNumber.ToString(), allowEmptyString: false);
@@ -172,7 +172,7 @@ namespace QuaveNix.EFile
 		{
 			// Builds the 1099-B detail record, including optional federal/state election and state
 			// elements, and adds its amounts to the payer's totals.
-			XElement formDetailElement = Ext.CreateChildElement(irSubmissionDetailElement, defaultNamespace + "Form1099BDetail", emptyFlag: false, canErase: true);
+			XElement formDetailElement = Ext.CreateChildElement(irSubmissionDetailElement, defaultNamespace + "Form1099BDetail", false, true);
 
 			Ext.SetChildElementValue(formDetailElement, defaultNamespace + "TaxYr", FormatYearType(eFileRequest.YearToFile), allowEmptyString: false);
 			Ext.SetChildElementValue(formDetailElement, defaultNamespace + "RecordId", payee.RecordNumber.ToString(), allowEmptyString: false);
@@ -269,7 +269,7 @@ namespace QuaveNix.EFile
 		{
 			// Builds the 1099-C detail record for one payee and adds the discharged debt, interest
 			// and fair market value to the payer's totals.
-			XElement form1099CDetailElement = Ext.CreateChildElement(irSubmissionDetailElement, defaultNamespace + "Form1099CDetail", emptyFlag: false, canErase: true);
+			XElement form1099CDetailElement = Ext.CreateChildElement(irSubmissionDetailElement, defaultNamespace + "Form1099CDetail", false, true);
 
 			Ext.SetChildElementValue(form1099CDetailElement, defaultNamespace + "TaxYr", FormatYearType(eFileRequest.YearToFile), allowEmptyString: false);
 			Ext.SetChildElementValue(form1099CDetailElement, defaultNamespace + "RecordId", payee.RecordNumber.ToString(), allowEmptyString: false);
@@ -310,7 +310,7 @@ namespace QuaveNix.EFile
 		{
 			// Builds the 1099-CAP detail record for one payee and adds the aggregate amount
 			// received to the payer's totals.
-			XElement form1099CAPDetailElement = Ext.CreateChildElement(irSubmissionDetailElement, defaultNamespace + "Form1099CAPDetail", emptyFlag: false, canErase: true);
+			XElement form1099CAPDetailElement = Ext.CreateChildElement(irSubmissionDetailElement, defaultNamespace + "Form1099CAPDetail", false, true);
 
 			Ext.SetChildElementValue(form1099CAPDetailElement, defaultNamespace + "TaxYr", FormatYearType(eFileRequest.YearToFile), allowEmptyString: false);
 			Ext.SetChildElementValue(form1099CAPDetailElement, defaultNamespace + "RecordId", payee.RecordNumber.ToString(), allowEmptyString: false);

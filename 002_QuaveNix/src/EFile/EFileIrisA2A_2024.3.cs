@@ -5,7 +5,7 @@ namespace QuaveNix.EFile
   {
   // Implements eFile logic specific to the IRIS A2A eFile API
 
-  public partial class EFileIrisA2A_2024 : EFileIrisA2A
+  public partial class EFileIrisA2A_2024 : EFileIrisA2A_2025
     {
     // Create a 1099-DIV detail element from the specified payee record
 
@@ -86,8 +86,8 @@ namespace QuaveNix.EFile
       // Add this payee's amounts to the payer totals ...
 
       currentPayerTotals.AddAmount ("FederalIncomeTaxWithheldAmt", payee.FedTax);
-      // TotalReportedAmt is called with no amount on every payee, so it acts as the running count
-      // of detail records for the payer.
+      // TotalReportedAmt is called with no amount on every payee, so the payer totals see the key
+      // even when no payment amount goes into it.
       currentPayerTotals.AddAmount ("TotalReportedAmt");
       // The amounts passed with true are handled differently by AddAmount from those without it;
       // keep that flag matched to each form's list when adding or moving a field.

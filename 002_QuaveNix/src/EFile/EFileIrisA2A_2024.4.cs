@@ -7,7 +7,7 @@ namespace QuaveNix.EFile
     /// <summary>
     /// Builder class for the IRS IRIS A2A 2024 submission
     /// </summary>
-    public partial class EFileIrisA2A_2024 : EFileIrisA2A
+    public partial class EFileIrisA2A_2024 : EFileIrisA2A_2025
     {
         /// <summary>
         /// Builds one Form1099RDetail record under the submission detail element for this payee and
@@ -209,7 +209,7 @@ namespace QuaveNix.EFile
             // null, empty or blank name leaves the element out entirely.
             if (!string.IsNullOrWhiteSpace(payee.IssuersName))
             {
-                var issuerContactDetailElement = Ext.CreateChildElement(formDetailElement, defaultNamespace + "IssuerContactDetail", returnNullIfNoValues: true);
+                var issuerContactDetailElement = Ext.CreateChildElement(formDetailElement, defaultNamespace + "IssuerContactDetail", true, true);
                 Ext.SetChildElementValue(issuerContactDetailElement, defaultNamespace + "ContactNm", FormatPersonNameType(payee.IssuersName));
             }
 
@@ -371,9 +371,9 @@ namespace QuaveNix.EFile
             Ext.SetChildElementValue(formDetailElement, defaultNamespace + "RMDDt", FormatDateNoTimeZoneType(payee.RMDDate));
             Ext.SetChildElementValue(formDetailElement, defaultNamespace + "RMDAmt", FormatUSDecimalAmountNNType(payee.RMDAmt));
 
-            // The postponed or late contribution group is created with returnNullIfNoValues. The
-            // four setters below then write into whatever this call returns.
-            var postponedOrLateContributionGrpElement = Ext.CreateChildElement(formDetailElement, defaultNamespace + "PostponedOrLateContributionGrp", returnNullIfNoValues: true);
+            // The postponed or late contribution group is created on every record. The four setters
+            // below then write into whatever this call returns.
+            var postponedOrLateContributionGrpElement = Ext.CreateChildElement(formDetailElement, defaultNamespace + "PostponedOrLateContributionGrp", true, true);
             Ext.SetChildElementValue(postponedOrLateContributionGrpElement, defaultNamespace + "ContributionAmt", FormatUSDecimalAmountNNType(payee.Postponed));
             Ext.SetChildElementValue(postponedOrLateContributionGrpElement, defaultNamespace + "ContributionYr", FormatYearType(payee.PostponedYear));
             // PostponedCode holds two values in one string. The first two characters become the

@@ -4,16 +4,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Xml.Linq;
-using Ext = QuaveNix.EFile.Efile2024Extensions;
+using Ext = QuaveNix.EFile.Ext;
 
 namespace QuaveNix.EFile
 {
-public partial class EFileIrisA2A_2024 : EFileIrisA2A
+public partial class EFileIrisA2A_2024 : EFileIrisA2A_2025
 {
 // Schema Chapter 3: https://www.irs.gov/pub/int/a2a/rt/doc/iris-a2a-schema-2024-schemas-schem.zip
 protected XElement CreateFormW2GDetailElement(XElement irSubmissionDetailElement, PayeeW2G payee)
 {
-    XElement formDetailElement = irSubmissionDetailElement.CreateChildElement(defaultNamespace + "FormW2GDetail", createNew: false, addToDescendants: true);
+    XElement formDetailElement = irSubmissionDetailElement.CreateChildElement(defaultNamespace + "FormW2GDetail", false, true);
     formDetailElement.SetChildElementValue(defaultNamespace + "TaxYr", FormatYearType(eFileRequest.YearToFile));
     formDetailElement.SetChildElementValue(defaultNamespace + "RecordId", payee.RecordNumber.ToString());
     // The combined federal/state element is added only for payers that elected it. This matches
@@ -79,15 +79,15 @@ protected override void OnPayer(StreamWriter writer, Payer payer, IEnumerable<Pa
         // the second "2", and so on. The extension branch numbers its IRSubmission2Grp groups
         // separately from the IRSubmission1Grp groups.
         string submissionId = (xDocument.Root.Descendants(defaultNamespace + "IRSubmission2Grp").Count() + 1).ToString();
-        currentIRSubmissionGrpElement = xDocument.Root.CreateChildElement(defaultNamespace + "IRSubmission2Grp", createNew: false, addToDescendants: true);
-        XElement irSubmission2HeaderElement = currentIRSubmissionGrpElement.CreateChildElement(defaultNamespace + "IRSubmission2Header", createNew: true, addToDescendants: true);
+        currentIRSubmissionGrpElement = xDocument.Root.CreateChildElement(defaultNamespace + "IRSubmission2Grp", false, true);
+        XElement irSubmission2HeaderElement = currentIRSubmissionGrpElement.CreateChildElement(defaultNamespace + "IRSubmission2Header", true, true);
         // The submission id is stored on the payer so the caller can match each payer to the
         // submission that carries its forms.
         eFilePayer.InterfaceId = submissionId;
         irSubmission2HeaderElement.SetChildElementValue(defaultNamespace + "SubmissionId", submissionId);
         irSubmission2HeaderElement.SetChildElementValue(defaultNamespace + "TaxYr", FormatYearType(eFileRequest.YearToFile));
         irSubmission2HeaderElement.SetChildElementValue(defaultNamespace + "FormTypeCd", "8809"); 
-        XElement form8809DetailElement = irSubmission2HeaderElement.CreateChildElement(defaultNamespace + "Form8809Detail", createNew: true, addToDescendants: true);
+        XElement form8809DetailElement = irSubmission2HeaderElement.CreateChildElement(defaultNamespace + "Form8809Detail", true, true);
         CreateIssuerDetailElement(form8809DetailElement, payer);
         CreateContactPersonInformationGrpElement(form8809DetailElement, payer);
         form8809DetailElement.SetChildElementValue(defaultNamespace + "IRElectronicSubmissionInd", "1");
@@ -100,8 +100,8 @@ protected override void OnPayer(StreamWriter writer, Payer payer, IEnumerable<Pa
         int submissionId = xDocument.Root.Descendants(defaultNamespace + "IRSubmission1Grp").Count() + 1;
         string interfaceId = submissionId.ToString();
         eFilePayer.InterfaceId = interfaceId;
-        currentIRSubmissionGrpElement = xDocument.Root.CreateChildElement(defaultNamespace + "IRSubmission1Grp", createNew: false, addToDescendants: true);
-        XElement irSubmissionHeaderElement = currentIRSubmissionGrpElement.CreateChildElement(defaultNamespace + "IRSubmission1Header", createNew: true, addToDescendants: true);
+        currentIRSubmissionGrpElement = xDocument.Root.CreateChildElement(defaultNamespace + "IRSubmission1Grp", false, true);
+        XElement irSubmissionHeaderElement = currentIRSubmissionGrpElement.CreateChildElement(defaultNamespace + "IRSubmission1Header", true, true);
         irSubmissionHeaderElement.SetChildElementValue(defaultNamespace + "SubmissionId", interfaceId);
         irSubmissionHeaderElement.SetChildElementValue(defaultNamespace + "OriginalUniqueSubmissionId", "");
         irSubmissionHeaderElement.SetChildElementValue(defaultNamespace + "TaxYr", FormatYearType(eFileRequest.YearToFile));
@@ -274,7 +274,7 @@ protected override void OnBeforeFirstPayee(StreamWriter writer, Payer payer)
     // Extension requests carry no recipient forms, so no detail element is created for them.
     if(eFileRequest.Extension == false)
     {
-        currentIRSubmissionGrpElement.CreateChildElement(defaultNamespace + $"IRSubmission1Detail", createNew: true, addToDescendants: true);
+        currentIRSubmissionGrpElement.CreateChildElement(defaultNamespace + $"IRSubmission1Detail", true, true);
     }
 }
 
@@ -306,12 +306,12 @@ protected override void OnAfterPayer(StreamWriter writer, Payer payer)
     // skip straight to the reset below.
     if (eFileRequest.Extension == false)
     {
-        XElement irSubmissionHeaderElement = currentIRSubmissionGrpElement.CreateChildElement(defaultNamespace + "IRSubmission1Header", createNew: true, addToDescendants: true);
+        XElement irSubmissionHeaderElement = currentIRSubmissionGrpElement.CreateChildElement(defaultNamespace + "IRSubmission1Header", true, true);
         irSubmissionHeaderElement.SetChildElementValue(defaultNamespace + "TotalReportedRcpntFormCnt", FormatTotalNumberNonNegativeType(currentRecipientFormCnt));
 
         // Detail Totals
-        XElement irSubmissionTotalsElement = irSubmissionHeaderElement.CreateChildElement(defaultNamespace + "IRSubmission1FormTotals", createNew: true, addToDescendants: true);
-        XElement irSubmissionTotalAmtElement = irSubmissionTotalsElement.CreateChildElement(defaultNamespace + currentPayerTotals.Name , createNew: true, addToDescendants: true);
+        XElement irSubmissionTotalsElement = irSubmissionHeaderElement.CreateChildElement(defaultNamespace + "IRSubmission1FormTotals", true, true);
+        XElement irSubmissionTotalAmtElement = irSubmissionTotalsElement.CreateChildElement(defaultNamespace + currentPayerTotals.Name , true, true);
         // Each accumulated amount becomes one child element named by its key. A null amount is
         // passed through as null.
         foreach (KeyValuePair<string, decimal?> amount in currentPayerTotals.Amounts)
@@ -325,7 +325,7 @@ protected override void OnAfterPayer(StreamWriter writer, Payer payer)
             foreach (KeyValuePair<string, Dictionary<string, decimal?>> state in currentPayerStateTotals.States)
             {
                 // One by-state group is created for each state that has accumulated totals.
-                XElement irSubmissionByStateElement = irSubmissionTotalsElement.CreateChildElement(defaultNamespace + currentPayerStateTotals.Name, createNew: false, addToDescendants: true);
+                XElement irSubmissionByStateElement = irSubmissionTotalsElement.CreateChildElement(defaultNamespace + currentPayerStateTotals.Name, false, true);
                 irSubmissionByStateElement.SetChildElementValue(defaultNamespace + "StateAbbreviationCd", FormatStateType(state.Key));
                 foreach (KeyValuePair<string, decimal?> stateTotal in state.Value)
                 {

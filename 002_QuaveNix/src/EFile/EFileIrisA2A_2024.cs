@@ -1,5 +1,4 @@
 using QuaveNix.Data;
-using QuaveNix.Properties;
 using System;
 using System.ComponentModel;
 using System.Data.Entity;
@@ -12,7 +11,7 @@ using System.Xml.Serialization;
 
 namespace QuaveNix.EFile
 {
-    public partial class EFileIrisA2A_2024 : EFileIrisA2A
+    public partial class EFileIrisA2A_2024 : EFileIrisA2A_2025
     {
         /// <summary>
         /// Builds one StateLocalTaxGrp under the given form detail element from a state and an

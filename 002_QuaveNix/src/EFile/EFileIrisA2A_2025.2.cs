@@ -173,7 +173,7 @@ namespace QuaveNix.EFile
             XElement stateLocalTaxGrp = null;
             if (!string.IsNullOrWhiteSpace(state) && StatesList.Default.ContainsKey(state))
 			{
-				stateLocalTaxGrp = formDetailElement.CreateChildElement(defaultNamespace + "StateLocalTaxGrp");
+				stateLocalTaxGrp = formDetailElement.CreateChildElement(defaultNamespace + "StateLocalTaxGrp", false);
 				stateLocalTaxGrp.SetChildElementValue(defaultNamespace + "StateAbbreviationCd", FormatStateType(state));
 				XElement stateTaxGrp = stateLocalTaxGrp.CreateChildElement(defaultNamespace + "StateTaxGrp");
 				stateTaxGrp.SetChildElementValue(defaultNamespace + "StateIdNum", stateIdNum);
@@ -196,6 +196,63 @@ namespace QuaveNix.EFile
 				stateLocalTaxGrp.SetChildElementValue(defaultNamespace + "SpecialDataEntriesTxt", FormatTextType(special, 60));
 			}
 			return stateLocalTaxGrp;
+		}
+
+		/// <summary>
+		/// The StateLocalTaxGrp groups the state helpers below have written.
+		/// </summary>
+		protected int stateLocalTaxInfoCnt = 0;
+
+		/// <summary>
+		/// The form detail being built: the last one added to the current submission. The state
+		/// helpers that are not handed the form detail add to it.
+		/// </summary>
+		protected XElement CurrentFormDetailElement => currentIRSubmissionGrpElement.Element(defaultNamespace + "IRSubmission1Detail").Elements().Last();
+
+		/// <summary>
+		/// Adds the StateLocalTaxGrp of one of the payee's states and counts the form, with its
+		/// state and local tax, in the payer's by-state totals. The payer's number for the state is
+		/// not at hand here, so it is left out. Nothing is added for a blank or unknown state.
+		/// </summary>
+		private XElement AddStateLocalTaxGrpElement(XElement formDetailElement, string state, decimal? stateIncome, decimal? stateTax,
+							decimal? stateDist, string local, decimal? localIncome, decimal? localTax, decimal? localDist)
+		{
+			XElement stateLocalTaxGrp = CreateStateLocalTaxGrpElement(formDetailElement, state, null, stateIncome, stateTax, stateDist, local, localIncome, localTax, localDist, null);
+			if (stateLocalTaxGrp != null)
+			{
+				stateLocalTaxInfoCnt++;
+				currentPayerStateTotals.AddAmount(state, "TotalReportedRcpntFormCnt", 1);
+				currentPayerStateTotals.AddAmount(state, "StateTaxWithheldAmt", stateTax);
+				currentPayerStateTotals.AddAmount(state, "LocalTaxWithheldAmt", localTax);
+			}
+			return stateLocalTaxGrp;
+		}
+
+		/// <summary>
+		/// A state with its tax and distribution and a locality with its own (1099-R). The count
+		/// is the number of groups written before this one.
+		/// </summary>
+		protected XElement CreateStateLocalTaxInfoElement(XElement formDetailElement, string state, decimal? stateTax, decimal? stateDist,
+							string local, decimal? localTax, decimal? localDist, int stateLocalTaxInfoCnt)
+		{
+			return AddStateLocalTaxGrpElement(formDetailElement, state, null, stateTax, stateDist, local, null, localTax, localDist);
+		}
+
+		/// <summary>
+		/// A state and its tax withheld, in the form detail being built (1099-B, DIV, G, INT).
+		/// </summary>
+		protected XElement FormatStateCorrectionType(string state, decimal? stateTax)
+		{
+			return AddStateLocalTaxGrpElement(CurrentFormDetailElement, state, null, stateTax, null, null, null, null, null);
+		}
+
+		/// <summary>
+		/// A state and a locality with their tax and winnings, in the form detail being built
+		/// (W-2G).
+		/// </summary>
+		protected XElement createStateItems(string state, decimal? stateTax, decimal? stateWinnings, string local, decimal? localTax, decimal? localWinnings)
+		{
+			return AddStateLocalTaxGrpElement(CurrentFormDetailElement, state, stateWinnings, stateTax, null, local, localWinnings, localTax, null);
 		}
 
 		/// <summary>

@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using System.Xml.Schema;
 using QuaveNix.Data;
 using QuaveNix.EFile;
-using QuaveNix.Utility;
 using System.Security.Cryptography.X509Certificates;
 using System.Web.SessionState;
 using CsvHelper.Configuration.Attributes;

@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Xml.Linq;
 
 using QuaveNix.Data;
-using QuaveNix.Settings;
 
 namespace QuaveNix.EFile
 {

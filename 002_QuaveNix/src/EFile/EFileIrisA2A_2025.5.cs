@@ -1,7 +1,7 @@
 using QuaveNix.Data;
 using System.Xml.Linq;
-using Ext = QuaveNix.EFile.EFileIrisXmlLinqExtensions;
-using Utilities = QuaveNix.Utility.Utilities;
+using Ext = QuaveNix.EFile.Ext;
+using Utilities = QuaveNix.Utilities;
 
 namespace QuaveNix.EFile
 {

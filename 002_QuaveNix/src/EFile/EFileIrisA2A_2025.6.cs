@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Linq;
 using QuaveNix.Data;
-using SystemLib.DotNetFramework.Extensions;
 
 namespace QuaveNix.EFile
 {

@@ -17,7 +17,7 @@ namespace QuaveNix.EFile
         /// </summary>
         protected XElement CreateForm5498DetailElement(XElement irSubmissionDetailElement, Payee5498 payee)
         {
-            XElement form5498DetailElement = irSubmissionDetailElement.CreateChildElement(defaultNamespace + "Form5498Detail", required: false, addElementIfValueIsNull: true);
+            XElement form5498DetailElement = irSubmissionDetailElement.CreateChildElement(defaultNamespace + "Form5498Detail", false, true);
 
             form5498DetailElement.SetChildElementValue(defaultNamespace + "TaxYr", FormatYearType(eFileRequest.YearToFile), false);
             form5498DetailElement.SetChildElementValue(defaultNamespace + "RecordId", payee.RecordNumber.ToString(), false);
@@ -57,10 +57,10 @@ namespace QuaveNix.EFile
             form5498DetailElement.SetChildElementValue(defaultNamespace + "RMDDt", FormatDateNoTimeZoneType(payee.RMDDate), false);
             form5498DetailElement.SetChildElementValue(defaultNamespace + "RMDAmt", FormatUSDecimalAmountNNType(payee.RMDAmt));
 
-            // This group is created with required set to true, unlike the other detail elements,
+            // This group reuses an existing one, unlike the other detail elements,
             // and is created on every record even when the postponed amount, year and code are all
             // empty.
-            XElement ContributionGrpElement = form5498DetailElement.CreateChildElement(defaultNamespace + "PostponedOrLateContributionGrp", required: true, addElementIfValueIsNull: true);
+            XElement ContributionGrpElement = form5498DetailElement.CreateChildElement(defaultNamespace + "PostponedOrLateContributionGrp", true, true);
             ContributionGrpElement.SetChildElementValue(defaultNamespace + "ContributionAmt", FormatUSDecimalAmountNNType(payee.Postponed));
             ContributionGrpElement.SetChildElementValue(defaultNamespace + "ContributionYr", FormatYearType(payee.PostponedYear), false);
             // PostponedCode packs a two-character code followed by free reason text; the first two

@@ -1,5 +1,4 @@
 using QuaveNix.Data;
-using QuaveNix.Fido;
 using QuaveNix.Printing.Functions;
 using System;
 using System.Collections.Generic;
@@ -45,6 +44,27 @@ namespace QuaveNix.EFile
                 }
                  
                 Amounts[key] = current;
+            }
+
+            /// <summary>
+            /// Puts the key among the totals with nothing added (the 2024 forms name
+            /// TotalReportedAmt so, before the payments that go into it).
+            /// </summary>
+            public void AddAmount(string key)
+            {
+                AddAmount(key, null);
+            }
+
+            /// <summary>
+            /// As AddAmount(key, amount); a payment amount also goes into TotalReportedAmt.
+            /// </summary>
+            public void AddAmount(string key, decimal? amount, bool isPayment)
+            {
+                AddAmount(key, amount);
+                if (isPayment)
+                {
+                    AddAmount("TotalReportedAmt", amount);
+                }
             }
         }
 
@@ -384,7 +404,7 @@ namespace QuaveNix.EFile
         /// <summary>
         /// The pattern matches runs of whitespace.
         /// </summary>
-        private static readonly System.Text.RegularExpressions.Regex whitespaceRegEx
+        protected static readonly System.Text.RegularExpressions.Regex whitespaceRegEx
                = new System.Text.RegularExpressions.Regex(whitespaceRegExPattern);
 
         protected string FormatTINType(string value)

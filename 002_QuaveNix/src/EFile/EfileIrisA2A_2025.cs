@@ -1,6 +1,5 @@
 using QuaveNix.Data;
 using QuaveNix.Printing;
-using QuaveNix.Printing.WpfFunctions;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -9,7 +8,6 @@ using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using A2AIrisClient;
 using QuaveNix.EFile;
 
 namespace QuaveNix.EFile
@@ -146,7 +144,7 @@ namespace QuaveNix.EFile
             // The main E-File file.
             base.CreateEFileAttachments(eFile);
 
-            Application.Current.Dispatcher.Invoke(() =>
+            InvokeOnUIThread(() =>
             {
                 // This attachment is a copy of the eFile that we keep. Only the filename is passed in.
                 EFileAttachment attachment = new EFileAttachment()

@@ -1,4 +1,3 @@
-using QuaveNix.Properties;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
@@ -8,16 +7,16 @@ namespace QuaveNix.EFile
 {
 	internal static class Ext
 	{
-		public static XElement CreateChildElement(this XElement parentElement, XName name, bool useExisting = true, bool createIfDoesNotExist = true)
+		public static XElement CreateChildElement(this XElement parentElement, XName name, bool check = true, bool add = true)
 		{
 			XElement result = null;
-			if (useExisting)
+			if (check)
 			{
 				// This searches all descendants, not just direct children, so a same-named element
 				// deeper in the tree can be returned instead of a new child.
 				result = parentElement.Descendants().FirstOrDefault(e => e.Name == name);
 			}
-			if (result == null && createIfDoesNotExist)
+			if (result == null && add)
 			{
 				result = new XElement(name);
 				parentElement.Add(result);
@@ -25,14 +24,19 @@ namespace QuaveNix.EFile
 			return result;
 		}
 
-		public static XElement SetChildElementValue(this XElement parentElement, XName name, string value, bool createIfEmpty = false)
+		public static XElement CreateChildElement(this XElement parentElement, XName name, bool overwriteExisting)
+		{
+			return parentElement.CreateChildElement(name, overwriteExisting, true);
+		}
+
+		public static XElement SetChildElementValue(this XElement parentElement, XName name, string value, bool allowEmptyString = false)
 		{
 			// An empty value never creates an element; an existing one is removed unless
-			// createIfEmpty is set.
+			// allowEmptyString is set.
 			XElement result = parentElement.CreateChildElement(name, true, !string.IsNullOrEmpty(value));
 			if (result != null)
 			{
-				if (createIfEmpty || !string.IsNullOrEmpty(value))
+				if (allowEmptyString || !string.IsNullOrEmpty(value))
 				{
  					result.Value = value;
 				}

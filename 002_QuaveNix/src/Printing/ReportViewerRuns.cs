@@ -7,9 +7,9 @@ using System.Reflection;
 
 namespace QuaveNix.Printing {
     /// <summary>
-    /// What ReportWindow.Run sets on its viewer for a form request and for the totals summary. It
-    /// stands outside the window (a WPF type) so that these reports are also made where WPF does not
-    /// run (under Mono, in the tests).
+    /// What ReportWindow.Run sets on its viewer for a form request, the totals summary and the
+    /// 1094-B/C transmittals, and its SaveToPDF. It stands outside the window (a WPF type) so that
+    /// these reports are also made where WPF does not run (under Mono, in the tests).
     /// </summary>
     public static class ReportViewerRuns {
         public static void Run(this ReportViewer reportViewer, ReportRequest request) {
@@ -212,6 +212,104 @@ namespace QuaveNix.Printing {
 
             // Corrected is passed as text to the report's Corrected parameter.
             reportViewer.LocalReport.SetParameters(new ReportParameter("Corrected", amountsSummaries.Corrected));
+        }
+
+        public static void Run(this ReportViewer reportViewer, Reports.Form1094BRequest form1094BRequest) {
+            reportViewer.LocalReport.ReportEmbeddedResource = "QuaveNix.Printing.Reports.Form1094B.rdlc";
+            reportViewer.LocalReport.DisplayName = "Paper Filing 1094-B Transmittal";
+
+            reportViewer.LocalReport.SetParameters(new ReportParameter("Year", form1094BRequest.Year));
+            reportViewer.LocalReport.SetParameters(new ReportParameter("PrePrinted", form1094BRequest.PrePrinted.ToString()));
+
+            // Name is trimmed with a null check, but Address below is trimmed without one. A null
+            // Address throws, while a null Name does not.
+            string name = form1094BRequest.Name?.Trim();
+            if (!string.IsNullOrWhiteSpace(form1094BRequest.Name2)) {
+                // Name and Name2 are joined on one line with a single space. The 1096 overload
+                // instead passes them as separate parameters.
+                name = name + " " + form1094BRequest.Name2?.Trim();
+            }
+            reportViewer.LocalReport.SetParameters(new ReportParameter("Name", name));
+
+            string address = form1094BRequest.Address.Trim();
+            if (!string.IsNullOrWhiteSpace(form1094BRequest.Address2)) {
+                address = address + " " + form1094BRequest.Address2.Trim();
+            }
+            reportViewer.LocalReport.SetParameters(new ReportParameter("Address", address));
+
+            reportViewer.LocalReport.SetParameters(new ReportParameter("City", form1094BRequest.City));
+            reportViewer.LocalReport.SetParameters(new ReportParameter("State", form1094BRequest.State));
+            reportViewer.LocalReport.SetParameters(new ReportParameter("Zip", form1094BRequest.Zip));
+            reportViewer.LocalReport.SetParameters(new ReportParameter("Ein", form1094BRequest.Ein));
+            reportViewer.LocalReport.SetParameters(new ReportParameter("TinType", form1094BRequest.TinType)); // EIN or SSN
+            reportViewer.LocalReport.SetParameters(new ReportParameter("Contact", form1094BRequest.Contact));
+            reportViewer.LocalReport.SetParameters(new ReportParameter("Phone", form1094BRequest.Phone));
+            reportViewer.LocalReport.SetParameters(new ReportParameter("NumForms", form1094BRequest.NumForms.ToString()));
+
+            System.Drawing.Printing.PageSettings page = reportViewer.GetPageSettings();
+            int left = page.Margins.Left + form1094BRequest.LeftMarginAdjustment;
+            page.Margins.Left = left < 0 ? 0 : left;
+            int top = page.Margins.Top + form1094BRequest.TopMarginAdjustment;
+            page.Margins.Top = top < 0 ? 0 : top;
+            reportViewer.SetPageSettings(page);
+
+            // Transmittals use the activation setting to decide on the watermark, while
+            // Run(ReportRequest) uses request.Evaluation. These reports are assumed to declare a
+            // Watermark parameter, because it is set without checking.
+            if (!Settings.IsActivated) {
+                using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("QuaveNix.Printing.Watermark.png")) {
+                    byte[] bytes = new byte[stream.Length];
+                    stream.Read(bytes, 0, bytes.Length);
+                    reportViewer.LocalReport.SetParameters(new ReportParameter("Watermark", Convert.ToBase64String(bytes)));
+                }
+            }
+        }
+
+        public static void Run(this ReportViewer reportViewer, Reports.Form1094CRequest form1094CRequest) {
+            reportViewer.LocalReport.ReportEmbeddedResource = "QuaveNix.Printing.Reports.Form1094C.rdlc";
+            reportViewer.LocalReport.DisplayName = "Paper Filing 1094-C Transmittal";
+
+            reportViewer.LocalReport.SetParameters(new ReportParameter("Year", form1094CRequest.Year));
+            reportViewer.LocalReport.SetParameters(new ReportParameter("PrePrinted", form1094CRequest.PrePrinted.ToString()));
+
+            System.Drawing.Printing.PageSettings page = reportViewer.GetPageSettings();
+            int left = page.Margins.Left + form1094CRequest.LeftMarginAdjustment;
+            page.Margins.Left = left < 0 ? 0 : left;
+            int top = page.Margins.Top + form1094CRequest.TopMarginAdjustment;
+            page.Margins.Top = top < 0 ? 0 : top;
+            reportViewer.SetPageSettings(page);
+
+            if (!Settings.IsActivated) {
+                using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("QuaveNix.Printing.Watermark.png")) {
+                    byte[] bytes = new byte[stream.Length];
+                    stream.Read(bytes, 0, bytes.Length);
+                    reportViewer.LocalReport.SetParameters(new ReportParameter("Watermark", Convert.ToBase64String(bytes)));
+                }
+            }
+        }
+
+        public static void SaveToPDF(this ReportViewer reportViewer, string filename) {
+            Warning[] warnings;
+            string[] streamids;
+            string mimeType;
+            string encoding;
+            string extension;
+
+            // A null device info uses the renderer's default settings. Warnings and stream ids are
+            // ignored, and only the bytes are written.
+            byte[] bytes = reportViewer.LocalReport.Render(
+                "PDF", 
+                null,
+                out mimeType, 
+                out encoding,
+                out extension,
+                out streamids, 
+                out warnings);
+
+            // FileMode.Create overwrites an existing file of the same name without asking.
+            using (FileStream fs = new FileStream(filename, FileMode.Create)) {
+                fs.Write(bytes, 0, bytes.Length);
+            }
         }
     }
 }

@@ -2205,5 +2205,18 @@ namespace QuaveNix.Data
                     "Recip tax country code is required",
                     new[] { "CountryCode" });
         }
+
+        /// <summary>
+        /// The record this one corrects (ParentId), or null.
+        /// </summary>
+        [NotMapped]
+        public virtual Payee1042S Parent => string.IsNullOrWhiteSpace(ParentId) ? null : Context.Payee1042Ss.FirstOrDefault(p => p.Id == ParentId);
+
+        /// <summary>
+        /// Y when a QI, WP or WT revises its reporting (IRIS QIOrWPOrWTRevisingReportingInd); no
+        /// column holds it, so it is N unless set.
+        /// </summary>
+        [NotMapped]
+        public string RevRecip { get; set; }
     }
 }

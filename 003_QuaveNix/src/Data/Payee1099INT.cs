@@ -4,6 +4,7 @@ using System.Data.Entity;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Collections;
+using System.Linq;
 
 namespace QuaveNix.Data
 {
@@ -544,5 +545,10 @@ namespace QuaveNix.Data
         }
 
 
+        /// <summary>
+        /// The record this one corrects (ParentId), or null.
+        /// </summary>
+        [NotMapped]
+        public virtual Payee1099INT Parent => string.IsNullOrWhiteSpace(ParentId) ? null : Context.Payee1099INTs.FirstOrDefault(p => p.Id == ParentId);
     }
 }

@@ -9,6 +9,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Permissions;
 using System.Windows;
 using System.Windows.Forms;
+using System.Linq;
 
 namespace QuaveNix.Data
 {
@@ -823,6 +824,12 @@ namespace QuaveNix.Data
 			}
 			yield break;
 		}
+
+		/// <summary>
+		/// The record this one corrects (ParentId), or null.
+		/// </summary>
+		[NotMapped]
+		public virtual Payee1099K Parent => string.IsNullOrWhiteSpace(ParentId) ? null : Context.Payee1099Ks.FirstOrDefault(p => p.Id == ParentId);
 
 		/// <summary>
 		/// These are the stored one-character codes for PaymentType. The MaxLength(1) on the

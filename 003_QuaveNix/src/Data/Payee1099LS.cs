@@ -9,6 +9,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Security.Permissions;
 using System.Windows;
 using System.Windows.Forms;
+using System.Linq;
 
 namespace QuaveNix.Data
 {
@@ -235,5 +236,11 @@ namespace QuaveNix.Data
 		{
 			return null;
 		}
+
+		/// <summary>
+		/// The record this one corrects (ParentId), or null.
+		/// </summary>
+		[NotMapped]
+		public virtual Payee1099LS Parent => string.IsNullOrWhiteSpace(ParentId) ? null : Context.Payee1099LSs.FirstOrDefault(p => p.Id == ParentId);
 	}
 }

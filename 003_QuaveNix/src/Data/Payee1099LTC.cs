@@ -3,6 +3,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using QuaveNix.Data.Security;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 namespace QuaveNix.Data
 {
     [Serializable]
@@ -522,5 +523,11 @@ namespace QuaveNix.Data
             if (PerDiem == "Y" && ReimbAmt == "Y")
                 yield return new ValidationResult("Can not select both Per Diem and Reimbursed amount", new[] { "PerDiem", "ReimbAmt" });
         }
+
+        /// <summary>
+        /// The record this one corrects (ParentId), or null.
+        /// </summary>
+        [NotMapped]
+        public virtual Payee1099LTC Parent => string.IsNullOrWhiteSpace(ParentId) ? null : Context.Payee1099LTCs.FirstOrDefault(p => p.Id == ParentId);
     }
 }
