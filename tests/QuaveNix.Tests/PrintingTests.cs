@@ -15,6 +15,7 @@ namespace QuaveNix.Tests
     /// Forms and reports made below the report window (a WPF window), saved as PDF and read back.
     /// Reading the page margins needs a printer (CUPS here; .ci/run adds one).
     /// </summary>
+    [Collection("Printer")]
     public class PrintingTests
     {
         private static Payer PayerWithTwoPayees()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Windows;
 using Data = QuaveNix.Data;
 using QuaveNix.Printing;
 using Reports = QuaveNix.Printing.Reports;

@@ -9,7 +9,6 @@ using System.Data.Entity;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
-using System.Windows;
 using System.Xml.Linq;
 
 namespace QuaveNix.EFile

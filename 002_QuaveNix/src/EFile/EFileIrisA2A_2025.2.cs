@@ -207,7 +207,7 @@ namespace QuaveNix.EFile
 		/// The form detail being built: the last one added to the current submission. The state
 		/// helpers that are not handed the form detail add to it.
 		/// </summary>
-		protected XElement CurrentFormDetailElement => currentIRSubmissionGrpElement.Element(defaultNamespace + "IRSubmission1Detail").Elements().Last();
+		protected XElement CurrentFormDetailElement => currentIRSubmissionGrpElement.Elements(defaultNamespace + "IRSubmission1Detail").Last().Elements().Last();
 
 		/// <summary>
 		/// Adds the StateLocalTaxGrp of one of the payee's states and counts the form, with its

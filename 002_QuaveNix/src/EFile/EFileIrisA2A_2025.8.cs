@@ -288,7 +288,7 @@ namespace QuaveNix.EFile
                 }
                 else
                 {
-                    CreateFormDetailElement(currentIRSubmissionGrpElement.CreateChildElement(defaultNamespace + "IRSubmission1Detail"), payee);
+                    CreateFormDetailElement(currentIRSubmissionGrpElement.CreateChildElement(defaultNamespace + "IRSubmission1Detail", false), payee);
                 }
                 // This is counted only for real submissions. Extension requests carry no recipient
                 // details.
