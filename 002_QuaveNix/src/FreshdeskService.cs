@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 namespace QuaveNix
 {
     /// <summary>
-    /// Posts support tickets to the helpdesk service at Settings.SupportServiceAddress.
+    /// Posts support tickets to the helpdesk service (through Settings.ServiceAddress).
     /// </summary>
     public static class FreshdeskService
     {
@@ -34,7 +34,7 @@ namespace QuaveNix
         {
             try
             {
-                using (var client = new HttpClient() { BaseAddress = new Uri(Settings.SupportServiceAddress) })
+                using (var client = new HttpClient() { BaseAddress = Settings.ServiceAddress("https://helpdesk.example/api/v2/") })
                 using (var content = new MultipartFormDataContent())
                 {
                     client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", "YOUR_API_CREDENTIALS");

@@ -162,6 +162,9 @@ namespace QuaveNix
         {
             if (DateTime.Now < new DateTime(2026, 12, 15))
             {
+                // FIRE files the relay service has news of are set back to "Waiting"
+                await FireService.CheckEFilesToRefreshAsync(context);
+                context.SaveChanges();
                 DateTime tempDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
                 if (context.EFiles.Any(e =>
                     e.DateCreated < tempDate && e.Status == "Waiting" || e.Status == "Processing" || e.Status == "Not Yet Processed" || e.Status == "Received" || e.Status == "In Process"

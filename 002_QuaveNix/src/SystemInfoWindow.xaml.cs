@@ -57,7 +57,7 @@ namespace QuaveNix
             // FreshdeskService.
             client = new HttpClient();
             client.DefaultRequestHeaders.Clear();
-            client.BaseAddress = new Uri(Settings.SupportServiceAddress);
+            client.BaseAddress = Settings.ServiceAddress("https://helpdesk.example/api/v2/");
             // Every request from this client carries this Basic Authorization header.
             client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", "YOUR_API_CREDENTIALS");
 

@@ -50,12 +50,24 @@ namespace QuaveNix
         public static string PrivateLabelEMail { get; set; }
 
         /// <summary>
-        /// Base address of the helpdesk service that takes the support tickets.
-        /// </summary>
-        public static string SupportServiceAddress { get; set; } = "https://helpdesk.example/api/v2/";
-        /// <summary>
         /// The tax year the forms and reports are printed for.
         /// </summary>
         public static string ReportYear { get { return Utilities.CurrentYearString; } }
+
+        /// <summary>
+        /// Base address of the vendor's relay service (e-file submissions and statuses, TIN
+        /// matching, support tickets), e.g. "http://127.0.0.1:5000/". Blank keeps each service's
+        /// own address; set, each service keeps its path under this address. The e-file and TIN
+        /// services read it when first used.
+        /// </summary>
+        public static string RelayServiceAddress { get; set; }
+        /// <summary>
+        /// The address a service is reached at: its own address, or its path under
+        /// RelayServiceAddress when that is set.
+        /// </summary>
+        public static Uri ServiceAddress(string address)
+        {
+            return string.IsNullOrWhiteSpace(RelayServiceAddress) ? new Uri(address) : new Uri(new Uri(RelayServiceAddress), new Uri(address).AbsolutePath);
+        }
     }
 }

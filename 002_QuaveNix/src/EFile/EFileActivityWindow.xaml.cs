@@ -115,8 +115,33 @@ namespace QuaveNix.EFile
             if (textBox != null)
             {
                 var eFile = textBox.DataContext as Data.EFile;
+                // An AIR file uploaded by hand takes the receipt id the AIR site gave it, then the
+                // acknowledgement file the site returns.
+                if (eFile != null && eFile.Interface == "IRS_AIR_UI")
+                {
+                    if (string.IsNullOrEmpty(eFile.InterfaceId))
+                    {
+                        var airReceiptIdWindow = new AirReceiptIdWindow() { Owner = this };
+                        if (airReceiptIdWindow.ShowDialog() == true)
+                        {
+                            // The receipt id is the last 17 characters of the text (ValidReceiptIDConverter).
+                            var text = airReceiptIdWindow.receiptIdTextBox.Text;
+                            await AirService.SetEFileStatusAsync(eFile, "Processing", text.Substring(text.Length - 17));
+                        }
+                    }
+                    else
+                    {
+                        var openFileDialog = new Microsoft.Win32.OpenFileDialog() { Filter = "AIR Ack|*.xml" };
+                        if (openFileDialog.ShowDialog() == true)
+                        {
+                            await AirService.ProcessAckAsync(eFile, openFileDialog.FileName);
+                        }
+                    }
+                    context.SaveChanges();
+                    this.ResizeDataGrids();
+                }
                 // Created submissions have never been sent, so there is nothing to query.
-                if (eFile != null && eFile.Status != "Created")
+                else if (eFile != null && eFile.Status != "Created")
                 {
                     // Rejected IRIS submissions are not re-queried. A rejection mentioning TCC
                     // opens a help article instead, and any other rejection does nothing.

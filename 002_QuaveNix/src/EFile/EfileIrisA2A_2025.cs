@@ -9,7 +9,6 @@ using System.Linq;
 using System.Windows;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using A2AIrisClient;
 using QuaveNix.EFile;
 
 namespace QuaveNix.EFile

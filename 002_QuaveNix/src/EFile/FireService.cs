@@ -17,7 +17,7 @@ namespace QuaveNix.EFile
 	{
 		public static readonly HttpClient httpClient = new HttpClient
 		{
-			BaseAddress = new Uri("https://api.filing-relay.example/irs/fire/"),
+			BaseAddress = Settings.ServiceAddress("https://api.filing-relay.example/irs/fire/"),
 			Timeout = TimeSpan.FromMinutes(5)
 		};
 
@@ -145,7 +145,7 @@ namespace QuaveNix.EFile
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(ex.ToString(), "Error");
+				ShowMessage(ex.ToString(), "Error");
 				return false;
 			}
 			finally
@@ -226,7 +226,7 @@ namespace QuaveNix.EFile
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(ex.ToString(), "Error");
+				ShowMessage(ex.ToString(), "Error");
 				return false;
 			}
 			finally
@@ -234,5 +234,10 @@ namespace QuaveNix.EFile
 				eFile.Processing = false;
 			}
 		}
+
+		/// <summary>
+		/// Kept apart so that the service methods name no WPF type.
+		/// </summary>
+		static void ShowMessage(string messageBoxText, string caption = "") => MessageBox.Show(messageBoxText, caption);
 	}
 }

@@ -18,7 +18,7 @@ namespace QuaveNix.EFile
         /// </summary>
         public static readonly HttpClient httpClient = new HttpClient
         {
-            BaseAddress = new Uri("https://api.wage-filing-service.example/ssa/"),
+            BaseAddress = Settings.ServiceAddress("https://api.wage-filing-service.example/ssa/"),
             Timeout = TimeSpan.FromMinutes(5)
         };
 
@@ -77,7 +77,7 @@ namespace QuaveNix.EFile
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.ToString(), "Error");
+                ShowMessage(ex.ToString(), "Error");
                 return false;
             }
             finally
@@ -148,7 +148,7 @@ namespace QuaveNix.EFile
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.ToString(), "Error");
+                ShowMessage(ex.ToString(), "Error");
                 return false;
             }
             finally
@@ -156,5 +156,10 @@ namespace QuaveNix.EFile
                 eFile.Processing = false;
             }
         }
+
+        /// <summary>
+        /// Kept apart so that the service methods name no WPF type.
+        /// </summary>
+        static void ShowMessage(string messageBoxText, string caption = "") => MessageBox.Show(messageBoxText, caption);
     }
 }

@@ -14,7 +14,7 @@ namespace QuaveNix.EFile.IRS
 {
 	public class AirService
 	{
-		public static readonly HttpClient httpClient = new HttpClient {	BaseAddress = new Uri("https://api.tax-service.example/irs/air/"), Timeout = TimeSpan.FromMinutes(5) };
+		public static readonly HttpClient httpClient = new HttpClient {	BaseAddress = Settings.ServiceAddress("https://api.tax-service.example/irs/air/"), Timeout = TimeSpan.FromMinutes(5) };
 
 		public class EFileStatus
 		{
@@ -89,7 +89,7 @@ namespace QuaveNix.EFile.IRS
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(ex.ToString(), "Error");
+				ShowMessage(ex.ToString(), "Error");
 				return false;
 			}
 			finally
@@ -157,7 +157,7 @@ namespace QuaveNix.EFile.IRS
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(ex.ToString(), "Error");
+				ShowMessage(ex.ToString(), "Error");
 				return false;
 			}
 			finally
@@ -244,9 +244,10 @@ namespace QuaveNix.EFile.IRS
 		{
 			try
 			{
-				XNamespace ns = "urn:us:gov:treasury:irs:ext:aca:air:ty23";
 				XNamespace irsNamespace = "urn:us:gov:treasury:irs:common";
 				var doc = XDocument.Load(filename);
+				// The ack is in the namespace of its tax year (ty23, ty24, ...), as its root is.
+				XNamespace ns = doc.Root.Name.Namespace;
 				// Any other root element, or any failure while parsing, ends up in the catch with
 				// a single generic message. The method still returns true.
 				if (doc.Root.Name.LocalName == "FormBCTransmitterSubmissionDtl")
@@ -387,10 +388,15 @@ namespace QuaveNix.EFile.IRS
 			}
 			catch
 			{
-				MessageBox.Show("This does not appear to be a valid AIR Ack XML file");
+				ShowMessage("This does not appear to be a valid AIR Ack XML file");
 			}
 
 			return await Task.FromResult(true);
 		}
+
+		/// <summary>
+		/// Kept apart so that the service methods name no WPF type.
+		/// </summary>
+		static void ShowMessage(string messageBoxText, string caption = "") => MessageBox.Show(messageBoxText, caption);
 	}
 }

@@ -125,7 +125,7 @@ namespace QuaveNix.EFile.IRS.Services
 		/// The static client is shared by every call. BaseAddress ends in '/', so the relative
 		/// paths "" and "bulk" resolve under tin/.
 		/// </summary>
-		protected static readonly HttpClient httpClient = new HttpClient { BaseAddress = new Uri("https://api.tax-service.example/irs/tin/"), Timeout = TimeSpan.FromMinutes(5) };
+		protected static readonly HttpClient httpClient = new HttpClient { BaseAddress = Settings.ServiceAddress("https://api.tax-service.example/irs/tin/"), Timeout = TimeSpan.FromMinutes(5) };
 
 		public async static Task<TinMatchResult> SubmitAsync(TinMatchRequest request)
 		{
