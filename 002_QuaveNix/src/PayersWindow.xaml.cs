@@ -1593,14 +1593,14 @@ namespace QuaveNix
                         };
                         if (QuaveNixContext.CheckIfSecurityIsEnabled(databaseName) == true)
                         {
-                            sourceDB["Jet OLEDB:Database Password"] = "DATABASE_PASSWORD_PLACEHOLDER";
+                            sourceDB["Jet OLEDB:Database Password"] = "DB_PASSWORD";
                         }
                         sourceDB.DataSource = tempFilename;
 
                         var destinationDB = new System.Data.OleDb.OleDbConnectionStringBuilder()
                         {
                             Provider = "Microsoft.Jet.OLEDB.4.0",
-                            ["Jet OLEDB:Database Password"] = "DATABASE_PASSWORD_PLACEHOLDER",
+                            ["Jet OLEDB:Database Password"] = "DB_PASSWORD",
                             DataSource = databaseName,
                         };
 

@@ -98,7 +98,7 @@ namespace JetEntityFrameworkProvider
             var statement = Bind();
             if (statement.Action != null)
                 throw new JetException("This statement returns no rows.");
-            return inner.ExecuteReader(behavior);
+            return new JetDataReader(inner.ExecuteReader(behavior));
         }
 
         /// <summary>Puts the SQLite connection, transaction and (translated) text on the inner command.</summary>

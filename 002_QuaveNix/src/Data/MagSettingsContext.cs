@@ -1,7 +1,6 @@
 using JetEntityFrameworkProvider;
 using System;
 using System.Collections.Generic;
-using System.Data.OleDb;
 using System.IO;
 using System.Linq;
 using System.Windows.Markup;
@@ -49,19 +48,19 @@ namespace QuaveNix.Data
 
     private static string GetConnectionString()
     {
-      var builder = new OleDbConnectionStringBuilder();
+      var builder = new DbConnectionStringBuilder();
       // The 64-bit process needs the ACE provider because the Jet 4.0 OLE DB provider is only
       // available to 32-bit processes.
       if (Environment.Is64BitProcess)
       {
-        builder.Provider = "Microsoft.ACE.OLEDB.12.0";
+        builder["Provider"] = "Microsoft.ACE.OLEDB.12.0";
       }
       else
       {
-        builder.Provider = "Microsoft.Jet.OLEDB.4.0";
+        builder["Provider"] = "Microsoft.Jet.OLEDB.4.0";
       }
 
-      builder.DataSource = Path.Combine(Settings.ApplicationDataPath, "MagSettings.mdb");
+      builder["Data Source"] = Path.Combine(Settings.ApplicationDataPath, "MagSettings.mdb");
       return builder.ToString();
     }
 

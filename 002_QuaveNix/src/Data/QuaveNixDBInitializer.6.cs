@@ -104,7 +104,7 @@ namespace QuaveNix.Data
         /// </summary>
         private DataRow FindSchemaRow(DataTable schema, string filter)
         {
-            var dv = schema.AsDataView();
+            var dv = new DataView(schema);
             dv.RowFilter = filter;
             if (dv.Count > 0)
             {
@@ -1356,6 +1356,10 @@ namespace QuaveNix.Data
                     "[State] varchar(2) null, " +
                     "[Zip] varchar(10) null, " +
                     "[Ein] varchar(100) null, " +
+                    "[NumberOfPayees] int null, " +
+                    "[InterfaceId] varchar(100) null, " +
+                    "[Status] varchar(50) null, " +
+                    "[StatusDescription] text null, " +
                     "Primary Key (RecordNumber))";
                 command.ExecuteNonQuery();
 
@@ -1460,6 +1464,7 @@ namespace QuaveNix.Data
                 command.CommandText = "CREATE TABLE [EFileAttachments] " +
                     "([RecordNumber] int not null identity(1, 1), " +
                     "[EFileActivityRecordNumber] int null, " +
+                    "[EFilePayerRecordNumber] int null, " +
                     "[OriginalFilename] text null, " +
                     "[Kind] text null, " +
                     "[Data] image null, " +

@@ -8,7 +8,6 @@ using System.Data.Entity;
 using System.Data.Entity.Infrastructure;
 using System.Data.Entity.Infrastructure.Pluralization;
 using System.Data.Entity.ModelConfiguration.Conventions;
-using System.Data.OleDb;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -59,10 +58,10 @@ namespace QuaveNix.Data
         /// </summary>
         private static string GetConnectionString()
         {
-            OleDbConnectionStringBuilder builder = new OleDbConnectionStringBuilder();
-            builder.Provider = "Microsoft.Jet.OLEDB.4.0";
+            DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
+            builder["Provider"] = "Microsoft.Jet.OLEDB.4.0";
             builder["Jet OLEDB:Database Password"] = "DB_PASSWORD";
-            builder.DataSource = Settings.DatabaseName;
+            builder["Data Source"] = Settings.DatabaseName;
             return builder.ToString();
         }
 
@@ -451,7 +450,7 @@ namespace QuaveNix.Data
                     message.Append("Discard your changes and reload or overwrite?");
                     // The prompt only appears when a compared column really differs. An empty list
                     // skips straight to overwriting.
-                    if (differences.Count > 0 && MessageBox.Show(message.ToString(), "Conflict", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                    if (differences.Count > 0 && AskToDiscardChanges(message.ToString()))
                     {
                         entry.Reload();
                     }
@@ -742,10 +741,10 @@ namespace QuaveNix.Data
             {
                 try
                 {
-                    OleDbConnectionStringBuilder builder = new OleDbConnectionStringBuilder();
-                    builder.Provider = "Microsoft.Jet.OLEDB.4.0";
+                    DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
+                    builder["Provider"] = "Microsoft.Jet.OLEDB.4.0";
                     builder["Jet OLEDB:Database Password"] = "DB_PASSWORD";
-                    builder.DataSource = filename;
+                    builder["Data Source"] = filename;
                     using (DbConnection connection = new JetEntityFrameworkProvider.JetConnectionFactory().CreateConnection(builder.ToString()))
                     {
                         connection.Open();
@@ -775,9 +774,9 @@ namespace QuaveNix.Data
             {
                 try
                 {
-                    OleDbConnectionStringBuilder builder = new OleDbConnectionStringBuilder();
-                    builder.Provider = "Microsoft.Jet.OLEDB.4.0";
-                    builder.DataSource = filename;
+                    DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
+                    builder["Provider"] = "Microsoft.Jet.OLEDB.4.0";
+                    builder["Data Source"] = filename;
                     using (DbConnection connection = new JetEntityFrameworkProvider.JetConnectionFactory().CreateConnection(builder.ToString()))
                     {
                         connection.Open();
@@ -802,6 +801,8 @@ namespace QuaveNix.Data
             IsSecurityEnabled = CheckIfSecurityIsEnabled(Database.Connection.DataSource);
             IsSecurityEnabledOnLastConnection = IsSecurityEnabled;
             modelBuilder.Conventions.Add(new NonPublicColumnAttributeConvention());
+            // EFileAttachment and its Data share the EFileAttachments row (table splitting).
+            modelBuilder.Entity<EFileAttachment>().HasRequired(a => a.Data).WithRequiredPrincipal(d => d.Attachment);
             base.OnModelCreating(modelBuilder);
         }
 
@@ -3816,5 +3817,37 @@ namespace QuaveNix.Data
             return new DateTime(2020, 1, 1).AddDays(random.Next(365));
         }
         #endregion
+
+        /// <summary>
+        /// The conflict prompt of SaveChanges: Yes discards the local edits. Kept apart so that
+        /// SaveChanges itself names no WPF type (Mono compiles a whole method at once).
+        /// </summary>
+        private static bool AskToDiscardChanges(string message)
+        {
+            return MessageBox.Show(message, "Conflict", MessageBoxButton.YesNo) == MessageBoxResult.Yes;
+        }
+
+        /// <summary>
+        /// The payees of every payer, of every form type (the Light edition allows 100).
+        /// </summary>
+        public int CountAllPayees()
+        {
+            return GetType().GetProperties()
+                .Where(p => p.PropertyType.IsGenericType && typeof(Payee).IsAssignableFrom(p.PropertyType.GetGenericArguments()[0]))
+                .Sum(p => ((IQueryable<Payee>)p.GetValue(this)).Count());
+        }
+
+        /// <summary>
+        /// True when the 64-bit ACE OLE DB provider is registered, so a 32-bit process can switch
+        /// to 64-bit (Jet 4.0 is 32-bit only).
+        /// </summary>
+        public static bool Is64BitAceInstalled()
+        {
+            using (var classes = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.ClassesRoot, Microsoft.Win32.RegistryView.Registry64))
+            using (var provider = classes.OpenSubKey("Microsoft.ACE.OLEDB.12.0"))
+            {
+                return provider != null;
+            }
+        }
     }
 }

@@ -123,14 +123,21 @@ namespace QuaveNix.Data.Context
         {
             if (!File.Exists(connection.DataSource) && !Settings.AutoCreateDatabase)
             {
+                AskForMissingDatabase();
+            }
+        }
+
+        /// <summary>
+        /// Kept apart so that Opening names no WPF type (Mono compiles a whole method at once).
+        /// </summary>
+        private static void AskForMissingDatabase()
+        {
                 var missingDatabaseWindow = new MissingDatabaseWindow(true) { Owner = Application.Current.MainWindow };
                 var results = missingDatabaseWindow.ShowDialog();
                 if (!(results??false))
                 {
                     Application.Current.Shutdown();
                 }
-            
-            }
         }
 
         public void ServerVersionGetting(DbConnection connection, DbConnectionInterceptionContext<string> interceptionContext)
