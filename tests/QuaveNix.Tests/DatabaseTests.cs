@@ -143,6 +143,34 @@ namespace QuaveNix.Tests
         }
 
         [DatabaseFact]
+        public void AConflictOnlyInUncomparedColumnsIsOverwrittenWithoutAsking()
+        {
+            UseNewDatabase();
+            using (var context = new QuaveNixContext())
+            {
+                context.Payers.Add(NewPayer("1099NEC", "ACME INC"));
+                context.SaveChanges();
+            }
+
+            using (var first = new QuaveNixContext())
+            using (var second = new QuaveNixContext())
+            {
+                var mine = first.Payers.Single();
+                var theirs = second.Payers.Single();
+                theirs.EFiled = DateTime.Today;
+                second.SaveChanges();
+                mine.PayeeCount = 7;
+                first.SaveChanges();
+            }
+
+            using (var context = new QuaveNixContext())
+            {
+                var payer = context.Payers.Single();
+                Assert.Equal((7, (DateTime?)null), (payer.PayeeCount, payer.EFiled));
+            }
+        }
+
+        [DatabaseFact]
         public void AnOlderDatabaseGetsTheTablesAndColumnsItLacks()
         {
             UseNewDatabase("Old.mdb");
