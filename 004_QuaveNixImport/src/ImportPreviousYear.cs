@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
-using System.Data.OleDb;
 using QuaveNix.Data;
 
 namespace QuaveNix.Import
@@ -37,10 +36,10 @@ namespace QuaveNix.Import
         protected override void GetPayerAndPayeesRecords()
         {
             PayerAndPayeesRecords = new List<PayerAndPayees>();
-            var builder = new OleDbConnectionStringBuilder();
-            builder.Provider = "Microsoft.Jet.OLEDB.4.0";
+            var builder = new DbConnectionStringBuilder();
+            builder["Provider"] = "Microsoft.Jet.OLEDB.4.0";
             builder["Jet OLEDB:Database Password"] = "DB_PASSWORD";
-            builder.DataSource = sourceFilename;
+            builder["Data Source"] = sourceFilename;
             using (DbConnection connection = new JetEntityFrameworkProvider.JetConnectionFactory().CreateConnection(builder.ToString()))
             {
                 connection.Open();

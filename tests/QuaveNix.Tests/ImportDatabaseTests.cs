@@ -164,7 +164,7 @@ namespace QuaveNix.Tests
         }
 
         [Fact]
-        public void BatchImportAddsPayersWithTheirPayeesAndTheVerbPayersOnly()
+        public void BatchImportAddsPayersWithTheirPayeesOrPayersOnly()
         {
             SaveBatchLayouts();
             var file = Path.Combine(folder, "batch.csv");
@@ -182,7 +182,7 @@ namespace QuaveNix.Tests
             Assert.Equal(new DateTime(2025, 1, 15), Payees<Payee1099MISC>("12-3456789")[1].EntryDate);
             Assert.Equal("111-22-3333", Payees<Payee1099MISC>("98-7654321").Single().Tin);
 
-            Assert.Equal(0, new ImportPayersVerb() { Source = file }.Execute());
+            Assert.True(new ImportBatch() { ImportPayersOnly = true }.Import(file));
             using (var context = new QuaveNixContext())
             {
                 Assert.Equal(4, context.Payers.Count());
