@@ -1324,17 +1324,17 @@ namespace QuaveNix
       }
 
       /// <summary>
-      /// Replaces every character except the last four with "*" and keeps the dashes in place:
-      /// "123-45-6789" becomes "***-**-6789". Strings of four characters or fewer come back
-      /// unchanged.
+      /// Replaces every character except the last four with the mask character ("*" unless
+      /// given) and keeps the dashes in place: "123-45-6789" becomes "***-**-6789". Strings of
+      /// four characters or fewer come back unchanged.
       /// </summary>
-      public static string MaskTin(string tin)
+      public static string MaskTin(string tin, char mask = '*')
       {
          var chars = tin?.ToArray();
 
          for (var index = 0; index < chars?.Length - 4; index++)
          {
-            if (chars[index] != '-') chars[index] = '*';
+            if (chars[index] != '-') chars[index] = mask;
          }
 
          return new string(chars);
