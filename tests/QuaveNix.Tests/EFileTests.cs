@@ -12,11 +12,12 @@ using Response = QuaveNix.EFile.EFile.EFileResponse;
 namespace QuaveNix.Tests
 {
     /// <summary>
-    /// The e-file generators as the e-file window runs them (CreateEFile with a request), over
-    /// payers and payees made here. The database does not run yet, so each generator is driven
+    /// The e-file generators as the e-file window runs them (CreateEFile with a request): one
+    /// through the factory over a database, the others over payers and payees made here, each
     /// through a subclass that hands it the payers, keeps the e-file row instead of saving it and
     /// answers the two questions the driver asks the user.
     /// </summary>
+    [Collection("Database")]
     public class EFileTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "efile-" + Guid.NewGuid().ToString("N"));
@@ -190,6 +191,33 @@ namespace QuaveNix.Tests
             Assert.Equal("00000250000", rs.Substring(286, 11));                          // RS: state tax
             Assert.Equal(new string(' ', 215), rs.Substring(297, 215));
             Assert.Equal("0000001", records[5].Substring(2, 7));                         // RV: RS records
+        }
+
+        [DatabaseFact]
+        public void FactoryGeneratorFilesThePayersOfTheDatabaseAndSavesTheEFile()
+        {
+            Settings.DatabaseName = Path.Combine(folder, "MagData2025.mdb");
+            using (var context = new QuaveNixContext())
+            {
+                var payer = NewPayer(0, "1099NEC");
+                payer.Payee1099NECs.Add(new Payee1099NEC { Name = "DOE JOHN", Tin = "123-45-6780", Address = "3 ELM ST", City = "RALEIGH", State = "NC", Zip = "27601", NonEE = 1500m });
+                context.Payers.Add(payer);
+                context.SaveChanges();
+            }
+            var request = NewRequest(EFile.EFile.Kinds.IRS_1220, "FILING1099");
+            request.PayerIDs = new[] { 1 };
+
+            var generator = EFileFactory.Create(System.Threading.CancellationToken.None, request);
+            Assert.IsType<EFile1220>(generator);
+            Assert.Equal("TABCF", string.Concat(ReadRecords(generator.CreateEFile(request), 748).Select(r => r[0])));
+
+            using (var context = new QuaveNixContext())
+            {
+                var eFile = context.EFiles.Single();
+                Assert.Equal(new[] { "E-File", "Payee Details Report" }, eFile.Attachments.Select(a => a.Kind).OrderBy(k => k));
+                Assert.Equal(1, eFile.EFilePayers.Single().PayerRecordNumber);
+                Assert.Equal(Payee.EfileStatuses.EFiled, context.Payee1099NECs.Single().EfileStatus);
+            }
         }
 
         #region Payers and generators made here

@@ -1251,8 +1251,8 @@ namespace QuaveNix.Data
         }
 
         /// <summary>
-        /// Creates the Transmit table when it is missing. Existing tables are not checked for new
-        /// columns.
+        /// Creates the Transmit table when it is missing, or adds the interface columns an older
+        /// table lacks.
         /// </summary>
         private void ValidateTableTransmit(QuaveNixContext context, DataTable tablesSchema, DataTable columnsSchema, DataTable indexesSchema)
         {
@@ -1301,15 +1301,45 @@ namespace QuaveNix.Data
                     "[NotificationCode] varchar(1) null, " +
                     "[PreparerCode] varchar(1) null, " +
                     "[StateFiling] varchar(2) null, " +
+                    "[Interface] varchar(20) null, " +
+                    "[Interface1095] varchar(20) null, " +
+                    "[TCC1095] varchar(5) null, " +
                     "[RowVersion] guid DEFAULT genGUID not null, " +
                     "Primary Key (RecordNumber))";
                 command.ExecuteNonQuery();
             }
+            else
+            {
+                if (FindColumnSchemaRow(columnsSchema, "Transmit", "Interface") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [Transmit] ADD [Interface] varchar(20)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "Transmit", "Interface1095") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [Transmit] ADD [Interface1095] varchar(20)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "Transmit", "TCC1095") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [Transmit] ADD [TCC1095] varchar(5)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+            }
         }
 
         /// <summary>
-        /// Creates EFiles when it is missing. Both EFilePayers and EFileAttachments reference it,
-        /// so it must run before them.
+        /// Creates EFiles when it is missing, or adds the service columns an older table lacks.
+        /// Both EFilePayers and EFileAttachments reference it, so it must run before them.
         /// </summary>
         private void ValidateTableEFiles(QuaveNixContext context, DataTable tablesSchema, DataTable columnsSchema, DataTable indexesSchema)
         {
@@ -1325,8 +1355,128 @@ namespace QuaveNix.Data
                     "[Description] text null, " +
                     "[Status] text null, " +
                     "[Data] text null, " +
+                    "[Id] varchar(40) null, " +
+                    "[Kind] varchar(20) null, " +
+                    "[Interface] varchar(20) null, " +
+                    "[InterfaceId] varchar(100) null, " +
+                    "[OriginalId] varchar(100) null, " +
+                    "[ReplacementId] varchar(100) null, " +
+                    "[ContactEmail] varchar(255) null, " +
+                    "[IsTest] varchar(1) null, " +
+                    "[IsOriginal] varchar(1) null, " +
+                    "[IsCorrection] varchar(1) null, " +
+                    "[IsReplacement] varchar(1) null, " +
+                    "[StatusDate] datetime null, " +
+                    "[StatusDescription] text null, " +
                     "Primary Key (RecordNumber))";
                 command.ExecuteNonQuery();
+            }
+            else
+            {
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "Id") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [Id] varchar(40)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "Kind") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [Kind] varchar(20)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "Interface") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [Interface] varchar(20)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "InterfaceId") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [InterfaceId] varchar(100)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "OriginalId") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [OriginalId] varchar(100)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "ReplacementId") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [ReplacementId] varchar(100)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "ContactEmail") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [ContactEmail] varchar(255)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "IsTest") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [IsTest] varchar(1)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "IsOriginal") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [IsOriginal] varchar(1)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "IsCorrection") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [IsCorrection] varchar(1)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "IsReplacement") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [IsReplacement] varchar(1)";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "StatusDate") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [StatusDate] datetime";
+                        command.ExecuteNonQuery();
+                    }
+                }
+                if (FindColumnSchemaRow(columnsSchema, "EFiles", "StatusDescription") == null)
+                {
+                    using (var command = context.Database.Connection.CreateCommand())
+                    {
+                        command.CommandText = "ALTER TABLE [EFiles] ADD [StatusDescription] text";
+                        command.ExecuteNonQuery();
+                    }
+                }
             }
         }
 
