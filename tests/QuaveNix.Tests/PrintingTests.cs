@@ -67,37 +67,18 @@ namespace QuaveNix.Tests
             Assert.Equal("QuaveNix.Printing.Forms.Form1099NECSubstitute.rdlc", FormsReportRequest.Create(payers, "1099NEC", true, false, false, true).ReportName);
         }
 
-        /// <summary>
-        /// A payee with given amounts: the forms' own amounts take their descriptions from the
-        /// MagSettings database, which does not open under Mono yet.
-        /// </summary>
-        private class AmountsPayee : Payee
-        {
-            public decimal? Box1 { get; set; }
-            public decimal? Box4 { get; set; }
-            public override IEnumerable<Amount> GetAmounts()
-            {
-                yield return new Amount("Box1", "Nonemployee compensation", Box1, "A");
-                yield return new Amount("Box4", "Federal income tax withheld", Box4, "C");
-            }
-            public override IEnumerable<System.ComponentModel.DataAnnotations.ValidationResult> Validate2(System.ComponentModel.DataAnnotations.ValidationContext validationContext)
-            {
-                yield break;
-            }
-        }
-
         [Fact]
         public void TotalsSummaryAddsUpThePayeesAmounts()
         {
-            var payer = new Payer { FileType = "1099NEC", Name = "ACME INC", Ein = "12-3456789" };
-            var totals = new AmountsTotals { payer.CalculateAmountsTotal(new[] { new AmountsPayee { Box1 = 1200.50m, Box4 = 100m }, new AmountsPayee { Box1 = 800m } }) };
+            var payer = PayerWithTwoPayees();
+            var totals = new AmountsTotals { payer.CalculateAmountsTotal(payer.Payees()) };
             using (var viewer = new ReportViewer())
             {
                 viewer.Run(totals);
                 string text = Pdf(viewer);
 
-                Assert.Contains("Nonemployee compensation | 2000.50", text);
-                Assert.Contains("Federal income tax withheld | 100", text);
+                Assert.Contains("Box 1: Nonemployee comp | 2000.50", text);
+                Assert.Contains("Box 4: Federal income tax withheld | 100", text);
                 Assert.Contains("Number of Payees | 2", text);
             }
         }
