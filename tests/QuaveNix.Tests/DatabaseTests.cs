@@ -69,6 +69,7 @@ namespace QuaveNix.Tests
             using (var context = new QuaveNixContext())
             {
                 Assert.Equal("2025", context.Metadata.Single(m => m.Key == Metadata.Keys.Year).Value);
+                Assert.True(context.Metadata.Single(m => m.Key == Metadata.Keys.DateLastModified).AsDateTime() >= context.Metadata.Single(m => m.Key == Metadata.Keys.DateCreated).AsDateTime());
                 Assert.Equal(2, context.CountAllPayees());
                 var nec = (Payee1099NEC)context.Payers.Single(p => p.FileType == "1099NEC").Payees().Single();
                 var w2 = (PayeeW2)context.Payers.Single(p => p.FileType == "W2").Payees().Single();

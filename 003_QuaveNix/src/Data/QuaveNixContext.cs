@@ -408,6 +408,17 @@ namespace QuaveNix.Data
                 ValidateEntity(changedItem, null);
             }
 
+            // The backup reminder measures from the last change to the stored records.
+            if (changed.Any(e => e.Entity is Item))
+            {
+                Metadata lastModified = Metadata.Find(Data.Metadata.Keys.DateLastModified);
+                if (lastModified == null)
+                {
+                    lastModified = Metadata.Add(new Metadata() { Key = Data.Metadata.Keys.DateLastModified });
+                }
+                lastModified.Value = $"{DateTime.Now}";
+            }
+
             int rowsAdded = 0;
             try
             {
