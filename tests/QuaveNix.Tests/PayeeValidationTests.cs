@@ -48,6 +48,7 @@ namespace QuaveNix.Tests
             Assert.Contains("Nonemployee compensation must be a positive amount", Errors(nec));
             Assert.Equal("Error", nec.Other);
             Assert.Contains("Box 12 code is required", Errors(w2));
+            Assert.Contains("Valid Origin of the Health Coverage is required", Errors(Valid<Payee1095B>()));
             Assert.Contains("City is a required entry", nec[nameof(Payee.City)]);
         }
 

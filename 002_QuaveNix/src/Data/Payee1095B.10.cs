@@ -14,10 +14,10 @@ public partial class Payee1095B : Payee
     public override IEnumerable<ValidationResult> Validate2(ValidationContext validationContext)
     {
         // Only a key of the Default list passes. Default is built without the blank entry, so an
-        // empty OriginCode fails here. A null OriginCode fails as well, because Contains from
-        // System.Linq compares with equality and does not use a dictionary lookup that would
-        // throw. Letters are matched case-sensitively, so "a" is rejected.
-        if (!OriginCodesList.Default.Keys.Contains(OriginCode))
+        // empty OriginCode fails here. A null OriginCode fails as well; it is tested first, since
+        // a dictionary lookup of null throws. Letters are matched case-sensitively, so "a" is
+        // rejected.
+        if (OriginCode == null || !OriginCodesList.Default.ContainsKey(OriginCode))
         {
             // The error is tied to OriginCode so the origin field is the one marked.
             yield return new ValidationResult("Valid Origin of the Health Coverage is required", ["OriginCode"]);
