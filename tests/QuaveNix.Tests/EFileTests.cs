@@ -74,6 +74,7 @@ namespace QuaveNix.Tests
             AddPayee(payer, new Payee1099NEC { Name = "DOE JOHN", NonEE = 1500m, St1 = "NC", StTax1 = 50m, StIncome1 = 1500m });
             AddPayee(payer, new Payee1099NEC { Name = "ROE JANE", NonEE = 900m, St1 = "SC", StTax1 = 20m, StIncome1 = 900m });
 
+            Assert.IsType<EFile1220_NC>(EFileFactory.Create(NewRequest(EFile.EFile.Kinds.IRS_1220, "FILING1099", "NC")));
             var response = new FireNC { Payers = { payer } }.CreateEFile(NewRequest(EFile.EFile.Kinds.IRS_1220, "FILING1099", "NC"));
 
             var records = ReadRecords(response, 748);
@@ -97,6 +98,7 @@ namespace QuaveNix.Tests
 
             var request = NewRequest(EFile.EFile.Kinds.IRS_1187, "FILING1042S");
             request.Test = true;
+            Assert.IsType<EFile1187>(EFileFactory.Create(request));
             var response = new Fire1187 { Payers = { payer } }.CreateEFile(request);
 
             var records = ReadRecords(response, 1020);
@@ -153,6 +155,7 @@ namespace QuaveNix.Tests
             AddPayee(payer, new PayeeW2 { Name = "JOHN DOE", Wages = 50000m, FedTax = 6000m, SSWage = 50000m, SSTax = 3100m, MediWage = 50000m, MediTax = 725m, BoxCode1 = "D", BoxAmt1 = 2000m });
             AddPayee(payer, new PayeeW2 { Name = "JANE ROE", Wages = 30000.5m, FedTax = 2500m, SSWage = 30000.5m, SSTax = 1860.03m, MediWage = 30000.5m, MediTax = 435.01m });
 
+            Assert.IsType<EFileW2>(EFileFactory.Create(NewRequest(EFile.EFile.Kinds.SSA, "FILINGW2")));
             var response = new Ssa { Payers = { payer } }.CreateEFile(NewRequest(EFile.EFile.Kinds.SSA, "FILINGW2"));
 
             var records = ReadRecords(response, 512);
@@ -179,6 +182,7 @@ namespace QuaveNix.Tests
             AddPayee(payer, new PayeeW2 { Name = "JOHN DOE", Wages = 50000m, St1 = "WI", StWage1 = 50000m, StTax1 = 2500m });
             AddPayee(payer, new PayeeW2 { Name = "JANE ROE", Wages = 30000m, St1 = "MN", StWage1 = 30000m, StTax1 = 1500m });
 
+            Assert.IsType<EFileW2_WI>(EFileFactory.Create(NewRequest(EFile.EFile.Kinds.SSA, "FILINGW2", "WI")));
             var response = new SsaWI { Payers = { payer } }.CreateEFile(NewRequest(EFile.EFile.Kinds.SSA, "FILINGW2", "WI"));
 
             var records = ReadRecords(response, 512);
