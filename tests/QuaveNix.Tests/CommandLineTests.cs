@@ -142,7 +142,7 @@ namespace QuaveNix.Tests
             }
         }
 
-        [Fact]
+        [DatabaseFact]
         public void ImportPayeesRunsWithoutWindowsIntoTheGivenDatabase()
         {
             string databaseName = Settings.DatabaseName;

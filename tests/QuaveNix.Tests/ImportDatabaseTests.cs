@@ -77,7 +77,7 @@ namespace QuaveNix.Tests
 
         private static DC2 Field(float pos1, string fld) => new DC2() { Pos1 = pos1, Fld = fld, Name = fld.ToUpper() };
 
-        [Fact]
+        [DatabaseFact]
         public void CsvMappingImportsPayersAndPayeesAndAgainSkipsDuplicatesOrCombines()
         {
             // The layouts as CSVMappingWindow saves them: one column per field, first row headers.
@@ -125,7 +125,7 @@ namespace QuaveNix.Tests
             Assert.Empty(Payees<Payee1099S>("98-7654321"));
         }
 
-        [Fact]
+        [DatabaseFact]
         public void ImportPayeesVerbImportsAFileInAPredefinedLayout()
         {
             SaveLayout(new DC1() { FormNum = DC1.FormNums.PayeeW2, Format = 9001, FType = "S", Qualify = 1004, FDescription = "TEST EFW2 W-2s",
@@ -163,7 +163,7 @@ namespace QuaveNix.Tests
             SaveLayout(payeeLayout);
         }
 
-        [Fact]
+        [DatabaseFact]
         public void BatchImportAddsPayersWithTheirPayeesOrPayersOnly()
         {
             SaveBatchLayouts();
@@ -190,7 +190,7 @@ namespace QuaveNix.Tests
             }
         }
 
-        [Fact]
+        [DatabaseFact]
         public void ExportWritesTheBatchLayoutThatImportsBack()
         {
             SaveBatchLayouts();
@@ -225,7 +225,7 @@ namespace QuaveNix.Tests
             }
         }
 
-        [Fact]
+        [DatabaseFact]
         public void QuickbooksW2PdfIsImportedIntoPayees()
         {
             var payer = AddPayer("W2", "12-3456789", "ACME");
@@ -255,7 +255,7 @@ namespace QuaveNix.Tests
             }
         }
 
-        [Fact]
+        [DatabaseFact]
         public void PreviousYearBringsPayersAndPayeeNamesWithoutAmounts()
         {
             var current = Settings.DatabaseName;

@@ -67,7 +67,7 @@ namespace QuaveNix.Tests
             Assert.Equal("QuaveNix.Printing.Forms.Form1099NECSubstitute.rdlc", FormsReportRequest.Create(payers, "1099NEC", true, false, false, true).ReportName);
         }
 
-        [Fact]
+        [DatabaseFact]
         public void TotalsSummaryAddsUpThePayeesAmounts()
         {
             var payer = PayerWithTwoPayees();
