@@ -26,6 +26,14 @@ namespace QuaveNix.Tests
         // starts the relay (once) before a service is first used
         private readonly string relayFolder = TestRelay.Relay.Folder;
 
+        static EFileServiceTests()
+        {
+            // The generators make their transmittal summaries in a WinForms report viewer; here
+            // that runs on the test's own thread, which must not take a WinForms synchronization
+            // context (no message loop runs it, so the tests' awaits would never resume).
+            System.Windows.Forms.WindowsFormsSynchronizationContext.AutoInstall = false;
+        }
+
         public void Dispose()
         {
             if (Directory.Exists(folder))
@@ -242,6 +250,7 @@ namespace QuaveNix.Tests
         {
             public List<Payer> Payers = new List<Payer>();
             protected override IList<Payer> LoadPayers() => Payers;
+            protected override void InvokeOnUIThread(Action action) => action();
             protected override void SaveEFile(Data.EFile eFile) { }
             protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false;
         }
@@ -250,6 +259,7 @@ namespace QuaveNix.Tests
         {
             public List<Payer> Payers = new List<Payer>();
             protected override IList<Payer> LoadPayers() => Payers;
+            protected override void InvokeOnUIThread(Action action) => action();
             protected override void SaveEFile(Data.EFile eFile) { }
             protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false;
         }

@@ -59,7 +59,7 @@ namespace QuaveNix.Tests
             Assert.Equal(2, response.NumberOfDistinctPayers);
             Assert.Equal(3, response.NumberOfPayees);
             Assert.Equal("1099", response.eFile.Kind);
-            Assert.Equal(new[] { "Payee Details Report", "Payee Details Report", "E-File" }, response.eFile.Attachments.Select(a => a.Kind));
+            Assert.Equal(new[] { "Payee Details Report", "Payee Details Report", "E-File", "IRS Transmittal Summary" }, response.eFile.Attachments.Select(a => a.Kind));
             Assert.Equal(2, response.eFile.EFilePayers.Count);
             Assert.Same(response.eFile, generator.Saved);
             Assert.All(nec.Payees().Concat(misc.Payees()), p => Assert.Equal(Payee.EfileStatuses.EFiled, p.EfileStatus));
@@ -171,6 +171,12 @@ namespace QuaveNix.Tests
             Assert.Equal("000000000496003", records[4].Substring(54, 15));               // RT: SS tax
             Assert.Equal("000000002", records[5].Substring(7, 9));                       // RF: RW records
             Assert.Equal("W2", response.eFile.Kind);
+            using (var pdf = new MemoryStream())
+            {
+                response.eFile.Attachments.Single(a => a.Kind == "SSA Transmittal 6559").Save(pdf);
+                using (var document = UglyToad.PdfPig.PdfDocument.Open(pdf.ToArray()))
+                    Assert.Contains("ACME INC 1 | 41-7654321 | 2 | 80000.5 | 8500", string.Concat(document.GetPages().Select(p => p.Text)));
+            }
         }
 
         [Fact]
@@ -211,14 +217,13 @@ namespace QuaveNix.Tests
             var request = NewRequest(EFile.EFile.Kinds.IRS_1220, "FILING1099");
             request.PayerIDs = new[] { 1 };
 
-            var generator = EFileFactory.Create(System.Threading.CancellationToken.None, request);
-            Assert.IsType<EFile1220>(generator);
-            Assert.Equal("TABCF", string.Concat(ReadRecords(generator.CreateEFile(request), 748).Select(r => r[0])));
+            Assert.IsType<EFile1220>(EFileFactory.Create(System.Threading.CancellationToken.None, request));
+            Assert.Equal("TABCF", string.Concat(ReadRecords(new Fire1220OverDatabase().CreateEFile(request), 748).Select(r => r[0])));
 
             using (var context = new QuaveNixContext())
             {
                 var eFile = context.EFiles.Single();
-                Assert.Equal(new[] { "E-File", "Payee Details Report" }, eFile.Attachments.Select(a => a.Kind).OrderBy(k => k));
+                Assert.Equal(new[] { "E-File", "IRS Transmittal Summary", "Payee Details Report" }, eFile.Attachments.Select(a => a.Kind).OrderBy(k => k));
                 Assert.Equal(1, eFile.EFilePayers.Single().PayerRecordNumber);
                 Assert.Equal(Payee.EfileStatuses.EFiled, context.Payee1099NECs.Single().EfileStatus);
             }
@@ -296,15 +301,22 @@ namespace QuaveNix.Tests
             public Dictionary<object, List<ValidationResult>> Warnings;
             public bool IgnoreWarnings, NewPayeesOnly;
             protected override IList<Payer> LoadPayers() => Payers;
+            protected override void InvokeOnUIThread(Action action) => action();
             protected override void SaveEFile(Data.EFile eFile) => Saved = eFile;
             protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) { Warnings = warnings; return IgnoreWarnings; }
             protected override bool? AskNewPayeesOnly() => NewPayeesOnly;
+        }
+
+        private class Fire1220OverDatabase : EFile1220
+        {
+            protected override void InvokeOnUIThread(Action action) => action();
         }
 
         private class FireNC : EFile1220_NC
         {
             public List<Payer> Payers = new List<Payer>();
             protected override IList<Payer> LoadPayers() => Payers;
+            protected override void InvokeOnUIThread(Action action) => action();
             protected override void SaveEFile(Data.EFile eFile) { }
             protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false;
         }
@@ -313,6 +325,7 @@ namespace QuaveNix.Tests
         {
             public List<Payer> Payers = new List<Payer>();
             protected override IList<Payer> LoadPayers() => Payers;
+            protected override void InvokeOnUIThread(Action action) => action();
             protected override void SaveEFile(Data.EFile eFile) { }
             protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false;
         }
@@ -321,6 +334,7 @@ namespace QuaveNix.Tests
         {
             public List<Payer> Payers = new List<Payer>();
             protected override IList<Payer> LoadPayers() => Payers;
+            protected override void InvokeOnUIThread(Action action) => action();
             protected override void SaveEFile(Data.EFile eFile) { }
             protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false;
         }
@@ -329,6 +343,7 @@ namespace QuaveNix.Tests
         {
             public List<Payer> Payers = new List<Payer>();
             protected override IList<Payer> LoadPayers() => Payers;
+            protected override void InvokeOnUIThread(Action action) => action();
             protected override void SaveEFile(Data.EFile eFile) { }
             protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false;
         }

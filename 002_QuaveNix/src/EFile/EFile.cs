@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows;
+using QuaveNix.Printing;
 using QuaveNix.Data;
 
 namespace QuaveNix.EFile
@@ -509,6 +510,27 @@ namespace QuaveNix.EFile
             };
             attachment.Load(eFileRequest.Filename);
             eFile.Attachments.Add(attachment);
+        }
+
+        /// <summary>
+        /// Adds a report (a transmittal summary) to the e-file row as a PDF attachment of the
+        /// given kind; the report viewer is made on the UI thread.
+        /// </summary>
+        protected void AttachReport(Data.EFile eFile, string kind, Action<Microsoft.Reporting.WinForms.ReportViewer> run)
+        {
+            InvokeOnUIThread(() =>
+            {
+                string tempFilename = Path.GetTempFileName();
+                using (var reportViewer = new Microsoft.Reporting.WinForms.ReportViewer())
+                {
+                    run(reportViewer);
+                    reportViewer.SaveToPDF(tempFilename);
+                }
+                var attachment = new EFileAttachment { Kind = kind, OriginalFilename = kind + ".pdf" };
+                attachment.Load(tempFilename);
+                eFile.Attachments.Add(attachment);
+                File.Delete(tempFilename);
+            });
         }
         #endregion
 

@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using QuaveNix.Data;
+using QuaveNix.Printing;
+using QuaveNix.Printing.Reports;
 
 namespace QuaveNix.EFile
 {
@@ -99,6 +101,26 @@ namespace QuaveNix.EFile
         {
             base.CreateEFileAttachments(eFile);
             AttachEFile(eFile);
+            // The transmittal summary (4804) goes with the federal file only.
+            if (string.IsNullOrWhiteSpace(eFileRequest.State))
+            {
+                var summary = new FormIRSSummaryRequest
+                {
+                    YearToFile = eFileRequest.YearToFile,
+                    TCCNumber = eFileRequest.Transmit.TCC1042S,
+                    Original = eFileRequest.IncludeOriginal,
+                    Replacement = eFileRequest.Replacement,
+                    Correction = eFileRequest.IncludeCorrected,
+                    Second = eFileRequest.Include2nd,
+                    Test = eFileRequest.Test,
+                    NumberOf1042Payers = eFile.EFilePayers.Count,
+                    NumberOf1042Payees = eFile.EFilePayers.Sum(p => p.NumberOfPayees ?? 0),
+                    Filename = Path.GetFileName(eFileRequest.Filename),
+                    FileSize = new FileInfo(eFileRequest.Filename).Length,
+                    Transmitter = eFileRequest.Transmit.Transmitter1
+                };
+                AttachReport(eFile, "IRS Transmittal Summary", reportViewer => reportViewer.Run(summary));
+            }
         }
         #endregion
 

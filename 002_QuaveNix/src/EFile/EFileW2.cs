@@ -4,6 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using QuaveNix.Data;
+using QuaveNix.Printing;
+using QuaveNix.Printing.Reports;
 
 namespace QuaveNix.EFile
 {
@@ -119,10 +121,37 @@ namespace QuaveNix.EFile
             writer.Write(FormatRFRecord().ToString());
         }
 
+        /// <summary>
+        /// One line per employer for the SSA transmittal summary (6559).
+        /// </summary>
+        private readonly FormSSASummaryRequest ssaSummary = new FormSSASummaryRequest();
+
+        protected override void CreatePayerAttachments(Payer payer, IEnumerable<Payee> payees, EFilePayer eFilePayer)
+        {
+            base.CreatePayerAttachments(payer, payees, eFilePayer);
+            var w2s = payees.OfType<PayeeW2>().ToList();
+            ssaSummary.Add(new FormSSASummaryRequest.SSASummaryDetail { Name = payer.Name, Ein = payer.Ein, NumberOfW2s = w2s.Count, Wages = w2s.Sum(p => p.Wages), FedTax = w2s.Sum(p => p.FedTax) });
+        }
+
         protected override void CreateEFileAttachments(Data.EFile eFile)
         {
             base.CreateEFileAttachments(eFile);
             AttachEFile(eFile);
+            // The transmittal summary (6559) goes with the federal file only.
+            if (string.IsNullOrWhiteSpace(eFileRequest.State))
+            {
+                var transmit = eFileRequest.Transmit;
+                ssaSummary.YearToFile = eFileRequest.YearToFile;
+                ssaSummary.Filename = Path.GetFileName(eFileRequest.Filename);
+                ssaSummary.FileSize = new FileInfo(eFileRequest.Filename).Length;
+                ssaSummary.Transmitter = transmit.Transmitter1;
+                ssaSummary.Transmitter2 = transmit.Transmitter2;
+                ssaSummary.TransmitterEin = transmit.TransmitterEin;
+                ssaSummary.Contact = transmit.TransmitterContact;
+                ssaSummary.ContactPhone = transmit.Phone;
+                ssaSummary.TypeOfData = "W-2";
+                AttachReport(eFile, "SSA Transmittal 6559", reportViewer => reportViewer.Run(ssaSummary));
+            }
         }
         #endregion
 

@@ -324,66 +324,15 @@ namespace QuaveNix.Printing {
         public void Run(Reports.FormSSASummaryRequest formSSASummaryRequest) {
             DisableUnwantedExportFormat(reportViewer, "ExcelOpenXML");
 
-            Title = "SSA Transmittal 6559";
-            reportViewer.LocalReport.ReportEmbeddedResource = "QuaveNix.Printing.Reports.SSASummary.rdlc";
-            reportViewer.LocalReport.DisplayName = Title;
-
-            var dataSource = new ReportDataSource("DataSet1", formSSASummaryRequest);
-            reportViewer.LocalReport.DataSources.Add(dataSource);
-
-            reportViewer.LocalReport.SetParameters(new ReportParameter("YearToFile", formSSASummaryRequest.YearToFile.ToString()));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("FileName", formSSASummaryRequest.Filename));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("FileSize", formSSASummaryRequest.FileSize.ToString()));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("Transmitter", formSSASummaryRequest.Transmitter));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("Transmitter2", formSSASummaryRequest.Transmitter2));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("TransmitterEin", formSSASummaryRequest.TransmitterEin));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("Contact", formSSASummaryRequest.Contact));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("ContactPhone", formSSASummaryRequest.ContactPhone));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("TypeOfData", formSSASummaryRequest.TypeOfData));
-
-            // The handler is attached on every call. Each subreport receives the main report's
-            // first data source in place of its own.
-            reportViewer.LocalReport.SubreportProcessing += new SubreportProcessingEventHandler(LocalReport_SubreportProcessing);
-        }
-
-        /// <summary>
-        /// Any data source the subreport asked for is replaced, so every subreport in SSASummary
-        /// shares DataSet1.
-        /// </summary>
-        void LocalReport_SubreportProcessing(object sender, SubreportProcessingEventArgs e) {
-            e.DataSources.Clear();
-            e.DataSources.Add(((LocalReport)sender).DataSources[0]);
+            reportViewer.Run(formSSASummaryRequest);
+            Title = reportViewer.LocalReport.DisplayName;
         }
 
         public void Run(Reports.FormIRSSummaryRequest formIRSSummaryRequest) {
             DisableUnwantedExportFormat(reportViewer, "ExcelOpenXML");
 
-            Title = "IRS Transmittal 4804";
-            reportViewer.LocalReport.ReportEmbeddedResource = "QuaveNix.Printing.Reports.IRSSummary.rdlc";
-            reportViewer.LocalReport.DisplayName = Title;
-
-            reportViewer.LocalReport.SetParameters(new ReportParameter("YearToFile", formIRSSummaryRequest.YearToFile.ToString()));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("TCC", formIRSSummaryRequest.TCCNumber));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("Original", formIRSSummaryRequest.Original.ToString()));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("Replacement", formIRSSummaryRequest.Replacement.ToString()));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("Correction", formIRSSummaryRequest.Correction.ToString()));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("Second", formIRSSummaryRequest.Second.ToString()));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("Test", formIRSSummaryRequest.Test.ToString()));
-            // Payer and payee counts are set only when there is at least one payer of that kind.
-            // Otherwise the report shows its default, so an empty section is not printed with zero
-            // counts.
-            if (formIRSSummaryRequest.NumberOf1099Payers > 0) {
-                reportViewer.LocalReport.SetParameters(new ReportParameter("Number1099Payers", formIRSSummaryRequest.NumberOf1099Payers.ToString()));
-                reportViewer.LocalReport.SetParameters(new ReportParameter("Number1099Payees", formIRSSummaryRequest.NumberOf1099Payees.ToString()));
-            }
-            if (formIRSSummaryRequest.NumberOf1042Payers > 0) {
-                reportViewer.LocalReport.SetParameters(new ReportParameter("Number1042Payers", formIRSSummaryRequest.NumberOf1042Payers.ToString()));
-                reportViewer.LocalReport.SetParameters(new ReportParameter("Number1042Payees", formIRSSummaryRequest.NumberOf1042Payees.ToString()));
-            }
-            reportViewer.LocalReport.SetParameters(new ReportParameter("FileName", formIRSSummaryRequest.Filename));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("FileSize", formIRSSummaryRequest.FileSize.ToString()));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("Transmitter", formIRSSummaryRequest.Transmitter));
-            reportViewer.LocalReport.SetParameters(new ReportParameter("Business", formIRSSummaryRequest.Transmitter));
+            reportViewer.Run(formIRSSummaryRequest);
+            Title = reportViewer.LocalReport.DisplayName;
         }
 
         public void Run(QuaveNix.EFile.EFileValidationWindow.ValidationItems validationItems) {
