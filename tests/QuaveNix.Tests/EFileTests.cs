@@ -43,6 +43,8 @@ namespace QuaveNix.Tests
             var records = ReadRecords(response, 748);
             Assert.Equal("TABCABBCF", string.Concat(records.Select(r => r[0])));
             Assert.Equal("00000003", records[0].Substring(295, 8));                       // T: payees in the file
+            Assert.Equal("ACME HOLDINGS", records[0].Substring(109, 40).Trim());          // T: company
+            Assert.Equal("4 PINE RD".PadRight(40) + "DURHAM".PadRight(40) + "NC27701", records[0].Substring(189, 87));
             Assert.Equal(Enumerable.Range(1, 9).Select(i => i.ToString("00000000")), records.Select(r => r.Substring(499, 8)));
             Assert.Equal("NE", records[1].Substring(25, 2));                             // A: type of return
             Assert.Equal("14", records[1].Substring(27, 18).Trim());                     // A: amount codes
@@ -160,6 +162,8 @@ namespace QuaveNix.Tests
 
             var records = ReadRecords(response, 512);
             Assert.Equal(new[] { "RA", "RE", "RW", "RW", "RT", "RF" }, records.Select(r => r.Substring(0, 2)));
+            Assert.Equal("ACME HOLDINGS", records[0].Substring(37, 57).Trim());          // RA: company
+            Assert.Equal("4 PINE RD".PadRight(22) + "DURHAM".PadRight(22) + "NC27701", records[0].Substring(116, 51));
             Assert.Equal("JOHN", records[2].Substring(11, 15).Trim());
             Assert.Equal("DOE", records[2].Substring(41, 20).Trim());
             Assert.Equal("00005000000", records[2].Substring(187, 11));                  // RW: wages
@@ -255,7 +259,12 @@ namespace QuaveNix.Tests
                     TransmitterState = "NC",
                     TransmitterZip = "27601",
                     TransmitterContact = "PAT SMITH",
-                    TransmitterEmail = "PAT@EXAMPLE.COM"
+                    TransmitterEmail = "PAT@EXAMPLE.COM",
+                    Company = "ACME HOLDINGS",
+                    Address = "4 PINE RD",
+                    City = "DURHAM",
+                    State = "NC",
+                    Zip = "27701"
                 }
             };
         }

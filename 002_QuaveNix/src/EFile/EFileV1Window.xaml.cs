@@ -80,6 +80,7 @@ namespace QuaveNix.EFile
             EFileRequest.YearToFile = int.TryParse(Transmit.YearToFile, out yearToFile) ? yearToFile : Utilities.CurrentYear;
             taxYearToFileComboBox.ItemsSource = Utilities.YearsList;
             transmitterStateComboBox.ItemsSource = new StatesList();
+            businessStateComboBox.ItemsSource = new StatesList();
             preparerCodeComboBox.ItemsSource = new Transmit.PreparerCodesList(true);
 
             // The transmitter code and the interface the file goes out by, as the kind uses them.
@@ -203,6 +204,26 @@ namespace QuaveNix.EFile
             if (progressWindow.EFile(EFileRequest))
             {
                 new EFileSummaryWindow { Owner = this }.ShowDialog(progressWindow.eFileResponse);
+            }
+        }
+
+        private void businessSameAsPayer_Click(object sender, RoutedEventArgs e)
+        {
+            if ((sender as CheckBox).IsChecked.GetValueOrDefault())
+            {
+                // Copies the details of the first payer marked "Yes" only.
+                foreach (Payer payer in Payers)
+                {
+                    if (payer.MagFile == "Yes")
+                    {
+                        Transmit.Company = payer.Name;
+                        Transmit.Address = payer.Address;
+                        Transmit.City = payer.City;
+                        Transmit.State = payer.State;
+                        Transmit.Zip = payer.Zip;
+                        return;
+                    }
+                }
             }
         }
 
