@@ -101,7 +101,10 @@ namespace QuaveNix.Tests
             Assert.Equal("06", (string)detail.Element(ir + "IncomeTypeCd"));
             Assert.Equal("1000", (string)detail.Element(ir + "GrossIncomeAmt"));
             Assert.Equal("300", (string)detail.Element(ir + "FederalIncomeTaxWithheldAmt"));
-            Assert.Equal("1", (string)xml.Root.Element(ir + "IRTransmissionManifest").Element(ir + "TotalRecipientFormCnt"));
+            var manifest = xml.Root.Element(ir + "IRTransmissionManifest");
+            Assert.Equal("1", (string)manifest.Element(ir + "TotalRecipientFormCnt"));
+            Assert.Equal("34DEF", (string)manifest.Element(ir + "TransmitterGrp").Element(ir + "TransmitterControlCd"));   // the 1042-S TCC
+            Assert.Equal(response.eFile.Id + ":IRIS:34DEF::A", (string)manifest.Element(ir + "UniqueTransmissionId"));
         }
 
         [Fact]

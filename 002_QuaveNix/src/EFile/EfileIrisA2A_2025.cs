@@ -37,7 +37,7 @@ namespace QuaveNix.EFile
         //---------------------------------------------------
         protected override string GetOriginalId(EFileRequest eFileRequest, Data.EFile eFile)
         {
-            return eFile.Id+":IRIS:"+eFileRequest.Transmit.TCC +"::A";
+            return eFile.Id+":IRIS:"+(eFileRequest.Kind == Kinds.IRS_1187 ? eFileRequest.Transmit.TCC1042S : eFileRequest.Transmit.TCC) +"::A";
         }
         //---------------------------------------------------
         protected override Data.EFile CreateEFile()
@@ -180,7 +180,7 @@ namespace QuaveNix.EFile
             // Intake Transmission Manifest
             XElement xIRTransmissionManifest = xIRTransmission.CreateChildElement(defaultNamespace + "IRTransmissionManifest", true,  true);
             xIRTransmissionManifest.SetChildElementValue(defaultNamespace + "SchemaVersionNum",      "2.0.3", false);
-            xIRTransmissionManifest.SetChildElementValue(defaultNamespace + "UniqueTransmissionId", currentEFileId+":IRIS:"+eFileRequest.Transmit.TCC+"::A", false);
+            xIRTransmissionManifest.SetChildElementValue(defaultNamespace + "UniqueTransmissionId", currentEFileId+":IRIS:"+(eFileRequest.Kind == Kinds.IRS_1187 ? eFileRequest.Transmit.TCC1042S : eFileRequest.Transmit.TCC)+"::A", false);
             xIRTransmissionManifest.SetChildElementValue(defaultNamespace + "TaxYr",                FormatYearType(eFileRequest.YearToFile), false);
             bool isPriorYear = eFileRequest.YearToFile != 2025;
             xIRTransmissionManifest.SetChildElementValue(defaultNamespace + "PriorYearDataInd",     ConvertBoolToDigitBool(isPriorYear), false);
@@ -191,7 +191,7 @@ namespace QuaveNix.EFile
             XElement xTransmitterGrp = xIRTransmissionManifest.CreateChildElement(defaultNamespace + "TransmitterGrp", true, true);
             xTransmitterGrp.SetChildElementValue(defaultNamespace + "TIN",                  FormatTINType(eFileRequest.Transmit.TransmitterEin), false);
             xTransmitterGrp.SetChildElementValue(defaultNamespace + "TINSubmittedTypeCd",   ConvertTinTypetoTinTypeCd("1"), false);
-            xTransmitterGrp.SetChildElementValue(defaultNamespace + "TransmitterControlCd", FormatAlphaNumericType(eFileRequest.Transmit.TCC, 5), false);
+            xTransmitterGrp.SetChildElementValue(defaultNamespace + "TransmitterControlCd", FormatAlphaNumericType(eFileRequest.Kind == Kinds.IRS_1187 ? eFileRequest.Transmit.TCC1042S : eFileRequest.Transmit.TCC, 5), false);
             xTransmitterGrp.SetChildElementValue(defaultNamespace + "ForeignEntityInd",     ConvertYesNoToDigitBool(eFileRequest.Transmit.ForeignCorp), false);
             xTransmitterGrp.SetChildElementValue(defaultNamespace + "PersonNm",             FormatPersonNameType(eFileRequest.Transmit.TransmitterContact), false);
             XElement xCompanyGrp = xTransmitterGrp.CreateChildElement(defaultNamespace + "CompanyGrp", true, true);
