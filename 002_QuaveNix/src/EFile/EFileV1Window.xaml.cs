@@ -101,7 +101,6 @@ namespace QuaveNix.EFile
                     interfaceProperty = nameof(Data.Transmit.Interface1095);
                     interfaces.Add("IRS_AIR_UI", "IRS AIR Site (upload by hand)");
                     interfaces.Add("MAG_AIR", "QUAVENIX System");
-                    interfaces.Add("IRS_AIR_A2A", "IRS AIR System");
                     break;
                 case EFile.Kinds.IRS_1187:
                     tccProperty = nameof(Data.Transmit.TCC1042S);
