@@ -142,6 +142,34 @@ namespace QuaveNix.Tests
         }
 
         [Fact]
+        public async Task AirAcknowledgementWithARecordErrorLeavesTheErrorOnThePayee()
+        {
+            var ack = Path.Combine(folder, "ACK.XML");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(ack, "<FormBCTransmitterSubmissionDtl xmlns=\"urn:us:gov:treasury:irs:ext:aca:air:ty25\" xmlns:irs=\"urn:us:gov:treasury:irs:common\"><ACATransmitterSubmissionDetail>"
+                + "<TransmitterErrorDetailGrp><UniqueSubmissionId>1094C-25-00000042|1</UniqueSubmissionId><SubmissionLevelStatusCd>Accepted</SubmissionLevelStatusCd></TransmitterErrorDetailGrp>"
+                + "<TransmitterErrorDetailGrp><UniqueRecordId>1094C-25-00000042|1|2</UniqueRecordId>"
+                + "<irs:ErrorMessageDetail><irs:ErrorMessageTxt>TIN does not match</irs:ErrorMessageTxt></irs:ErrorMessageDetail></TransmitterErrorDetailGrp>"
+                + "</ACATransmitterSubmissionDetail></FormBCTransmitterSubmissionDtl>");
+            var payer = NewPayer("1095C");
+            AddPayee(payer, new Payee1095C { Name = "JOHN DOE" });
+            var payee = AddPayee(payer, new Payee1095C { Name = "JANE ROE" });
+            var eFile = new Data.EFile { Kind = "1095", Interface = "IRS_AIR_UI" };
+            eFile.EFilePayers.Add(new EFilePayer { EFile = eFile, RecordNumber = 1, Payer = payer, InterfaceId = "1" });
+            var payeeDetails = NewAttachment("Payee Details Report", "ACME INC - Payee Details Report.csv", "RecordNumber,Name\r\n1,JOHN DOE\r\n2,JANE ROE\r\n");
+            payeeDetails.EFilePayerRecordNumber = 1;
+            eFile.Attachments.Add(payeeDetails);
+
+            // as the activity window takes the receipt id, then the acknowledgement
+            await AirService.SetEFileStatusAsync(eFile, "Processing", "1094C-25-00000042");
+            await AirService.ProcessAckAsync(eFile, ack);
+
+            Assert.Equal("Accepted with errors", eFile.Status);
+            Assert.Equal("1094C-25-00000042|1|2", payee.InterfaceId);
+            Assert.Equal("TIN does not match", payee.EfileDescription);
+        }
+
+        [Fact]
         public async Task IrisTransmissionIsAcceptedUnderItsReceiptIdAndOneWithABadTccIsRejected()
         {
             var eFile = NewIrisEFile("12ABC");

@@ -255,12 +255,13 @@ namespace QuaveNix.EFile.IRS
 					bool errors = false;
 					XElement acaTransmitterSubmissionDetail = doc.Root.Element(ns + "ACATransmitterSubmissionDetail");
 
-					// Payer statuses are cleared first so that only what this ack reports, or the
-					// defaulting below, decides them.
+					// Payer statuses and the payees' error texts are cleared first so that only what
+					// this ack reports, or the defaulting below, decides them.
 					foreach (EFilePayer eFilePayer in eFile.EFilePayers)
 					{
 						eFilePayer.Status = null;
 						eFilePayer.StatusDescription = null;
+						await SetPayeeInterfaceIdsAsync(eFilePayer);
 					}
 
 					// Each error group is routed by its ids. A UniqueSubmissionId applies to the
@@ -342,7 +343,6 @@ namespace QuaveNix.EFile.IRS
 							// payer is marked rejected.
 							eFilePayer.Status = anyAccepted || anyRejected ? "Accepted" : "Rejected";
 						}
-						await SetPayeeInterfaceIdsAsync(eFilePayer);
 					}
 
 					// This is recomputed because the defaulting loop above may have added rejected
