@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using QuaveNix.Data;
 using Xunit;
 
@@ -5,8 +8,9 @@ namespace QuaveNix.Tests
 {
     /// <summary>
     /// The payer and payee rules the payers window and the payee windows rest on, run on objects
-    /// made in memory.
+    /// made in memory; the second correction under enhanced security over a database file.
     /// </summary>
+    [Collection("Database")]
     public class PayersAndPayeesTests
     {
         [Fact]
@@ -76,6 +80,34 @@ namespace QuaveNix.Tests
             Assert.Equal(Payee.Correcteds.Second, secondInterest.Corrected);
             Assert.True(secondInterest.Modified);
             Assert.Equal(12m, secondInterest.FedTax);
+        }
+
+        [DatabaseFact]
+        public void ASecondCorrectionUnderEnhancedSecurityStoresItsTinEncrypted()
+        {
+            Settings.DatabaseName = Path.Combine(Path.GetTempPath(), "QuaveNix.Tests", Guid.NewGuid().ToString("N"), "MagData2025.mdb");
+            using (var context = new QuaveNixContext())
+            {
+                var payer = new Payer { FileType = "1099NEC", Name = "ACME INC" };
+                payer.Payee1099NECs.Add(new Payee1099NEC { Name = "DOE JOHN", Tin = "123-45-6789", NonEE = 1000m });
+                context.Payers.Add(payer);
+                context.SaveChanges();
+                Assert.True(context.EnableSecurity());
+            }
+
+            using (var context = new QuaveNixContext())
+            {
+                context.Payee1099NECs.Add(context.Payee1099NECs.Single().CreateSecondCorrection());
+                context.SaveChanges();
+            }
+
+            using (var context = new QuaveNixContext())
+            {
+                Assert.All(context.Database.SqlQuery<string>("SELECT Tin FROM [1099NECs]").ToList(), tin => Assert.NotEqual("123-45-6789", tin));
+                Assert.Equal(new[] { "123-45-6789", "123-45-6789" }, context.Payee1099NECs.ToList().Select(p => p.Tin));
+                Assert.True(context.DisableSecurity());
+            }
+            Directory.Delete(Path.GetDirectoryName(Settings.DatabaseName), true);
         }
 
         [Fact]

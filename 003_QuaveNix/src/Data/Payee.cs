@@ -661,6 +661,8 @@ namespace QuaveNix.Data {
         protected T Copy<T>() where T : Payee, new()
         {
             var result = new T();
+            // The payer first: its Id is the key the Tin is encrypted with.
+            result.Payer = Payer;
             var skipped = new[] { nameof(RecordNumber), nameof(Id), nameof(RowVersion), nameof(Modified), nameof(ParentId), nameof(InterfaceId), nameof(EfileStatus), nameof(EfileDate), nameof(EfileDescription), nameof(EmailSent), nameof(EmailConfirmed), nameof(Other) };
             foreach (var property in typeof(T).GetProperties())
             {
@@ -668,7 +670,6 @@ namespace QuaveNix.Data {
                     && (property.PropertyType == typeof(string) || property.PropertyType.IsValueType))
                     property.SetValue(result, property.GetValue(this));
             }
-            result.Payer = Payer;
             result.ParentId = Id;
             return result;
         }
