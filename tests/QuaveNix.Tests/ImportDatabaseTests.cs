@@ -126,6 +126,22 @@ namespace QuaveNix.Tests
         }
 
         [DatabaseFact]
+        public void SkipDuplicatesLeavesOutA1099NecWithTheSameValuesButNotOneWithAnotherAmount()
+        {
+            var layout = SaveLayout(ImportReaderTests.Layout("D", DC1.FormNums.Payee1099NEC, 999, Field(1, "Tin"), Field(2, "Payee"), Field(3, "Addr"), Field(4, "NonEE")));
+            var payer = AddPayer("1099NEC", "12-3456789", "ACME");
+            var payees = Path.Combine(folder, "payees.csv");
+            var source = payees;
+            File.WriteAllText(payees, "TIN,NAME,ADDRESS,NONEMPLOYEE\r\n123-45-6789,JOHN SMITH,5 ELM ST,1200\r\n987-65-4321,ANN LEE,6 FIR ST,300\r\n");
+            ImportFactory.Create(layout, ref source).ImportPayees(new ImportBase.ImportPayeesRequest() { Payer = payer, SourceFilename = payees });
+
+            File.WriteAllText(payees, "TIN,NAME,ADDRESS,NONEMPLOYEE\r\n123-45-6789,JOHN SMITH,5 ELM ST,1200\r\n987-65-4321,ANN LEE,6 FIR ST,350\r\n");
+            ImportFactory.Create(layout, ref source).ImportPayees(new ImportBase.ImportPayeesRequest() { Payer = payer, SourceFilename = payees, SkipDuplicatePayees = true });
+
+            Assert.Equal(new decimal?[] { 300m, 350m, 1200m }, Payees<Payee1099NEC>("12-3456789").Select(p => p.NonEE).OrderBy(v => v));
+        }
+
+        [DatabaseFact]
         public void ImportPayeesVerbImportsAFileInAPredefinedLayout()
         {
             SaveLayout(new DC1() { FormNum = DC1.FormNums.PayeeW2, Format = 9001, FType = "S", Qualify = 1004, FDescription = "TEST EFW2 W-2s",

@@ -683,11 +683,17 @@ namespace QuaveNix.Data {
         }
 
         /// <summary>
-        /// Whether the other payee is the same form with the same values (a duplicate).
+        /// Whether the other payee is the same form with the same values (a duplicate): the same
+        /// entity type, the same non-blank Tin (as read, so decrypted), the same name and address
+        /// (case-insensitively, two blanks match) and the same amounts, where null matches only null.
         /// </summary>
         public virtual bool MatchesExactly<T>(T payee) where T : Payee
         {
-            return false;
+            bool Same(string value, string other) => (string.IsNullOrWhiteSpace(value) && string.IsNullOrWhiteSpace(other)) || string.Equals(value, other, StringComparison.CurrentCultureIgnoreCase);
+            // Payees read from the context are proxies of their entity type.
+            return System.Data.Entity.Core.Objects.ObjectContext.GetObjectType(GetType()) == System.Data.Entity.Core.Objects.ObjectContext.GetObjectType(payee.GetType())
+                && !string.IsNullOrWhiteSpace(Tin) && Tin == payee.Tin && Same(Name, payee.Name) && Same(Name2, payee.Name2) && Same(Address, payee.Address) && Same(Address2, payee.Address2)
+                && Same(City, payee.City) && Same(State, payee.State) && Same(Zip, payee.Zip) && GetAmounts().Select(a => a.Value).SequenceEqual(payee.GetAmounts().Select(a => a.Value));
         }
 
         [ForeignKey("PayerRecordNumber")]
