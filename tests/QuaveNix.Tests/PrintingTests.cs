@@ -83,6 +83,19 @@ namespace QuaveNix.Tests
             }
         }
 
+        [DatabaseFact]
+        public void TotalsDetailAddsUpTheStateAmountsThatShareAColumn()
+        {
+            var payer = PayerWithTwoPayees();
+            payer.Payee1099NECs[0].StTax1 = 112.50m;
+            payer.Payee1099NECs[0].StTax2 = 100m;
+
+            var totalDetails = ReportViewerRuns.CalculateTotalDetails<Payee1099NEC>(payer);
+
+            var stateTax = typeof(QuaveNix.Printing.Reports.TotalDetails.TotalDetail).GetProperty(totalDetails.Columns["N-1"].AmountField);
+            Assert.Equal(new decimal?[] { null, 212.50m }, totalDetails.Select(d => (decimal?)stateTax.GetValue(d)));
+        }
+
         [Fact]
         public void LibraryPrintsTheRequestedFormToPdf()
         {

@@ -223,30 +223,7 @@ namespace QuaveNix.Payees
         /// </summary>
         private void ShowTotals()
         {
-            var totalDetails = new Printing.Reports.TotalDetails() { Payer = payer };
-            foreach (var payee in payer.Payees<T>().OrderBy(p => p.Name))
-            {
-                var totalDetail = new Printing.Reports.TotalDetails.TotalDetail()
-                {
-                    RecordNumber = payee.RecordNumber,
-                    Account = payee.Account,
-                    Address = payee.Address,
-                    Name = payee.Name,
-                    Tin = Utilities.MaskTin(payee.Tin),
-                    St1 = typeof(T).GetProperty("St1")?.GetValue(payee) as string,
-                    St2 = typeof(T).GetProperty("St2")?.GetValue(payee) as string,
-                };
-                foreach (var amount in payee.GetAmounts())
-                {
-                    if (!totalDetails.Columns.TryGetValue(amount.Sort, out var column))
-                    {
-                        column = new Printing.Reports.TotalDetails.Column() { Sort = amount.Sort, Description = amount.Description, AmountField = "Amount" + (totalDetails.Columns.Count + 1) };
-                        totalDetails.Columns.Add(amount.Sort, column);
-                    }
-                    typeof(Printing.Reports.TotalDetails.TotalDetail).GetProperty(column.AmountField).SetValue(totalDetail, amount.Value);
-                }
-                totalDetails.Add(totalDetail);
-            }
+            var totalDetails = ReportViewerRuns.CalculateTotalDetails<T>(payer);
 
             // the XAML window contains all the zoom & preview logic
             // we just pass in the report and its parameter

@@ -8,7 +8,8 @@ using System.Reflection;
 namespace QuaveNix.Printing {
     /// <summary>
     /// What ReportWindow.Run sets on its viewer for a form request, the totals summary, the
-    /// 1094-B/C transmittals and the IRS/SSA transmittal summaries, and its SaveToPDF. It stands outside the window (a WPF type) so that
+    /// 1094-B/C transmittals and the IRS/SSA transmittal summaries, and its SaveToPDF, and the rows
+    /// of the totals detail report. It stands outside the window (a WPF type) so that
     /// these reports are also made where WPF does not run (under Mono, in the tests).
     /// </summary>
     public static class ReportViewerRuns {
@@ -212,6 +213,38 @@ namespace QuaveNix.Printing {
 
             // Corrected is passed as text to the report's Corrected parameter.
             reportViewer.LocalReport.SetParameters(new ReportParameter("Corrected", amountsSummaries.Corrected));
+        }
+
+        /// <summary>
+        /// The rows of the payer's totals detail report (PayeesWindow.ShowTotals): one row per payee,
+        /// one column per amount sort key. Amounts that share a key (state 1 and state 2) are added,
+        /// as CalculateAmountsTotal adds them for the summary; a column without amounts stays blank.
+        /// </summary>
+        public static Reports.TotalDetails CalculateTotalDetails<T>(Data.Payer payer) where T : Data.Payee {
+            var totalDetails = new Reports.TotalDetails() { Payer = payer };
+            foreach (var payee in payer.Payees<T>().OrderBy(p => p.Name)) {
+                var totalDetail = new Reports.TotalDetails.TotalDetail() {
+                    RecordNumber = payee.RecordNumber,
+                    Account = payee.Account,
+                    Address = payee.Address,
+                    Name = payee.Name,
+                    Tin = Utilities.MaskTin(payee.Tin),
+                    St1 = typeof(T).GetProperty("St1")?.GetValue(payee) as string,
+                    St2 = typeof(T).GetProperty("St2")?.GetValue(payee) as string,
+                };
+                foreach (var amount in payee.GetAmounts()) {
+                    if (!totalDetails.Columns.TryGetValue(amount.Sort, out var column)) {
+                        column = new Reports.TotalDetails.Column() { Sort = amount.Sort, Description = amount.Description, AmountField = "Amount" + (totalDetails.Columns.Count + 1) };
+                        totalDetails.Columns.Add(amount.Sort, column);
+                    }
+                    var property = typeof(Reports.TotalDetails.TotalDetail).GetProperty(column.AmountField);
+                    if (amount.Value != null) {
+                        property.SetValue(totalDetail, ((decimal?)property.GetValue(totalDetail) ?? 0) + amount.Value);
+                    }
+                }
+                totalDetails.Add(totalDetail);
+            }
+            return totalDetails;
         }
 
         public static void Run(this ReportViewer reportViewer, Reports.Form1094BRequest form1094BRequest) {
