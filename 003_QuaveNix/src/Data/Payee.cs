@@ -661,6 +661,8 @@ namespace QuaveNix.Data {
         protected T Copy<T>() where T : Payee, new()
         {
             var result = new T();
+            // The payer first: its Id is the key the Tin is encrypted with.
+            result.Payer = Payer;
             var skipped = new[] { nameof(RecordNumber), nameof(Id), nameof(RowVersion), nameof(Modified), nameof(ParentId), nameof(InterfaceId), nameof(EfileStatus), nameof(EfileDate), nameof(EfileDescription), nameof(EmailSent), nameof(EmailConfirmed), nameof(Other) };
             foreach (var property in typeof(T).GetProperties())
             {
@@ -668,7 +670,6 @@ namespace QuaveNix.Data {
                     && (property.PropertyType == typeof(string) || property.PropertyType.IsValueType))
                     property.SetValue(result, property.GetValue(this));
             }
-            result.Payer = Payer;
             result.ParentId = Id;
             return result;
         }
@@ -682,11 +683,17 @@ namespace QuaveNix.Data {
         }
 
         /// <summary>
-        /// Whether the other payee is the same form with the same values (a duplicate).
+        /// Whether the other payee is the same form with the same values (a duplicate): the same
+        /// entity type, the same non-blank Tin (as read, so decrypted), the same name and address
+        /// (case-insensitively, two blanks match) and the same amounts, where null matches only null.
         /// </summary>
         public virtual bool MatchesExactly<T>(T payee) where T : Payee
         {
-            return false;
+            bool Same(string value, string other) => (string.IsNullOrWhiteSpace(value) && string.IsNullOrWhiteSpace(other)) || string.Equals(value, other, StringComparison.CurrentCultureIgnoreCase);
+            // Payees read from the context are proxies of their entity type.
+            return System.Data.Entity.Core.Objects.ObjectContext.GetObjectType(GetType()) == System.Data.Entity.Core.Objects.ObjectContext.GetObjectType(payee.GetType())
+                && !string.IsNullOrWhiteSpace(Tin) && Tin == payee.Tin && Same(Name, payee.Name) && Same(Name2, payee.Name2) && Same(Address, payee.Address) && Same(Address2, payee.Address2)
+                && Same(City, payee.City) && Same(State, payee.State) && Same(Zip, payee.Zip) && GetAmounts().Select(a => a.Value).SequenceEqual(payee.GetAmounts().Select(a => a.Value));
         }
 
         [ForeignKey("PayerRecordNumber")]
