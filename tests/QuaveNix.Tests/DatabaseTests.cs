@@ -206,7 +206,6 @@ namespace QuaveNix.Tests
                 var layout = new DC1 { FDescription = "NEC LAYOUT", FormNum = DC1.FormNums.Payee1099NEC, FType = DC1.FTypes.Delimeted };
                 layout.Fields.Add(new DC2 { Name = "Amount", Pos1 = 3 });
                 context.DC1s.Add(layout);
-                context.DC3s.Add(new DC3 { FormNumber = DC1.FormNums.Payee1099NEC, FldNumber = 3, FldName = "Nonemployee compensation", Fld = "NonEE" });
                 context.SaveChanges();
                 link = layout.Link;
             }
@@ -218,14 +217,14 @@ namespace QuaveNix.Tests
                     Assert.Equal(typeof(Payee1099NEC), layout.GetEntityType());
                     Assert.Equal(("Amount", 3f), (layout.Fields.Single().Name, layout.Fields.Single().Pos1));
                 }
-                Assert.Equal(3d, Item.GetFields(typeof(Payee1099NEC))["NonEE"].FldNumber);
+                // The number the shipped field catalogue (dc3) gives.
+                Assert.Equal(17d, Item.GetFields(typeof(Payee1099NEC))["NonEE"].FldNumber);
             }
             finally
             {
                 using (var context = new MagSettingsContext())
                 {
                     context.DC1s.Remove(context.DC1s.Include(d => d.Fields).Single(d => d.Link == link));
-                    context.DC3s.RemoveRange(context.DC3s.Where(d => d.FormNumber == DC1.FormNums.Payee1099NEC));
                     context.SaveChanges();
                 }
             }

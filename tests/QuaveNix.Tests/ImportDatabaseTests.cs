@@ -12,8 +12,8 @@ namespace QuaveNix.Tests
 {
     /// <summary>
     /// Imports and the export into and out of a database made here, through the classes the
-    /// import and export menus and the command-line verbs call. The layouts (DC1/DC2 rows) are
-    /// made in the settings database and removed afterwards.
+    /// import and export menus and the command-line verbs call, on the layouts the settings database
+    /// ships or on layouts (DC1/DC2 rows) made in it and removed afterwards.
     /// </summary>
     [Collection("Database")]
     public class ImportDatabaseTests : IDisposable
@@ -76,6 +76,25 @@ namespace QuaveNix.Tests
         }
 
         private static DC2 Field(float pos1, string fld) => new DC2() { Pos1 = pos1, Fld = fld, Name = fld.ToUpper() };
+
+        [DatabaseFact]
+        public void CsvMappingOffersThePayerAndPayeeFieldsByNumber()
+        {
+            foreach (var type in new[] { typeof(Payer), typeof(Payee1099NEC) })
+            {
+                // The fields CSVMappingWindow.CreateImportGrid offers: those with a number, in order.
+                var fields = (type.GetProperty("Fields").GetValue(null) as Fields).Values.Where(f => f.FldNumber > 0).OrderBy(f => f.FldNumber).ToList();
+                double formNumber = Utilities.ConvertTypeToFormNumber(type).Value;
+                using (var settingsContext = new MagSettingsContext())
+                {
+                    Assert.Equal(settingsContext.DC3s.Count(d => d.FormNumber == formNumber), fields.Count);
+                }
+                Assert.Equal(Enumerable.Range(1, fields.Count).Select(n => (double?)n), fields.Select(f => f.FldNumber));
+                Assert.Equal(new[] { "Email", "BatchPrint" }, new[] { fields[13].FieldName, fields[14].FieldName });
+            }
+            Assert.Equal(new double?[] { 1, 3, 10 }, new[] { "Ein", "Name", "FileType" }.Select(name => Payer.Fields[name].FldNumber));
+            Assert.Equal(new double?[] { 1, 3, 17 }, new[] { "Tin", "Name", "NonEE" }.Select(name => Payee1099NEC.Fields[name].FldNumber));
+        }
 
         [DatabaseFact]
         public void CsvMappingImportsPayersAndPayeesAndAgainSkipsDuplicatesOrCombines()
@@ -152,14 +171,14 @@ namespace QuaveNix.Tests
             Assert.Equal("987-65-4321", payees[0].Tin);
         }
 
-        /// <summary>The batch layouts: payer format 1 and the 1099-MISC payee format 1.</summary>
+        /// <summary>Batch layouts of the test's own (format 1 is the shipped one): payer and 1099-MISC format 9002.</summary>
         private void SaveBatchLayouts()
         {
             var payerLayout = ImportReaderTests.Layout("D", DC1.FormNums.Payer, 1003, Field(1, "FileType"), Field(2, "Ein"), Field(3, "Payer"), Field(4, "City"));
-            payerLayout.Format = 1;
+            payerLayout.Format = 9002;
             SaveLayout(payerLayout);
             var payeeLayout = ImportReaderTests.Layout("D", DC1.FormNums.Payee1099MISC, 1003, Field(1, "Tin"), Field(2, "Payee"), Field(3, "Rents"), Field(4, "EntryDate"));
-            payeeLayout.Format = 1;
+            payeeLayout.Format = 9002;
             SaveLayout(payeeLayout);
         }
 
@@ -169,11 +188,11 @@ namespace QuaveNix.Tests
             SaveBatchLayouts();
             var file = Path.Combine(folder, "batch.csv");
             File.WriteAllText(file, "RecordInd,PayerFormat,PayeeFormat,FileType,Ein,Payer,City\r\n" +
-                "0,1,1,1099MISC,12-3456789,ACME,PORTLAND\r\n" +
+                "0,9002,9002,1099MISC,12-3456789,ACME,PORTLAND\r\n" +
                 "Tin,Payee,Rents,EntryDate\r\n" +
                 "123-45-6789,JOHN SMITH,1200.50,01/15/2025\r\n" +
                 "987-65-4321,ANN LEE,300,\r\n" +
-                "0,1,1,1099MISC,98-7654321,BETA,SALEM\r\n" +
+                "0,9002,9002,1099MISC,98-7654321,BETA,SALEM\r\n" +
                 "111-22-3333,BOB JONES,99\r\n");
 
             Assert.True(new ImportBatch().Import(file));
@@ -193,35 +212,37 @@ namespace QuaveNix.Tests
         [DatabaseFact]
         public void ExportWritesTheBatchLayoutThatImportsBack()
         {
-            SaveBatchLayouts();
             using (var context = new QuaveNixContext())
             {
-                var payer = new Payer() { FileType = "1099MISC", Ein = "12-3456789", Name = "ACME", City = "PORTLAND" };
-                payer.Payee1099MISCs.Add(new Payee1099MISC() { Tin = "123-45-6789", Name = "SMITH, JOHN", Rents = 1200.25m, EntryDate = new DateTime(2025, 1, 15) });
+                var payer = new Payer() { FileType = "1099MISC", Ein = "12-3456789", Name = "ACME", City = "PORTLAND", Email = "ap@acme.example" };
+                payer.Payee1099MISCs.Add(new Payee1099MISC() { Tin = "123-45-6789", Name = "SMITH, JOHN", Rents = 1200.25m, EntryDate = new DateTime(2025, 1, 15), BatchPrint = "Y" });
                 context.Payers.Add(payer);
+                var employer = new Payer() { FileType = "W2", Ein = "98-7654321", Name = "BETA" };
+                employer.PayeeW2s.Add(new PayeeW2() { Tin = "987-65-4321", Name = "LEE, ANN", Wages = 5000m, St1 = "OR", StWage1 = 5000m });
+                context.Payers.Add(employer);
                 context.SaveChanges();
             }
             var file = Path.Combine(folder, "MagExportAll.csv");
 
+            // As the Export All (CSV) menu runs it: payer format 1, payee format 1.
             using (var context = new QuaveNixContext())
             {
                 new Export().ExportPayersAndPayees(file, context.Payers.OrderBy(p => p.Name).ToList(), 1, 1);
             }
 
-            Assert.Equal(new[]
-            {
-                "\"RecordInd\",\"PayerFormat\",\"PayeeFormat\",\"FileType\",\"Ein\",\"Payer\",\"City\"",
-                "\"0\",\"1\",\"1\",\"1099MISC\",\"12-3456789\",\"ACME\",\"PORTLAND\"",
-                "\"Tin\",\"Payee\",\"Rents\",\"EntryDate\"",
-                "\"123-45-6789\",\"SMITH, JOHN\",\"1200.25\",\"01/15/2025\"",
-            }, File.ReadAllLines(file));
+            var lines = File.ReadAllLines(file);
+            Assert.StartsWith("\"RecordInd\",\"PayerFormat\",\"PayeeFormat\",\"Ein\",\"TinType\",\"Payer\",", lines[0]);
+            Assert.StartsWith("\"0\",\"1\",\"1\",\"12-3456789\",", lines[1]);
+            Assert.StartsWith("\"Tin\",\"TinType\",\"Payee\",", lines[2]);
 
-            new ImportBatch().Import(file);
+            Assert.True(new ImportBatch().Import(file));
             using (var context = new QuaveNixContext())
             {
-                var copies = context.Payee1099MISCs.ToList();
-                Assert.Equal(2, copies.Count);
-                Assert.All(copies, p => Assert.Equal(new object[] { "123-45-6789", "SMITH, JOHN", 1200.25m }, new object[] { p.Tin, p.Name, p.Rents }));
+                Assert.Equal(new[] { "ACME", "ACME", "BETA", "BETA" }, context.Payers.OrderBy(p => p.Name).Select(p => p.Name).ToArray());
+                Assert.All(context.Payers.Where(p => p.Name == "ACME").ToList(), p => Assert.Equal(new[] { "1099MISC", "PORTLAND", "ap@acme.example" }, new[] { p.FileType, p.City, p.Email }));
+                Assert.All(context.Payee1099MISCs.ToList(), p => Assert.Equal(new object[] { "123-45-6789", "SMITH, JOHN", 1200.25m, new DateTime(2025, 1, 15), "Y" }, new object[] { p.Tin, p.Name, p.Rents, p.EntryDate, p.BatchPrint }));
+                Assert.All(context.PayeeW2s.ToList(), p => Assert.Equal(new object[] { "987-65-4321", "LEE, ANN", 5000m, "OR", 5000m }, new object[] { p.Tin, p.Name, p.Wages, p.St1, p.StWage1 }));
+                Assert.Equal(new[] { 2, 2 }, new[] { context.Payee1099MISCs.Count(), context.PayeeW2s.Count() });
             }
         }
 
@@ -242,6 +263,20 @@ namespace QuaveNix.Tests
             Assert.Equal(new[] { "LEE, ANN", "SMITH, JOHN" }, payees.Select(p => p.Name));
             Assert.Equal(new decimal?[] { 1000m, 4321m }, payees.Select(p => p.Wages));
             Assert.Equal(new object[] { "DD", 250m, "OR", "SALEM" }, new object[] { payees[1].BoxCode1, payees[1].BoxAmt1, payees[1].St1, payees[0].City });
+        }
+
+        [DatabaseFact]
+        public void ImportPayeesVerbReadsAQuickbooksOnlineW2PdfThroughItsShippedLayout()
+        {
+            AddPayer("W2", "12-3456789", "ACME");
+            var file = Path.Combine(folder, "w2s.pdf");
+            ImportReaderTests.WriteQuickbooksOnlineW2s(file,
+                ImportReaderTests.QuickbooksOnlineW2("123-45-6789", "JOHN SMITH\n1 MAIN ST\nPORTLAND OR 97201", "4321.00", "", "OR 123456789"));
+
+            Assert.Equal(0, new ImportPayeesVerb() { Source = file, PayerId = "12-3456789", Format = 3 }.Execute());
+
+            var payee = Assert.Single(Payees<PayeeW2>("12-3456789"));
+            Assert.Equal(new object[] { "SMITH, JOHN", 4321m, "OR" }, new object[] { payee.Name, payee.Wages, payee.St1 });
         }
 
         private class PreviousYearFile : ImportPreviousYear
