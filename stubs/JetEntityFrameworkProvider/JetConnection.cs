@@ -121,6 +121,16 @@ namespace JetEntityFrameworkProvider
             connection.StateChange -= OnInnerStateChange;
             // Closed, not disposed: EF6 may dispose a transaction of this connection after closing it.
             connection.Close();
+            // Jet has no side file: the saves go back into the database file, so a copy of it is a backup.
+            // SQLite does so when its last connection closes, but one whose commands are left undisposed
+            // stays open underneath, with its reads or transaction; a new connection does it here.
+            using (var checkpoint = new SQLiteConnection(SQLiteConnectionString))
+            using (var command = checkpoint.CreateCommand())
+            {
+                checkpoint.Open();
+                command.CommandText = "PRAGMA wal_checkpoint(TRUNCATE)";
+                command.ExecuteNonQuery();
+            }
             OnStateChange(new StateChangeEventArgs(ConnectionState.Open, ConnectionState.Closed));
         }
 

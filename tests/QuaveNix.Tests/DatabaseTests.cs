@@ -143,6 +143,30 @@ namespace QuaveNix.Tests
         }
 
         [DatabaseFact]
+        public void ABackupCopyMadeAfterSavesHoldsEveryPayerSaved()
+        {
+            string file = UseNewDatabase();
+            for (int i = 1; i <= 15; i++)
+            {
+                using (var context = new QuaveNixContext())
+                {
+                    context.Payers.Add(NewPayer("1099NEC", $"PAYER {i}"));
+                    context.SaveChanges();
+                }
+            }
+
+            // backupButton_Click copies the database file alone
+            string backup = Path.Combine(folder, "Backup", "MagData2025.mdb");
+            Directory.CreateDirectory(Path.GetDirectoryName(backup));
+            File.Copy(file, backup);
+            Settings.DatabaseName = backup;
+            using (var context = new QuaveNixContext())
+            {
+                Assert.Equal(15, context.Payers.Count());
+            }
+        }
+
+        [DatabaseFact]
         public void AConflictOnlyInUncomparedColumnsIsOverwrittenWithoutAsking()
         {
             UseNewDatabase();
