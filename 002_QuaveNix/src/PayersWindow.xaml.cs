@@ -1588,7 +1588,7 @@ namespace QuaveNix
                 // on the new thread
                 Task.Run(() =>
                 {
-                    dynamic dbe = Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine", true));
+                    dynamic dbe = new JRO.JetEngine();
                     try
                     {
                         var sourceDB = new System.Data.OleDb.OleDbConnectionStringBuilder()
@@ -1640,7 +1640,10 @@ namespace QuaveNix
                     }
                     finally
                     {
-                        System.Runtime.InteropServices.Marshal.FinalReleaseComObject(dbe);
+                        if (System.Runtime.InteropServices.Marshal.IsComObject(dbe))
+                        {
+                            System.Runtime.InteropServices.Marshal.FinalReleaseComObject(dbe);
+                        }
                     }
                 });
 

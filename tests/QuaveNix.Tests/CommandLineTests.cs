@@ -189,5 +189,66 @@ namespace QuaveNix.Tests
                 Settings.AutoCreateDatabase = false;
             }
         }
+
+        [DatabaseFact]
+        public void RepairCompactsTheDatabaseAndKeepsTheOldFileUnderATimestampedName()
+        {
+            string databaseName = Settings.DatabaseName;
+            string folder = Path.Combine(Path.GetTempPath(), "QuaveNixTest", Guid.NewGuid().ToString("N"));
+            try
+            {
+                Settings.DatabaseName = Path.Combine(folder, "Payroll.mdb");
+                using (var context = new QuaveNixContext())
+                {
+                    context.Payers.Add(new Payer() { FileType = "1099NEC", Name = "ACME PAYROLL", Ein = "12-3456789" });
+                    context.Payers.Add(new Payer() { FileType = "W2", Name = "ACME INC", Ein = "98-7654321" });
+                    context.SaveChanges();
+                }
+
+                Assert.Equal(0, Parse("Repair", "--Silent").Value.RepairDatabase.Execute());
+
+                Assert.Single(Directory.GetFiles(folder, "Payroll_????-??-??-??-??-??.mdb"));
+                Assert.Empty(Directory.GetFiles(folder, "*.tmp"));
+                using (var context = new QuaveNixContext())
+                {
+                    Assert.Equal(new[] { "ACME INC", "ACME PAYROLL" }, context.Payers.Select(p => p.Name).OrderBy(n => n).ToArray());
+                }
+            }
+            finally
+            {
+                Settings.DatabaseName = databaseName;
+                Globals.Silent = false;
+            }
+        }
+
+        [DatabaseFact]
+        public void RepairKeepsASecuredDatabaseSecured()
+        {
+            string databaseName = Settings.DatabaseName;
+            string folder = Path.Combine(Path.GetTempPath(), "QuaveNixTest", Guid.NewGuid().ToString("N"));
+            try
+            {
+                Settings.DatabaseName = Path.Combine(folder, "Payroll.mdb");
+                using (var context = new QuaveNixContext())
+                {
+                    context.Payers.Add(new Payer() { FileType = "1099NEC", Name = "ACME PAYROLL", Ein = "12-3456789" });
+                    context.SaveChanges();
+                    Assert.True(context.EnableSecurity());
+                }
+
+                Assert.Equal(0, Parse("Repair", "--Silent").Value.RepairDatabase.Execute());
+
+                Assert.True(QuaveNixContext.CheckIfSecurityIsEnabled(Settings.DatabaseName));
+                using (var context = new QuaveNixContext())
+                {
+                    Assert.Equal("ACME PAYROLL", context.Payers.Single().Name);
+                }
+            }
+            finally
+            {
+                Settings.DatabaseName = databaseName;
+                Globals.Silent = false;
+            }
+        }
     }
 }

@@ -33,23 +33,24 @@ namespace QuaveNix.CommandLine
                     File.Delete(ldb);
                 }
 
-                dbe = Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine", true));
+                dbe = new JRO.JetEngine();
 
-                var sourceDB = new System.Data.OleDb.OleDbConnectionStringBuilder()
+                // System.Data.OleDb is not implemented on Mono; the plain builder writes the same strings
+                var sourceDB = new System.Data.Common.DbConnectionStringBuilder()
                 {
-                    Provider = "Microsoft.Jet.OLEDB.4.0",
+                    ["Provider"] = "Microsoft.Jet.OLEDB.4.0",
                     ["Jet OLEDB:Database Password"] = "DB_PASSWORD",
-                    DataSource = databaseName,
+                    ["Data Source"] = databaseName,
                 };
-                var destinationDB = new System.Data.OleDb.OleDbConnectionStringBuilder()
+                var destinationDB = new System.Data.Common.DbConnectionStringBuilder()
                 {
-                    Provider = "Microsoft.Jet.OLEDB.4.0",
+                    ["Provider"] = "Microsoft.Jet.OLEDB.4.0",
                 };
                 if (Data.QuaveNixContext.CheckIfSecurityIsEnabled(databaseName) == true)
                 {
                     destinationDB["Jet OLEDB:Database Password"] = "DB_PASSWORD";
                 }
-                destinationDB.DataSource = tempFilename;
+                destinationDB["Data Source"] = tempFilename;
 
                 dbe.CompactDatabase(sourceDB.ToString(), destinationDB.ToString());
 
@@ -73,7 +74,7 @@ namespace QuaveNix.CommandLine
             }
             finally
             {
-                if (dbe != null)
+                if (dbe != null && System.Runtime.InteropServices.Marshal.IsComObject(dbe))
                 {
                     System.Runtime.InteropServices.Marshal.FinalReleaseComObject(dbe);
                 }
