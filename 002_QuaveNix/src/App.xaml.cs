@@ -59,6 +59,9 @@ namespace QuaveNix
                 }
             }
 
+            // the main window checks for updates at this address
+            AutoUpdaterDotNET.AutoUpdater.AppCastURL = UpdateVerb.AppCastURL;
+
             // a missing database is asked for (MissingDatabaseWindow) while the main window is built
             var payersWindow = new PayersWindow();
 

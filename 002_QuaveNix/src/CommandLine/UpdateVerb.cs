@@ -22,6 +22,9 @@ namespace QuaveNix.CommandLine
             }
         }
 
+        /// <summary>The update server's address of this tax year's update file.</summary>
+        public static string AppCastURL => string.Format("{0}/{1}/autoupdate.xml", "https://updates.example", 2025);
+
         public int Execute()
         {
             // Forces a mandatory, blocking download and install; without Install this verb does
@@ -31,7 +34,7 @@ namespace QuaveNix.CommandLine
                 AutoUpdaterDotNET.AutoUpdater.Mandatory = true;
                 AutoUpdaterDotNET.AutoUpdater.Synchronous = true;
                 AutoUpdaterDotNET.AutoUpdater.UpdateMode = AutoUpdaterDotNET.Mode.ForcedDownload;
-                AutoUpdaterDotNET.AutoUpdater.Start(string.Format("{0}/{1}/autoupdate.xml", "https://updates.example", 2025), null);
+                AutoUpdaterDotNET.AutoUpdater.Start(AppCastURL, null);
             }
             return 0;
         }
