@@ -263,36 +263,20 @@ namespace QuaveNix.Tests
         }
 
         [DatabaseFact]
-        public void QuickbooksW2PdfIsImportedIntoPayees()
-        {
-            var payer = AddPayer("W2", "12-3456789", "ACME");
-            var file = Path.Combine(folder, "w2s.pdf");
-            ImportReaderTests.WriteQuickbooksOnlineW2s(file,
-                ImportReaderTests.QuickbooksOnlineW2("123-45-6789", "JOHN SMITH\n1 MAIN ST\nPORTLAND OR 97201", "4321.00", "DD 250.00", "OR 123456789"),
-                ImportReaderTests.QuickbooksOnlineW2("987-65-4321", "ANN LEE\nPO BOX 9\nSALEM OR 97301", "1000.00", "", "OR 123456789"));
-            var source = file;
-            var importer = ImportFactory.Create(new DC1() { FDescription = "QuickBooks Online W-2s (PDF)", FormNum = DC1.FormNums.PayeeW2 }, ref source);
-
-            importer.ImportPayees(new ImportBase.ImportPayeesRequest() { Payer = payer, SourceFilename = file });
-
-            var payees = Payees<PayeeW2>("12-3456789");
-            Assert.Equal(new[] { "LEE, ANN", "SMITH, JOHN" }, payees.Select(p => p.Name));
-            Assert.Equal(new decimal?[] { 1000m, 4321m }, payees.Select(p => p.Wages));
-            Assert.Equal(new object[] { "DD", 250m, "OR", "SALEM" }, new object[] { payees[1].BoxCode1, payees[1].BoxAmt1, payees[1].St1, payees[0].City });
-        }
-
-        [DatabaseFact]
         public void ImportPayeesVerbReadsAQuickbooksOnlineW2PdfThroughItsShippedLayout()
         {
             AddPayer("W2", "12-3456789", "ACME");
             var file = Path.Combine(folder, "w2s.pdf");
             ImportReaderTests.WriteQuickbooksOnlineW2s(file,
-                ImportReaderTests.QuickbooksOnlineW2("123-45-6789", "JOHN SMITH\n1 MAIN ST\nPORTLAND OR 97201", "4321.00", "", "OR 123456789"));
+                ImportReaderTests.QuickbooksOnlineW2("123-45-6789", "JOHN SMITH\n1 MAIN ST\nPORTLAND OR 97201", "4321.00", "DD 250.00", "OR 123456789"),
+                ImportReaderTests.QuickbooksOnlineW2("987-65-4321", "ANN LEE\nPO BOX 9\nSALEM OR 97301", "1000.00", "", "OR 123456789"));
 
             Assert.Equal(0, new ImportPayeesVerb() { Source = file, PayerId = "12-3456789", Format = 3 }.Execute());
 
-            var payee = Assert.Single(Payees<PayeeW2>("12-3456789"));
-            Assert.Equal(new object[] { "SMITH, JOHN", 4321m, "OR" }, new object[] { payee.Name, payee.Wages, payee.St1 });
+            var payees = Payees<PayeeW2>("12-3456789");
+            Assert.Equal(new[] { "LEE, ANN", "SMITH, JOHN" }, payees.Select(p => p.Name));
+            Assert.Equal(new decimal?[] { 1000m, 4321m }, payees.Select(p => p.Wages));
+            Assert.Equal(new object[] { "DD", 250m, "OR", "SALEM" }, new object[] { payees[1].BoxCode1, payees[1].BoxAmt1, payees[1].St1, payees[0].City });
         }
 
         private class PreviousYearFile : ImportPreviousYear
