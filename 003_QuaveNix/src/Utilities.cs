@@ -697,6 +697,16 @@ namespace QuaveNix
             return 21;
          }
 
+         if (typeof(Payee1095B) == type)
+         {
+            return 37;
+         }
+
+         if (typeof(Payee1095C) == type)
+         {
+            return 38;
+         }
+
          if (typeof(Payee1097BTC) == type)
          {
             return 30;
@@ -1060,6 +1070,16 @@ namespace QuaveNix
          if (string.Equals(fileType, "1042S", StringComparison.CurrentCultureIgnoreCase))
          {
             return ConvertTypeToFormNumber(typeof(Payee1042S));
+         }
+
+         if (string.Equals(fileType, "1095B", StringComparison.CurrentCultureIgnoreCase))
+         {
+            return ConvertTypeToFormNumber(typeof(Payee1095B));
+         }
+
+         if (string.Equals(fileType, "1095C", StringComparison.CurrentCultureIgnoreCase))
+         {
+            return ConvertTypeToFormNumber(typeof(Payee1095C));
          }
 
          if (string.Equals(fileType, "1097BTC", StringComparison.CurrentCultureIgnoreCase))

@@ -236,6 +236,9 @@ namespace QuaveNix.Tests
                 var employer = new Payer() { FileType = "W2", Ein = "98-7654321", Name = "BETA" };
                 employer.PayeeW2s.Add(new PayeeW2() { Tin = "987-65-4321", Name = "LEE, ANN", Wages = 5000m, St1 = "OR", StWage1 = 5000m });
                 context.Payers.Add(employer);
+                var insurer = new Payer() { FileType = "1095C", Ein = "55-1234567", Name = "GAMMA" };
+                insurer.Payee1095Cs.Add(new Payee1095C() { Tin = "555-12-3456", Name = "DOE, JANE", CoverageCodeAll = "1E", ContribJan = 95.5m, ZipJan = "97201" });
+                context.Payers.Add(insurer);
                 context.SaveChanges();
             }
             var file = Path.Combine(folder, "MagExportAll.csv");
@@ -254,11 +257,12 @@ namespace QuaveNix.Tests
             Assert.True(new ImportBatch().Import(file));
             using (var context = new QuaveNixContext())
             {
-                Assert.Equal(new[] { "ACME", "ACME", "BETA", "BETA" }, context.Payers.OrderBy(p => p.Name).Select(p => p.Name).ToArray());
+                Assert.Equal(new[] { "ACME", "ACME", "BETA", "BETA", "GAMMA", "GAMMA" }, context.Payers.OrderBy(p => p.Name).Select(p => p.Name).ToArray());
                 Assert.All(context.Payers.Where(p => p.Name == "ACME").ToList(), p => Assert.Equal(new[] { "1099MISC", "PORTLAND", "ap@acme.example" }, new[] { p.FileType, p.City, p.Email }));
                 Assert.All(context.Payee1099MISCs.ToList(), p => Assert.Equal(new object[] { "123-45-6789", "SMITH, JOHN", 1200.25m, new DateTime(2025, 1, 15), "Y" }, new object[] { p.Tin, p.Name, p.Rents, p.EntryDate, p.BatchPrint }));
                 Assert.All(context.PayeeW2s.ToList(), p => Assert.Equal(new object[] { "987-65-4321", "LEE, ANN", 5000m, "OR", 5000m }, new object[] { p.Tin, p.Name, p.Wages, p.St1, p.StWage1 }));
-                Assert.Equal(new[] { 2, 2 }, new[] { context.Payee1099MISCs.Count(), context.PayeeW2s.Count() });
+                Assert.All(context.Payee1095Cs.ToList(), p => Assert.Equal(new object[] { "555-12-3456", "DOE, JANE", "1E", 95.5m, "97201" }, new object[] { p.Tin, p.Name, p.CoverageCodeAll, p.ContribJan, p.ZipJan }));
+                Assert.Equal(new[] { 2, 2, 2 }, new[] { context.Payee1099MISCs.Count(), context.PayeeW2s.Count(), context.Payee1095Cs.Count() });
             }
         }
 
