@@ -889,6 +889,16 @@ namespace QuaveNix
             return "1042S";
          }
 
+         if (formNumber == 37)
+         {
+            return "1095B";
+         }
+
+         if (formNumber == 38)
+         {
+            return "1095C";
+         }
+
          if (formNumber == 30)
          {
             return "1097BTC";
