@@ -191,7 +191,7 @@ namespace QuaveNix.Tests
         }
 
         [DatabaseFact]
-        public void RepairCompactsTheDatabaseAndKeepsTheOldFileUnderATimestampedName()
+        public void RepairCompactsTheDatabaseKeepsTheOldFileUnderATimestampedNameAndASecuredDatabaseSecured()
         {
             string databaseName = Settings.DatabaseName;
             string folder = Path.Combine(Path.GetTempPath(), "QuaveNixTest", Guid.NewGuid().ToString("N"));
@@ -207,32 +207,12 @@ namespace QuaveNix.Tests
 
                 Assert.Equal(0, Parse("Repair", "--Silent").Value.RepairDatabase.Execute());
 
-                Assert.Single(Directory.GetFiles(folder, "Payroll_????-??-??-??-??-??.mdb"));
+                // the old file is kept (then deleted here: a second repair within the second would take its name)
+                File.Delete(Assert.Single(Directory.GetFiles(folder, "Payroll_????-??-??-??-??-??.mdb")));
                 Assert.Empty(Directory.GetFiles(folder, "*.tmp"));
                 using (var context = new QuaveNixContext())
                 {
                     Assert.Equal(new[] { "ACME INC", "ACME PAYROLL" }, context.Payers.Select(p => p.Name).OrderBy(n => n).ToArray());
-                }
-            }
-            finally
-            {
-                Settings.DatabaseName = databaseName;
-                Globals.Silent = false;
-            }
-        }
-
-        [DatabaseFact]
-        public void RepairKeepsASecuredDatabaseSecured()
-        {
-            string databaseName = Settings.DatabaseName;
-            string folder = Path.Combine(Path.GetTempPath(), "QuaveNixTest", Guid.NewGuid().ToString("N"));
-            try
-            {
-                Settings.DatabaseName = Path.Combine(folder, "Payroll.mdb");
-                using (var context = new QuaveNixContext())
-                {
-                    context.Payers.Add(new Payer() { FileType = "1099NEC", Name = "ACME PAYROLL", Ein = "12-3456789" });
-                    context.SaveChanges();
                     Assert.True(context.EnableSecurity());
                 }
 
@@ -241,7 +221,7 @@ namespace QuaveNix.Tests
                 Assert.True(QuaveNixContext.CheckIfSecurityIsEnabled(Settings.DatabaseName));
                 using (var context = new QuaveNixContext())
                 {
-                    Assert.Equal("ACME PAYROLL", context.Payers.Single().Name);
+                    Assert.Equal(2, context.Payers.Count());
                 }
             }
             finally
