@@ -136,8 +136,9 @@ namespace QuaveNix
             if (e.DataObject.GetDataPresent(DataFormats.Text))
             {
                 string text = Convert.ToString(e.DataObject.GetData(DataFormats.Text));
-                // Pasted text is checked on its own, not merged with the current text.
-                if (!IsValid(text, true))
+                // Checks the text as it would be after the paste replaces the selection, not the
+                // pasted text alone.
+                if (!IsValid(this.Text.Remove(this.SelectionStart, this.SelectionLength).Insert(this.SelectionStart, text), true))
                 {
                     e.CancelCommand();
                 }

@@ -41,6 +41,8 @@ namespace QuaveNix.Behaviors
             if (e.DataObject.GetDataPresent(DataFormats.Text))
             {
                 var text = Convert.ToString(e.DataObject.GetData(DataFormats.Text));
+                text = this.AssociatedObject.Text.Remove(this.AssociatedObject.SelectionStart,
+                    this.AssociatedObject.SelectionLength).Insert(this.AssociatedObject.SelectionStart, text);
                 if (!IsValid(text, true))
                 {
                     e.CancelCommand();
