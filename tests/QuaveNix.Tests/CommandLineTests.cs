@@ -169,10 +169,10 @@ namespace QuaveNix.Tests
                     Assert.Equal(0, Parse("ImportPayees", "--Source=" + source, "--PayerId=98-7654321", "--Format=999").Value.ImportPayees.Execute());
                     Assert.Contains("Payer 98-7654321 does not exist.", output.ToString());
 
-                    // the payer is found by its EIN; the import format is not there; the source is deleted anyway
+                    // the payer is found by its EIN; the import format is not there; the source is kept, as nothing was imported
                     Assert.Equal(0, arguments.ImportPayees.Execute());
                     Assert.Contains("Import format 999 does not exist.", output.ToString());
-                    Assert.False(File.Exists(source));
+                    Assert.True(File.Exists(source));
                 }
                 finally
                 {

@@ -47,6 +47,7 @@ namespace QuaveNix.CommandLine
         {
             if (System.IO.File.Exists(Source))
             {
+                bool imported = false;
                 using (var context = new Data.QuaveNixContext())
                 {
                     Data.Payer payer = null;
@@ -97,14 +98,15 @@ namespace QuaveNix.CommandLine
                                     SkipDuplicatePayees = SkipDuplicates
                                 };
                                 import.ImportPayees(request);
+                                imported = true;
                             }
                         }
                     }
                 }
 
-                // The file is deleted even when the payer or import format was not found and
-                // nothing was imported.
-                if (Delete)
+                // The file is deleted only when the payer and import format were found and the
+                // import ran.
+                if (Delete && imported)
                 {
                     System.IO.File.Delete(Source);
                 }
