@@ -165,6 +165,7 @@ namespace QuaveNix.Data
         /// </summary>
         public void Save(Stream stream)
         {
+            if (Data == null) return;
             using (var s = new MemoryStream(Data))
             {
                 try
