@@ -170,9 +170,9 @@ namespace QuaveNix.Data
         public Tuple<decimal?, decimal?, bool> Get1096Values()
         {
             var paymentAmounts = GetPaymentAmounts();
-            // Index 2 is MarAmt in the order built by GetPaymentAmounts, so the second tuple value
-            // is the March amount. Reordering that array changes what this returns.
-            return new Tuple<decimal?, decimal?, bool>(null, paymentAmounts[2], false);
+            // Index 14 is FMVQLAC in the order built by GetPaymentAmounts, so the second tuple value
+            // is the Box 4 fair market value. Reordering that array changes what this returns.
+            return new Tuple<decimal?, decimal?, bool>(null, paymentAmounts[14], false);
         }
 
         /// <summary>
