@@ -456,6 +456,7 @@ namespace QuaveNix.Data
             Add("B", "OTHER JUDICIAL DEBT RELIEF");
             Add("C", "STATUTE OF LIMITATIONS");
             Add("D", "FORECLOSURE");
+            Add("E", "DEBT RELIEF FROM PROBATE OR SIMILAR PROCEEDING");
             Add("F", "BY AGREEMENT");
             Add("G", "CREDITOR'S DEBT COLLECTION POLICY");
             Add("H", "OTHER ACTUAL DISCHARGE BEFORE IDENTIFIABLE EVENT");
