@@ -99,13 +99,13 @@ namespace QuaveNix.Data
         }
 
         /// <summary>
-        /// Summary totals use the investment in contract, slot 0, as the total amount; the other
-        /// two tuple values are fixed at 0 and false.
+        /// Summary totals use the sum of the investment in contract and the surrender amount, slots 0
+        /// and 1, as the total amount; the other two tuple values are fixed at 0 and false.
         /// </summary>
         public Tuple<decimal?, decimal?, bool> Get1096Values()
         {
             var amounts = GetPaymentAmounts();
-            return new Tuple<decimal?, decimal?, bool>(0, amounts[0], false);
+            return new Tuple<decimal?, decimal?, bool>(0, QuaveNix.Decimal.Add(amounts[0], amounts[1]), false);
         }
 
         /// <summary>
