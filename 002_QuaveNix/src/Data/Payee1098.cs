@@ -242,8 +242,8 @@ namespace QuaveNix.Data
 			var lis = GetPaymentAmounts();
 
 			// The second value is interest plus points, for example 1200.00 + 300.00 = 1500.00. It
-			// becomes null if either amount is null.
-			return Tuple.Create<decimal?, decimal?, bool>(0, lis[0] + lis[1], false);
+			// is null only if both amounts are null.
+			return Tuple.Create<decimal?, decimal?, bool>(0, Decimal.Add(lis[0], lis[1]), false);
 		}
 
 		public Payee1098 CreateSecondCorrection()

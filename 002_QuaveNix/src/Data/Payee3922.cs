@@ -175,9 +175,9 @@ namespace QuaveNix.Data {
         /// <returns>Item1 is sales amount. Item2 is header amount.</returns>
         public Tuple<decimal?, decimal?, bool> Get1096Values() {
             var values = GetPaymentAmounts();
-            // Lifted decimal addition gives null if any of boxes 3, 4 or 5 is null; for example 10
-            // + 12 + 8 gives 30, but 10 + null + 8 gives null. Box 8 is not part of the total.
-            return new Tuple<decimal?, decimal?, bool>(0, values[2] + values[3] + values[4], false);
+            // Boxes 3, 4 and 5 are added and an empty box is left out; for example 10 + 12 + 8
+            // gives 30, and 10 + null + 8 gives 18. Box 8 is not part of the total.
+            return new Tuple<decimal?, decimal?, bool>(0, Decimal.Add(values[2], values[3], values[4]), false);
         }
 
         /// <summary>

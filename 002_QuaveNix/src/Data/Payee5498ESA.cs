@@ -87,9 +87,9 @@ namespace QuaveNix.Data {
         public Tuple<decimal?, decimal?, bool> Get1096Values() {
             var values = GetPaymentAmounts();
             // Item1 is null here, unlike the other forms, which pass 0. The header total is null
-            // if either box is null; for example 2000 + null gives null, and 2000 + 500 gives
+            // only if both boxes are null; for example 2000 + null gives 2000, and 2000 + 500 gives
             // 2500.
-            return new Tuple<decimal?, decimal?, bool>(null, values[0] + values[1], false);
+            return new Tuple<decimal?, decimal?, bool>(null, Decimal.Add(values[0], values[1]), false);
         }
 
         /// <summary>
