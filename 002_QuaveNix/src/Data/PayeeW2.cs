@@ -1411,9 +1411,9 @@ namespace QuaveNix.Data
                 }
             }
 
-            // If either SSWage or SSTip is null, total is null, and both the cap check and the
-            // tax-math check below are skipped.
-            decimal? total = SSWage + SSTip;
+            // A null SSWage or SSTip counts as 0. Only if both are null is total null, and then
+            // both the cap check and the tax-math check below are skipped.
+            decimal? total = Decimal.Add(SSWage, SSTip);
             if (total > 176100.00M)
             {
                 yield return new ValidationResult("Soc Sec Wages plus Soc Sec Tips is over the maximum value of " + $"{176100.00M:C}", new[] { nameof(SSWage), nameof(SSTip) });
