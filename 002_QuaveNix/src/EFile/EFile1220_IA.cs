@@ -123,12 +123,15 @@ namespace QuaveNix.EFile
         protected override void OnAfterLastPayee(StreamWriter writer, Payer payer)
         {
             base.OnAfterLastPayee(writer, payer);
+            if (!stateTotals.Any(t => t.Value.State == StateBeingFiled))
+            {
+                return;
+            }
             // The K record takes the next sequence number after the base's last record for this
             // payer.
             recordSequencyNumber++;
             var edwardID = payer.StateFilings.FirstOrDefault(sf => sf.State.Equals(IowaStateBENCode, StringComparison.CurrentCultureIgnoreCase))?.Number?.Replace("-", "");
-            // If no total matches this state, stateTotal is the default value and reading its
-            // fields fails.
+            // A total matching this state exists here, since a payer without one returns above.
             var stateTotal = stateTotals.FirstOrDefault(t => t.Value.State == StateBeingFiled).Value;
 
             // K record layout: 8-digit payee count, then eighteen 18-wide control totals, then the
