@@ -24,9 +24,9 @@ namespace QuaveNix.EFile
         protected override string FormatARecord(Payer payer)
         {
             var record = base.FormatARecord(payer);
-            // The ID comes from the payer's "WI" state filing, not an "NE" one; a "21-" prefix is
+            // The ID comes from the payer's "NE" state filing; a "21-" prefix is
             // removed before the ID is padded to 9 characters at 370.
-            var edwardID = payer.StateFilings.FirstOrDefault(sf => sf.State.Equals("WI", StringComparison.CurrentCultureIgnoreCase))?.Number;
+            var edwardID = payer.StateFilings.FirstOrDefault(sf => sf.State.Equals("NE", StringComparison.CurrentCultureIgnoreCase))?.Number;
             if (edwardID?.StartsWith("21-") == true)
             {
                 edwardID = edwardID.Substring(3);
