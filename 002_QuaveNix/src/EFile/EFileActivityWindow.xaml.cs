@@ -205,7 +205,7 @@ namespace QuaveNix.EFile
             return returnValue;
         }
 
-        private async void SubmittedMenuItem_Click(object sender, RoutedEventArgs e)
+        private void SubmittedMenuItem_Click(object sender, RoutedEventArgs e)
         {
             var eFile = this.eFilesDataGrid.SelectedItem as Data.EFile;
             if (eFile != null)
@@ -225,14 +225,13 @@ namespace QuaveNix.EFile
                     payer.Status = "Not Yet Processed";
                     payer.StatusDescription = null;
                 }
-                // SaveChanges runs on a worker thread while the same context stays in use on the
-                // UI thread; the entity changes above are made before it starts.
-                await Task.Run(() => { this.context.SaveChanges(); });
+                // SaveChanges runs on the UI thread, like every other use of the shared context.
+                this.context.SaveChanges();
                 this.ResizeDataGrids();
             }
         }
 
-        private async void CreatedMenuItem_Click(object sender, RoutedEventArgs e)
+        private void CreatedMenuItem_Click(object sender, RoutedEventArgs e)
         {
             var eFile = this.eFilesDataGrid.SelectedItem as Data.EFile;
             if (eFile != null)
@@ -263,12 +262,12 @@ namespace QuaveNix.EFile
                     eFile.IsTest = "Y";
                     eFile.Interface = "SSA_EWRWS";
                 }
-                await Task.Run(() => { this.context.SaveChanges(); });
+                this.context.SaveChanges();
                 this.ResizeDataGrids();
             }
         }
 
-        private async void CancelMenuItem_Click(object sender, RoutedEventArgs e)
+        private void CancelMenuItem_Click(object sender, RoutedEventArgs e)
         {
             var eFile = this.eFilesDataGrid.SelectedItem as Data.EFile;
             if (eFile != null)
@@ -281,12 +280,12 @@ namespace QuaveNix.EFile
                     payer.Status = eFile.Status;
                     payer.StatusDescription = eFile.StatusDescription;
                 }
-                await Task.Run(() => { this.context.SaveChanges(); });
+                this.context.SaveChanges();
                 this.ResizeDataGrids();
             }
         }
 
-        private async void GoodMenuItem_Click(object sender, RoutedEventArgs e)
+        private void GoodMenuItem_Click(object sender, RoutedEventArgs e)
         {
             var eFile = this.eFilesDataGrid.SelectedItem as Data.EFile;
             if (eFile != null)
@@ -299,12 +298,12 @@ namespace QuaveNix.EFile
                     payer.Status = eFile.Status;
                     payer.StatusDescription = eFile.StatusDescription;
                 }
-                await Task.Run(() => { this.context.SaveChanges(); });
+                this.context.SaveChanges();
                 this.ResizeDataGrids();
             }
         }
 
-        private async void BadMenuItem_Click(object sender, RoutedEventArgs e)
+        private void BadMenuItem_Click(object sender, RoutedEventArgs e)
         {
             var eFile = this.eFilesDataGrid.SelectedItem as Data.EFile;
             if (eFile != null)
@@ -320,12 +319,12 @@ namespace QuaveNix.EFile
                     // which the other manual actions leave unchanged.
                     payer.ClearPayeeEFileStatuses();
                 }
-                await Task.Run(() => { this.context.SaveChanges(); });
+                this.context.SaveChanges();
                 this.ResizeDataGrids();
             }
         }
 
-        private async void DeleteMenuItem_Click(object sender, RoutedEventArgs e)
+        private void DeleteMenuItem_Click(object sender, RoutedEventArgs e)
         {
             var eFile = this.eFilesDataGrid.SelectedItem as Data.EFile;
             if (eFile != null)
@@ -333,7 +332,7 @@ namespace QuaveNix.EFile
                 // After removal the list is rebuilt from the database, because the grid's
                 // collection still holds the deleted entity.
                 this.context.EFiles.Remove(eFile);
-                await Task.Run(() => { this.context.SaveChanges(); });
+                this.context.SaveChanges();
                 this.LoadContext();
                 this.ResizeDataGrids();
             }
@@ -416,8 +415,7 @@ namespace QuaveNix.EFile
                     context.Metadata.Add(m);
                 }
                 m.Value = $"{DateTime.Now}";
-                // This save runs on the UI thread, unlike the menu handlers, and also stores
-                // whatever the status call changed on the tracked entity.
+                // This save also stores whatever the status call changed on the tracked entity.
                 context.SaveChanges();
                 this.ResizeDataGrids();
             }
