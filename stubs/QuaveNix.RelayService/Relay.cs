@@ -307,8 +307,8 @@ namespace QuaveNix.RelayService
                     var manifest = ReadXml(Path.Combine(folder, submission.Fields.ContainsKey("manifest") ? submission.Fields["manifest"] : ""));
                     var bytes = File.ReadAllBytes(file);
                     string checksum;
-                    using (var sha = SHA256.Create())
-                        checksum = BitConverter.ToString(sha.ComputeHash(bytes)).Replace("-", "");
+                    using (var md5 = MD5.Create())
+                        checksum = BitConverter.ToString(md5.ComputeHash(bytes)).Replace("-", "");
                     if (manifest == null)
                         error = "The manifest is missing or is not well-formed XML.";
                     else if (ReadXml(file) == null)

@@ -100,8 +100,8 @@ namespace QuaveNix.Tests
         {
             var forms = "<Form109495CTransmittalUpstream xmlns=\"urn:us:gov:treasury:irs:ext:aca:air:ty25\"><Form1094CUpstreamDetail /></Form109495CTransmittalUpstream>";
             string checksum;
-            using (var sha = SHA256.Create())
-                checksum = BitConverter.ToString(sha.ComputeHash(Encoding.UTF8.GetBytes(forms))).Replace("-", "");
+            using (var md5 = MD5.Create())
+                checksum = BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(forms))).Replace("-", "");
             var manifest = "<ACAUIBusinessHeader xmlns:p1=\"urn:us:gov:treasury:irs:ext:aca:air:ty25\"><p1:ACATransmitterManifestReqDtl><p1:PaymentYr>2025</p1:PaymentYr>"
                 + $"<p1:FormTypeCd>1094/1095C</p1:FormTypeCd><p1:ChecksumAugmentationNum>{checksum}</p1:ChecksumAugmentationNum><p1:AttachmentByteSizeNum>{forms.Length}</p1:AttachmentByteSizeNum></p1:ACATransmitterManifestReqDtl></ACAUIBusinessHeader>";
             var eFile = new Data.EFile { Kind = "1095", Interface = "MAG_AIR", IsTest = "Y", IsOriginal = "Y", IsCorrection = "N", IsReplacement = "N" };

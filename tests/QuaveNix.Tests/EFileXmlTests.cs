@@ -146,8 +146,8 @@ namespace QuaveNix.Tests
             Assert.Equal("1094/1095C", (string)manifest.Element(p1 + "FormTypeCd"));
             Assert.Equal("EFILE.TXT", (string)manifest.Element(p1 + "DocumentSystemFileNm"));
             var formsAttachment = response.eFile.Attachments.Single(a => a.Kind == "E-File").Data.ToArray();
-            using (var sha = SHA256.Create())
-                Assert.Equal(BitConverter.ToString(sha.ComputeHash(formsAttachment)).Replace("-", ""), (string)manifest.Element(XNamespace.Get("urn:us:gov:treasury:irs:common") + "ChecksumAugmentationNum"));
+            using (var md5 = MD5.Create())
+                Assert.Equal(BitConverter.ToString(md5.ComputeHash(formsAttachment)).Replace("-", ""), (string)manifest.Element(XNamespace.Get("urn:us:gov:treasury:irs:common") + "ChecksumAugmentationNum"));
             Assert.Equal(formsAttachment.Length.ToString(), (string)manifest.Element(p1 + "AttachmentByteSizeNum"));
 
             var transmittalPdf = response.eFile.Attachments.Single(a => a.Kind == "Paper Filing 1094-C Transmittal");

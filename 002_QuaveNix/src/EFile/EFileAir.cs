@@ -163,8 +163,8 @@ namespace QuaveNix.EFile
         acaTransmitterManifestReqDtl.SetChildElementValue(irsNamespace + "OriginalReceiptId", eFileRequest.ReplacementFilename);
       }
       acaTransmitterManifestReqDtl.SetChildElementValue(irsNamespace + "EIN", FormatTinType(eFileRequest.Transmit.TransmitterEin));
-      // Replacement takes precedence over corrected. Include2nd on its own still yields "O".
-      acaTransmitterManifestReqDtl.SetChildElementValue(p1Namespace + "TransmissionTypeCd", eFileRequest.Replacement ? "R" : eFileRequest.IncludeCorrected ? "C" : "O");
+      // Replacement takes precedence over corrected. Include2nd on its own also yields "C".
+      acaTransmitterManifestReqDtl.SetChildElementValue(p1Namespace + "TransmissionTypeCd", eFileRequest.Replacement ? "R" : (eFileRequest.IncludeCorrected || eFileRequest.Include2nd) ? "C" : "O");
       acaTransmitterManifestReqDtl.SetChildElementValue(p1Namespace + "TestFileCd", eFileRequest.Test ? "T" : "P");
       acaTransmitterManifestReqDtl.SetChildElementValue(p1Namespace + "TransmitterForeignEntityInd", FormatDigitBooleanType(eFileRequest.Transmit.ForeignCorp == "Y"));
 
@@ -201,7 +201,7 @@ namespace QuaveNix.EFile
       // The checksum and byte size describe the forms XML as serialized here: UTF-8 without BOM
       // and indented. The attachment and the file written by the caller must use the same
       // settings, or the manifest will not match.
-      using (SHA256 sha = SHA256.Create())
+      using (MD5 md5 = MD5.Create())
       {
         using (MemoryStream memoryStream = new MemoryStream())
         {
@@ -218,9 +218,9 @@ namespace QuaveNix.EFile
           // Rewinds to the start, because ComputeHash reads from the current position and would
           // otherwise hash nothing.
           memoryStream.Position = 0;
-          // Gives uppercase hex with the dashes removed, so a 32-byte SHA-256 becomes 64
+          // Gives uppercase hex with the dashes removed, so a 16-byte MD5 becomes 32
           // characters.
-          string hash = BitConverter.ToString(sha.ComputeHash(memoryStream)).Replace("-", "");
+          string hash = BitConverter.ToString(md5.ComputeHash(memoryStream)).Replace("-", "");
           acaTransmitterManifestReqDtl.SetChildElementValue(irsNamespace + "ChecksumAugmentationNum", hash);
           // The stream length is taken after hashing, so it is the byte count of the exact bytes
           // that were hashed.
