@@ -161,7 +161,7 @@ namespace QuaveNix.EFile
 			currentPayerTotals.AddAmount("PrincipalBalanceDueAmt", payee.DOut, false);
 			currentPayerTotals.AddAmount("FairMarketValueAmt", payee.FMV, false);
 
-			return irSubmissionDetailElement;
+			return form1099ADetailElement;
 		}
 		#region FormDetailElement Creators
 

@@ -435,7 +435,7 @@ namespace QuaveNix.EFile
             currentPayerTotals.AddAmount("PrincipalBalanceDueAmt", payee.DOut);
             currentPayerTotals.AddAmount("FairMarketValueAmt", payee.FMV);
 
-            return irSubmissionDetailElement;
+            return form1099ADetailElement;
         }
     }
 }
