@@ -164,6 +164,7 @@ namespace QuaveNix.EFile
 
       // Add this payee's amounts to the payer totals ...
 
+      currentPayerTotals.AddAmount ("FederalIncomeTaxWithheldAmt", payee.FedTax);
       currentPayerTotals.AddAmount ("TotalReportedAmt");
       currentPayerTotals.AddAmount ("UnemploymentCompAmt", payee.UnComp);
       currentPayerTotals.AddAmount ("StateLclRefundCreditOffsetAmt", payee.StRef);
