@@ -108,6 +108,19 @@ namespace QuaveNix.Tests
         }
 
         [Fact]
+        public void Iris1098FWithoutACodeIsFiledWithCodeE()
+        {
+            var payer = NewPayer("1098F");
+            AddPayee(payer, new Payee1098F { Name = "JOHN DOE", RequiredAmt = 500m });
+            var request = NewRequest(Kinds.IRS_1220, "FILING1099", "IRS_IRIS");
+
+            Assert.True(new Iris { Payers = { payer } }.CreateEFile(request).Success);
+
+            var detail = XDocument.Load(request.Filename).Descendants(ir + "Form1098FDetail").Single();
+            Assert.Equal("E", (string)detail.Element(ir + "Form1098FCd"));
+        }
+
+        [Fact]
         public void Air1095CFileCountsTheFormsInItsManifestAndCarriesTheEmployeeMonths()
         {
             var payer = NewPayer("1095C");

@@ -355,8 +355,8 @@ namespace QuaveNix.EFile
             // value from Payee1098F.CodesList; any code the list does not contain is sent as "E"
             // rather than as entered.
             string cd = payee.Code;
-            // This lookup assumes cd is not null; a null key would make the dictionary throw.
-            if (!Payee1098F.CodesList.Default.ContainsKey(cd))
+            // A null cd is checked first because a null key would make the dictionary throw.
+            if (cd == null || !Payee1098F.CodesList.Default.ContainsKey(cd))
             {
                 cd = "E";
             }

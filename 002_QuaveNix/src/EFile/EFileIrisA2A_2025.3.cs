@@ -275,9 +275,8 @@ namespace QuaveNix.EFile
             Ext.SetChildElementValue(form1098FDetailElement, defaultNamespace + "CaseNameOrPartiesNamesSOATxt", FormatLineExplanationType(payee.MatterDesc));
             var f1098fCd = payee.Code;
             // A code missing from Payee1098F.CodesList.Default, including a null or blank one, is
-            // written as "E" so the element always carries a listed value. Check the lookup's
-            // behaviour on a null key before relying on this for null codes.
-            if (!Payee1098F.CodesList.Default.ContainsKey(f1098fCd))
+            // written as "E" so the element always carries a listed value.
+            if (f1098fCd == null || !Payee1098F.CodesList.Default.ContainsKey(f1098fCd))
                 f1098fCd = "E";                // if not found just mark it 'E'
             Ext.SetChildElementValue(form1098FDetailElement, defaultNamespace + "Form1098FCd", f1098fCd);
             currentPayerTotals.AddAmount("TotalAmt", payee.RequiredAmt);
