@@ -54,9 +54,9 @@ namespace QuaveNix.EFile
 				foreignAddressElement.SetChildElementValue(defaultNamespace + "AddressLine2Txt", FormatStreetAddressType(payee.Address2));
 				foreignAddressElement.SetChildElementValue(defaultNamespace + "CityNm", FormatStringType(payee.City, 50));
 				foreignAddressElement.SetChildElementValue(defaultNamespace + "ProvinceOrStateNm", FormatProvinceOrStateNm(payee.State));
-				// The country code is fixed to "CA" whenever the recipient country is anything
-				// other than blank or US. It does not come from RecipCountryCode.
-				foreignAddressElement.SetChildElementValue(defaultNamespace + "CountryCd", FormatCountryType("CA"));
+				// The country code is taken from RecipCountryCode whenever the recipient country
+				// is anything other than blank or US.
+				foreignAddressElement.SetChildElementValue(defaultNamespace + "CountryCd", FormatCountryType(payee.RecipCountryCode));
 				foreignAddressElement.SetChildElementValue(defaultNamespace + "ForeignPostalCd", FormatForeignPostalCd(payee.Zip));
 			}
 			tin = Utilities.UnformatTin(payee.Tin);
