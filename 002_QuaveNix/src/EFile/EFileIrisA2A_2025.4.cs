@@ -337,6 +337,7 @@ namespace QuaveNix.EFile
 
 			//----- Adjust payer totals.
 
+			currentPayerTotals.AddAmount("FederalIncomeTaxWithheldAmt", payee.FedTax);
 			currentPayerTotals.AddAmount("UnemploymentCompAmt", payee.UnComp);
 			currentPayerTotals.AddAmount("StateLclRefundCreditOffsetAmt", payee.StRef);
 			currentPayerTotals.AddAmount("RTAAPaymentsAmt", payee.RtaaPmts);
