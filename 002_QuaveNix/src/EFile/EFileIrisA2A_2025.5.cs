@@ -94,10 +94,10 @@ namespace QuaveNix.EFile
             // after them in the element order.
             void ProcessState(string state, decimal? stTax)
             {
-                // For 1099-K a state group is written whenever a state tax amount is present, even
-                // when the state code is blank, and is skipped when the amount is null even if a
-                // state is given. No per-state totals are kept for this form.
-                if (stTax.HasValue)
+                // For 1099-K a state group is written only when the state code is non-blank; the
+                // tax amount may be null and is still passed to the formatter. No per-state totals
+                // are kept for this form.
+                if (!string.IsNullOrWhiteSpace(state))
                 {
                     var stateTaxGrpElement = form1099KDetailElement.CreateChildElement(defaultNamespace + "StateTaxGrp");
                     stateTaxGrpElement.SetChildElementValue(defaultNamespace + "StateAbbreviationCd", FormatStateType(state));
