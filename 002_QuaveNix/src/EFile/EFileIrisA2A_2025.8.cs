@@ -313,7 +313,26 @@ namespace QuaveNix.EFile
                 {
                     var submissionTotal = currentIRSubmissionGrpElement.CreateChildElement(defaultNamespace + "IRSubmission3Header");
                     var payerTotalCurrentDetail = submissionTotal.CreateChildElement(defaultNamespace + currentPayerTotals.Name);
+                    foreach (var amountField in currentPayerTotals.Amounts)
+                    {
+                        payerTotalCurrentDetail.SetChildElementValue(defaultNamespace + amountField.Key, FormatUSDecimalAmountNNType(amountField.Value), false);
+                    }
                     submissionTotal.SetChildElementValue(defaultNamespace + "TotalReportedRcpntFormCnt", FormatTotalNumberNonNegativeType(currentRecipientFormCnt), false);
+                    if (currentPayerStateTotals != null)
+                    {
+                        foreach (var state in currentPayerStateTotals.States)
+                        {
+                            var payerStateTotalDetail = submissionTotal.CreateChildElement(defaultNamespace + currentPayerStateTotals.Name, false);
+                            payerStateTotalDetail.SetChildElementValue(defaultNamespace + "StateAbbreviationCd", FormatStateType(state.Key), false);
+                            foreach (var amountField in state.Value)
+                            {
+                                if (amountField.Key == "TotalReportedRcpntFormCnt")
+                                    payerStateTotalDetail.SetChildElementValue(defaultNamespace + amountField.Key, FormatTotalNumberNonNegativeType((int?)amountField.Value), false);
+                                else
+                                    payerStateTotalDetail.SetChildElementValue(defaultNamespace + amountField.Key, FormatUSDecimalAmountNNType(amountField.Value), false);
+                            }
+                        }
+                    }
                 }
                 else
                 {
