@@ -598,8 +598,8 @@ namespace QuaveNix.EFile
         }
 
         /// <summary>
-        /// The record number is written as a plain int with no padding, so 1 gives "...|1" and not
-        /// the four-digit "0001" shown in the note above.
+        /// The record number is padded to four digits, so 1 gives "...|0001" as shown in the note
+        /// above.
         /// </summary>
         protected string FormatUniqueRecordIdType(string receiptId, string submissionId, int recordNumber)
         {
@@ -618,7 +618,7 @@ namespace QuaveNix.EFile
             //▪ Start from inside out.  B, A
             //• Minimum: 6 Maximum: 25
             //• Pattern: [0 - 9]{11}\|[a - zA - Z0 - 9]{1,7}\|[0 - 9]{4}
-            return $"{receiptId}|{submissionId}|{recordNumber}";
+            return $"{receiptId}|{submissionId}|{recordNumber:D4}";
         }
 
         /// <summary>
