@@ -73,8 +73,8 @@ namespace QuaveNix.EFile
             rv.Append(FormatRVAmount(wvRequest.Q2TaxDue, 12));    // Q2 Qrtly Tax Due                      123456789012
             rv.Append(FormatRVAmount(wvRequest.Q3TaxDue, 12));    // Q3 Qrtly Tax Due                      123456789012
             rv.Append(FormatRVAmount(wvRequest.Q4TaxDue, 12));    // Q4 Qrtly Tax Due                      123456789012
-            // If any quarter is null the sum is null and the total is written as zeros.
-            rv.Append(FormatRVAmount(wvRequest.Q1TaxDue + wvRequest.Q2TaxDue + wvRequest.Q3TaxDue + wvRequest.Q4TaxDue, 12)); // Total Tax Due                         123456789012
+            // A null quarter counts as zero in the total.
+            rv.Append(FormatRVAmount((wvRequest.Q1TaxDue ?? 0) + (wvRequest.Q2TaxDue ?? 0) + (wvRequest.Q3TaxDue ?? 0) + (wvRequest.Q4TaxDue ?? 0), 12)); // Total Tax Due                         123456789012
             rv.Append(string.Format("{0:000000000000}", numberOfRSRecords));            // No of RS Recs                         000000000012
             rv.Append(FormatRVAmount(stateWithheld, 12)); // Total Tax Withheld                    123456789012
             rv.Append(new string(' ', 396));                             // Filler                                
