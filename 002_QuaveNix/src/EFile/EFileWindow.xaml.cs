@@ -179,8 +179,8 @@ namespace QuaveNix.EFile
 
             EFile.EFileRequest request = new EFile.EFileRequest();
             int yearToFile;
-            // A failed parse leaves the year at 0. A null selection would throw here.
-            int.TryParse(taxYearToFileComboBox.SelectedItem.ToString(), out yearToFile);
+            // A failed parse or a null selection leaves the year at 0.
+            int.TryParse(taxYearToFileComboBox.SelectedItem?.ToString(), out yearToFile);
             request.YearToFile = yearToFile;
             // Only payers marked "Yes" are sent, ordered by name; other values such as "No" are
             // excluded.
