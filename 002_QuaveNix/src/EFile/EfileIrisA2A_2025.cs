@@ -184,7 +184,7 @@ namespace QuaveNix.EFile
             xIRTransmissionManifest.SetChildElementValue(defaultNamespace + "TaxYr",                FormatYearType(eFileRequest.YearToFile), false);
             bool isPriorYear = eFileRequest.YearToFile != 2025;
             xIRTransmissionManifest.SetChildElementValue(defaultNamespace + "PriorYearDataInd",     ConvertBoolToDigitBool(isPriorYear), false);
-            xIRTransmissionManifest.SetChildElementValue(defaultNamespace + "TransmissionTypeCd",     eFileRequest.Replacement ? "R" : (eFileRequest.IncludeCorrected ? "C" : "O"), false);
+            xIRTransmissionManifest.SetChildElementValue(defaultNamespace + "TransmissionTypeCd",     eFileRequest.Replacement ? "R" : ((eFileRequest.IncludeCorrected || eFileRequest.Include2nd) ? "C" : "O"), false);
             xIRTransmissionManifest.SetChildElementValue(defaultNamespace + "TestCd",                eFileRequest.Test ? "T" : "P", false);
             if (eFileRequest.Replacement)
                 xIRTransmissionManifest.SetChildElementValue(defaultNamespace + "OriginalReceiptId", eFileRequest.ReplacementFilename, false);
@@ -258,7 +258,7 @@ namespace QuaveNix.EFile
                 xForeignAddress.SetChildElementValue(defaultNamespace + "AddressLine2Txt", FormatStreetAddressType(payer.Address2), false);
                 xForeignAddress.SetChildElementValue(defaultNamespace + "CityNm", FormatStringType(payer.City, 50), false);
                 xForeignAddress.SetChildElementValue(defaultNamespace + "ProvinceOrStateNm", FormatProvinceOrStateNm(payer.State), false);
-                xForeignAddress.SetChildElementValue(defaultNamespace + "CountryCd", FormatCountryType(""), false);
+                xForeignAddress.SetChildElementValue(defaultNamespace + "CountryCd", FormatCountryType(payer.WHAgentCountryCode), false);
                 xForeignAddress.SetChildElementValue(defaultNamespace + "ForeignPostalCd", FormatForeignPostalCd(payer.Zip), false);
             }
             else
