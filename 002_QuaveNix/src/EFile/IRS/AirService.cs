@@ -231,9 +231,9 @@ namespace QuaveNix.EFile.IRS
 
 				foreach (EFilePayer eFilePayer in eFile.EFilePayers)
 				{
-					// Every payer gets the given status even when it is blank, although
-					// eFile.Status keeps its old value in that case.
-					eFilePayer.Status = status;
+					// Every payer gets the given status unless it is blank, matching eFile.Status.
+					if (!String.IsNullOrWhiteSpace(status))
+						eFilePayer.Status = status;
 					await SetPayeeInterfaceIdsAsync(eFilePayer);
 				}
 			}
@@ -345,8 +345,9 @@ namespace QuaveNix.EFile.IRS
 						}
 					}
 
-					// This is recomputed because the defaulting loop above may have added rejected
-					// payers. anyAccepted is deliberately left as it was.
+					// These are recomputed because the defaulting loop above may have added accepted
+					// or rejected payers.
+					anyAccepted = eFile.EFilePayers.Any(p => p.Status != null && p.Status.Contains("Accepted"));
 					anyRejected = eFile.EFilePayers.Any(p => p.Status == "Rejected");
 					if (anyAccepted && anyRejected)
 					{
