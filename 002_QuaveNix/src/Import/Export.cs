@@ -92,8 +92,8 @@ namespace QuaveNix.Import
                                 var formNum = Utilities.ConvertTypeToFormNumber(type);
 
                                 // Single throws unless exactly one layout row exists for this form
-                                // number with format 1.
-                                var payeeDC = dc.DC1s.Single(dc1 => dc1.FormNum == formNum && dc1.Format == 1);
+                                // number with the requested payee format (format 1 when none is given).
+                                var payeeDC = dc.DC1s.Single(dc1 => dc1.FormNum == formNum && dc1.Format == (payeeFormat ?? 1));
                                 var payeeColumns = payeeDC.Fields.OrderBy(dc2 => dc2.Pos1);
                                 var maxPositionPayee = payeeColumns.Max(d => d.Pos1);
 
