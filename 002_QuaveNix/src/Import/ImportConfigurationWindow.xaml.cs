@@ -77,6 +77,7 @@ namespace QuaveNix.Import
         private void exportButton_Click(object sender, RoutedEventArgs e)
         {
             DC1 selectedDC1 = configurationsDataGrid.SelectedItem as DC1;
+            if (selectedDC1 == null) return;
 
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.Filter = "QUAVENIX Import Configuration File|*.icf";
@@ -529,7 +530,7 @@ namespace QuaveNix.Import
                 newDc1.Qualify = 1003;
 
                 //format is incremental
-                newDc1.Format = context.DC1s.Where(d => d.FormNum == newDc1.FormNum).Max(d => d.Format) + 1;
+                newDc1.Format = (context.DC1s.Where(d => d.FormNum == newDc1.FormNum).Max(d => d.Format) ?? 0) + 1;
 
                 context.DC1s.Add(newDc1);
 
@@ -577,11 +578,12 @@ namespace QuaveNix.Import
                 }
 
                 DC2 currentDC2 = fieldsCollectionViewSource.View.CurrentItem as DC2;
+                if (currentDC2 == null) return;
 
                 DC2 newDc2 = new DC2();
                 // The new field takes the current field's position and every field at or after
                 // that position moves down by one. The new row is excluded so that it does not
-                // move as well. This needs a current field; with none, currentDC2 is null.
+                // move as well. This needs a current field; with none, nothing is inserted.
                 newDc2.Pos1 = currentDC2.Pos1;
                 newDc2.DC1 = dc1;
                 dc1.Fields.Add(newDc2);
