@@ -57,11 +57,11 @@ namespace QuaveNix
  
         private void LoadContext()
         {
-            // The context is built and loaded off the UI thread. The view source is set through
+            // The context is built here and loaded off the UI thread. The view source is set through
             // the Dispatcher because it belongs to the window.
+            context = new QuaveNix.Data.QuaveNixContext();
             Task.Run(() =>
             {
-                context = new QuaveNix.Data.QuaveNixContext();
 
                 context.Users.Load();
 
@@ -80,7 +80,7 @@ namespace QuaveNix
 
                 });
 
-            });
+            }).ContinueWith(t => this.Dispatcher.Invoke(() => MessageBox.Show(t.Exception.GetBaseException().Message, "Error", MessageBoxButton.OK)), TaskContinuationOptions.OnlyOnFaulted);
         }
         public System.Windows.Data.CollectionViewSource usersViewSource { get; set; }
 
