@@ -124,7 +124,7 @@ namespace QuaveNix
             decimal value;
             var bValue = decimal.TryParse(Text, NumberStyles.Currency, CultureInfo.CurrentCulture.NumberFormat, out value);
             if (bValue)
-                Text = value.ToString(numberFormat);
+                Text = value.ToString("0.##");
 
             TextAlignment = TextAlignment.Left;
             // Caret goes to the end so typing appends.
