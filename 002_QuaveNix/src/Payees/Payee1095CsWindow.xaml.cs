@@ -122,15 +122,16 @@ namespace QuaveNix.Payees
         }
 
         /// <summary>
-        /// Removes the covered person in the selected grid row, then appends a blank Individual.
+        /// Removes the covered person in the clicked button's row, then appends a blank Individual.
         /// The list therefore keeps the same count, and the empty row sits at the end.
         /// </summary>
         private void DeleteIndButton_Click(object sender, RoutedEventArgs e)
         {
-            // The button's own row is not read. This relies on clicking the button having already
-            // selected its row in the DataGrid. If nothing is selected, liquidate is null and the
-            // next line throws.
-            QuaveNix.Data.Payee1095C.Individual liquidate = individualsDataGrid.SelectedItem as QuaveNix.Data.Payee1095C.Individual;
+            // The button's own row is read through its DataContext, so the grid's selection does
+            // not matter. If the row holds no Individual, nothing is removed.
+            QuaveNix.Data.Payee1095C.Individual liquidate = (sender as FrameworkElement)?.DataContext as QuaveNix.Data.Payee1095C.Individual;
+            if (liquidate == null)
+                return;
             QuaveNix.Data.Payee1095C.IndividualsList inds = liquidate.Parent;
             inds.Remove(liquidate);
             // The new row's Parent is set to the same list, so a later delete on it can find its
