@@ -525,22 +525,35 @@ namespace QuaveNix
                 var payers = payerDataGrid.SelectedItems.Cast<QuaveNix.Data.Payer>().ToList();
                 Task.Run(() =>
                 {
-                    using (QuaveNix.Data.QuaveNixContext newcontext = new QuaveNixContext())
+                    try
                     {
-                        foreach (var payer in payers)
+                        using (QuaveNix.Data.QuaveNixContext newcontext = new QuaveNixContext())
                         {
-                            newcontext.DeletePayees(payer);
-
-                            // this first delete is slow and may take a while.  Keep the connection open so the subsequent deletes don't have to re-open the connection
-                            if (newcontext.Database.Connection.State != ConnectionState.Open)
+                            foreach (var payer in payers)
                             {
-                                newcontext.Database.Connection.Open();
-                            }
-                        }
+                                newcontext.DeletePayees(payer);
 
-                        var payerIds = payers.Select(p => p.Id);
-                        newcontext.Payers.RemoveRange(newcontext.Payers.Where(p => payerIds.Contains(p.Id)));
-                        newcontext.SaveChanges();
+                                // this first delete is slow and may take a while.  Keep the connection open so the subsequent deletes don't have to re-open the connection
+                                if (newcontext.Database.Connection.State != ConnectionState.Open)
+                                {
+                                    newcontext.Database.Connection.Open();
+                                }
+                            }
+
+                            var payerIds = payers.Select(p => p.Id);
+                            newcontext.Payers.RemoveRange(newcontext.Payers.Where(p => payerIds.Contains(p.Id)));
+                            newcontext.SaveChanges();
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        progressWindow.Dispatcher.Invoke(() =>
+                        {
+                            LoadContextAsync().SafeFireAndForget();
+                            progressWindow.Close();
+                            MessageBox.Show(this, ex.Message);
+                        });
+                        return;
                     }
 
                     // refresh the payeer list and payees
