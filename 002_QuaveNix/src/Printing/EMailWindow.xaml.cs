@@ -113,7 +113,17 @@ namespace QuaveNix.Printing
                 ProgressWindow progressWindow = new ProgressWindow() { Owner = this.Owner };
                 Task processTask = Task.Run(async () =>
                 {
-                    int numberOfPayees = await EmailPayees();
+                    int numberOfPayees;
+                    try
+                    {
+                        numberOfPayees = await EmailPayees();
+                    }
+                    catch (Exception ex)
+                    {
+                        progressWindow.Dispatcher.Invoke(() => progressWindow.Close());
+                        progressWindow.Dispatcher.Invoke(() => MessageBox.Show(ex.Message));
+                        return;
+                    }
                     progressWindow.Dispatcher.Invoke(() => progressWindow.Close());
                     if (numberOfPayees >= 0)
                         progressWindow.Dispatcher.Invoke(() => MessageBox.Show($"Sent {numberOfPayees} E-Mails"));
