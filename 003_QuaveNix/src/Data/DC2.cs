@@ -79,7 +79,7 @@ namespace QuaveNix.Data
         {
             get
             {
-                if (!_Fld_Number.HasValue)
+                if (!_Fld_Number.HasValue && DC1 != null)
                 {
                     DC3 currentDC3 = null;
                     if (!string.IsNullOrWhiteSpace(_Fld)) currentDC3 = DC1.DC3s.FirstOrDefault(d => string.Equals(d.Fld, _Fld));
@@ -131,7 +131,7 @@ namespace QuaveNix.Data
         {
             get
             {
-                if (string.IsNullOrWhiteSpace(_Fld))
+                if (string.IsNullOrWhiteSpace(_Fld) && DC1 != null)
                 {
                     DC3 currentDC3 = null;
                     // Number comes before name here, while the Name and Fld_Number getters try the
