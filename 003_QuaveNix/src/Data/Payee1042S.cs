@@ -2148,7 +2148,7 @@ namespace QuaveNix.Data
 
             // The Default list is built without the blank entry, so it holds only "1" to "4". That
             // means an amendment must carry one of those, and "N" fails here.
-            if (Corrected != "N" && !AmendmentNumbersList.Default.ContainsKey(AmendmentNumber))
+            if (Corrected != "N" && (AmendmentNumber == null || !AmendmentNumbersList.Default.ContainsKey(AmendmentNumber)))
                 yield return new ValidationResult(
                     "Amendment# is required for amendments",
                     new[] { "Corrected", "AmendmentNumber" });
