@@ -154,6 +154,7 @@ namespace QuaveNix.Data
             // Swapping the order would copy zeros instead of the real amounts.
             var returnVal = Utilities.CopyPayeeForSecondCorrection<Payee1099G>(this);
             returnVal.AgPmts = AgPmts;
+            returnVal.UnComp = UnComp;
             returnVal.RtaaPmts = RtaaPmts;
             returnVal.FedTax = FedTax;
             returnVal.Gain = Gain;
