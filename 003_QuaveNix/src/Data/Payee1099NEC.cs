@@ -100,13 +100,13 @@ namespace QuaveNix.Data
 		// This must return the payment amount names in the order of pageX (and in the reverse order of FXD mappings)
 		public static string[] GetPaymentAmountNames()
 		{
-			// Names are listed at indexes 0 and 1, while GetPaymentAmounts puts FedTax at index 3,
-			// so names and amounts are not aligned by position.
+			// Names are listed at indexes 0 and 3, matching the positions GetPaymentAmounts uses
+			// for NonEE and FedTax.
 			return new string[] {
 				Fields[nameof(NonEE)].ShortDescription,
-				Fields[nameof(FedTax)].ShortDescription,
 				null,
-				null, null,
+				null,
+				Fields[nameof(FedTax)].ShortDescription, null,
 				null, null, null,
 				null, null, null, null, null, null, null, null };
 		}
