@@ -100,9 +100,8 @@ namespace QuaveNix.Data
 		{
 			// the second value must be the value to appear on the 1096
 			var values = this.GetPaymentAmounts();
-			// Only box 1 (Investment) is reported as the total; the surrender amount in slot 1 is
-			// left out of the summary.
-			return new Tuple<decimal?, decimal?, bool>(0, values[0], false);
+			// Box 1 (Investment) and box 2 (surrender amount in slot 1) are summed for the total.
+			return new Tuple<decimal?, decimal?, bool>(0, Decimal.Add(values[0], values[1]), false);
 		}
 
 		public Payee1099SB CreateSecondCorrection()
