@@ -711,11 +711,10 @@ namespace QuaveNix.Data
             // on this form may be negative.
             var box1 = 0.0m; //no negatives allowed
             // Sums boxes 1-5 and 8-14a by array index, so the order in GetPaymentAmounts must not
-            // change. Box 6 (index 5) and box 15a (index 6) are left out. Lifted decimal? addition
-            // gives null if any box is null: RegIRA = 100 with Rollover = null yields null, not
-            // 100.
-            var box2 = amts[0] + amts[1] + amts[2] + amts[3] + amts[4] //boxes 1-5 on the form
-                + amts[7] + amts[8] + amts[9] + amts[10] + amts[11] + amts[12]; //boxes 8-14a
+            // change. Box 6 (index 5) and box 15a (index 6) are left out. A null box is left out
+            // of the sum: RegIRA = 100 with Rollover = null yields 100.
+            var box2 = Decimal.Add(amts[0], amts[1], amts[2], amts[3], amts[4], //boxes 1-5 on the form
+                amts[7], amts[8], amts[9], amts[10], amts[11], amts[12]); //boxes 8-14a
             // The bool is always false for this form.
             return new Tuple<decimal?, decimal?, bool>(box1, box2, false);
         }
