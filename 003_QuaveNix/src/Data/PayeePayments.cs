@@ -344,6 +344,10 @@ namespace QuaveNix.Data
                     _IdEventCode = $"{IdentifiableEventCodes.OtherActualDischargeBeforeIdentifiableEvent}-Other actual discharge before identifiable event.";
                 else
                     _IdEventCode = value;
+                // The column holds 40 characters, so the longer C, E and H texts are cut to their
+                // first 40; the getter still returns the letter.
+                if (_IdEventCode?.Length > 40)
+                    _IdEventCode = _IdEventCode.Substring(0, 40);
                 OnPropertyChanged(nameof(IdEventCode));
             }
         }
@@ -369,6 +373,7 @@ namespace QuaveNix.Data
                 Add(IdentifiableEventCodes.OtherJudicialDebtRelief, "OTHER JUDICIAL DEBT RELIEF");
                 Add(IdentifiableEventCodes.StatuteOfLimitations, "STATUTE OF LIMITATIONS");
                 Add(IdentifiableEventCodes.Foreclosure, "FORECLOSURE");
+                Add(IdentifiableEventCodes.DebtReliefFromProbate, "DEBT RELIEF FROM PROBATE OR SIMILAR PROCEEDING");
                 Add(IdentifiableEventCodes.ByAgreement, "BY AGREEMENT");
                 Add(IdentifiableEventCodes.CreditorsDebtCollectionPolicy, "CREDITOR'S DEBT COLLECTION POLICY");
                 Add(IdentifiableEventCodes.OtherActualDischargeBeforeIdentifiableEvent, "OTHER ACTUAL DISCHARGE BEFORE IDENTIFIABLE EVENT");
