@@ -386,7 +386,7 @@ namespace QuaveNix.Data
                 {
                     // An item that declines to be added is removed from its set. For a newly added
                     // entity this detaches it, so it is never written.
-                    if (!item.OkToAdd())
+                    if (changedItem.State == EntityState.Added && !item.OkToAdd())
                     {
                         Set(item.GetType()).Remove(item);
                     }
@@ -432,6 +432,12 @@ namespace QuaveNix.Data
                 foreach (var entry in ex.Entries)
                 {
                     var databaseValues = entry.GetDatabaseValues();
+                    if (databaseValues == null)
+                    {
+                        // The stored row no longer exists, so the entry is no longer tracked.
+                        entry.State = EntityState.Detached;
+                        continue;
+                    }
                     var currentValues = entry.CurrentValues;
                     List<object[]> differences = new List<object[]>();
                     foreach (string prop in currentValues.PropertyNames)
