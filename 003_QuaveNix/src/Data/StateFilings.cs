@@ -148,7 +148,7 @@ namespace QuaveNix.Data
         }
         // The state and number are written as a pair to the same numbered slot.
         parent.GetType().GetProperty(string.Format("State{0}", subscriptofstate)).SetValue(parent, state);
-        parent.GetType().GetProperty(string.Format("StateNum{0}", subscriptofstate)).SetValue(parent, value);
+        parent.GetType().GetProperty(string.Format("StateNum{0}", subscriptofstate)).SetValue(parent, value?.Number);
       }
     }
 
