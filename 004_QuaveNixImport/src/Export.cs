@@ -92,11 +92,12 @@ namespace QuaveNix.Import
                             Type payeeType = payer.GetPayeesType();
                             var formNum = Utilities.ConvertTypeToFormNumber(payeeType);
                             // Single throws unless exactly one layout has this form number and
-                            // Format 1. The payeeFormat argument is not used to choose this
-                            // layout.
+                            // the payeeFormat argument as its Format. A null payeeFormat selects
+                            // Format 1.
+                            var requestedPayeeFormat = payeeFormat ?? 1;
                             var payeeDc2s = ctx.DC1s.Single(
                                 dc1 => dc1.FormNum == formNum &&
-                                dc1.Format == 1).Fields
+                                dc1.Format == requestedPayeeFormat).Fields
                                 .OrderBy(dc2 => dc2.Pos1);
 
                             maxPayeePos = payeeDc2s.Max(d => d.Pos1);
