@@ -67,6 +67,7 @@ namespace QuaveNix.Import.Predefined
                 }
 
                 // Blank or all-null lines are skipped and do not advance CurrentRecordNumber.
+                bool startsWithNulls = line.StartsWith("\0\0\0\0");
                 line = line.Replace("\0", " ");
                 if (!string.IsNullOrWhiteSpace(line))
                 {
@@ -74,7 +75,7 @@ namespace QuaveNix.Import.Predefined
                     // Any Qualify value other than these four lets every non-blank line through.
                     if (dc1.Qualify == 1000)
                     {
-                        qualifies = line.StartsWith("\0\0\0\0");
+                        qualifies = startsWithNulls;
                     }
                     else if (dc1.Qualify == 1001)
                     {
