@@ -165,8 +165,8 @@ namespace QuaveNix.Import.Quickbooks
                         record["PmtAttorney"] = pmtAttorney;
                         record["StTax1"] = stTax1;
                         // The state code is its first two characters, for example "CA 123" gives
-                        // "CA". A value of two characters or fewer, or null, leaves St1 unset.
-                        if (state1?.Length > 2) record["St1"] = state1.Substring(0, 2);
+                        // "CA". A value of fewer than two characters, or null, leaves St1 unset.
+                        if (state1?.Length >= 2) record["St1"] = state1.Substring(0, 2);
 
                         result.Add(record);
                     }
