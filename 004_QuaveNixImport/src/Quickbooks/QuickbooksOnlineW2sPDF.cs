@@ -305,17 +305,17 @@ namespace QuaveNix.Import.Quickbooks
                         List<string> oregon_other = new List<string>();
                         // The matches are collected in box order, so "first" and "second" refer to
                         // the position in box 14. A third or fourth match is left as "OR STT W".
-                        if (string.Equals(record["OtherCode1"], "OR STT W")) oregon_other.Add("OtherCode1");
-                        if (string.Equals(record["OtherCode2"], "OR STT W")) oregon_other.Add("OtherCode2");
-                        if (string.Equals(record["OtherCode3"], "OR STT W")) oregon_other.Add("OtherCode3");
-                        if (string.Equals(record["OtherCode4"], "OR STT W")) oregon_other.Add("OtherCode4");
+                        if (string.Equals(record["OtherCode1"], "OR STT W") && !string.IsNullOrWhiteSpace(record["OtherAmt1"])) oregon_other.Add("OtherCode1");
+                        if (string.Equals(record["OtherCode2"], "OR STT W") && !string.IsNullOrWhiteSpace(record["OtherAmt2"])) oregon_other.Add("OtherCode2");
+                        if (string.Equals(record["OtherCode3"], "OR STT W") && !string.IsNullOrWhiteSpace(record["OtherAmt3"])) oregon_other.Add("OtherCode3");
+                        if (string.Equals(record["OtherCode4"], "OR STT W") && !string.IsNullOrWhiteSpace(record["OtherAmt4"])) oregon_other.Add("OtherCode4");
 
                         if (oregon_other.Count >= 1) record[oregon_other[0]] = "OR STT TW";
                         if (oregon_other.Count >= 2) record[oregon_other[1]] = "OR STT WH";
 
                         // This runs after the renaming step, so it can only clear codes still
-                        // named "OR STT W" or "OR STT T". The renamed TW and WH codes are kept
-                        // even when their amount is blank.
+                        // named "OR STT W" or "OR STT T". Only codes with an amount are renamed,
+                        // so a renamed TW or WH code never has a blank amount.
                         if (string.Equals(record["OtherCode1"], "OR STT W") ||
                             string.Equals(record["OtherCode1"], "OR STT T"))
                         {

@@ -491,16 +491,16 @@ namespace QuaveNix.Import.Quickbooks {
                 record["OtherAmt3"] = this.GetValue(this.Box14b3);
                 record["OtherCode4"] = this.GetValue(this.Box14a4);
                 record["OtherAmt4"] = this.GetValue(this.Box14b4);
-                // Collects the Box 14 slots that begin with the "OR STT W" prefix, in slot order,
-                // so they can be renamed by position.
+                // Collects the Box 14 slots that begin with the "OR STT W" prefix and have an
+                // amount, in slot order, so they can be renamed by position.
                 var otherIndexes = new List<string>();
-                if (record["OtherCode1"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase))
+                if (record["OtherCode1"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase) && !string.IsNullOrWhiteSpace(record["OtherAmt1"]))
                   otherIndexes.Add("OtherCode1");
-                if (record["OtherCode2"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase))
+                if (record["OtherCode2"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase) && !string.IsNullOrWhiteSpace(record["OtherAmt2"]))
                   otherIndexes.Add("OtherCode2");
-                if (record["OtherCode3"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase))
+                if (record["OtherCode3"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase) && !string.IsNullOrWhiteSpace(record["OtherAmt3"]))
                   otherIndexes.Add("OtherCode3");
-                if (record["OtherCode4"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase))
+                if (record["OtherCode4"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase) && !string.IsNullOrWhiteSpace(record["OtherAmt4"]))
                   otherIndexes.Add("OtherCode4");
                 // The first matching slot becomes "OR STT TW" and the second becomes "OR STT WH".
                 // A third or fourth match keeps its extracted text.

@@ -392,23 +392,23 @@ namespace QuaveNix.Import.AccountingCS
                             formDictionary["OtherAmt4"] = otherAmt4;
                             var stOtherCodeKeys = new List<string>();
                             // Prefix match, ignoring case under the current culture. Every code
-                            // that starts "OR STT W" is collected in line order.
-                            if (formDictionary["OtherCode1"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase))
+                            // that starts "OR STT W" and has an amount is collected in line order.
+                            if (formDictionary["OtherCode1"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase) && !string.IsNullOrWhiteSpace(formDictionary["OtherAmt1"]))
                             {
                                 stOtherCodeKeys.Add("OtherCode1");
                             }
 
-                            if (formDictionary["OtherCode2"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase))
+                            if (formDictionary["OtherCode2"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase) && !string.IsNullOrWhiteSpace(formDictionary["OtherAmt2"]))
                             {
                                 stOtherCodeKeys.Add("OtherCode2");
                             }
 
-                            if (formDictionary["OtherCode3"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase))
+                            if (formDictionary["OtherCode3"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase) && !string.IsNullOrWhiteSpace(formDictionary["OtherAmt3"]))
                             {
                                 stOtherCodeKeys.Add("OtherCode3");
                             }
 
-                            if (formDictionary["OtherCode4"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase))
+                            if (formDictionary["OtherCode4"].StartsWith("OR STT W", StringComparison.CurrentCultureIgnoreCase) && !string.IsNullOrWhiteSpace(formDictionary["OtherAmt4"]))
                             {
                                 stOtherCodeKeys.Add("OtherCode4");
                             }
@@ -425,9 +425,9 @@ namespace QuaveNix.Import.AccountingCS
                                 formDictionary[stOtherCodeKeys[1]] = "OR STT WH";
                             }
 
-                            // Exact, case-sensitive compare that runs after the renaming. So "OR
-                            // STT W" can only still be here as a third or later match. The code is
-                            // cleared when its amount is blank.
+                            // Exact, case-sensitive compare that runs after the renaming, which took
+                            // only codes with an amount. The code is cleared when its amount is
+                            // blank.
                             if (string.Equals(formDictionary["OtherCode1"], "OR STT W") || string.Equals(formDictionary["OtherCode1"], "OR STT T"))
                             {
                                 if (string.IsNullOrWhiteSpace(formDictionary["OtherAmt1"]))

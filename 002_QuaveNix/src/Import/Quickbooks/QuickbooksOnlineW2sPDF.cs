@@ -301,22 +301,22 @@ namespace QuaveNix.Import.Quickbooks
 							record["OtherAmt3"] = GetValue(Box14b3);
 							record["OtherCode4"] = GetValue(Box14a4);
 							record["OtherAmt4"] = GetValue(Box14b4);
-							// Collect every line whose code reads exactly "OR STT W", in box
-							// order, before any of them are renamed.
+							// Collect every line whose code reads exactly "OR STT W" and that has an
+							// amount, in box order, before any of them are renamed.
 							var ttt = new List<string>();
-							if (string.Equals(record["OtherCode1"], "OR STT W"))
+							if (string.Equals(record["OtherCode1"], "OR STT W") && !string.IsNullOrWhiteSpace(record["OtherAmt1"]))
 							{
 								ttt.Add("OtherCode1");
 							}
-							if (string.Equals(record["OtherCode2"], "OR STT W"))
+							if (string.Equals(record["OtherCode2"], "OR STT W") && !string.IsNullOrWhiteSpace(record["OtherAmt2"]))
 							{
 								ttt.Add("OtherCode2");
 							}
-							if (string.Equals(record["OtherCode3"], "OR STT W"))
+							if (string.Equals(record["OtherCode3"], "OR STT W") && !string.IsNullOrWhiteSpace(record["OtherAmt3"]))
 							{
 								ttt.Add("OtherCode3");
 							}
-							if (string.Equals(record["OtherCode4"], "OR STT W"))
+							if (string.Equals(record["OtherCode4"], "OR STT W") && !string.IsNullOrWhiteSpace(record["OtherAmt4"]))
 							{
 								ttt.Add("OtherCode4");
 							}
@@ -330,10 +330,9 @@ namespace QuaveNix.Import.Quickbooks
 							{
 								record[ttt[1]] = "OR STT WH";
 							}
-							// These checks run after the renaming, so renamed lines no longer
-							// match. Only a third or later "OR STT W", or any "OR STT T", is
-							// cleared when its amount is blank. The amount key itself is left as
-							// read.
+							// Only lines with an amount were renamed, so these checks clear every
+							// "OR STT W" or "OR STT T" whose amount is blank. The amount key itself
+							// is left as read.
 							if (string.Equals(record["OtherCode1"], "OR STT W") || string.Equals(record["OtherCode1"], "OR STT T"))
 							{
 								if (string.IsNullOrWhiteSpace(record["OtherAmt1"]))
