@@ -415,7 +415,10 @@ namespace QuaveNix.Printing
             // The viewer leaves page temp files under the user's IsolatedStorage folder; this
             // deletes every file matching ReportPageTempFile-*, including ones left by other
             // viewer instances. A file still in use cannot be deleted and is skipped.
-            foreach( string file in Directory.GetFiles( Path.Combine( Environment.GetFolderPath( Environment.SpecialFolder.LocalApplicationData ), "IsolatedStorage" ), "ReportPageTempFile-*", SearchOption.AllDirectories ) )
+            string tempFolder = Path.Combine( Environment.GetFolderPath( Environment.SpecialFolder.LocalApplicationData ), "IsolatedStorage" );
+            if( !Directory.Exists( tempFolder ) )
+                return;
+            foreach( string file in Directory.GetFiles( tempFolder, "ReportPageTempFile-*", SearchOption.AllDirectories ) )
             {
                 try
                 {
