@@ -43,11 +43,14 @@ namespace QuaveNix.Tests
             nec.NonEE = -5m;
             var w2 = Valid<PayeeW2>();
             w2.BoxAmt1 = 100m;
+            w2.SSWage = 50000m;
+            w2.SSTax = 1000m;
 
             Assert.Contains("City is a required entry", Errors(nec));
             Assert.Contains("Nonemployee compensation must be a positive amount", Errors(nec));
             Assert.Equal("Error", nec.Other);
             Assert.Contains("Box 12 code is required", Errors(w2));
+            Assert.Contains(Errors(w2), e => e.StartsWith("Soc Sec Tax is 1000 but expected"));
             Assert.Contains("Valid Origin of the Health Coverage is required", Errors(Valid<Payee1095B>()));
             Assert.Contains("City is a required entry", nec[nameof(Payee.City)]);
         }
