@@ -29,9 +29,14 @@ namespace QuaveNix.Tests
             w2.Wages = 50000m;
             w2.BoxCode1 = "D";
             w2.BoxAmt1 = 100m;
+            var c = Valid<Payee1099C>();
+            c.DateIdEvent = new System.DateTime(2025, 3, 1);
+            c.AmtDebt = 1000m;
+            c.IdEventCode = "E";
 
             Assert.Empty(Errors(nec));
             Assert.Empty(Errors(w2));
+            Assert.Empty(Errors(c));
             Assert.NotEqual("Error", nec.Other);
         }
 
