@@ -50,12 +50,16 @@ namespace QuaveNix.Tests
             w2.BoxAmt1 = 100m;
             w2.SSWage = 50000m;
             w2.SSTax = 1000m;
+            var s = Valid<Payee1042S>();
+            s.Corrected = "Y";
+            s.AmendmentNumber = null;
 
             Assert.Contains("City is a required entry", Errors(nec));
             Assert.Contains("Nonemployee compensation must be a positive amount", Errors(nec));
             Assert.Equal("Error", nec.Other);
             Assert.Contains("Box 12 code is required", Errors(w2));
             Assert.Contains(Errors(w2), e => e.StartsWith("Soc Sec Tax is 1000 but expected"));
+            Assert.Contains("Amendment# is required for amendments", Errors(s));
             Assert.Contains("Valid Origin of the Health Coverage is required", Errors(Valid<Payee1095B>()));
             Assert.Contains("City is a required entry", nec[nameof(Payee.City)]);
         }
