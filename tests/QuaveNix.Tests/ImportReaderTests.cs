@@ -199,9 +199,12 @@ namespace QuaveNix.Tests
         public void QuickbooksOnlineW2PdfIsReadFormByForm()
         {
             var file = Path.Combine(folder, "w2s.pdf");
+            var second = QuickbooksOnlineW2("987-65-4321", "ANN LEE\nPO BOX 9\nSTE 4\nSALEM OR 97301", "1000.00", "", "OR 123456789");
+            // box 14: a transit code with no amount beside it
+            second[(5.4, 1.71)] = "OR STT W";
             WriteQuickbooksOnlineW2s(file,
                 QuickbooksOnlineW2("123-45-6789", "JOHN SMITH\n1 MAIN ST\nPORTLAND OR 97201", "4321.00", "DD 250.00", "OR 123456789"),
-                QuickbooksOnlineW2("987-65-4321", "ANN LEE\nPO BOX 9\nSTE 4\nSALEM OR 97301", "1000.00", "", "OR 123456789"));
+                second);
             var dc1 = Layout(null, DC1.FormNums.PayeeW2, null);
             dc1.FDescription = "QuickBooks Online W-2s (PDF)";
 
@@ -215,6 +218,7 @@ namespace QuaveNix.Tests
                 new[] { first["Wages"], first["FedTax"], first["BoxCode1"], first["BoxAmt1"], first["St1"], first["StWage1"] });
             Assert.Equal(new[] { "PO BOX 9", "STE 4", "SALEM" }, new[] { records[1]["Address"], records[1]["Address2"], records[1]["City"] });
             Assert.False(records[1].ContainsKey("BoxCode1"));
+            Assert.Equal("", records[1]["OtherCode1"]);
         }
     }
 }
