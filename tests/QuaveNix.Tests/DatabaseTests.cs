@@ -195,6 +195,56 @@ namespace QuaveNix.Tests
         }
 
         [DatabaseFact]
+        public void ClearingAStoredPayeesNameKeepsThePayee()
+        {
+            UseNewDatabase();
+            using (var context = new QuaveNixContext())
+            {
+                var payer = NewPayer("1099NEC", "ACME INC");
+                payer.Payee1099NECs.Add(new Payee1099NEC { Name = "SMITH,JOHN", NonEE = 1200m });
+                context.Payers.Add(payer);
+                context.SaveChanges();
+            }
+
+            using (var context = new QuaveNixContext())
+            {
+                context.Payee1099NECs.Single().Name = "";
+                context.SaveChanges();
+            }
+
+            using (var context = new QuaveNixContext())
+            {
+                Assert.Equal(1200m, context.Payee1099NECs.Single().NonEE);
+            }
+        }
+
+        [DatabaseFact]
+        public void AChangeToAPayerAnotherUserDeletedIsDropped()
+        {
+            UseNewDatabase();
+            using (var context = new QuaveNixContext())
+            {
+                context.Payers.Add(NewPayer("1099NEC", "ACME INC"));
+                context.SaveChanges();
+            }
+
+            using (var first = new QuaveNixContext())
+            using (var second = new QuaveNixContext())
+            {
+                var mine = first.Payers.Single();
+                second.Payers.Remove(second.Payers.Single());
+                second.SaveChanges();
+                mine.City = "CHICAGO";
+                first.SaveChanges();
+            }
+
+            using (var context = new QuaveNixContext())
+            {
+                Assert.Empty(context.Payers);
+            }
+        }
+
+        [DatabaseFact]
         public void AnOlderDatabaseGetsTheTablesAndColumnsItLacks()
         {
             UseNewDatabase("Old.mdb");
