@@ -108,6 +108,22 @@ namespace QuaveNix.Tests
         }
 
         [Fact]
+        public void IrisSecondCorrectionOf1099GIsACorrectionTotallingItsWithheldTax()
+        {
+            var payer = NewPayer("1099G");
+            AddPayee(payer, new Payee1099G { Name = "JOHN DOE", UnComp = 1000m, FedTax = 100m }).Corrected = Payee.Correcteds.Second;
+            var request = NewRequest(Kinds.IRS_1220, "FILING1099", "IRS_IRIS");
+            request.IncludeOriginal = false;
+            request.Include2nd = true;
+
+            Assert.True(new Iris { Payers = { payer } }.CreateEFile(request).Success);
+
+            var xml = XDocument.Load(request.Filename);
+            Assert.Equal("C", (string)xml.Root.Element(ir + "IRTransmissionManifest").Element(ir + "TransmissionTypeCd"));
+            Assert.Equal("100.00", (string)xml.Descendants(ir + "Form1099GTotalAmtGrp").Single().Element(ir + "FederalIncomeTaxWithheldAmt"));
+        }
+
+        [Fact]
         public void Iris1098FWithoutACodeIsFiledWithCodeE()
         {
             var payer = NewPayer("1098F");
