@@ -85,6 +85,8 @@ namespace QuaveNix.Tests
         {
             var payer = NewPayer("1042S");
             payer.WHAgentChapter3 = "Y";
+            payer.ForeignCorp = "Y";
+            payer.WHAgentCountryCode = "GM";
             AddPayee(payer, new Payee1042S { Name = "HANS MUELLER", UniqueFormId = "17", IncomeCode = "06", GrossIncome = 1000m, FedTax = 300m, TaxRate3 = 30.0, CountryCode = "GM", RecipCountryCode = "GM" }).State = null;
             var request = NewRequest(Kinds.IRS_1187, "FILING1042S", "IRS_IRIS");
 
@@ -97,10 +99,12 @@ namespace QuaveNix.Tests
             Assert.Equal("3", (string)header.Element(ir + "ChapterTypeCd"));
             Assert.Equal("1", (string)header.Element(ir + "TotalReportedRcpntFormCnt"));
             Assert.Equal("417654321", (string)header.Element(ir + "Form1042TIssuerDetail").Element(ir + "EIN"));
+            Assert.Equal("GM", (string)header.Element(ir + "Form1042TIssuerDetail").Descendants(ir + "CountryCd").Single());
             var detail = group.Element(ir + "Form1042SDetail");
             Assert.Equal("06", (string)detail.Element(ir + "IncomeTypeCd"));
             Assert.Equal("1000", (string)detail.Element(ir + "GrossIncomeAmt"));
             Assert.Equal("300", (string)detail.Element(ir + "FederalIncomeTaxWithheldAmt"));
+            Assert.Equal("GM", (string)detail.Element(ir + "Form1042SRecipientDetail").Descendants(ir + "CountryCd").Single());
             var manifest = xml.Root.Element(ir + "IRTransmissionManifest");
             Assert.Equal("1", (string)manifest.Element(ir + "TotalRecipientFormCnt"));
             Assert.Equal("34DEF", (string)manifest.Element(ir + "TransmitterGrp").Element(ir + "TransmitterControlCd"));   // the 1042-S TCC
