@@ -190,6 +190,26 @@ namespace QuaveNix.Tests
             Assert.Equal("Manifest for EFILE.TXT", response.eFile.Attachments.Single(a => a.Kind == "E-File Manifest").OriginalFilename);
         }
 
+        [Fact]
+        public void AirFileOfSecondCorrectionsOnlyGoesAsACorrectionTransmission()
+        {
+            var payer = NewPayer("1095C");
+            payer.Contact = "PAT SMITH";
+            payer.Phone = "9195550100";
+            AddPayee(payer, new Payee1095C { Name = "JANE ROE", CoverageCodeAll = "1A" }).Corrected = Payee.Correcteds.Second;
+            var request = NewRequest(Kinds.IRS_1095C, "FILING1095C", null);
+            request.Transmit.Interface1095 = "IRS_AIR_UI";
+            request.Transmit.TCC1095 = "BB123";
+            request.IncludeOriginal = false;
+            request.Include2nd = true;
+
+            Assert.True(new Air1095C { Payers = { payer } }.CreateEFile(request).Success);
+
+            XNamespace p1 = "urn:us:gov:treasury:irs:ext:aca:air:ty25";
+            var manifest = XDocument.Load(Path.Combine(Path.GetDirectoryName(request.Filename), "Manifest for EFILE.TXT")).Root.Element(p1 + "ACATransmitterManifestReqDtl");
+            Assert.Equal("C", (string)manifest.Element(p1 + "TransmissionTypeCd"));
+        }
+
         #region Payers and generators made here
         private Request NewRequest(Kinds kind, string whatToFile, string @interface)
         {
