@@ -93,6 +93,19 @@ namespace QuaveNix.Tests
         }
 
         [Fact]
+        public void NebraskaFilePutsThePayersNebraskaIdIntoTheARecord()
+        {
+            var payer = NewPayer(1, "1099NEC");
+            payer.State1 = "NE";
+            payer.StateNum1 = "21-1234567";
+            AddPayee(payer, new Payee1099NEC { Name = "DOE JOHN", NonEE = 1500m, St1 = "NE", StTax1 = 50m, StIncome1 = 1500m });
+
+            var response = new FireNE { Payers = { payer } }.CreateEFile(NewRequest(EFile.EFile.Kinds.IRS_1220, "FILING1099", "NE"));
+
+            Assert.Equal("001234567", ReadRecords(response, 748)[1].Substring(370, 9));   // A: NE withholding ID
+        }
+
+        [Fact]
         public void Form1042SFileHoldsTheRecipientUnderItsWithholdingAgent()
         {
             var payer = NewPayer(1, "1042S");
@@ -322,6 +335,15 @@ namespace QuaveNix.Tests
         }
 
         private class FireNC : EFile1220_NC
+        {
+            public List<Payer> Payers = new List<Payer>();
+            protected override IList<Payer> LoadPayers() => Payers;
+            protected override void InvokeOnUIThread(Action action) => action();
+            protected override void SaveEFile(Data.EFile eFile) { }
+            protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false;
+        }
+
+        private class FireNE : EFile1220_NE
         {
             public List<Payer> Payers = new List<Payer>();
             protected override IList<Payer> LoadPayers() => Payers;
