@@ -220,6 +220,18 @@ namespace QuaveNix.Tests
             Assert.Equal("0000001", records[5].Substring(2, 7));                         // RV: RS records
         }
 
+        [Fact]
+        public void WestVirginiaW2TotalTaxDueCountsAQuarterLeftBlankAsZero()
+        {
+            var payer = NewPayer(1, "W2");
+            AddPayee(payer, new PayeeW2 { Name = "JOHN DOE", Wages = 50000m, St1 = "WV", StWage1 = 50000m, StTax1 = 2500m });
+            var request = NewRequest(EFile.EFile.Kinds.SSA, "FILINGW2", "WV");
+            request.StateSpecificData = new Request.WestVirginiaW2 { Q1TaxDue = 600m, Q2TaxDue = 650m, Q3TaxDue = 700m };
+
+            var records = ReadRecords(new SsaWV { Payers = { payer } }.CreateEFile(request), 512);
+            Assert.Equal("000000001950", records[5].Substring(80, 12));                  // RV: total tax due
+        }
+
         [DatabaseFact]
         public void FactoryGeneratorFilesThePayersOfTheDatabaseAndSavesTheEFile()
         {
@@ -371,6 +383,15 @@ namespace QuaveNix.Tests
         }
 
         private class SsaWI : EFileW2_WI
+        {
+            public List<Payer> Payers = new List<Payer>();
+            protected override IList<Payer> LoadPayers() => Payers;
+            protected override void InvokeOnUIThread(Action action) => action();
+            protected override void SaveEFile(Data.EFile eFile) { }
+            protected override bool ConfirmValidationWarnings(Dictionary<object, List<ValidationResult>> warnings) => false;
+        }
+
+        private class SsaWV : EFileW2_WV
         {
             public List<Payer> Payers = new List<Payer>();
             protected override IList<Payer> LoadPayers() => Payers;
