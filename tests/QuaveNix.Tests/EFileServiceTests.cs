@@ -142,6 +142,24 @@ namespace QuaveNix.Tests
         }
 
         [Fact]
+        public async Task AirAcknowledgementThatRejectsOnePayerAndLeavesTheOtherUnnamedIsPartiallyAccepted()
+        {
+            var ack = Path.Combine(folder, "ACK.XML");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(ack, "<FormBCTransmitterSubmissionDtl xmlns=\"urn:us:gov:treasury:irs:ext:aca:air:ty25\" xmlns:irs=\"urn:us:gov:treasury:irs:common\"><ACATransmitterSubmissionDetail>"
+                + "<TransmitterErrorDetailGrp><UniqueSubmissionId>1094C-25-00000042|2</UniqueSubmissionId><SubmissionLevelStatusCd>Rejected</SubmissionLevelStatusCd></TransmitterErrorDetailGrp>"
+                + "</ACATransmitterSubmissionDetail></FormBCTransmitterSubmissionDtl>");
+            var eFile = new Data.EFile { Kind = "1095", Interface = "IRS_AIR_UI" };
+            eFile.EFilePayers.Add(new EFilePayer { EFile = eFile, InterfaceId = "1" });
+            eFile.EFilePayers.Add(new EFilePayer { EFile = eFile, InterfaceId = "2" });
+
+            await AirService.ProcessAckAsync(eFile, ack);
+
+            Assert.Equal(new[] { "Accepted", "Rejected" }, eFile.EFilePayers.Select(p => p.Status));
+            Assert.Equal("Partially Accepted", eFile.Status);
+        }
+
+        [Fact]
         public async Task AirAcknowledgementWithARecordErrorLeavesTheErrorOnThePayee()
         {
             var ack = Path.Combine(folder, "ACK.XML");
