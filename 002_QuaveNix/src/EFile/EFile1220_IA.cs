@@ -17,20 +17,20 @@ namespace QuaveNix.EFile
         {
             StateBeingFiled = "IA";
             IncludeKRecords = false;
-            var edwardID = string.Empty;
+            var stateId = string.Empty;
             using (var context = new QuaveNixContext())
             {
                 foreach (var payerID in eFileRequest.PayerIDs)
                 {
                     // Only the first payer's Iowa ID goes into the file name; the loop breaks
                     // after one pass, and if no filing is found the name holds an empty ID.
-                    edwardID = context.Payers.FirstOrDefault(p => p.RecordNumber == payerID)?.StateFilings.FirstOrDefault(sf => sf.State.Equals(IowaStateBENCode, StringComparison.CurrentCultureIgnoreCase))?.Number?.Replace("-", "");
+                    stateId = context.Payers.FirstOrDefault(p => p.RecordNumber == payerID)?.StateFilings.FirstOrDefault(sf => sf.State.Equals(IowaStateBENCode, StringComparison.CurrentCultureIgnoreCase))?.Number?.Replace("-", "");
                     break;
                 }
             }
             // The file name keeps the chosen folder, and its minute-level timestamp makes two runs
             // within the same minute produce the same name.
-            eFileRequest.Filename = Path.Combine(Path.GetDirectoryName(eFileRequest.Filename), $"IAIR-{edwardID}-{DateTime.Now.ToString("yyyyMMddHHmm")}.txt");
+            eFileRequest.Filename = Path.Combine(Path.GetDirectoryName(eFileRequest.Filename), $"IAIR-{stateId}-{DateTime.Now.ToString("yyyyMMddHHmm")}.txt");
 
             // StateBeingFiled and IncludeKRecords must be set before this call, since the base run
             // reads them while writing records.
@@ -106,12 +106,12 @@ namespace QuaveNix.EFile
                 stateTax = payeeW2G.StTax1;
             }
 
-            var edwardID = payee.Payer.StateFilings.FirstOrDefault(sf => sf.State.Equals(StateBeingFiled, StringComparison.CurrentCultureIgnoreCase))?.Number?.Replace("-", "");
+            var stateId = payee.Payer.StateFilings.FirstOrDefault(sf => sf.State.Equals(StateBeingFiled, StringComparison.CurrentCultureIgnoreCase))?.Number?.Replace("-", "");
             var record = base.FormatBRecord(payee, paymentAmounts);
             // Each Remove/Insert pair swaps a fixed-width span at the same offset so the record
             // length stays the same: the 12-digit ID at 662, income at 674, 35 blanks at 686, tax
             // at 722, zero at 734 and the two-digit state code at 746.
-            var result = record.Remove(662, 12).Insert(662, Utilities.SetLength(edwardID, 12, '0'))
+            var result = record.Remove(662, 12).Insert(662, Utilities.SetLength(stateId, 12, '0'))
                 .Remove(674, 12).Insert(674, FormatAmount(stateIncome, 12))
                 .Remove(686, 35).Insert(686, new string(' ', 35))
                 .Remove(722, 12).Insert(722, FormatAmount(stateTax, 12))
@@ -130,7 +130,7 @@ namespace QuaveNix.EFile
             // The K record takes the next sequence number after the base's last record for this
             // payer.
             recordSequencyNumber++;
-            var edwardID = payer.StateFilings.FirstOrDefault(sf => sf.State.Equals(IowaStateBENCode, StringComparison.CurrentCultureIgnoreCase))?.Number?.Replace("-", "");
+            var stateId = payer.StateFilings.FirstOrDefault(sf => sf.State.Equals(IowaStateBENCode, StringComparison.CurrentCultureIgnoreCase))?.Number?.Replace("-", "");
             // A total matching this state exists here, since a payer without one returns above.
             var stateTotal = stateTotals.FirstOrDefault(t => t.Value.State == StateBeingFiled).Value;
 
@@ -161,7 +161,7 @@ namespace QuaveNix.EFile
             writer.Write(new string(' ', 160));
             writer.Write($"{recordSequencyNumber:00000000}");
             writer.Write(new string(' ', 174));
-            writer.Write(Utilities.SetLength(edwardID, 8, '0'));
+            writer.Write(Utilities.SetLength(stateId, 8, '0'));
             writer.Write(new string('0', 10));
             writer.Write(new string(' ', 7));
             writer.Write(FormatAmount(stateTotal.StateIncomeTax, 18));

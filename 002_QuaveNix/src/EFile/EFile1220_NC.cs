@@ -19,11 +19,11 @@ namespace QuaveNix.EFile
 
         protected override string FormatBRecord(Payee payee, decimal?[] paymentAmounts)
         {
-            var edwardID = payee.Payer.StateFilings.FirstOrDefault(sf => sf.State.Equals(StateBeingFiled, StringComparison.CurrentCultureIgnoreCase))?.Number;
+            var stateId = payee.Payer.StateFilings.FirstOrDefault(sf => sf.State.Equals(StateBeingFiled, StringComparison.CurrentCultureIgnoreCase))?.Number;
             var record = base.FormatBRecord(payee, paymentAmounts);
             // The ID keeps its dashes and is padded with zeros to 9 characters at 664; the state
             // abbreviation goes at 687.
-            record = record.Remove(664, 9).Insert(664, Utilities.SetLength(edwardID, 9, '0')).Remove(687, 2).Insert(687, StateBeingFiled);
+            record = record.Remove(664, 9).Insert(664, Utilities.SetLength(stateId, 9, '0')).Remove(687, 2).Insert(687, StateBeingFiled);
             // The state code at 746 is written only when the payer files federal/state combined,
             // and never for 1099-NEC.
             if (!(payee is Payee1099NEC) && payee.Payer.FedStateFiling == "Y")

@@ -26,13 +26,13 @@ namespace QuaveNix.EFile
             var record = base.FormatARecord(payer);
             // The ID comes from the payer's "NE" state filing; a "21-" prefix is
             // removed before the ID is padded to 9 characters at 370.
-            var edwardID = payer.StateFilings.FirstOrDefault(sf => sf.State.Equals("NE", StringComparison.CurrentCultureIgnoreCase))?.Number;
-            if (edwardID?.StartsWith("21-") == true)
+            var stateId = payer.StateFilings.FirstOrDefault(sf => sf.State.Equals("NE", StringComparison.CurrentCultureIgnoreCase))?.Number;
+            if (stateId?.StartsWith("21-") == true)
             {
-                edwardID = edwardID.Substring(3);
+                stateId = stateId.Substring(3);
             }
 
-            return record.Remove(370, 9).Insert(370, Utilities.SetLength(edwardID, 9, '0'));
+            return record.Remove(370, 9).Insert(370, Utilities.SetLength(stateId, 9, '0'));
         }
 
         protected override string FormatBRecord(Payee payee, decimal?[] paymentAmounts)
