@@ -31,10 +31,10 @@ namespace QuaveNix.Payees
         private void DeleteIndButton_Click(object sender, RoutedEventArgs e)
         {
             //find which one is dead
-            Button deadly = sender as Button;
+            Button clickedButton = sender as Button;
             //Wow this is BAD -- since the event only passes a Tag as arguments, we can only stringize it.
             //We could use an int but that would be completely unmaintainable, so...it's this pile of garbage now!
-            if (deadly.Tag as string == "1")
+            if (clickedButton.Tag as string == "1")
             {
                 // All four fields of the slot are cleared before RemoveEmptyIndividuals runs, so
                 // the slot reads as empty when that call checks it.
@@ -46,7 +46,7 @@ namespace QuaveNix.Payees
                 // would compact around a different slot than the one blanked.
                 CurrentPayee.RemoveEmptyIndividuals(1);
             }
-            else if (deadly.Tag as string == "2")
+            else if (clickedButton.Tag as string == "2")
             {
                 CurrentPayee.Individual2Name = null;
                 CurrentPayee.Individual2Tin = null;
@@ -56,7 +56,7 @@ namespace QuaveNix.Payees
                 // from this slot.
                 CurrentPayee.RemoveEmptyIndividuals(2);
             }
-            else if (deadly.Tag as string == "3")
+            else if (clickedButton.Tag as string == "3")
             {
                 CurrentPayee.Individual3Name = null;
                 CurrentPayee.Individual3Tin = null;
@@ -64,7 +64,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual3Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(3);
             }
-            else if (deadly.Tag as string == "4")
+            else if (clickedButton.Tag as string == "4")
             {
                 CurrentPayee.Individual4Name = null;
                 CurrentPayee.Individual4Tin = null;
@@ -72,7 +72,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual4Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(4);
             }
-            else if (deadly.Tag as string == "5")
+            else if (clickedButton.Tag as string == "5")
             {
                 CurrentPayee.Individual5Name = null;
                 CurrentPayee.Individual5Tin = null;
@@ -80,7 +80,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual5Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(5);
             }
-            else if (deadly.Tag as string == "6")
+            else if (clickedButton.Tag as string == "6")
             {
                 CurrentPayee.Individual6Name = null;
                 CurrentPayee.Individual6Tin = null;
@@ -88,7 +88,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual6Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(6);
             }
-            else if (deadly.Tag as string == "7")
+            else if (clickedButton.Tag as string == "7")
             {
                 CurrentPayee.Individual7Name = null;
                 CurrentPayee.Individual7Tin = null;
@@ -96,7 +96,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual7Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(7);
             }
-            else if (deadly.Tag as string == "8")
+            else if (clickedButton.Tag as string == "8")
             {
                 CurrentPayee.Individual8Name = null;
                 CurrentPayee.Individual8Tin = null;
@@ -104,7 +104,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual8Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(8);
             }
-            else if (deadly.Tag as string == "9")
+            else if (clickedButton.Tag as string == "9")
             {
                 CurrentPayee.Individual9Name = null;
                 CurrentPayee.Individual9Tin = null;
@@ -112,7 +112,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual9Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(9);
             }
-            else if (deadly.Tag as string == "10")
+            else if (clickedButton.Tag as string == "10")
             {
                 CurrentPayee.Individual10Name = null;
                 CurrentPayee.Individual10Tin = null;
@@ -120,7 +120,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual10Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(10);
             }
-            else if (deadly.Tag as string == "11")
+            else if (clickedButton.Tag as string == "11")
             {
                 CurrentPayee.Individual11Name = null;
                 CurrentPayee.Individual11Tin = null;
@@ -128,7 +128,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual11Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(11);
             }
-            else if (deadly.Tag as string == "12")
+            else if (clickedButton.Tag as string == "12")
             {
                 CurrentPayee.Individual12Name = null;
                 CurrentPayee.Individual12Tin = null;
@@ -136,7 +136,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual12Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(12);
             }
-            else if (deadly.Tag as string == "13")
+            else if (clickedButton.Tag as string == "13")
             {
                 CurrentPayee.Individual13Name = null;
                 CurrentPayee.Individual13Tin = null;
@@ -144,7 +144,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual13Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(13);
             }
-            else if (deadly.Tag as string == "14")
+            else if (clickedButton.Tag as string == "14")
             {
                 CurrentPayee.Individual14Name = null;
                 CurrentPayee.Individual14Tin = null;
@@ -152,7 +152,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual14Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(14);
             }
-            else if (deadly.Tag as string == "15")
+            else if (clickedButton.Tag as string == "15")
             {
                 CurrentPayee.Individual15Name = null;
                 CurrentPayee.Individual15Tin = null;
@@ -160,7 +160,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual15Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(15);
             }
-            else if (deadly.Tag as string == "16")
+            else if (clickedButton.Tag as string == "16")
             {
                 CurrentPayee.Individual16Name = null;
                 CurrentPayee.Individual16Tin = null;
@@ -168,7 +168,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual16Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(16);
             }
-            else if (deadly.Tag as string == "17")
+            else if (clickedButton.Tag as string == "17")
             {
                 CurrentPayee.Individual17Name = null;
                 CurrentPayee.Individual17Tin = null;
@@ -176,7 +176,7 @@ namespace QuaveNix.Payees
                 CurrentPayee.Individual17Months = null;
                 CurrentPayee.RemoveEmptyIndividuals(17);
             }
-            else if (deadly.Tag as string == "18")
+            else if (clickedButton.Tag as string == "18")
             {
                 CurrentPayee.Individual18Name = null;
                 CurrentPayee.Individual18Tin = null;

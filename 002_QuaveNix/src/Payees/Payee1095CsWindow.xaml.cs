@@ -129,11 +129,11 @@ namespace QuaveNix.Payees
         {
             // The button's own row is read through its DataContext, so the grid's selection does
             // not matter. If the row holds no Individual, nothing is removed.
-            QuaveNix.Data.Payee1095C.Individual liquidate = (sender as FrameworkElement)?.DataContext as QuaveNix.Data.Payee1095C.Individual;
-            if (liquidate == null)
+            QuaveNix.Data.Payee1095C.Individual individual = (sender as FrameworkElement)?.DataContext as QuaveNix.Data.Payee1095C.Individual;
+            if (individual == null)
                 return;
-            QuaveNix.Data.Payee1095C.IndividualsList inds = liquidate.Parent;
-            inds.Remove(liquidate);
+            QuaveNix.Data.Payee1095C.IndividualsList inds = individual.Parent;
+            inds.Remove(individual);
             // The new row's Parent is set to the same list, so a later delete on it can find its
             // owner through Parent.
             inds.Add(new QuaveNix.Data.Payee1095C.Individual() { Parent = inds });
