@@ -338,14 +338,14 @@ namespace QuaveNix.EFile
     protected string GetTestScenarioId(Data.Payee payee)
     {
       string payerDescriptor = payee.Payer.Description;
-      string speial = payee.Special;
+      string special = payee.Special;
 
       // Both the payer description and the payee Special must carry the prefix. The payee's suffix
       // replaces the "0" used at payer level, for example "3C-2".
       if (payerDescriptor?.StartsWith("SCENARIO", StringComparison.CurrentCultureIgnoreCase) == true && 
-          speial?.StartsWith("SCENARIO", StringComparison.CurrentCultureIgnoreCase) == true)
+          special?.StartsWith("SCENARIO", StringComparison.CurrentCultureIgnoreCase) == true)
       {
-        return payerDescriptor.Substring(9) + (eFileRequest.IncludeCorrected ? "C" : "") + "-" + speial.Substring(9);
+        return payerDescriptor.Substring(9) + (eFileRequest.IncludeCorrected ? "C" : "") + "-" + special.Substring(9);
       }
 
       return string.Empty;

@@ -173,12 +173,12 @@ namespace QuaveNix.EFile.IRS
 			if (!String.IsNullOrWhiteSpace(eFilePayer.EFile.InterfaceId))
 			{
 				// set the payee record interfaceIds
-				EFileAttachment csag = eFilePayer.Attachments.FirstOrDefault(a => a.Kind == "Payee Details Report");
-				if (csag != null)
+				EFileAttachment payeeDetailsReport = eFilePayer.Attachments.FirstOrDefault(a => a.Kind == "Payee Details Report");
+				if (payeeDetailsReport != null)
 				{
 					using (var stream = new MemoryStream())
 					{
-						csag.Save(stream);
+						payeeDetailsReport.Save(stream);
 						stream.Position = 0;
 
 						using (var sr = new StreamReader(stream))
