@@ -122,9 +122,9 @@ namespace QuaveNix.Import.Quickbooks
                         if (nameLines.Length >= 1) nameValue = nameLines[0];
                         record["Name"] = nameValue;
 
-                        string nameAction2 = string.Empty;
-                        if (nameLines.Length >= 2) nameAction2 = nameLines[1];
-                        record["Name2"] = nameAction2;
+                        string nameValue2 = string.Empty;
+                        if (nameLines.Length >= 2) nameValue2 = nameLines[1];
+                        record["Name2"] = nameValue2;
 
                         var addressLines = address.Split(new string[] { Environment.NewLine, "\n" }, StringSplitOptions.RemoveEmptyEntries);
                         string addressValue = string.Empty;

@@ -128,21 +128,21 @@ namespace QuaveNix.Import.AccountingCS
                         // through a record.
                         cancellationToken.ThrowIfCancellationRequested();
 
-                        string zipTin = GetValue(BoxA);
+                        string tin = GetValue(BoxA);
                         string firstName = GetValue(BoxE1);
                         string lastName = GetValue(BoxE2);
                         string suffix = GetValue(BoxE3);
 
                         // A form counts only if the Tin or any name part has text. Blank halves
                         // produce no record and do not advance the count.
-                        if (!string.IsNullOrEmpty(zipTin) || !string.IsNullOrEmpty(firstName) || !string.IsNullOrEmpty(lastName) || !string.IsNullOrEmpty(suffix))
+                        if (!string.IsNullOrEmpty(tin) || !string.IsNullOrEmpty(firstName) || !string.IsNullOrEmpty(lastName) || !string.IsNullOrEmpty(suffix))
                         {
                             // Two forms make one page, so after a full page of two forms the count
                             // has gone up by 1.0.
                             CurrentRecordNumber += 0.5;
 
                             var formDictionary = new Dictionary<string, string>();
-                            formDictionary["Tin"] = zipTin;
+                            formDictionary["Tin"] = tin;
                             // Gives "Last Suffix, First", e.g. "Smith Jr, John". With no suffix
                             // the inner Trim drops the trailing space: "Smith, John".
                             formDictionary["Name"] = $"{lastName.Trim()} {suffix.Trim()}".Trim() + ", " + firstName.Trim();

@@ -303,32 +303,32 @@ namespace QuaveNix.Import.Quickbooks
 							record["OtherAmt4"] = GetValue(Box14b4);
 							// Collect every line whose code reads exactly "OR STT W" and that has an
 							// amount, in box order, before any of them are renamed.
-							var ttt = new List<string>();
+							var orTransitCodeFields = new List<string>();
 							if (string.Equals(record["OtherCode1"], "OR STT W") && !string.IsNullOrWhiteSpace(record["OtherAmt1"]))
 							{
-								ttt.Add("OtherCode1");
+								orTransitCodeFields.Add("OtherCode1");
 							}
 							if (string.Equals(record["OtherCode2"], "OR STT W") && !string.IsNullOrWhiteSpace(record["OtherAmt2"]))
 							{
-								ttt.Add("OtherCode2");
+								orTransitCodeFields.Add("OtherCode2");
 							}
 							if (string.Equals(record["OtherCode3"], "OR STT W") && !string.IsNullOrWhiteSpace(record["OtherAmt3"]))
 							{
-								ttt.Add("OtherCode3");
+								orTransitCodeFields.Add("OtherCode3");
 							}
 							if (string.Equals(record["OtherCode4"], "OR STT W") && !string.IsNullOrWhiteSpace(record["OtherAmt4"]))
 							{
-								ttt.Add("OtherCode4");
+								orTransitCodeFields.Add("OtherCode4");
 							}
 							// The first match becomes "OR STT TW" and the second "OR STT WH"; a
 							// third or fourth keeps "OR STT W".
-							if (ttt.Count >= 1)
+							if (orTransitCodeFields.Count >= 1)
 							{
-								record[ttt[0]] = "OR STT TW";
+								record[orTransitCodeFields[0]] = "OR STT TW";
 							}
-							if (ttt.Count >= 2)
+							if (orTransitCodeFields.Count >= 2)
 							{
-								record[ttt[1]] = "OR STT WH";
+								record[orTransitCodeFields[1]] = "OR STT WH";
 							}
 							// Only lines with an amount were renamed, so these checks clear every
 							// "OR STT W" or "OR STT T" whose amount is blank. The amount key itself

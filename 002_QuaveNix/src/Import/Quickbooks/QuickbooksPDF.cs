@@ -132,15 +132,15 @@ namespace QuaveNix.Import.Quickbooks
 			// Only text whose position falls inside rect is passed through, so each call extracts
 			// the whole page again.
 			RenderFilter[] renderFilters = { new RegionTextRenderFilter(rect) };
-			var text = new FilteredTextRenderListener(new LocationTextExtractionStrategy(), renderFilters);
-			var to = PdfTextExtractor.GetTextFromPage(this.reader, pageNumber, text);
+			var strategy = new FilteredTextRenderListener(new LocationTextExtractionStrategy(), renderFilters);
+			var value = PdfTextExtractor.GetTextFromPage(this.reader, pageNumber, strategy);
 
 			if (Debug)
 			{
 				// Green marks areas that returned text and red marks areas that came back empty,
 				// which helps in adjusting the coordinates.
 				var cb = stamper.GetOverContent(pageNumber);
-				if (string.IsNullOrEmpty(to))
+				if (string.IsNullOrEmpty(value))
 				{
 					rect.BorderColor = BaseColor.RED;
 				}
@@ -152,7 +152,7 @@ namespace QuaveNix.Import.Quickbooks
 				rect.Border = iTextSharp.text.Rectangle.BOX;
 				cb.Rectangle(rect);
 			}
-			return to;
+			return value;
 		}
 
 
