@@ -39,11 +39,11 @@ namespace QuaveNix.Printing
             {
                 // Only the first StrongName in the evidence is used. An assembly without a strong
                 // name gets no trust here at all.
-                foreach( object objevid in Assembly.GetAssembly( typeof( Functions.Functions ) ).Evidence )
+                foreach( object evidence in Assembly.GetAssembly( typeof( Functions.Functions ) ).Evidence )
                 {
-                    if( objevid is System.Security.Policy.StrongName )
+                    if( evidence is System.Security.Policy.StrongName )
                     {
-                        reportViewer.LocalReport.AddFullTrustModuleInSandboxAppDomain( (System.Security.Policy.StrongName)objevid );
+                        reportViewer.LocalReport.AddFullTrustModuleInSandboxAppDomain( (System.Security.Policy.StrongName)evidence );
                         break;
                     }
                 }

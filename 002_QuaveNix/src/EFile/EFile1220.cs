@@ -185,9 +185,9 @@ namespace QuaveNix.EFile
 
             // The T record went out before the payees were counted; its total goes in now.
             writer.Flush();
-            var count = writer.Encoding.GetBytes(string.Format("{0:00000000}", totalNumberOfPayees));
+            var countBytes = writer.Encoding.GetBytes(string.Format("{0:00000000}", totalNumberOfPayees));
             writer.BaseStream.Position = totalNumberOfPayeesPosition;
-            writer.BaseStream.Write(count, 0, count.Length);
+            writer.BaseStream.Write(countBytes, 0, countBytes.Length);
             writer.BaseStream.Seek(0, SeekOrigin.End);
         }
 

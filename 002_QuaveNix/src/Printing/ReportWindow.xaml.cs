@@ -28,14 +28,14 @@ namespace QuaveNix.Printing {
             // Report expressions run with the full permission set given here. This lets the custom
             // code in the Functions assembly do work that a restricted sandbox would refuse.
             reportViewer.LocalReport.SetBasePermissionsForSandboxAppDomain(new PermissionSet(PermissionState.Unrestricted));
-            Type learningType = typeof(Functions.Functions);
+            Type functionsType = typeof(Functions.Functions);
             try {
                 // This registers the Functions assembly as trusted in the current AppDomain. If
                 // that throws, the fallback below grants it full trust in the sandbox domain by
                 // its strong name instead.
-                reportViewer.LocalReport.AddTrustedCodeModuleInCurrentAppDomain(learningType.AssemblyQualifiedName);
+                reportViewer.LocalReport.AddTrustedCodeModuleInCurrentAppDomain(functionsType.AssemblyQualifiedName);
             } catch {
-                var evidences = Assembly.GetAssembly(learningType).Evidence;
+                var evidences = Assembly.GetAssembly(functionsType).Evidence;
                 // Only the first strong name in the assembly's evidence is used. If the assembly
                 // has no strong name, nothing is registered and the exception is swallowed.
                 foreach (var strongname in evidences.OfType<StrongName>()) {
