@@ -626,80 +626,80 @@ namespace QuaveNix.Data
         {
             // The base copy is not relied on for the fields declared here, so the text fields are
             // copied explicitly below.
-            Payee1097BTC payee1097BTC1 = Copy<Payee1097BTC>();
-            payee1097BTC1.Corrected = "Y";
+            Payee1097BTC correction = Copy<Payee1097BTC>();
+            correction.Corrected = "Y";
             if (TotalAggregate.HasValue)
             {
-                payee1097BTC1.TotalAggregate = new decimal?(0);
+                correction.TotalAggregate = new decimal?(0);
             }
             if (Amt1.HasValue)
             {
-                payee1097BTC1.Amt1 = new decimal?(0);
+                correction.Amt1 = new decimal?(0);
             }
 
             if (Amt2.HasValue)
             {
-                payee1097BTC1.Amt2 = new decimal?(0);
+                correction.Amt2 = new decimal?(0);
             }
 
             if (Amt3.HasValue)
             {
-                payee1097BTC1.Amt3 = new decimal?(0);
+                correction.Amt3 = new decimal?(0);
             }
 
             if (Amt4.HasValue)
             {
-                payee1097BTC1.Amt4 = new decimal?(0);
+                correction.Amt4 = new decimal?(0);
             }
 
             if (Amt5.HasValue)
             {
-                payee1097BTC1.Amt5 = new decimal?(0);
+                correction.Amt5 = new decimal?(0);
             }
 
             if (Amt6.HasValue)
             {
-                payee1097BTC1.Amt6 = new decimal?(0);
+                correction.Amt6 = new decimal?(0);
             }
 
             if (Amt7.HasValue)
             {
-                payee1097BTC1.Amt7 = new decimal?(0);
+                correction.Amt7 = new decimal?(0);
             }
 
             if (Amt8.HasValue)
             {
-                payee1097BTC1.Amt8 = new decimal?(0);
+                correction.Amt8 = new decimal?(0);
             }
 
             if (Amt9.HasValue)
             {
-                payee1097BTC1.Amt9 = new decimal?(0);
+                correction.Amt9 = new decimal?(0);
             }
 
             if (Amt10.HasValue)
             {
-                payee1097BTC1.Amt10 = new decimal?(0);
+                correction.Amt10 = new decimal?(0);
             }
 
             if (Amt11.HasValue)
             {
-                payee1097BTC1.Amt11 = new decimal?(0);
+                correction.Amt11 = new decimal?(0);
             }
 
             if (Amt12.HasValue)
             {
-                payee1097BTC1.Amt12 = new decimal?(0);
+                correction.Amt12 = new decimal?(0);
             }
 
             // Code and BondType are passed as short codes; the setters widen them back into the
             // stored labels.
-            payee1097BTC1.Code = Code;
-            payee1097BTC1.UniqueId = UniqueId;
-            payee1097BTC1.BondType = BondType;
-            payee1097BTC1.Comments = Comments;
-            payee1097BTC1.Issuer = Issuer;
-            return payee1097BTC1;
+            correction.Code = Code;
+            correction.UniqueId = UniqueId;
+            correction.BondType = BondType;
+            correction.Comments = Comments;
+            correction.Issuer = Issuer;
+            return correction;
         }
 
         /// <summary>
@@ -710,12 +710,12 @@ namespace QuaveNix.Data
         public override void BeforeSave(IEnumerable<ChangeItem> Changes)
         {
             base.BeforeSave(Changes);
-            foreach (ChangeItem ourChange in Changes)
+            foreach (ChangeItem change in Changes)
             {
                 string str;
                 string str1;
                 string str2;
-                switch (ourChange.PropertyName)
+                switch (change.PropertyName)
                 {
                     case "UniqueId":
                         {
@@ -803,26 +803,26 @@ namespace QuaveNix.Data
         /// </summary>
         public Payee1097BTC Copy()
         {
-            Payee1097BTC payee1097BTC1 = Copy<Payee1097BTC>();
-            payee1097BTC1.TotalAggregate = TotalAggregate;
-            payee1097BTC1.Amt1 = Amt1;
-            payee1097BTC1.Amt2 = Amt2;
-            payee1097BTC1.Amt3 = Amt3;
-            payee1097BTC1.Amt4 = Amt4;
-            payee1097BTC1.Amt5 = Amt5;
-            payee1097BTC1.Amt6 = Amt6;
-            payee1097BTC1.Amt7 = Amt7;
-            payee1097BTC1.Amt8 = Amt8;
-            payee1097BTC1.Amt9 = Amt9;
-            payee1097BTC1.Amt10 = Amt10;
-            payee1097BTC1.Amt11 = Amt11;
-            payee1097BTC1.Amt12 = Amt12;
-            payee1097BTC1.Code = Code;
-            payee1097BTC1.UniqueId = UniqueId;
-            payee1097BTC1.BondType = BondType;
-            payee1097BTC1.Comments = Comments;
-            payee1097BTC1.Issuer = Issuer;
-            return payee1097BTC1;
+            Payee1097BTC copy = Copy<Payee1097BTC>();
+            copy.TotalAggregate = TotalAggregate;
+            copy.Amt1 = Amt1;
+            copy.Amt2 = Amt2;
+            copy.Amt3 = Amt3;
+            copy.Amt4 = Amt4;
+            copy.Amt5 = Amt5;
+            copy.Amt6 = Amt6;
+            copy.Amt7 = Amt7;
+            copy.Amt8 = Amt8;
+            copy.Amt9 = Amt9;
+            copy.Amt10 = Amt10;
+            copy.Amt11 = Amt11;
+            copy.Amt12 = Amt12;
+            copy.Code = Code;
+            copy.UniqueId = UniqueId;
+            copy.BondType = BondType;
+            copy.Comments = Comments;
+            copy.Issuer = Issuer;
+            return copy;
         }
 
         /// <summary>

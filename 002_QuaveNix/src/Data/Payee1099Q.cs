@@ -367,16 +367,16 @@ namespace QuaveNix.Data
             // The generic copy is followed by explicit assignment of every form field so each
             // value passes through its setter, including the distribution code expansion and the
             // yes/no conversion.
-            var dict = this.Copy<Payee1099Q>();
-            dict.GrossDist = GrossDist;
-            dict.Earnings = Earnings;
-            dict.Basis = Basis;
-            dict.FMV = FMV;
-            dict.DistributionCode = DistributionCode;
-            dict.Transfer = Transfer;
-            dict.PrivateState = PrivateState;
-            dict.NotBene = NotBene;
-            return dict;
+            var copy = this.Copy<Payee1099Q>();
+            copy.GrossDist = GrossDist;
+            copy.Earnings = Earnings;
+            copy.Basis = Basis;
+            copy.FMV = FMV;
+            copy.DistributionCode = DistributionCode;
+            copy.Transfer = Transfer;
+            copy.PrivateState = PrivateState;
+            copy.NotBene = NotBene;
+            return copy;
         }
 
         #endregion

@@ -938,8 +938,8 @@ namespace QuaveNix.Data
         public override void BeforeSave(IEnumerable<ChangeItem> Changes)
         {
             base.BeforeSave(Changes);
-            foreach (ChangeItem dirty in Changes)
-                switch (dirty.PropertyName)
+            foreach (ChangeItem change in Changes)
+                switch (change.PropertyName)
                 {
                     case "Cusip": Cusip = Cusip?.ToUpper(); break;
                     case "Description": Description = Description?.ToUpper(); break;
