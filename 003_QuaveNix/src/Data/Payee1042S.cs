@@ -1373,17 +1373,17 @@ namespace QuaveNix.Data
         [MaxLength(50)]
         private string _RecipCountryCode
         {
-            get { return _recipCountryRode; }
+            get { return _recipCountryCode; }
             set
             {
-                if (string.Equals(_recipCountryRode, value, StringComparison.Ordinal))
+                if (string.Equals(_recipCountryCode, value, StringComparison.Ordinal))
                     return;
-                _recipCountryRode = value;
+                _recipCountryCode = value;
                 OnPropertyChanged("RecipCountryCode");
                 OnPropertyChanged("_RecipCountryCode");
             }
         }
-        private string _recipCountryRode;
+        private string _recipCountryCode;
         [NotMapped]
         [QuaveNixAttribute(ShortDescription = "Box 13d: Recip Country Code(Live In)")]
         public string RecipCountryCode
