@@ -180,7 +180,7 @@ namespace QuaveNix.Data
 
     public IEnumerator<StateFiling> GetEnumerator()
     {
-      return new MyEnum(this);
+      return new StateFilingEnumerator(this);
     }
 
     public bool Remove(StateFiling item)
@@ -213,7 +213,7 @@ namespace QuaveNix.Data
 
     IEnumerator IEnumerable.GetEnumerator()
     {
-      return new MyEnum(this);
+      return new StateFilingEnumerator(this);
     }
 
     public void RemoveAt(int index)
@@ -221,11 +221,11 @@ namespace QuaveNix.Data
       throw new NotSupportedException();
     }
 
-    public class MyEnum : IEnumerator<StateFiling>
+    public class StateFilingEnumerator : IEnumerator<StateFiling>
     {
       private int position;
 
-      public MyEnum(StateFilings stateFilings)
+      public StateFilingEnumerator(StateFilings stateFilings)
       {
         this.parent = new WeakReference<StateFilings>(stateFilings);
       }
