@@ -133,9 +133,9 @@ namespace QuaveNix.Data
   /// <summary>
   /// This settings is for enabling code-first migration.
   /// </summary>
-  public sealed class MyContextMigrationConfiguration2 : DbMigrationsConfiguration<MagSettingsContext>
+  public sealed class MagSettingsMigrationConfiguration : DbMigrationsConfiguration<MagSettingsContext>
   {
-    public MyContextMigrationConfiguration2()
+    public MagSettingsMigrationConfiguration()
     {
       // Automatic migrations may drop columns or tables when the model changes, losing the data in
       // them.

@@ -130,9 +130,9 @@ namespace QuaveNix.Data
   /// Automatic migrations are allowed to drop columns and their data. They run only when this
   /// configuration is applied explicitly, because the context's initializer is null.
   /// </summary>
-  public sealed class MyContextMigrationConfiguration2 : DbMigrationsConfiguration<MagSettingsContext>
+  public sealed class MagSettingsMigrationConfiguration : DbMigrationsConfiguration<MagSettingsContext>
   {
-    public MyContextMigrationConfiguration2()
+    public MagSettingsMigrationConfiguration()
     {
       AutomaticMigrationsEnabled = true;
       AutomaticMigrationDataLossAllowed = true;
