@@ -18,41 +18,41 @@ namespace QuaveNix.Data
     public class Payee1097BTC : Payee, IFIRESystemPayee<Payee1097BTC>
       , IFIRESystemPayee
     {
-        private string ckt;
+        private string issuer;
 
-        private decimal? cku;
+        private decimal? totalAggregate;
 
-        private string ckv;
+        private string code;
 
-        private string ckw;
+        private string uniqueId;
 
-        private string ckx;
+        private string bondType;
 
-        private decimal? cky;
+        private decimal? amt1;
 
-        private decimal? ckz;
+        private decimal? amt2;
 
-        private decimal? cla;
+        private decimal? amt3;
 
-        private decimal? clb;
+        private decimal? amt4;
 
-        private decimal? clc;
+        private decimal? amt5;
 
-        private decimal? cld;
+        private decimal? amt6;
 
-        private decimal? cle;
+        private decimal? amt7;
 
-        private decimal? clf;
+        private decimal? amt8;
 
-        private decimal? clg;
+        private decimal? amt9;
 
-        private decimal? clh;
+        private decimal? amt10;
 
-        private decimal? cli;
+        private decimal? amt11;
 
-        private decimal? clj;
+        private decimal? amt12;
 
-        private string clk;
+        private string comments;
 
         public const string TableName = "1097BTCs";
 
@@ -66,16 +66,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return ckt;
+                return issuer;
             }
             set
             {
-                if (string.Equals(ckt, value, StringComparison.Ordinal))
+                if (string.Equals(issuer, value, StringComparison.Ordinal))
                 {
                     return;
                 }
 
-                ckt = value;
+                issuer = value;
                 OnPropertyChanged("Issuer");
             }
         }
@@ -85,16 +85,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return cku;
+                return totalAggregate;
             }
             set
             {
-                if (Nullable.Equals(cku, value))
+                if (Nullable.Equals(totalAggregate, value))
                 {
                     return;
                 }
 
-                cku = value;
+                totalAggregate = value;
                 OnPropertyChanged("TotalAggregate");
             }
         }
@@ -109,16 +109,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return ckv;
+                return code;
             }
             set
             {
-                if (string.Equals(ckv, value, StringComparison.Ordinal))
+                if (string.Equals(code, value, StringComparison.Ordinal))
                 {
                     return;
                 }
 
-                ckv = value;
+                code = value;
                 OnPropertyChanged("Code");
                 // Both names are raised because bindings may watch either the stored label or the
                 // short code derived from it.
@@ -193,16 +193,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return ckw;
+                return uniqueId;
             }
             set
             {
-                if (string.Equals(ckw, value, StringComparison.Ordinal))
+                if (string.Equals(uniqueId, value, StringComparison.Ordinal))
                 {
                     return;
                 }
 
-                ckw = value;
+                uniqueId = value;
                 OnPropertyChanged("UniqueId");
             }
         }
@@ -217,16 +217,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return ckx;
+                return bondType;
             }
             set
             {
-                if (string.Equals(ckx, value, StringComparison.Ordinal))
+                if (string.Equals(bondType, value, StringComparison.Ordinal))
                 {
                     return;
                 }
 
-                ckx = value;
+                bondType = value;
                 OnPropertyChanged("BondType");
                 OnPropertyChanged("_BondType");
             }
@@ -288,16 +288,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return cky;
+                return amt1;
             }
             set
             {
-                if (Nullable.Equals(cky, value))
+                if (Nullable.Equals(amt1, value))
                 {
                     return;
                 }
 
-                cky = value;
+                amt1 = value;
                 OnPropertyChanged("Amt1");
             }
         }
@@ -307,16 +307,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return ckz;
+                return amt2;
             }
             set
             {
-                if (Nullable.Equals(ckz, value))
+                if (Nullable.Equals(amt2, value))
                 {
                     return;
                 }
 
-                ckz = value;
+                amt2 = value;
                 OnPropertyChanged("Amt2");
             }
         }
@@ -326,16 +326,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return cla;
+                return amt3;
             }
             set
             {
-                if (Nullable.Equals(cla, value))
+                if (Nullable.Equals(amt3, value))
                 {
                     return;
                 }
 
-                cla = value;
+                amt3 = value;
                 OnPropertyChanged("Amt3");
             }
         }
@@ -345,16 +345,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return clb;
+                return amt4;
             }
             set
             {
-                if (Nullable.Equals(clb, value))
+                if (Nullable.Equals(amt4, value))
                 {
                     return;
                 }
 
-                clb = value;
+                amt4 = value;
                 OnPropertyChanged("Amt4");
             }
         }
@@ -364,16 +364,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return clc;
+                return amt5;
             }
             set
             {
-                if (Nullable.Equals(clc, value))
+                if (Nullable.Equals(amt5, value))
                 {
                     return;
                 }
 
-                clc = value;
+                amt5 = value;
                 OnPropertyChanged("Amt5");
             }
         }
@@ -383,16 +383,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return cld;
+                return amt6;
             }
             set
             {
-                if (Nullable.Equals(cld, value))
+                if (Nullable.Equals(amt6, value))
                 {
                     return;
                 }
 
-                cld = value;
+                amt6 = value;
                 OnPropertyChanged("Amt6");
             }
         }
@@ -402,16 +402,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return cle;
+                return amt7;
             }
             set
             {
-                if (Nullable.Equals(cle, value))
+                if (Nullable.Equals(amt7, value))
                 {
                     return;
                 }
 
-                cle = value;
+                amt7 = value;
                 OnPropertyChanged("Amt7");
             }
         }
@@ -421,16 +421,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return clf;
+                return amt8;
             }
             set
             {
-                if (Nullable.Equals(clf, value))
+                if (Nullable.Equals(amt8, value))
                 {
                     return;
                 }
 
-                clf = value;
+                amt8 = value;
                 OnPropertyChanged("Amt8");
             }
         }
@@ -440,16 +440,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return clg;
+                return amt9;
             }
             set
             {
-                if (Nullable.Equals(clg, value))
+                if (Nullable.Equals(amt9, value))
                 {
                     return;
                 }
 
-                clg = value;
+                amt9 = value;
                 OnPropertyChanged("Amt9");
             }
         }
@@ -459,16 +459,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return clh;
+                return amt10;
             }
             set
             {
-                if (Nullable.Equals(clh, value))
+                if (Nullable.Equals(amt10, value))
                 {
                     return;
                 }
 
-                clh = value;
+                amt10 = value;
                 OnPropertyChanged("Amt10");
             }
         }
@@ -478,16 +478,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return cli;
+                return amt11;
             }
             set
             {
-                if (Nullable.Equals(cli, value))
+                if (Nullable.Equals(amt11, value))
                 {
                     return;
                 }
 
-                cli = value;
+                amt11 = value;
                 OnPropertyChanged("Amt11");
             }
         }
@@ -497,16 +497,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return clj;
+                return amt12;
             }
             set
             {
-                if (Nullable.Equals(clj, value))
+                if (Nullable.Equals(amt12, value))
                 {
                     return;
                 }
 
-                clj = value;
+                amt12 = value;
                 OnPropertyChanged("Amt12");
             }
         }
@@ -517,16 +517,16 @@ namespace QuaveNix.Data
         {
             get
             {
-                return clk;
+                return comments;
             }
             set
             {
-                if (string.Equals(clk, value, StringComparison.Ordinal))
+                if (string.Equals(comments, value, StringComparison.Ordinal))
                 {
                     return;
                 }
 
-                clk = value;
+                comments = value;
                 OnPropertyChanged("Comments");
             }
         }
