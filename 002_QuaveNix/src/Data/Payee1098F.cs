@@ -24,66 +24,66 @@ namespace QuaveNix.Data
     {
         #region Fields
 
-        private decimal? cne;
+        private decimal? requiredAmt;
         [QuaveNixAttribute(ShortDescription = "Box 1: Total amount required to be paid")]
         public decimal? RequiredAmt
         {
-            get { return cne; }
+            get { return requiredAmt; }
             // Returning early on an equal value avoids raising a change notification when nothing
             // changed. The other setters follow the same rule.
-            set { if (cne == value) return; cne = value; OnPropertyChanged("RequiredAmt"); }
+            set { if (requiredAmt == value) return; requiredAmt = value; OnPropertyChanged("RequiredAmt"); }
         }
-        private decimal? cnf;
+        private decimal? violationAmt;
         [QuaveNixAttribute(ShortDescription = "Box 2: Amount to be paid for violation")]
         public decimal? ViolationAmt
         {
-            get { return cnf; }
-            set { if (cnf == value) return; cnf = value; OnPropertyChanged("ViolationAmt"); }
+            get { return violationAmt; }
+            set { if (violationAmt == value) return; violationAmt = value; OnPropertyChanged("ViolationAmt"); }
         }
-        private decimal? cng;
+        private decimal? restitutionAmt;
         [QuaveNixAttribute(ShortDescription = "Box 3: Restitution/remediation amount")]
         public decimal? RestitutionAmt
         {
-            get { return cng; }
-            set { if (cng == value) return; cng = value; OnPropertyChanged("RestitutionAmt"); }
+            get { return restitutionAmt; }
+            set { if (restitutionAmt == value) return; restitutionAmt = value; OnPropertyChanged("RestitutionAmt"); }
         }
-        private decimal? cnh;
+        private decimal? complianceAmt;
         [QuaveNixAttribute(ShortDescription = "Box 4: Compliance amount")]
         public decimal? ComplianceAmt
         {
-            get { return cnh; }
-            set { if (cnh == value) return; cnh = value; OnPropertyChanged("ComplianceAmt"); }
+            get { return complianceAmt; }
+            set { if (complianceAmt == value) return; complianceAmt = value; OnPropertyChanged("ComplianceAmt"); }
         }
-        private DateTime? cni;
+        private DateTime? orderDate;
         [QuaveNixAttribute(ShortDescription = "Box 5: Date of order/agreement")]
         public DateTime? OrderDate
         {
-            get { return cni; }
-            set { if (cni == value) return; cni = value; OnPropertyChanged("OrderDate"); }
+            get { return orderDate; }
+            set { if (orderDate == value) return; orderDate = value; OnPropertyChanged("OrderDate"); }
         }
-        private string cnj;
+        private string jurisdiction;
         [MaxLength(40)]
         [QuaveNixAttribute(ShortDescription = "Box 6: Court or entity")]
         public string Jurisdiction
         {
-            get { return cnj; }
-            set { if (cnj == value) return; cnj = value; OnPropertyChanged("Jurisdiction"); }
+            get { return jurisdiction; }
+            set { if (jurisdiction == value) return; jurisdiction = value; OnPropertyChanged("Jurisdiction"); }
         }
-        private string cnk;
+        private string caseNum;
         [QuaveNixAttribute(ShortDescription = "Box 7: Case Number")]
         [MaxLength(40)]
         public string CaseNum
         {
-            get { return cnk; }
-            set { if (cnk == value) return; cnk = value; OnPropertyChanged("CaseNum"); }
+            get { return caseNum; }
+            set { if (caseNum == value) return; caseNum = value; OnPropertyChanged("CaseNum"); }
         }
-        private string cnl;
+        private string matterDesc;
         [QuaveNixAttribute(ShortDescription = "Box 8: Case name or name of parties")]
         [MaxLength(40)]
         public string MatterDesc
         {
-            get { return cnl; }
-            set { if (cnl == value) return; cnl = value; OnPropertyChanged("MatterDesc"); }
+            get { return matterDesc; }
+            set { if (matterDesc == value) return; matterDesc = value; OnPropertyChanged("MatterDesc"); }
         }
         private string cnm;
         [QuaveNixAttribute(ShortDescription = "Box 9: Code")]
