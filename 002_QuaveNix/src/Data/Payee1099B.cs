@@ -80,30 +80,30 @@ namespace QuaveNix.Data
             public const string GrossProceedsLessCommissions = "2";
         }
 
-        private string? crl;
+        private string? cusip;
         [MaxLength(13), QuaveNixAttribute(ShortDescription = "CUSIP Number")]
         public string? Cusip
         {
-            get => crl;
+            get => cusip;
             set
             {
-                if (string.Equals(crl, value)) return;
-                crl = value;
+                if (string.Equals(cusip, value)) return;
+                cusip = value;
                 OnPropertyChanged();
             }
         }
 
-        private string? crm;
+        private string? form8949Code;
         [MaxLength(20), Column("Form8949Code")]
         private string? _Form8949Code
         {
-            get => crm;
+            get => form8949Code;
             set
             {
                 // This compares against the property rather than the field; both return the same
                 // stored value.
                 if (string.Equals(_Form8949Code, value)) return;
-                crm = value;
+                form8949Code = value;
                 OnPropertyChanged(nameof(Form8949Code));
                 OnPropertyChanged(nameof(_Form8949Code));
             }
@@ -132,106 +132,106 @@ namespace QuaveNix.Data
             }
         }
 
-        private string? crn;
+        private string? description;
         [MaxLength(40), QuaveNixAttribute(ShortDescription = "Box 1a: Description of Property")]
         public string? Description
         {
-            get => crn;
+            get => description;
             set
             {
-                if (string.Equals(crn, value)) return;
-                crn = value;
+                if (string.Equals(description, value)) return;
+                description = value;
                 OnPropertyChanged();
             }
         }
 
-        private DateTime? cro;
+        private DateTime? acqDate;
         [QuaveNixAttribute(ShortDescription = "Box 1b: Date acquired")]
         public DateTime? AcqDate
         {
-            get => cro;
+            get => acqDate;
             set
             {
-                if (Equals(cro, value)) return;
-                cro = value;
+                if (Equals(acqDate, value)) return;
+                acqDate = value;
                 OnPropertyChanged();
             }
         }
 
-        private DateTime? crp;
+        private DateTime? sDate;
         [QuaveNixAttribute(ShortDescription = "Box 1c: Date sold or disposed")]
         public DateTime? SDate
         {
-            get => crp;
+            get => sDate;
             set
             {
-                if (Equals(crp, value)) return;
-                crp = value;
+                if (Equals(sDate, value)) return;
+                sDate = value;
                 OnPropertyChanged();
             }
         }
 
-        private decimal? crq;
+        private decimal? proceeds;
         [QuaveNixAttribute(ShortDescription = "Box 1d: Proceeds")]
         public decimal? Proceeds
         {
-            get => crq;
+            get => proceeds;
             set
             {
-                if (Equals(crq, value)) return;
-                crq = value;
+                if (Equals(proceeds, value)) return;
+                proceeds = value;
                 OnPropertyChanged();
             }
         }
 
-        private decimal? crr;
+        private decimal? costBasis;
         [QuaveNixAttribute(ShortDescription = "Box 1e: Cost or other basis")]
         public decimal? CostBasis
         {
-            get => crr;
+            get => costBasis;
             set
             {
-                if (Equals(crr, value)) return;
-                crr = value;
+                if (Equals(costBasis, value)) return;
+                costBasis = value;
                 OnPropertyChanged();
             }
         }
 
-        private decimal? crs;
+        private decimal? marketDiscount;
         [QuaveNixAttribute(ShortDescription = "Box 1f: Accrued market discount")]
         public decimal? MarketDiscount
         {
-            get => crs;
+            get => marketDiscount;
             set
             {
-                if (Equals(crs, value)) return;
-                crs = value;
+                if (Equals(marketDiscount, value)) return;
+                marketDiscount = value;
                 OnPropertyChanged();
             }
         }
 
-        private decimal? crt;
+        private decimal? lossDisallowed;
         [QuaveNixAttribute(ShortDescription = "Box 1g: Wash sale loss disallowed")]
         public decimal? LossDisallowed
         {
-            get => crt;
+            get => lossDisallowed;
             set
             {
-                if (Equals(crt, value)) return;
-                crt = value;
+                if (Equals(lossDisallowed, value)) return;
+                lossDisallowed = value;
                 OnPropertyChanged();
             }
         }
 
-        private string? cru;
+        private string? shortTerm;
         [MaxLength(1), Column("ShortTerm")]
         private string? _ShortTerm
         {
-            get => cru;
+            get => shortTerm;
             set
             {
-                if (string.Equals(cru, value)) return;
-                cru = value;
+                if (string.Equals(shortTerm, value)) return;
+                shortTerm = value;
                 OnPropertyChanged(nameof(ShortTerm));
                 OnPropertyChanged(nameof(_ShortTerm));
             }
@@ -252,15 +252,15 @@ namespace QuaveNix.Data
             }
         }
 
-        private string? crv;
+        private string? longTerm;
         [MaxLength(1), Column("LongTerm")]
         private string? _LongTerm
         {
-            get => crv;
+            get => longTerm;
             set
             {
-                if (string.Equals(crv, value)) return;
-                crv = value;
+                if (string.Equals(longTerm, value)) return;
+                longTerm = value;
                 OnPropertyChanged(nameof(LongTerm));
                 OnPropertyChanged(nameof(_LongTerm));
             }
@@ -279,15 +279,15 @@ namespace QuaveNix.Data
             }
         }
 
-        private string? crw;
+        private string? ordinary;
         [MaxLength(1), Column("Ordinary")]
         private string? _Ordinary
         {
-            get => crw;
+            get => ordinary;
             set
             {
-                if (string.Equals(crw, value)) return;
-                crw = value;
+                if (string.Equals(ordinary, value)) return;
+                ordinary = value;
                 OnPropertyChanged(nameof(Ordinary));
                 OnPropertyChanged(nameof(_Ordinary));
             }
@@ -307,15 +307,15 @@ namespace QuaveNix.Data
             }
         }
 
-        private string? crx;
+        private string? collectibles;
         [MaxLength(1), Column("Collectibles")]
         private string? _Collectibles
         {
-            get => crx;
+            get => collectibles;
             set
             {
-                if (string.Equals(crx, value)) return;
-                crx = value;
+                if (string.Equals(collectibles, value)) return;
+                collectibles = value;
                 OnPropertyChanged(nameof(Collectibles));
                 OnPropertyChanged(nameof(_Collectibles));
             }
@@ -332,15 +332,15 @@ namespace QuaveNix.Data
             }
         }
 
-        private string? cry;
+        private string? qof;
         [MaxLength(1), Column("QOF")]
         private string? _QOF
         {
-            get => cry;
+            get => qof;
             set
             {
-                if (string.Equals(cry, value)) return;
-                cry = value;
+                if (string.Equals(qof, value)) return;
+                qof = value;
                 OnPropertyChanged(nameof(QOF));
                 OnPropertyChanged(nameof(_QOF));
             }
@@ -357,28 +357,28 @@ namespace QuaveNix.Data
             }
         }
 
-        private decimal? crz;
+        private decimal? fedTax;
         [QuaveNixAttribute(ShortDescription = "Box 4: Federal Income tax withheld")]
         public decimal? FedTax
         {
-            get => crz;
+            get => fedTax;
             set
             {
-                if (Equals(crz, value)) return;
-                crz = value;
+                if (Equals(fedTax, value)) return;
+                fedTax = value;
                 OnPropertyChanged();
             }
         }
 
-        private string? csa;
+        private string? nonCovered;
         [MaxLength(1), Column("NonCovered")]
         private string? _NonCovered
         {
-            get => csa;
+            get => nonCovered;
             set
             {
-                if (string.Equals(csa, value)) return;
-                csa = value;
+                if (string.Equals(nonCovered, value)) return;
+                nonCovered = value;
                 OnPropertyChanged(nameof(NonCovered));
                 OnPropertyChanged(nameof(_NonCovered));
             }
@@ -395,28 +395,28 @@ namespace QuaveNix.Data
             }
         }
 
-        private string? csb;
+        private string? gpInd;
         [MaxLength(1), QuaveNixAttribute(ShortDescription = "Box 6: Gross proceeds/Net Proceeds")]
         public string? GpInd
         {
-            get => csb;
+            get => gpInd;
             set
             {
-                if (string.Equals(csb, value)) return;
-                csb = value;
+                if (string.Equals(gpInd, value)) return;
+                gpInd = value;
                 OnPropertyChanged();
             }
         }
 
-        private string? csc;
+        private string? noLoss;
         [MaxLength(1), Column("NoLoss")]
         private string? _NoLoss
         {
-            get => csc;
+            get => noLoss;
             set
             {
-                if (string.Equals(csc, value)) return;
-                csc = value;
+                if (string.Equals(noLoss, value)) return;
+                noLoss = value;
                 OnPropertyChanged(nameof(NoLoss));
                 OnPropertyChanged(nameof(_NoLoss));
             }
@@ -433,67 +433,67 @@ namespace QuaveNix.Data
             }
         }
 
-        private decimal? csd;
+        private decimal? prof;
         [QuaveNixAttribute(ShortDescription = "Box 8: Profit/loss realized on closed contracts")]
         public decimal? Prof
         {
-            get => csd;
+            get => prof;
             set
             {
-                if (Equals(csd, value)) return;
-                csd = value;
+                if (Equals(prof, value)) return;
+                prof = value;
                 OnPropertyChanged();
             }
         }
 
-        private decimal? cse;
+        private decimal? lastUnProf;
         [QuaveNixAttribute(ShortDescription = "Box 9: Unrealized profit or (loss) on open contracts Prior Year")]
         public decimal? LastUnProf
         {
-            get => cse;
+            get => lastUnProf;
             set
             {
-                if (Equals(cse, value)) return;
-                cse = value;
+                if (Equals(lastUnProf, value)) return;
+                lastUnProf = value;
                 OnPropertyChanged();
             }
         }
 
-        private decimal? csf;
+        private decimal? thisUnProf;
         [QuaveNixAttribute(ShortDescription = "Box 10: Unrealized profit or (loss) on open contracts Current Year")]
         public decimal? ThisUnProf
         {
-            get => csf;
+            get => thisUnProf;
             set
             {
-                if (Equals(csf, value)) return;
-                csf = value;
+                if (Equals(thisUnProf, value)) return;
+                thisUnProf = value;
                 OnPropertyChanged();
             }
         }
 
-        private decimal? csg;
+        private decimal? aggProf;
         [QuaveNixAttribute(ShortDescription = "Box 11: Aggregate profit or (loss) on contracts")]
         public decimal? AggProf
         {
-            get => csg;
+            get => aggProf;
             set
             {
-                if (Equals(csg, value)) return;
-                csg = value;
+                if (Equals(aggProf, value)) return;
+                aggProf = value;
                 OnPropertyChanged();
             }
         }
 
-        private string? csh;
+        private string? basisToIRS;
         [MaxLength(1), Column("BasisToIRS")]
         private string? _BasisToIRS
         {
-            get => csh;
+            get => basisToIRS;
             set
             {
-                if (string.Equals(csh, value)) return;
-                csh = value;
+                if (string.Equals(basisToIRS, value)) return;
+                basisToIRS = value;
                 OnPropertyChanged(nameof(BasisToIRS));
                 OnPropertyChanged(nameof(_BasisToIRS));
             }
@@ -510,67 +510,67 @@ namespace QuaveNix.Data
             }
         }
 
-        private decimal? csi;
+        private decimal? barter;
         [QuaveNixAttribute(ShortDescription = "Box 13: Bartering")]
         public decimal? Barter
         {
-            get => csi;
+            get => barter;
             set
             {
-                if (Equals(csi, value)) return;
-                csi = value;
+                if (Equals(barter, value)) return;
+                barter = value;
                 OnPropertyChanged();
             }
         }
 
-        private string? csj;
+        private string? st1;
         [MaxLength(2), QuaveNixAttribute(ShortDescription = "Box 14: State 1")]
         public string? St1
         {
-            get => csj;
+            get => st1;
             set
             {
-                if (string.Equals(csj, value)) return;
-                csj = value;
+                if (string.Equals(st1, value)) return;
+                st1 = value;
                 OnPropertyChanged();
             }
         }
 
-        private decimal? csk;
+        private decimal? stTax1;
         [QuaveNixAttribute(ShortDescription = "Box 16: State tax 1")]
         public decimal? StTax1
         {
-            get => csk;
+            get => stTax1;
             set
             {
-                if (Equals(csk, value)) return;
-                csk = value;
+                if (Equals(stTax1, value)) return;
+                stTax1 = value;
                 OnPropertyChanged();
             }
         }
 
-        private string? csl;
+        private string? st2;
         [MaxLength(2), QuaveNixAttribute(ShortDescription = "Box 14: State 2")]
         public string? St2
         {
-            get => csl;
+            get => st2;
             set
             {
-                if (string.Equals(csl, value)) return;
-                csl = value;
+                if (string.Equals(st2, value)) return;
+                st2 = value;
                 OnPropertyChanged();
             }
         }
 
-        private decimal? csm;
+        private decimal? stTax2;
         [QuaveNixAttribute(ShortDescription = "Box 16: State tax 2")]
         public decimal? StTax2
         {
-            get => csm;
+            get => stTax2;
             set
             {
-                if (Equals(csm, value)) return;
-                csm = value;
+                if (Equals(stTax2, value)) return;
+                stTax2 = value;
                 OnPropertyChanged();
             }
         }
