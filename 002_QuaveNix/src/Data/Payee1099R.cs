@@ -16,35 +16,35 @@ namespace QuaveNix.Data
     [global::System.Serializable, Table("1099Rs")]
     public class Payee1099R : Payee, IFIRESystemPayee<Payee1099R>
     {
-        private decimal? den;
-        private decimal? deo;
-        private string dep;
-        private string deq;
-        private decimal? der;
-        private decimal? des;
-        private decimal? det;
-        private decimal? deu;
-        private string dev;
-        private string dew;
-        private string dex;
-        private decimal? dey;
-        private double? dez;
-        private double? dfa;
-        private decimal? dfb;
-        private decimal? dfc;
-        private DateTime? dfd;
-        private string dfe;
-        private decimal? dff;
-        private decimal? dfg;
-        private string dfh;
-        private decimal? dfi;
-        private decimal? dfj;
-        private string dfk;
-        private decimal? dfl;
-        private decimal? dfm;
-        private string dfn;
-        private decimal? dfo;
-        private decimal? dfp;
+        private decimal? gDist;
+        private decimal? taxAmt;
+        private string taNotDet;
+        private string totDist;
+        private decimal? capGain;
+        private decimal? fedTax;
+        private decimal? eeContrib;
+        private decimal? erSec;
+        private string category;
+        private string rothYear;
+        private string iraSep;
+        private decimal? otherAmt;
+        private double? otherPerc;
+        private double? perc;
+        private decimal? totalEmpContrib;
+        private decimal? irr;
+        private DateTime? dateOfPayment;
+        private string st1;
+        private decimal? stDist1;
+        private decimal? stTax1;
+        private string local1;
+        private decimal? localDist1;
+        private decimal? localTax1;
+        private string st2;
+        private decimal? stDist2;
+        private decimal? stTax2;
+        private string local2;
+        private decimal? localDist2;
+        private decimal? localTax2;
         public new const string TableName = "1099Rs";
         public new const string FileType = "1099R";
         protected static Fields fields;
@@ -54,13 +54,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.den;
+                return this.gDist;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.den, value))
+                if (!global::System.Nullable.Equals<decimal>(this.gDist, value))
                 {
-                    this.den = value;
+                    this.gDist = value;
                     this.OnPropertyChanged("GDist");
                 }
             }
@@ -71,13 +71,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.deo;
+                return this.taxAmt;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.deo, value))
+                if (!global::System.Nullable.Equals<decimal>(this.taxAmt, value))
                 {
-                    this.deo = value;
+                    this.taxAmt = value;
                     this.OnPropertyChanged("TaxAmt");
                 }
             }
@@ -93,13 +93,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dep;
+                return this.taNotDet;
             }
             set
             {
-                if (!string.Equals(this.dep, value, global::System.StringComparison.Ordinal))
+                if (!string.Equals(this.taNotDet, value, global::System.StringComparison.Ordinal))
                 {
-                    this.dep = value;
+                    this.taNotDet = value;
                     this.OnPropertyChanged("TaNotDet");
                     this.OnPropertyChanged("_TaNotDet");
                 }
@@ -134,13 +134,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.deq;
+                return this.totDist;
             }
             set
             {
-                if (!string.Equals(this.deq, value, global::System.StringComparison.Ordinal))
+                if (!string.Equals(this.totDist, value, global::System.StringComparison.Ordinal))
                 {
-                    this.deq = value;
+                    this.totDist = value;
                     this.OnPropertyChanged("TotDist");
                     this.OnPropertyChanged("_TotDist");
                 }
@@ -169,13 +169,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.der;
+                return this.capGain;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.der, value))
+                if (!global::System.Nullable.Equals<decimal>(this.capGain, value))
                 {
-                    this.der = value;
+                    this.capGain = value;
                     this.OnPropertyChanged("CapGain");
                 }
             }
@@ -186,13 +186,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.des;
+                return this.fedTax;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.des, value))
+                if (!global::System.Nullable.Equals<decimal>(this.fedTax, value))
                 {
-                    this.des = value;
+                    this.fedTax = value;
                     this.OnPropertyChanged("FedTax");
                 }
             }
@@ -203,13 +203,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.det;
+                return this.eeContrib;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.det, value))
+                if (!global::System.Nullable.Equals<decimal>(this.eeContrib, value))
                 {
-                    this.det = value;
+                    this.eeContrib = value;
                     this.OnPropertyChanged("EEContrib");
                 }
             }
@@ -220,13 +220,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.deu;
+                return this.erSec;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.deu, value))
+                if (!global::System.Nullable.Equals<decimal>(this.erSec, value))
                 {
-                    this.deu = value;
+                    this.erSec = value;
                     this.OnPropertyChanged("ErSec");
                 }
             }
@@ -241,13 +241,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dev;
+                return this.category;
             }
             set
             {
-                if (!string.Equals(this.dev, value, global::System.StringComparison.Ordinal))
+                if (!string.Equals(this.category, value, global::System.StringComparison.Ordinal))
                 {
-                    this.dev = value;
+                    this.category = value;
                     this.OnPropertyChanged("Category");
                 }
             }
@@ -259,13 +259,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dew;
+                return this.rothYear;
             }
             set
             {
-                if (!string.Equals(this.dew, value, global::System.StringComparison.Ordinal))
+                if (!string.Equals(this.rothYear, value, global::System.StringComparison.Ordinal))
                 {
-                    this.dew = value;
+                    this.rothYear = value;
                     this.OnPropertyChanged("RothYear");
                 }
             }
@@ -276,13 +276,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dex;
+                return this.iraSep;
             }
             set
             {
-                if (!string.Equals(this.dex, value, global::System.StringComparison.Ordinal))
+                if (!string.Equals(this.iraSep, value, global::System.StringComparison.Ordinal))
                 {
-                    this.dex = value;
+                    this.iraSep = value;
                     this.OnPropertyChanged("IraSep");
                     this.OnPropertyChanged("_IraSep");
                 }
@@ -311,13 +311,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dey;
+                return this.otherAmt;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.dey, value))
+                if (!global::System.Nullable.Equals<decimal>(this.otherAmt, value))
                 {
-                    this.dey = value;
+                    this.otherAmt = value;
                     this.OnPropertyChanged("OtherAmt");
                 }
             }
@@ -328,13 +328,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dez;
+                return this.otherPerc;
             }
             set
             {
-                if (!global::System.Nullable.Equals<double>(this.dez, value))
+                if (!global::System.Nullable.Equals<double>(this.otherPerc, value))
                 {
-                    this.dez = value;
+                    this.otherPerc = value;
                     this.OnPropertyChanged("OtherPerc");
                 }
             }
@@ -345,13 +345,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfa;
+                return this.perc;
             }
             set
             {
-                if (!global::System.Nullable.Equals<double>(this.dfa, value))
+                if (!global::System.Nullable.Equals<double>(this.perc, value))
                 {
-                    this.dfa = value;
+                    this.perc = value;
                     this.OnPropertyChanged("Perc");
                 }
             }
@@ -362,13 +362,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfb;
+                return this.totalEmpContrib;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.dfb, value))
+                if (!global::System.Nullable.Equals<decimal>(this.totalEmpContrib, value))
                 {
-                    this.dfb = value;
+                    this.totalEmpContrib = value;
                     this.OnPropertyChanged("TotalEmpContrib");
                 }
             }
@@ -379,13 +379,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfc;
+                return this.irr;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.dfc, value))
+                if (!global::System.Nullable.Equals<decimal>(this.irr, value))
                 {
-                    this.dfc = value;
+                    this.irr = value;
                     this.OnPropertyChanged("Irr");
                 }
             }
@@ -396,13 +396,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfd;
+                return this.dateOfPayment;
             }
             set
             {
-                if (!global::System.Nullable.Equals<DateTime>(this.dfd, value))
+                if (!global::System.Nullable.Equals<DateTime>(this.dateOfPayment, value))
                 {
-                    this.dfd = value;
+                    this.dateOfPayment = value;
                     this.OnPropertyChanged("DateOfPayment");
                 }
             }
@@ -414,13 +414,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfe;
+                return this.st1;
             }
             set
             {
-                if (!string.Equals(this.dfe, value, global::System.StringComparison.Ordinal))
+                if (!string.Equals(this.st1, value, global::System.StringComparison.Ordinal))
                 {
-                    this.dfe = value;
+                    this.st1 = value;
                     this.OnPropertyChanged("St1");
                 }
             }
@@ -431,13 +431,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dff;
+                return this.stDist1;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.dff, value))
+                if (!global::System.Nullable.Equals<decimal>(this.stDist1, value))
                 {
-                    this.dff = value;
+                    this.stDist1 = value;
                     this.OnPropertyChanged("StDist1");
                 }
             }
@@ -448,13 +448,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfg;
+                return this.stTax1;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.dfg, value))
+                if (!global::System.Nullable.Equals<decimal>(this.stTax1, value))
                 {
-                    this.dfg = value;
+                    this.stTax1 = value;
                     this.OnPropertyChanged("StTax1");
                 }
             }
@@ -466,13 +466,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfh;
+                return this.local1;
             }
             set
             {
-                if (!string.Equals(this.dfh, value, global::System.StringComparison.Ordinal))
+                if (!string.Equals(this.local1, value, global::System.StringComparison.Ordinal))
                 {
-                    this.dfh = value;
+                    this.local1 = value;
                     this.OnPropertyChanged("Local1");
                 }
             }
@@ -483,13 +483,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfi;
+                return this.localDist1;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.dfi, value))
+                if (!global::System.Nullable.Equals<decimal>(this.localDist1, value))
                 {
-                    this.dfi = value;
+                    this.localDist1 = value;
                     this.OnPropertyChanged("LocalDist1");
                 }
             }
@@ -500,13 +500,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfj;
+                return this.localTax1;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.dfj, value))
+                if (!global::System.Nullable.Equals<decimal>(this.localTax1, value))
                 {
-                    this.dfj = value;
+                    this.localTax1 = value;
                     this.OnPropertyChanged("LocalTax1");
                 }
             }
@@ -518,13 +518,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfk;
+                return this.st2;
             }
             set
             {
-                if (!string.Equals(this.dfk, value, global::System.StringComparison.Ordinal))
+                if (!string.Equals(this.st2, value, global::System.StringComparison.Ordinal))
                 {
-                    this.dfk = value;
+                    this.st2 = value;
                     this.OnPropertyChanged("St2");
                 }
             }
@@ -535,13 +535,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfl;
+                return this.stDist2;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.dfl, value))
+                if (!global::System.Nullable.Equals<decimal>(this.stDist2, value))
                 {
-                    this.dfl = value;
+                    this.stDist2 = value;
                     this.OnPropertyChanged("StDist2");
                 }
             }
@@ -552,13 +552,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfm;
+                return this.stTax2;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.dfm, value))
+                if (!global::System.Nullable.Equals<decimal>(this.stTax2, value))
                 {
-                    this.dfm = value;
+                    this.stTax2 = value;
                     this.OnPropertyChanged("StTax2");
                 }
             }
@@ -570,13 +570,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfn;
+                return this.local2;
             }
             set
             {
-                if (!string.Equals(this.dfn, value, global::System.StringComparison.Ordinal))
+                if (!string.Equals(this.local2, value, global::System.StringComparison.Ordinal))
                 {
-                    this.dfn = value;
+                    this.local2 = value;
                     this.OnPropertyChanged("Local2");
                 }
             }
@@ -587,13 +587,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfo;
+                return this.localDist2;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.dfo, value))
+                if (!global::System.Nullable.Equals<decimal>(this.localDist2, value))
                 {
-                    this.dfo = value;
+                    this.localDist2 = value;
                     this.OnPropertyChanged("LocalDist2");
                 }
             }
@@ -604,13 +604,13 @@ namespace QuaveNix.Data
         {
             get
             {
-                return this.dfp;
+                return this.localTax2;
             }
             set
             {
-                if (!global::System.Nullable.Equals<decimal>(this.dfp, value))
+                if (!global::System.Nullable.Equals<decimal>(this.localTax2, value))
                 {
-                    this.dfp = value;
+                    this.localTax2 = value;
                     this.OnPropertyChanged("LocalTax2");
                 }
             }
