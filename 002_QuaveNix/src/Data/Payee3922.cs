@@ -39,60 +39,60 @@ namespace QuaveNix.Data {
 
         [QuaveNixAttribute(ShortDescription = "Box 1: Date option granted")]
         public DateTime? DateGranted {
-            get { return dih; }
+            get { return dateGranted; }
             set {
                 // Setting the same value again raises no change notification, so unchanged edits
                 // never mark the record dirty.
-                if (Nullable.Equals(dih, value)) return;
-                dih = value;
+                if (Nullable.Equals(dateGranted, value)) return;
+                dateGranted = value;
                 OnPropertyChanged("DateGranted");
             }
         }
-        private DateTime? dih;
+        private DateTime? dateGranted;
 
         [QuaveNixAttribute(ShortDescription = "Box 2: Date option exercised")]
         public DateTime? DateExercised {
-            get { return dii; }
+            get { return dateExercised; }
             set {
-                if (Nullable.Equals(dii, value)) return;
-                dii = value;
+                if (Nullable.Equals(dateExercised, value)) return;
+                dateExercised = value;
                 OnPropertyChanged("DateExercised");
             }
         }
-        private DateTime? dii;
+        private DateTime? dateExercised;
 
         [QuaveNixAttribute(ShortDescription = "Box 3: Fair market value on grant date")]
         public decimal? FMVGranted {
-            get { return dij; }
+            get { return fmvGranted; }
             set {
-                if (Nullable.Equals(dij, value)) return;
-                dij = value;
+                if (Nullable.Equals(fmvGranted, value)) return;
+                fmvGranted = value;
                 OnPropertyChanged("FMVGranted");
             }
         }
-        private decimal? dij;
+        private decimal? fmvGranted;
 
         [QuaveNixAttribute(ShortDescription = "Box 4: Fair market value on exercise date")]
         public decimal? FMVExercised {
-            get { return dik; }
+            get { return fmvExercised; }
             set {
-                if (Nullable.Equals(dik, value)) return;
-                dik = value;
+                if (Nullable.Equals(fmvExercised, value)) return;
+                fmvExercised = value;
                 OnPropertyChanged("FMVExercised");
             }
         }
-        private decimal? dik;
+        private decimal? fmvExercised;
 
         [QuaveNixAttribute(ShortDescription = "Box 5: Exercise price paid per share")]
         public decimal? PriceExercised {
-            get { return dil; }
+            get { return priceExercised; }
             set {
-                if (Nullable.Equals(dil, value)) return;
-                dil = value;
+                if (Nullable.Equals(priceExercised, value)) return;
+                priceExercised = value;
                 OnPropertyChanged("PriceExercised");
             }
         }
-        private decimal? dil;
+        private decimal? priceExercised;
 
         /// <summary>
         /// Stored as double rather than decimal, so it is left out of the payment amount arrays and
@@ -100,25 +100,25 @@ namespace QuaveNix.Data {
         /// </summary>
         [QuaveNixAttribute(ShortDescription = "Box 6: No of shares transferred")]
         public double? Shares {
-            get { return dim; }
+            get { return shares; }
             set {
-                if (Nullable.Equals(dim, value)) return;
-                dim = value;
+                if (Nullable.Equals(shares, value)) return;
+                shares = value;
                 OnPropertyChanged("Shares");
             }
         }
-        private double? dim;
+        private double? shares;
 
         [QuaveNixAttribute(ShortDescription = "Box 7: Date legal title transferred")]
         public DateTime? DateTransferred {
-            get { return din; }
+            get { return dateTransferred; }
             set {
-                if (Nullable.Equals(din, value)) return;
-                din = value;
+                if (Nullable.Equals(dateTransferred, value)) return;
+                dateTransferred = value;
                 OnPropertyChanged("DateTransferred");
             }
         }
-        private DateTime? din;
+        private DateTime? dateTransferred;
 
         /// <summary>
         /// A double like Shares, so every place that lists it as money converts it to decimal
@@ -126,14 +126,14 @@ namespace QuaveNix.Data {
         /// </summary>
         [QuaveNixAttribute(ShortDescription = "Box 8: Exercise price per share on option date")]
         public double? PriceGrantedDate {
-            get { return dio; }
+            get { return priceGrantedDate; }
             set {
-                if (Nullable.Equals(dio, value)) return;
-                dio = value;
+                if (Nullable.Equals(priceGrantedDate, value)) return;
+                priceGrantedDate = value;
                 OnPropertyChanged("PriceGrantedDate");
             }
         }
-        private double? dio;
+        private double? priceGrantedDate;
 
         #endregion
 
