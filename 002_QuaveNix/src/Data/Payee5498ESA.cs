@@ -36,25 +36,25 @@ namespace QuaveNix.Data {
 
         [QuaveNixAttribute(ShortDescription = "Box 1: Coverdell ESA contributions")]
         public decimal? CoverdellESA {
-            get { return diy; }
+            get { return coverdellESA; }
             set {
-                if (Nullable.Equals(diy, value)) return;
-                diy = value;
+                if (Nullable.Equals(coverdellESA, value)) return;
+                coverdellESA = value;
                 OnPropertyChanged("CoverdellESA");
             }
         }
-        private decimal? diy;
+        private decimal? coverdellESA;
 
         [QuaveNixAttribute(ShortDescription = "Box 2: Rollover contributions")]
         public decimal? Rollover {
-            get { return diz; }
+            get { return rollover; }
             set {
-                if (Nullable.Equals(diz, value)) return;
-                diz = value;
+                if (Nullable.Equals(rollover, value)) return;
+                rollover = value;
                 OnPropertyChanged("Rollover");
             }
         }
-        private decimal? diz;
+        private decimal? rollover;
 
         #endregion
 

@@ -39,58 +39,58 @@ namespace QuaveNix.Data {
 
         [QuaveNixAttribute(ShortDescription = "Box 1: Employee Archer MSA contributions")]
         public decimal? EmployeeMSA {
-            get { return djf; }
+            get { return employeeMSA; }
             set {
-                if (Nullable.Equals(djf, value)) return;
-                djf = value;
+                if (Nullable.Equals(employeeMSA, value)) return;
+                employeeMSA = value;
                 OnPropertyChanged("EmployeeMSA");
             }
         }
-        private decimal? djf;
+        private decimal? employeeMSA;
 
         [QuaveNixAttribute(ShortDescription = "Box 2: Total contributions last year")]
         public decimal? TotalMSALastYr {
-            get { return djg; }
+            get { return totalMSALastYr; }
             set {
-                if (Nullable.Equals(djg, value)) return;
-                djg = value;
+                if (Nullable.Equals(totalMSALastYr, value)) return;
+                totalMSALastYr = value;
                 OnPropertyChanged("TotalMSALastYr");
             }
         }
-        private decimal? djg;
+        private decimal? totalMSALastYr;
 
         [QuaveNixAttribute(ShortDescription = "Box 3: Total contributions this year")]
         public decimal? TotalMSAThisYr {
-            get { return djh; }
+            get { return totalMSAThisYr; }
             set {
-                if (Nullable.Equals(djh, value)) return;
-                djh = value;
+                if (Nullable.Equals(totalMSAThisYr, value)) return;
+                totalMSAThisYr = value;
                 OnPropertyChanged("TotalMSAThisYr");
             }
         }
-        private decimal? djh;
+        private decimal? totalMSAThisYr;
 
         [QuaveNixAttribute(ShortDescription = "Box 4: Rollover contributions")]
         public decimal? MSARollover {
-            get { return dji; }
+            get { return msaRollover; }
             set {
-                if (Nullable.Equals(dji, value)) return;
-                dji = value;
+                if (Nullable.Equals(msaRollover, value)) return;
+                msaRollover = value;
                 OnPropertyChanged("MSARollover");
             }
         }
-        private decimal? dji;
+        private decimal? msaRollover;
 
         [QuaveNixAttribute(ShortDescription = "Box 5: Fair market value ")]
         public decimal? FMV {
-            get { return djj; }
+            get { return fmv; }
             set {
-                if (Nullable.Equals(djj, value)) return;
-                djj = value;
+                if (Nullable.Equals(fmv, value)) return;
+                fmv = value;
                 OnPropertyChanged("FMV");
             }
         }
-        private decimal? djj;
+        private decimal? fmv;
 
         /// <summary>
         /// The column that is stored; the public HSA property only normalizes values and writes
@@ -99,15 +99,15 @@ namespace QuaveNix.Data {
         [MaxLength(1)]
         [Column("HSA")]
         private string _HSA {
-            get { return djk; }
+            get { return hsa; }
             set {
-                if (string.Equals(djk, value, StringComparison.Ordinal)) return;
-                djk = value;
+                if (string.Equals(hsa, value, StringComparison.Ordinal)) return;
+                hsa = value;
                 OnPropertyChanged("HSA");
                 OnPropertyChanged("_HSA");
             }
         }
-        private string djk;
+        private string hsa;
 
         [NotMapped]
         [QuaveNixAttribute(ShortDescription = "Box 6: HSA")]
@@ -127,15 +127,15 @@ namespace QuaveNix.Data {
         [Column("Archer")]
         [MaxLength(1)]
         private string _Archer {
-            get { return djl; }
+            get { return archer; }
             set {
-                if (string.Equals(djl, value, StringComparison.Ordinal)) return;
-                djl = value;
+                if (string.Equals(archer, value, StringComparison.Ordinal)) return;
+                archer = value;
                 OnPropertyChanged("Archer");
                 OnPropertyChanged("_Archer");
             }
         }
-        private string djl;
+        private string archer;
         [QuaveNixAttribute(ShortDescription = "Box 6: Archer")]
         [NotMapped]
         public string Archer {
@@ -150,15 +150,15 @@ namespace QuaveNix.Data {
         [MaxLength(1)]
         [Column("Medi")]
         private string _Medi {
-            get { return djm; }
+            get { return medi; }
             set {
-                if (string.Equals(djm, value, StringComparison.Ordinal)) return;
-                djm = value;
+                if (string.Equals(medi, value, StringComparison.Ordinal)) return;
+                medi = value;
                 OnPropertyChanged("Medi");
                 OnPropertyChanged("_Medi");
             }
         }
-        private string djm;
+        private string medi;
 
         [NotMapped]
         [QuaveNixAttribute(ShortDescription = "Box 6: Medi")]
