@@ -66,51 +66,51 @@ namespace QuaveNix.Data
         public const string FileType = "W2G";
         #endregion
         #region Item properties
-        decimal? dlc;
+        decimal? gProceeds;
 
         [QuaveNix(ShortDescription = "Box 1: Reportable winnings")]
         public decimal? GProceeds
         {
-            get => dlc;
+            get => gProceeds;
             set
             {
-                var original_value = dlc;
+                var original_value = gProceeds;
                 if (Nullable.Equals(original_value, value))
                     return;
-                dlc = value;
+                gProceeds = value;
                 OnPropertyChanged(nameof(GProceeds));
             }
         }
 
-        DateTime? dld;
+        DateTime? dateWon;
 
         [QuaveNix(ShortDescription = "Box 2: Date won")]
         public DateTime? DateWon
         {
-            get => dld;
+            get => dateWon;
             set
             {
-                var original_value = dld;
+                var original_value = dateWon;
                 if (Nullable.Equals(original_value, value))
                     return;
-                dld = value;
+                dateWon = value;
                 OnPropertyChanged(nameof(DateWon));
             }
         }
 
-        string dle;
+        string wager;
 
         [Column("Wager")]
         [MaxLength(30)]
         private string _Wager
         {
-            get => dle;
+            get => wager;
             set
             {
-                var original_value = dle;
+                var original_value = wager;
                 if (string.Equals(original_value, value, StringComparison.Ordinal))
                     return;
-                dle = value;
+                wager = value;
                 // Wager is raised first because it is the property bound to the UI. The mapped
                 // column changes without the public property's own setter running, so Wager must
                 // be notified here.
@@ -184,251 +184,251 @@ namespace QuaveNix.Data
             }
         }
 
-        string dlf;
+        string otherWager;
 
         [QuaveNix(ShortDescription = "Box 3: Other wager description")]
         [MaxLength(30)]
         public string OtherWager
         {
-            get => dlf;
+            get => otherWager;
             set
             {
-                var original_value = dlf;
+                var original_value = otherWager;
                 if (string.Equals(original_value, value, StringComparison.Ordinal))
                     return;
-                dlf = value;
+                otherWager = value;
                 OnPropertyChanged(nameof(OtherWager));
             }
         }
 
-        decimal? dlg;
+        decimal? fedTax;
 
         [QuaveNix(ShortDescription = "Box 4: Federal income tax withheld")]
         public decimal? FedTax
         {
-            get => dlg;
+            get => fedTax;
             set
             {
-                var original_value = dlg;
+                var original_value = fedTax;
                 if (Nullable.Equals(original_value, value))
                     return;
-                dlg = value;
+                fedTax = value;
                 OnPropertyChanged(nameof(FedTax));
             }
         }
 
-        string dlh;
+        string transNum;
 
         [QuaveNix(ShortDescription = "Box 5: Transaction number")]
         [MaxLength(15)]
         public string TransNum
         {
-            get => dlh;
+            get => transNum;
             set
             {
-                var original_value = dlh;
+                var original_value = transNum;
                 if (string.Equals(original_value, value, StringComparison.Ordinal))
                     return;
-                dlh = value;
+                transNum = value;
                 OnPropertyChanged(nameof(TransNum));
             }
         }
 
-        string dli;
+        string race;
 
         [QuaveNix(ShortDescription = "Box 6: Race")]
         [MaxLength(5)]
         public string Race
         {
-            get => dli;
+            get => race;
             set
             {
-                var original_value = dli;
+                var original_value = race;
                 if (string.Equals(original_value, value, StringComparison.Ordinal))
                     return;
-                dli = value;
+                race = value;
                 OnPropertyChanged(nameof(Race));
             }
         }
 
-        decimal? dlj;
+        decimal? identWager;
 
         [QuaveNix(ShortDescription = "Box 7: Winnings from identical wagers")]
         public decimal? IdentWager
         {
-            get => dlj;
+            get => identWager;
             set
             {
-                var original_value = dlj;
+                var original_value = identWager;
                 if (Nullable.Equals(original_value, value))
                     return;
-                dlj = value;
+                identWager = value;
                 OnPropertyChanged(nameof(IdentWager));
             }
         }
 
-        string dlk;
+        string cashier;
 
         [QuaveNix(ShortDescription = "Box 8:  Cashier")]
         [MaxLength(5)]
         public string Cashier
         {
-            get => dlk;
+            get => cashier;
             set
             {
-                var original_value = dlk;
+                var original_value = cashier;
                 if (string.Equals(original_value, value, StringComparison.Ordinal))
                     return;
-                dlk = value;
+                cashier = value;
                 OnPropertyChanged(nameof(Cashier));
             }
         }
 
-        string dll;
+        string window;
 
         [QuaveNix(ShortDescription = "Box 10: Window")]
         [MaxLength(5)]
         public string Window
         {
-            get => dll;
+            get => window;
             set
             {
-                var original_value = dll;
+                var original_value = window;
                 if (string.Equals(original_value, value, StringComparison.Ordinal))
                     return;
-                dll = value;
+                window = value;
                 OnPropertyChanged(nameof(Window));
             }
         }
 
-        string dlm;
+        string id1;
 
         [QuaveNix(ShortDescription = "Box 11: First ID")]
         [MaxLength(15)]
         public string Id1
         {
-            get => dlm;
+            get => id1;
             set
             {
-                var original_value = dlm;
+                var original_value = id1;
                 if (string.Equals(original_value, value, StringComparison.Ordinal))
                     return;
-                dlm = value;
+                id1 = value;
                 OnPropertyChanged(nameof(Id1));
             }
         }
 
-        string dln;
+        string id2;
 
         [QuaveNix(ShortDescription = "Box 12: Second ID")]
         [MaxLength(15)]
         public string Id2
         {
-            get => dln;
+            get => id2;
             set
             {
-                var original_value = dln;
+                var original_value = id2;
                 if (string.Equals(original_value, value, StringComparison.Ordinal))
                     return;
-                dln = value;
+                id2 = value;
                 OnPropertyChanged(nameof(Id2));
             }
         }
 
-        string dlo;
+        string st1;
 
         [QuaveNix(ShortDescription = "Box 13: State")]
         [MaxLength(2)]
         public string St1
         {
-            get => dlo;
+            get => st1;
             set
             {
-                var original_value = dlo;
+                var original_value = st1;
                 if (string.Equals(original_value, value, StringComparison.Ordinal))
                     return;
-                dlo = value;
+                st1 = value;
                 OnPropertyChanged(nameof(St1));
             }
         }
 
-        decimal? dlp;
+        decimal? stWinnings1;
 
         [QuaveNix(ShortDescription = "Box 14: State winnings")]
         public decimal? StWinnings1
         {
-            get => dlp;
+            get => stWinnings1;
             set
             {
-                var original_value = dlp;
+                var original_value = stWinnings1;
                 if (Nullable.Equals(original_value, value))
                     return;
-                dlp = value;
+                stWinnings1 = value;
                 OnPropertyChanged(nameof(StWinnings1));
             }
         }
 
-        decimal? dlq;
+        decimal? stTax1;
 
         [QuaveNix(ShortDescription = "Box 15: State income tax withheld")]
         public decimal? StTax1
         {
-            get => dlq;
+            get => stTax1;
             set
             {
-                var original_value = dlq;
+                var original_value = stTax1;
                 if (Nullable.Equals(original_value, value))
                     return;
-                dlq = value;
+                stTax1 = value;
                 OnPropertyChanged(nameof(StTax1));
             }
         }
 
-        decimal? dlr;
+        decimal? localWinnings1;
 
         [QuaveNix(ShortDescription = "Box 16: Local winnings")]
         public decimal? LocalWinnings1
         {
-            get => dlr;
+            get => localWinnings1;
             set
             {
-                var original_value = dlr;
+                var original_value = localWinnings1;
                 if (Nullable.Equals(original_value, value))
                     return;
-                dlr = value;
+                localWinnings1 = value;
                 OnPropertyChanged(nameof(LocalWinnings1));
             }
         }
 
-        decimal? dls;
+        decimal? localTax1;
 
         [QuaveNix(ShortDescription = "Box 17: Local income tax withheld")]
         public decimal? LocalTax1
         {
-            get => dls;
+            get => localTax1;
             set
             {
-                var original_value = dls;
+                var original_value = localTax1;
                 if (Nullable.Equals(original_value, value))
                     return;
-                dls = value;
+                localTax1 = value;
                 OnPropertyChanged(nameof(LocalTax1));
             }
         }
 
-        string dlt;
+        string local1;
 
         [QuaveNix(ShortDescription = "Box 18: Name of locality")]
         [MaxLength(11)]
         public string Local1
         {
-            get => dlt;
+            get => local1;
             set
             {
-                var original_value = dlt;
+                var original_value = local1;
                 if (string.Equals(original_value, value, StringComparison.Ordinal))
                     return;
-                dlt = value;
+                local1 = value;
                 OnPropertyChanged(nameof(Local1));
             }
         }
