@@ -16,40 +16,40 @@ namespace QuaveNix.Data
 
         #region Properties
 
-        private decimal? pm;
+        private decimal? unComp;
         [QuaveNix(ShortDescription = "Box 1: Unemployment compensation")]
-        public decimal? UnComp { get { return pm; } set { var o = this; if (pm == value) return; pm = value; o.OnPropertyChanged("UnComp"); } }
+        public decimal? UnComp { get { return unComp; } set { var o = this; if (unComp == value) return; unComp = value; o.OnPropertyChanged("UnComp"); } }
 
-        private decimal? pn;
+        private decimal? stRef;
         [QuaveNix(ShortDescription = "Box 2: State/local income tax refunds, credits, offsets")]
-        public decimal? StRef { get { return pn; } set { var o = this; if (pn == value) return; pn = value; o.OnPropertyChanged("StRef"); } }
+        public decimal? StRef { get { return stRef; } set { var o = this; if (stRef == value) return; stRef = value; o.OnPropertyChanged("StRef"); } }
 
-        private string po;
+        private string yearCode;
         [MaxLength(4)]
         [QuaveNix(ShortDescription = "Box 3: Box 2 amount is for tax year")]
-        public string YearCode { get { return po; } set { var o = this; if (string.Equals(po, value, StringComparison.Ordinal)) return; po = value; o.OnPropertyChanged("YearCode"); } }
+        public string YearCode { get { return yearCode; } set { var o = this; if (string.Equals(yearCode, value, StringComparison.Ordinal)) return; yearCode = value; o.OnPropertyChanged("YearCode"); } }
 
-        private decimal? pp;
+        private decimal? fedTax;
         [QuaveNix(ShortDescription = "Box 4: Federal income tax withheld")]
-        public decimal? FedTax { get { return pp; } set { var o = this; if (pp == value) return; pp = value; o.OnPropertyChanged("FedTax"); } }
+        public decimal? FedTax { get { return fedTax; } set { var o = this; if (fedTax == value) return; fedTax = value; o.OnPropertyChanged("FedTax"); } }
 
-        private decimal? pq;
+        private decimal? rtaaPmts;
         [QuaveNix(ShortDescription = "Box 5: RTAA payments")]
         [Column("AtaaPmts")]
-        public decimal? RtaaPmts { get { return pq; } set { var o = this; if (pq == value) return; pq = value; o.OnPropertyChanged("RtaaPmts"); } }
+        public decimal? RtaaPmts { get { return rtaaPmts; } set { var o = this; if (rtaaPmts == value) return; rtaaPmts = value; o.OnPropertyChanged("RtaaPmts"); } }
 
-        private decimal? pr;
+        private decimal? grants;
         [QuaveNix(ShortDescription = "Box 6: Taxable grants")]
-        public decimal? Grants { get { return pr; } set { var o = this; if (pr == value) return; pr = value; o.OnPropertyChanged("Grants"); } }
+        public decimal? Grants { get { return grants; } set { var o = this; if (grants == value) return; grants = value; o.OnPropertyChanged("Grants"); } }
 
-        private decimal? ps;
+        private decimal? agPmts;
         [QuaveNix(ShortDescription = "Box 7: Agriculture payments")]
-        public decimal? AgPmts { get { return ps; } set { var o = this; if (ps == value) return; ps = value; o.OnPropertyChanged("AgPmts"); } }
+        public decimal? AgPmts { get { return agPmts; } set { var o = this; if (agPmts == value) return; agPmts = value; o.OnPropertyChanged("AgPmts"); } }
 
-        private string pt;
+        private string trade;
         [MaxLength(1)]
         [Column("Trade")]
-        private string _Trade { get { return pt; } set { var o = this; if (string.Equals(pt, value, StringComparison.Ordinal)) return; pt = value; o.OnPropertyChanged("Trade"); o.OnPropertyChanged("_Trade"); } }
+        private string _Trade { get { return trade; } set { var o = this; if (string.Equals(trade, value, StringComparison.Ordinal)) return; trade = value; o.OnPropertyChanged("Trade"); o.OnPropertyChanged("_Trade"); } }
 
         [NotMapped]
         [QuaveNix(ShortDescription = "Box 8: Box 2 is trade/business income")]
@@ -60,27 +60,27 @@ namespace QuaveNix.Data
             return _Trade; } set { var o = this; if (string.Equals(Trade,value,StringComparison.Ordinal)) return; 
                  _Trade = ConvertValueToYesNo(value); o.OnPropertyChanged("Trade"); } }
 
-        private decimal? pu;
+        private decimal? gain;
         [QuaveNix(ShortDescription = "Box 9: Market gain")]
-        public decimal? Gain { get { return pu; } set { var o = this; if (pu == value) return; pu = value; o.OnPropertyChanged("Gain"); } }
+        public decimal? Gain { get { return gain; } set { var o = this; if (gain == value) return; gain = value; o.OnPropertyChanged("Gain"); } }
 
-        private string pv;
+        private string st1;
         [MaxLength(2)]
         [QuaveNix(ShortDescription = "Box 10a: State 1")]
-        public string St1 { get { return pv; } set { var o = this; if (string.Equals(pv, value, StringComparison.Ordinal)) return; pv = value; o.OnPropertyChanged("St1"); } }
+        public string St1 { get { return st1; } set { var o = this; if (string.Equals(st1, value, StringComparison.Ordinal)) return; st1 = value; o.OnPropertyChanged("St1"); } }
 
-        private decimal? pw;
+        private decimal? stTax1;
         [QuaveNix(ShortDescription = "Box 11: State income tax withheld 1")]
-        public decimal? StTax1 { get { return pw; } set { var o = this; if (pw == value) return; pw = value; o.OnPropertyChanged("StTax1"); } }
+        public decimal? StTax1 { get { return stTax1; } set { var o = this; if (stTax1 == value) return; stTax1 = value; o.OnPropertyChanged("StTax1"); } }
 
-        private string px;
+        private string st2;
         [MaxLength(2)]
         [QuaveNix(ShortDescription = "Box 10a: State 2")]
-        public string St2 { get { return px; } set { var o = this; if (string.Equals(px, value, StringComparison.Ordinal)) return; px = value; o.OnPropertyChanged("St2"); } }
+        public string St2 { get { return st2; } set { var o = this; if (string.Equals(st2, value, StringComparison.Ordinal)) return; st2 = value; o.OnPropertyChanged("St2"); } }
 
-        private decimal? py;
+        private decimal? stTax2;
         [QuaveNix(ShortDescription = "Box 11: State income tax withheld 2")]
-        public decimal? StTax2 { get { return py; } set { var o = this; if (py == value) return; py = value; o.OnPropertyChanged("StTax2"); } }
+        public decimal? StTax2 { get { return stTax2; } set { var o = this; if (stTax2 == value) return; stTax2 = value; o.OnPropertyChanged("StTax2"); } }
 
 
         [NotMapped]
