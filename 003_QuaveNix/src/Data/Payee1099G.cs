@@ -18,38 +18,38 @@ namespace QuaveNix.Data
 
         private decimal? unComp;
         [QuaveNix(ShortDescription = "Box 1: Unemployment compensation")]
-        public decimal? UnComp { get { return unComp; } set { var o = this; if (unComp == value) return; unComp = value; o.OnPropertyChanged("UnComp"); } }
+        public decimal? UnComp { get { return unComp; } set { if (unComp == value) return; unComp = value; OnPropertyChanged("UnComp"); } }
 
         private decimal? stRef;
         [QuaveNix(ShortDescription = "Box 2: State/local income tax refunds, credits, offsets")]
-        public decimal? StRef { get { return stRef; } set { var o = this; if (stRef == value) return; stRef = value; o.OnPropertyChanged("StRef"); } }
+        public decimal? StRef { get { return stRef; } set { if (stRef == value) return; stRef = value; OnPropertyChanged("StRef"); } }
 
         private string yearCode;
         [MaxLength(4)]
         [QuaveNix(ShortDescription = "Box 3: Box 2 amount is for tax year")]
-        public string YearCode { get { return yearCode; } set { var o = this; if (string.Equals(yearCode, value, StringComparison.Ordinal)) return; yearCode = value; o.OnPropertyChanged("YearCode"); } }
+        public string YearCode { get { return yearCode; } set { if (string.Equals(yearCode, value, StringComparison.Ordinal)) return; yearCode = value; OnPropertyChanged("YearCode"); } }
 
         private decimal? fedTax;
         [QuaveNix(ShortDescription = "Box 4: Federal income tax withheld")]
-        public decimal? FedTax { get { return fedTax; } set { var o = this; if (fedTax == value) return; fedTax = value; o.OnPropertyChanged("FedTax"); } }
+        public decimal? FedTax { get { return fedTax; } set { if (fedTax == value) return; fedTax = value; OnPropertyChanged("FedTax"); } }
 
         private decimal? rtaaPmts;
         [QuaveNix(ShortDescription = "Box 5: RTAA payments")]
         [Column("AtaaPmts")]
-        public decimal? RtaaPmts { get { return rtaaPmts; } set { var o = this; if (rtaaPmts == value) return; rtaaPmts = value; o.OnPropertyChanged("RtaaPmts"); } }
+        public decimal? RtaaPmts { get { return rtaaPmts; } set { if (rtaaPmts == value) return; rtaaPmts = value; OnPropertyChanged("RtaaPmts"); } }
 
         private decimal? grants;
         [QuaveNix(ShortDescription = "Box 6: Taxable grants")]
-        public decimal? Grants { get { return grants; } set { var o = this; if (grants == value) return; grants = value; o.OnPropertyChanged("Grants"); } }
+        public decimal? Grants { get { return grants; } set { if (grants == value) return; grants = value; OnPropertyChanged("Grants"); } }
 
         private decimal? agPmts;
         [QuaveNix(ShortDescription = "Box 7: Agriculture payments")]
-        public decimal? AgPmts { get { return agPmts; } set { var o = this; if (agPmts == value) return; agPmts = value; o.OnPropertyChanged("AgPmts"); } }
+        public decimal? AgPmts { get { return agPmts; } set { if (agPmts == value) return; agPmts = value; OnPropertyChanged("AgPmts"); } }
 
         private string trade;
         [MaxLength(1)]
         [Column("Trade")]
-        private string _Trade { get { return trade; } set { var o = this; if (string.Equals(trade, value, StringComparison.Ordinal)) return; trade = value; o.OnPropertyChanged("Trade"); o.OnPropertyChanged("_Trade"); } }
+        private string _Trade { get { return trade; } set { if (string.Equals(trade, value, StringComparison.Ordinal)) return; trade = value; OnPropertyChanged("Trade"); OnPropertyChanged("_Trade"); } }
 
         [NotMapped]
         [QuaveNix(ShortDescription = "Box 8: Box 2 is trade/business income")]
@@ -57,30 +57,30 @@ namespace QuaveNix.Data
             // The value is compared with the current Trade before conversion, so a value that
             // converts to the same stored letter still passes this check. The later _Trade setter
             // then returns early without raising a change notification.
-            return _Trade; } set { var o = this; if (string.Equals(Trade,value,StringComparison.Ordinal)) return; 
-                 _Trade = ConvertValueToYesNo(value); o.OnPropertyChanged("Trade"); } }
+            return _Trade; } set { if (string.Equals(Trade,value,StringComparison.Ordinal)) return; 
+                 _Trade = ConvertValueToYesNo(value); OnPropertyChanged("Trade"); } }
 
         private decimal? gain;
         [QuaveNix(ShortDescription = "Box 9: Market gain")]
-        public decimal? Gain { get { return gain; } set { var o = this; if (gain == value) return; gain = value; o.OnPropertyChanged("Gain"); } }
+        public decimal? Gain { get { return gain; } set { if (gain == value) return; gain = value; OnPropertyChanged("Gain"); } }
 
         private string st1;
         [MaxLength(2)]
         [QuaveNix(ShortDescription = "Box 10a: State 1")]
-        public string St1 { get { return st1; } set { var o = this; if (string.Equals(st1, value, StringComparison.Ordinal)) return; st1 = value; o.OnPropertyChanged("St1"); } }
+        public string St1 { get { return st1; } set { if (string.Equals(st1, value, StringComparison.Ordinal)) return; st1 = value; OnPropertyChanged("St1"); } }
 
         private decimal? stTax1;
         [QuaveNix(ShortDescription = "Box 11: State income tax withheld 1")]
-        public decimal? StTax1 { get { return stTax1; } set { var o = this; if (stTax1 == value) return; stTax1 = value; o.OnPropertyChanged("StTax1"); } }
+        public decimal? StTax1 { get { return stTax1; } set { if (stTax1 == value) return; stTax1 = value; OnPropertyChanged("StTax1"); } }
 
         private string st2;
         [MaxLength(2)]
         [QuaveNix(ShortDescription = "Box 10a: State 2")]
-        public string St2 { get { return st2; } set { var o = this; if (string.Equals(st2, value, StringComparison.Ordinal)) return; st2 = value; o.OnPropertyChanged("St2"); } }
+        public string St2 { get { return st2; } set { if (string.Equals(st2, value, StringComparison.Ordinal)) return; st2 = value; OnPropertyChanged("St2"); } }
 
         private decimal? stTax2;
         [QuaveNix(ShortDescription = "Box 11: State income tax withheld 2")]
-        public decimal? StTax2 { get { return stTax2; } set { var o = this; if (stTax2 == value) return; stTax2 = value; o.OnPropertyChanged("StTax2"); } }
+        public decimal? StTax2 { get { return stTax2; } set { if (stTax2 == value) return; stTax2 = value; OnPropertyChanged("StTax2"); } }
 
 
         [NotMapped]
