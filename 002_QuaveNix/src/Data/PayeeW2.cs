@@ -1109,8 +1109,7 @@ namespace QuaveNix.Data
         }
 
         /// <summary>
-        /// These amounts match the literal caps used in CalculateSSTax and Validate2. Changing a
-        /// constant here does not change those literals.
+        /// The Social Security wage cap, tax cap and tax rate, used by CalculateSSTax and Validate2.
         /// </summary>
         public const decimal MaxSSWage = 176100.00M;
         public const decimal MaxSSTax = 10918.20M;
@@ -1125,7 +1124,7 @@ namespace QuaveNix.Data
             // For anything above 176100 the result is capped at 10918.20, which is 176100 * 0.062.
             var rslt = ssTotal.HasValue ? Math.Round(ssTotal.Value * SSTaxFactor, 2) : default(decimal?);
             // A null rslt compares false here, so a null input gives a null result.
-            if (rslt > 10918.20M) return 10918.20M;
+            if (rslt > MaxSSTax) return MaxSSTax;
             return rslt;
         }
         public static decimal? CalculateMediTax(decimal? mediWage)
@@ -1414,13 +1413,13 @@ namespace QuaveNix.Data
             // A null SSWage or SSTip counts as 0. Only if both are null is total null, and then
             // both the cap check and the tax-math check below are skipped.
             decimal? total = Decimal.Add(SSWage, SSTip);
-            if (total > 176100.00M)
+            if (total > MaxSSWage)
             {
-                yield return new ValidationResult("Soc Sec Wages plus Soc Sec Tips is over the maximum value of " + $"{176100.00M:C}", new[] { nameof(SSWage), nameof(SSTip) });
+                yield return new ValidationResult("Soc Sec Wages plus Soc Sec Tips is over the maximum value of " + $"{MaxSSWage:C}", new[] { nameof(SSWage), nameof(SSTip) });
             }
-            if (SSTax > 10918.20M)
+            if (SSTax > MaxSSTax)
             {
-                yield return new ValidationResult("Soc Sec Tax is over the maximum value of " + $"{10918.20M:C}", new[] { nameof(SSTax) });
+                yield return new ValidationResult("Soc Sec Tax is over the maximum value of " + $"{MaxSSTax:C}", new[] { nameof(SSTax) });
             }
             if (total.HasValue && SSTax != null)
             {
@@ -1431,7 +1430,7 @@ namespace QuaveNix.Data
                 // fail.
                 if ((long)SSTax != (long)expectedSSTax)
                 {
-                    yield return new ValidationResult($"Soc Sec Tax is {SSTax} but expected {expectedSSTax} ({0.062M:0.0%} of Soc Sec Wage) - check your calculations", new[] { nameof(SSTax) });
+                    yield return new ValidationResult($"Soc Sec Tax is {SSTax} but expected {expectedSSTax} ({SSTaxFactor:0.0%} of Soc Sec Wage) - check your calculations", new[] { nameof(SSTax) });
                 }
             }
             if (MediWage.HasValue && MediTax != null)
