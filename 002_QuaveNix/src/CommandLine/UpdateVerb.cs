@@ -23,7 +23,7 @@ namespace QuaveNix.CommandLine
         }
 
         /// <summary>The update server's address of this tax year's update file.</summary>
-        public static string AppCastURL => string.Format("{0}/{1}/autoupdate.xml", "https://updates.example", 2025);
+        public static string AppCastURL => string.Format("{0}/{1}/autoupdate.xml", "https://updates.example", Utilities.CurrentYear);
 
         public int Execute()
         {

@@ -32,13 +32,13 @@ namespace QuaveNix.Data
                 {
                     if (Settings.IsRunningLocal)
                     {
-                        databaseName =Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), $"QuaveNix\\{2025}");
+                        databaseName =Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), $"QuaveNix\\{Utilities.CurrentYear}");
                     }
                     else
                     {
                         databaseName = Path.Combine(Settings.ApplicationDataPath, "Data");
                     }
-                    DatabaseName = Path.Combine(databaseName, $"MagData{2025}.mdb");
+                    DatabaseName = Path.Combine(databaseName, $"MagData{Utilities.CurrentYear}.mdb");
                 }
                 return databaseName;
             }

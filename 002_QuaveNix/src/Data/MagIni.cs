@@ -9,7 +9,7 @@ namespace QuaveNix.Data
         public static string Filename { get; private set; }
         static MagIni()
         {
-            string applicationDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), $"QuaveNix\\{2025}");
+            string applicationDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), $"QuaveNix\\{Utilities.CurrentYear}");
             if (!Directory.Exists(applicationDataPath)) Directory.CreateDirectory(applicationDataPath);
             Filename = Path.Combine(applicationDataPath, "Mag.ini");
         }

@@ -289,17 +289,17 @@ namespace QuaveNix.Data {
         public override IEnumerable<ValidationResult> Validate2(ValidationContext validationContext) {
             if (ValueIsNegative(EmployeeMSA))
                 yield return new ValidationResult(
-                    string.Format("Employee MSA contributions made in {0}/{1} for {2} must be a positive amount", 2025, 2026, 2025),
+                    string.Format("Employee MSA contributions made in {0}/{1} for {2} must be a positive amount", Utilities.CurrentYear, Utilities.CurrentYear + 1, Utilities.CurrentYear),
                     new string[] { _.EmployeeMSA });
 
             if (ValueIsNegative(TotalMSALastYr))
                 yield return new ValidationResult(
-                    string.Format("Total MSA contributions made in {0} must be a positive amount", 2025),
+                    string.Format("Total MSA contributions made in {0} must be a positive amount", Utilities.CurrentYear),
                     new string[] { _.TotalMSALastYr });
 
             if (ValueIsNegative(TotalMSAThisYr))
                 yield return new ValidationResult(
-                    string.Format("Total MSA contributions made in {0} for {1} must be a positive amount", 2026, 2025),
+                    string.Format("Total MSA contributions made in {0} for {1} must be a positive amount", Utilities.CurrentYear + 1, Utilities.CurrentYear),
                     new string[] { _.TotalMSAThisYr });
 
             if (ValueIsNegative(MSARollover))

@@ -138,7 +138,7 @@ namespace QuaveNix.EFile
                 if (existingTransmit == null)
                 {
                     existingTransmit = new Transmit();
-                    existingTransmit.YearToFile = 2025.ToString();
+                    existingTransmit.YearToFile = Utilities.CurrentYearString;
                     context.Transmits.Add(existingTransmit);
                 }
                 // Overwritten on each switch, so the shared row records the most recent variant

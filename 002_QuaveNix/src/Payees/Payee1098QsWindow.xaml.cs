@@ -18,18 +18,18 @@ namespace QuaveNix.Payees
         /// </summary>
         public Payee1098QsWindow(Int32 payerRecordNumber) : base(payerRecordNumber)
         {
-            this.janComboBox.ItemsSource = (new[] { string.Empty}).Union(Enumerable.Range(1, DateTime.DaysInMonth(2025, 1)).Select(d => d.ToString()));
-            this.febComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(2025, 2)).Select(d => d.ToString()));
-            this.marComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(2025, 3)).Select(d => d.ToString()));
-            this.aprComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(2025, 4)).Select(d => d.ToString()));
-            this.mayComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(2025, 5)).Select(d => d.ToString()));
-            this.junComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(2025, 6)).Select(d => d.ToString()));
-            this.julComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(2025, 7)).Select(d => d.ToString()));
-            this.augComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(2025, 8)).Select(d => d.ToString()));
-            this.sepComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(2025, 9)).Select(d => d.ToString()));
-            this.octComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(2025, 10)).Select(d => d.ToString()));
-            this.novComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(2025, 11)).Select(d => d.ToString()));
-            this.decComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(2025, 12)).Select(d => d.ToString()));
+            this.janComboBox.ItemsSource = (new[] { string.Empty}).Union(Enumerable.Range(1, DateTime.DaysInMonth(Utilities.CurrentYear, 1)).Select(d => d.ToString()));
+            this.febComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(Utilities.CurrentYear, 2)).Select(d => d.ToString()));
+            this.marComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(Utilities.CurrentYear, 3)).Select(d => d.ToString()));
+            this.aprComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(Utilities.CurrentYear, 4)).Select(d => d.ToString()));
+            this.mayComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(Utilities.CurrentYear, 5)).Select(d => d.ToString()));
+            this.junComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(Utilities.CurrentYear, 6)).Select(d => d.ToString()));
+            this.julComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(Utilities.CurrentYear, 7)).Select(d => d.ToString()));
+            this.augComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(Utilities.CurrentYear, 8)).Select(d => d.ToString()));
+            this.sepComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(Utilities.CurrentYear, 9)).Select(d => d.ToString()));
+            this.octComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(Utilities.CurrentYear, 10)).Select(d => d.ToString()));
+            this.novComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(Utilities.CurrentYear, 11)).Select(d => d.ToString()));
+            this.decComboBox.ItemsSource = (new[] { string.Empty }).Union(Enumerable.Range(1, DateTime.DaysInMonth(Utilities.CurrentYear, 12)).Select(d => d.ToString()));
 
             // Fills the payee grid's columns after the pick lists are set up.
             Utilities.LoadColumns(this.payeesListUserControl.DataGrid);

@@ -13,7 +13,7 @@ namespace QuaveNix.Payees
         {
             // The label text holds a {0} placeholder, which becomes the year, giving "as of
             // 1/1/2025".
-            this.outstandingMtgLabel.Content = String.Format(this.outstandingMtgLabel.Content.ToString(), 2025);
+            this.outstandingMtgLabel.Content = String.Format(this.outstandingMtgLabel.Content.ToString(), Utilities.CurrentYear);
 
             // Fills the payee grid's columns.
             Utilities.LoadColumns(this.payeesListUserControl.DataGrid);

@@ -14,7 +14,7 @@ namespace QuaveNix.Payees
         {
             // Uses the label text from the markup as the format string and places 2025 at its {0};
             // text with no placeholder stays unchanged.
-            this.oIssueLabel.Content = string.Format(this.oIssueLabel.Content.ToString(), 2025);
+            this.oIssueLabel.Content = string.Format(this.oIssueLabel.Content.ToString(), Utilities.CurrentYear);
             this.payeeState1ComboBox.ItemsSource = statesList;
             this.payeeState1ComboBox.Loaded += PayeeStateComboBox_Loaded;
             this.payeeState2ComboBox.ItemsSource = statesList;

@@ -12,9 +12,9 @@ namespace QuaveNix.Payees
     {
       // The label texts carry format placeholders filled here with the tax years; the argument
       // order differs per label, so each order must match its own placeholders.
-      selfEmpLabel.Content = string.Format(selfEmpLabel.Content.ToString(), 2025, 2026);
-      totalContibutionsLabel.Content = string.Format(totalContibutionsLabel.Content.ToString(), 2025);
-      totalHSALabel.Content = string.Format(totalHSALabel.Content.ToString(), 2026, 2025);
+      selfEmpLabel.Content = string.Format(selfEmpLabel.Content.ToString(), Utilities.CurrentYear, Utilities.CurrentYear + 1);
+      totalContibutionsLabel.Content = string.Format(totalContibutionsLabel.Content.ToString(), Utilities.CurrentYear);
+      totalHSALabel.Content = string.Format(totalHSALabel.Content.ToString(), Utilities.CurrentYear + 1, Utilities.CurrentYear);
       Utilities.LoadColumns(payeesListUserControl.DataGrid);
     }
   }

@@ -195,7 +195,7 @@ namespace QuaveNix.Printing
             request.Copy = "B";
             request.ShowInstructions = false;
             request.PrePrinted = false;
-            request.Year = "2025";
+            request.Year = Utilities.CurrentYearString;
             request.MaskTin = true;
             request.Evaluation = !Settings.IsActivated;
             request.EMailing = true;

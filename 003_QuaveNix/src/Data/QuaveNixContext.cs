@@ -901,7 +901,7 @@ namespace QuaveNix.Data
             transmit.BusinessEmail = transmit.TransmitterEmail;
             transmit.BusinessContact = transmit.TransmitterContact;
             // Formats the year to four digits. For example, 2025 gives "2025".
-            transmit.YearToFile = string.Format("{0:0000}", 2025);
+            transmit.YearToFile = string.Format("{0:0000}", Utilities.CurrentYear);
             context.Transmits.Add(transmit);
 
             context.SaveChanges();
