@@ -689,186 +689,186 @@ namespace QuaveNix
       {
          if (typeof(Payer) == type)
          {
-            return 0;
+            return DC1.FormNums.Payer;
          }
 
          if (typeof(Payee1042S) == type)
          {
-            return 21;
+            return DC1.FormNums.Payee1042S;
          }
 
          if (typeof(Payee1095B) == type)
          {
-            return 37;
+            return DC1.FormNums.Payee1095B;
          }
 
          if (typeof(Payee1095C) == type)
          {
-            return 38;
+            return DC1.FormNums.Payee1095C;
          }
 
          if (typeof(Payee1097BTC) == type)
          {
-            return 30;
+            return DC1.FormNums.Payee1097BTC;
          }
 
          if (typeof(Payee1098) == type)
          {
-            return 1;
+            return DC1.FormNums.Payee1098;
          }
 
          if (typeof(Payee1098C) == type)
          {
-            return 26;
+            return DC1.FormNums.Payee1098C;
          }
 
          if (typeof(Payee1098E) == type)
          {
-            return 19;
+            return DC1.FormNums.Payee1098E;
          }
 
          if (typeof(Payee1098F) == type)
          {
-            return 33;
+            return DC1.FormNums.Payee1098F;
          }
 
          if (typeof(Payee1098Q) == type)
          {
-            return 32;
+            return DC1.FormNums.Payee1098Q;
          }
 
          if (typeof(Payee1098T) == type)
          {
-            return 20;
+            return DC1.FormNums.Payee1098T;
          }
 
          if (typeof(Payee1099A) == type)
          {
-            return 2;
+            return DC1.FormNums.Payee1099A;
          }
 
          if (typeof(Payee1099B) == type)
          {
-            return 3;
+            return DC1.FormNums.Payee1099B;
          }
 
          if (typeof(Payee1099C) == type)
          {
-            return 15;
+            return DC1.FormNums.Payee1099C;
          }
 
          if (typeof(Payee1099CAP) == type)
          {
-            return 23;
+            return DC1.FormNums.Payee1099CAP;
          }
 
          if (typeof(Payee1099DIV) == type)
          {
-            return 4;
+            return DC1.FormNums.Payee1099DIV;
          }
 
          if (typeof(Payee1099G) == type)
          {
-            return 5;
+            return DC1.FormNums.Payee1099G;
          }
 
          if (typeof(Payee1099INT) == type)
          {
-            return 6;
+            return DC1.FormNums.Payee1099INT;
          }
 
          if (typeof(Payee1099K) == type)
          {
-            return 31;
+            return DC1.FormNums.Payee1099K;
          }
 
          if (typeof(Payee1099LS) == type)
          {
-            return 34;
+            return DC1.FormNums.Payee1099LS;
          }
 
          if (typeof(Payee1099LTC) == type)
          {
-            return 16;
+            return DC1.FormNums.Payee1099LTC;
          }
 
          if (typeof(Payee1099MISC) == type)
          {
-            return 7;
+            return DC1.FormNums.Payee1099MISC;
          }
          if (typeof(Payee1099NEC) == type)
          {
-            return 36;
+            return DC1.FormNums.Payee1099NEC;
          }
 
          if (typeof(Payee1099OID) == type)
          {
-            return 8;
+            return DC1.FormNums.Payee1099OID;
          }
 
          if (typeof(Payee1099PATR) == type)
          {
-            return 9;
+            return DC1.FormNums.Payee1099PATR;
          }
 
          if (typeof(Payee1099Q) == type)
          {
-            return 22;
+            return DC1.FormNums.Payee1099Q;
          }
 
          if (typeof(Payee1099R) == type)
          {
-            return 10;
+            return DC1.FormNums.Payee1099R;
          }
 
          if (typeof(Payee1099S) == type)
          {
-            return 13;
+            return DC1.FormNums.Payee1099S;
          }
 
          if (typeof(Payee1099SA) == type)
          {
-            return 17;
+            return DC1.FormNums.Payee1099SA;
          }
 
          if (typeof(Payee1099SB) == type)
          {
-            return 35;
+            return DC1.FormNums.Payee1099SB;
          }
 
          if (typeof(Payee3921) == type)
          {
-            return 27;
+            return DC1.FormNums.Payee3921;
          }
 
          if (typeof(Payee3922) == type)
          {
-            return 28;
+            return DC1.FormNums.Payee3922;
          }
 
          if (typeof(Payee5498) == type)
          {
-            return 11;
+            return DC1.FormNums.Payee5498;
          }
 
          if (typeof(Payee5498ESA) == type)
          {
-            return 25;
+            return DC1.FormNums.Payee5498ESA;
          }
 
          if (typeof(Payee5498SA) == type)
          {
-            return 18;
+            return DC1.FormNums.Payee5498SA;
          }
 
          if (typeof(PayeeW2) == type)
          {
-            return 14;
+            return DC1.FormNums.PayeeW2;
          }
 
          if (typeof(PayeeW2G) == type)
          {
-            return 12;
+            return DC1.FormNums.PayeeW2G;
          }
 
          return null;
@@ -879,187 +879,187 @@ namespace QuaveNix
       /// </summary>
       public static string ConvertFormNumberToFileType(float? formNumber)
       {
-         if (formNumber == 0)
+         if (formNumber == DC1.FormNums.Payer)
          {
             return "PAYER";
          }
 
-         if (formNumber == 21)
+         if (formNumber == DC1.FormNums.Payee1042S)
          {
             return "1042S";
          }
 
-         if (formNumber == 37)
+         if (formNumber == DC1.FormNums.Payee1095B)
          {
             return "1095B";
          }
 
-         if (formNumber == 38)
+         if (formNumber == DC1.FormNums.Payee1095C)
          {
             return "1095C";
          }
 
-         if (formNumber == 30)
+         if (formNumber == DC1.FormNums.Payee1097BTC)
          {
             return "1097BTC";
          }
 
-         if (formNumber == 1)
+         if (formNumber == DC1.FormNums.Payee1098)
          {
             return "1098";
          }
 
-         if (formNumber == 26)
+         if (formNumber == DC1.FormNums.Payee1098C)
          {
             return "1098C";
          }
 
-         if (formNumber == 19)
+         if (formNumber == DC1.FormNums.Payee1098E)
          {
             return "1098E";
          }
 
-         if (formNumber == 33)
+         if (formNumber == DC1.FormNums.Payee1098F)
          {
             return "1098F";
          }
 
-         if (formNumber == 32)
+         if (formNumber == DC1.FormNums.Payee1098Q)
          {
             return "1098Q";
          }
 
-         if (formNumber == 20)
+         if (formNumber == DC1.FormNums.Payee1098T)
          {
             return "1098T";
          }
 
-         if (formNumber == 2)
+         if (formNumber == DC1.FormNums.Payee1099A)
          {
             return "1099A";
          }
 
-         if (formNumber == 3)
+         if (formNumber == DC1.FormNums.Payee1099B)
          {
             return "1099B";
          }
 
-         if (formNumber == 15)
+         if (formNumber == DC1.FormNums.Payee1099C)
          {
             return "1099C";
          }
 
-         if (formNumber == 23)
+         if (formNumber == DC1.FormNums.Payee1099CAP)
          {
             return "1099CAP";
          }
 
-         if (formNumber == 4)
+         if (formNumber == DC1.FormNums.Payee1099DIV)
          {
             return "1099DIV";
          }
 
-         if (formNumber == 5)
+         if (formNumber == DC1.FormNums.Payee1099G)
          {
             return "1099G";
          }
 
-         if (formNumber == 6)
+         if (formNumber == DC1.FormNums.Payee1099INT)
          {
             return "1099INT";
          }
 
-         if (formNumber == 31)
+         if (formNumber == DC1.FormNums.Payee1099K)
          {
             return "1099K";
          }
 
-         if (formNumber == 34)
+         if (formNumber == DC1.FormNums.Payee1099LS)
          {
             return "1099LS";
          }
 
-         if (formNumber == 16)
+         if (formNumber == DC1.FormNums.Payee1099LTC)
          {
             return "1099LTC";
          }
 
-         if (formNumber == 7)
+         if (formNumber == DC1.FormNums.Payee1099MISC)
          {
             return "1099MISC";
          }
 
-         if (formNumber == 36)
+         if (formNumber == DC1.FormNums.Payee1099NEC)
          {
             return "1099NEC";
          }
 
-         if (formNumber == 8)
+         if (formNumber == DC1.FormNums.Payee1099OID)
          {
             return "1099OID";
          }
 
-         if (formNumber == 9)
+         if (formNumber == DC1.FormNums.Payee1099PATR)
          {
             return "1099PATR";
          }
 
-         if (formNumber == 22)
+         if (formNumber == DC1.FormNums.Payee1099Q)
          {
             return "1099Q";
          }
 
-         if (formNumber == 10)
+         if (formNumber == DC1.FormNums.Payee1099R)
          {
             return "1099R";
          }
 
-         if (formNumber == 13)
+         if (formNumber == DC1.FormNums.Payee1099S)
          {
             return "1099S";
          }
 
-         if (formNumber == 17)
+         if (formNumber == DC1.FormNums.Payee1099SA)
          {
             return "1099SA";
          }
 
-         if (formNumber == 35)
+         if (formNumber == DC1.FormNums.Payee1099SB)
          {
             return "1099SB";
          }
 
-         if (formNumber == 27)
+         if (formNumber == DC1.FormNums.Payee3921)
          {
             return "3921";
          }
 
-         if (formNumber == 28)
+         if (formNumber == DC1.FormNums.Payee3922)
          {
             return "3922";
          }
 
-         if (formNumber == 11)
+         if (formNumber == DC1.FormNums.Payee5498)
          {
             return "5498";
          }
 
-         if (formNumber == 25)
+         if (formNumber == DC1.FormNums.Payee5498ESA)
          {
             return "5498ESA";
          }
 
-         if (formNumber == 18)
+         if (formNumber == DC1.FormNums.Payee5498SA)
          {
             return "5498SA";
          }
 
-         if (formNumber == 14)
+         if (formNumber == DC1.FormNums.PayeeW2)
          {
             return "W2";
          }
 
-         if (formNumber == 12)
+         if (formNumber == DC1.FormNums.PayeeW2G)
          {
             return "W2G";
          }

@@ -24,7 +24,7 @@ namespace QuaveNix.Import
             {
                 // First throws if no form-0 layout exists for payerFormat. A null payerFormat
                 // matches only a layout whose Format is null.
-                ImportLayout payerDc1 = ctx.DC1s.First(dc1 => dc1.FormNum == 0 && dc1.Format == payerFormat);
+                ImportLayout payerDc1 = ctx.DC1s.First(dc1 => dc1.FormNum == DC1.FormNums.Payer && dc1.Format == payerFormat);
 
                 // Only want fields that are setup from the DC configuration
                 var payerdc2s = payerDc1.Fields

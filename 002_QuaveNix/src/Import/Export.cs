@@ -16,7 +16,7 @@ namespace QuaveNix.Import
             using (var dc = new MagSettingsContext())
             {
                 // Look up the DC1 record for the payer record based on the 0 format and the payer format specified
-                var payerDC = dc.DC1s.First(dc1 => dc1.FormNum == 0 && dc1.Format == payerFormat);
+                var payerDC = dc.DC1s.First(dc1 => dc1.FormNum == DC1.FormNums.Payer && dc1.Format == payerFormat);
                 var payerColumns = payerDC.Fields.OrderBy(dc2 => dc2.Pos1);
                 var payerProperties = typeof(Payer).GetProperties();
                 // Max throws if the payer layout has no fields. First above throws if no layout

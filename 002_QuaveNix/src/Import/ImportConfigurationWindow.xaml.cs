@@ -288,7 +288,7 @@ namespace QuaveNix.Import
                         // FormNum 0 is the shared payer layout, so one sample payer is seeded for
                         // each of three form types. Any other form gets a single payer of that
                         // type seeded with 5 payees, and those payees are written.
-                        if (selectedDC1.FormNum == 0)
+                        if (selectedDC1.FormNum == DC1.FormNums.Payer)
                         {
                             payees.Add(QuaveNix.Data.QuaveNixContext.SeedPayer("1042S", 0, false));
                             payees.Add(QuaveNix.Data.QuaveNixContext.SeedPayer("1099MISC", 0, false));
@@ -344,7 +344,7 @@ namespace QuaveNix.Import
             e.Handled = true;
 
             //get 1099MISC import format
-            var dc2Ds = context.DC1s.First(dc1 => dc1.FormNum == 0 && dc1.Format == 1).Fields.OrderBy(d => d.Pos1);
+            var dc2Ds = context.DC1s.First(dc1 => dc1.FormNum == DC1.FormNums.Payer && dc1.Format == 1).Fields.OrderBy(d => d.Pos1);
 
             DC1 selectedDC1 = configurationsDataGrid.SelectedItem as DC1;
             var selectedDC2s = selectedDC1.Fields.OrderBy(d => d.Pos1);
@@ -396,7 +396,7 @@ namespace QuaveNix.Import
                         //blank
                         csvWriter.NextRecord();
 
-                        if (selectedDC1.FormNum != 0.0)
+                        if (selectedDC1.FormNum != DC1.FormNums.Payer)
                         {
                             //blank
                             csvWriter.NextRecord();
@@ -428,7 +428,7 @@ namespace QuaveNix.Import
                 string sampleFile = Path.Combine(Path.GetDirectoryName(saveFileDialog.FileName), Path.GetFileNameWithoutExtension(saveFileDialog.FileName) + " Sample" + Path.GetExtension(saveFileDialog.FileName));
 
                 var payers = new List<Payer>();
-                if (selectedDC1.FormNum == 0)
+                if (selectedDC1.FormNum == DC1.FormNums.Payer)
                 {
                     payers.Add(QuaveNix.Data.QuaveNixContext.SeedPayer("1042S", 0, false));
                     payers.Add(QuaveNix.Data.QuaveNixContext.SeedPayer("1099MISC", 0, false));
@@ -455,7 +455,7 @@ namespace QuaveNix.Import
             // Documentation can only be made for delimited ("D") layouts. Batch documentation also
             // needs a form-specific layout, because FormNum 0 is the payer layout itself.
             createDocumentationCsvButton.IsEnabled = selectedDC1?.FType == "D";
-            createBatchDocumentationCsvButton.IsEnabled = selectedDC1?.FType == "D" && selectedDC1?.FormNum != 0;
+            createBatchDocumentationCsvButton.IsEnabled = selectedDC1?.FType == "D" && selectedDC1?.FormNum != DC1.FormNums.Payer;
         }
         #endregion
 
