@@ -120,7 +120,7 @@ namespace QuaveNix.Import.Quickbooks
                     pageSize = reader.GetPageSize(pageNumber);
                     // The page's left edge is converted from points to inches (72 points per
                     // inch), and a 0.25-inch margin is added.
-                    marginLeft = pageSize.Left / 72 + 0.25f;
+                    marginLeft = pageSize.Left / DPI + 0.25f;
 
                     for (formNumber = 1; formNumber <= payeesPerPage; formNumber++)
                     {

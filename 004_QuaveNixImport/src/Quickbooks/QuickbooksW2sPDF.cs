@@ -331,7 +331,7 @@ namespace QuaveNix.Import.Quickbooks {
             // Page coordinates are in points, 72 to the inch, while the box rectangles are in
             // inches. The page's left edge plus a 0.25 inch inset gives the margin the boxes are
             // offset from.
-            this.marginLeft = (this.pageSize.Left / 72.0f) + 0.25f;
+            this.marginLeft = (this.pageSize.Left / DPI) + 0.25f;
             // formNumber picks the upper or lower form on the page; GetValue is expected to shift
             // each box by it.
             for (this.formNumber = 1; this.formNumber <= 2; this.formNumber++) {

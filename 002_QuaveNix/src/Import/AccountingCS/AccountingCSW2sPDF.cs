@@ -119,7 +119,7 @@ namespace QuaveNix.Import.AccountingCS
                     pageSize = reader.GetPageSize(pageNumber);
                     // PDF coordinates are in points, 72 to the inch. This converts the page's left
                     // edge to inches and adds a 0.25 in margin.
-                    marginLeft = (pageSize.Left / 72) + 0.25f;
+                    marginLeft = (pageSize.Left / DPI) + 0.25f;
                     // Each page holds two forms, top and bottom. Both are tried even when the
                     // bottom half is blank.
                     for (formNumber = 1; formNumber <= 2; formNumber++)
