@@ -712,43 +712,18 @@ namespace QuaveNix.Data
             base.BeforeSave(Changes);
             foreach (ChangeItem change in Changes)
             {
-                string str;
-                string str1;
-                string str2;
                 switch (change.PropertyName)
                 {
                     case "UniqueId":
                         {
-                            string str3 = UniqueId;
-                            if (str3 is null)
-                            {
-                                str2 = null;
-                            }
-                            else
-                            {
-                                str2 = str3.Trim().ToUpper();
-                            }
-
-                            str = str2;
                             // Writing back raises another change notification only when the text
                             // really differs, because the setter returns early on equal values.
-                            UniqueId = str;
+                            UniqueId = UniqueId?.Trim().ToUpper();
                             break;
                         }
                     case "Comments":
                         {
-                            string str4 = Comments;
-                            if (str4 is null)
-                            {
-                                str1 = null;
-                            }
-                            else
-                            {
-                                str1 = str4.Trim().ToUpper();
-                            }
-
-                            str = str1;
-                            Comments = str;
+                            Comments = Comments?.Trim().ToUpper();
                             break;
                         }
                     default:
