@@ -672,90 +672,73 @@ namespace QuaveNix.Data
 			// fields and state codes are left unchanged.
 			if (this.GrossAmt.HasValue)
 			{
-				decimal value = 0m;
 				// Assigning through the property raises PropertyChanged, so the zeroed amounts
 				// count as changes to this record.
-				this.GrossAmt = new decimal?(value);
+				this.GrossAmt = 0m;
 			}
 			if (this.CardNotPresent.HasValue)
 			{
-				decimal value = 0m;
-				this.CardNotPresent = new decimal?(value);
+				this.CardNotPresent = 0m;
 			}
 			if (this.FedTax.HasValue)
 			{
-				decimal value = 0m;
-				this.FedTax = new decimal?(value);
+				this.FedTax = 0m;
 			}
 			if (this.JanAmt.HasValue)
 			{
-				decimal value = 0m;
-				this.JanAmt = new decimal?(value);
+				this.JanAmt = 0m;
 			}
 			if (this.FebAmt.HasValue)
 			{
-				decimal value = 0m;
-				this.FebAmt = new decimal?(value);
+				this.FebAmt = 0m;
 			}
 			if (this.MarAmt.HasValue)
 			{
-				decimal value = 0m;
-				this.MarAmt = new decimal?(value);
+				this.MarAmt = 0m;
 			}
 			if (this.AprAmt.HasValue)
 			{
-				decimal value = 0m;
-				this.AprAmt = new decimal?(value);
+				this.AprAmt = 0m;
 			}
 			if (this.MayAmt.HasValue)
 			{
-				decimal value = 0m;
-				this.MayAmt = new decimal?(value);
+				this.MayAmt = 0m;
 			}
 			if (this.JunAmt.HasValue)
 			{
-				decimal value = 0m;
-				this.JunAmt = new decimal?(value);
+				this.JunAmt = 0m;
 			}
 			if (this.JulAmt.HasValue)
 			{
-				decimal value = 0m;
-				this.JulAmt = new decimal?(value);
+				this.JulAmt = 0m;
 			}
 			if (this.AugAmt.HasValue)
 			{
-				decimal value = 0m;
-				this.AugAmt = new decimal?(value);
+				this.AugAmt = 0m;
 			}
 			if (this.SepAmt.HasValue)
 			{
-				decimal value = 0m;
-				this.SepAmt = new decimal?(value);
+				this.SepAmt = 0m;
 			}
 			if (this.OctAmt.HasValue)
 			{
-				decimal value = 0m;
-				this.OctAmt = new decimal?(value);
+				this.OctAmt = 0m;
 			}
 			if (this.NovAmt.HasValue)
 			{
-				decimal value = 0m;
-				this.NovAmt = new decimal?(value);
+				this.NovAmt = 0m;
 			}
 			if (this.DecAmt.HasValue)
 			{
-				decimal value = 0m;
-				this.DecAmt = new decimal?(value);
+				this.DecAmt = 0m;
 			}
 			if (this.StTax1.HasValue)
 			{
-				decimal value = 0m;
-				this.StTax1 = new decimal?(value);
+				this.StTax1 = 0m;
 			}
 			if (this.StTax2.HasValue)
 			{
-				decimal value = 0m;
-				this.StTax2 = new decimal?(value);
+				this.StTax2 = 0m;
 			}
 			return payee1099K;
 		}

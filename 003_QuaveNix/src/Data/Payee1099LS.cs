@@ -204,8 +204,7 @@ namespace QuaveNix.Data
 			// changed.
 			if (this.AmtPaid.HasValue)
 			{
-				decimal value = 0m;
-				this.AmtPaid = new decimal?(value);
+				this.AmtPaid = 0m;
 			}
 			return payee1099LS;
 		}
