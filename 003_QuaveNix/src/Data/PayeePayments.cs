@@ -134,13 +134,11 @@ namespace QuaveNix.Data
             // the old amounts. Null amounts stay null, so a blank box is not turned into 0.
             if (AggRecd.HasValue)
             {
-                decimal value = 0;
-                AggRecd = value;
+                AggRecd = 0m;
             }
             if (Shares.HasValue)
             {
-                decimal value = 0;
-                Shares = value;
+                Shares = 0m;
             }
 
             return cap;
