@@ -630,66 +630,66 @@ namespace QuaveNix.Data
             correction.Corrected = "Y";
             if (TotalAggregate.HasValue)
             {
-                correction.TotalAggregate = new decimal?(0);
+                correction.TotalAggregate = 0m;
             }
             if (Amt1.HasValue)
             {
-                correction.Amt1 = new decimal?(0);
+                correction.Amt1 = 0m;
             }
 
             if (Amt2.HasValue)
             {
-                correction.Amt2 = new decimal?(0);
+                correction.Amt2 = 0m;
             }
 
             if (Amt3.HasValue)
             {
-                correction.Amt3 = new decimal?(0);
+                correction.Amt3 = 0m;
             }
 
             if (Amt4.HasValue)
             {
-                correction.Amt4 = new decimal?(0);
+                correction.Amt4 = 0m;
             }
 
             if (Amt5.HasValue)
             {
-                correction.Amt5 = new decimal?(0);
+                correction.Amt5 = 0m;
             }
 
             if (Amt6.HasValue)
             {
-                correction.Amt6 = new decimal?(0);
+                correction.Amt6 = 0m;
             }
 
             if (Amt7.HasValue)
             {
-                correction.Amt7 = new decimal?(0);
+                correction.Amt7 = 0m;
             }
 
             if (Amt8.HasValue)
             {
-                correction.Amt8 = new decimal?(0);
+                correction.Amt8 = 0m;
             }
 
             if (Amt9.HasValue)
             {
-                correction.Amt9 = new decimal?(0);
+                correction.Amt9 = 0m;
             }
 
             if (Amt10.HasValue)
             {
-                correction.Amt10 = new decimal?(0);
+                correction.Amt10 = 0m;
             }
 
             if (Amt11.HasValue)
             {
-                correction.Amt11 = new decimal?(0);
+                correction.Amt11 = 0m;
             }
 
             if (Amt12.HasValue)
             {
-                correction.Amt12 = new decimal?(0);
+                correction.Amt12 = 0m;
             }
 
             // Code and BondType are passed as short codes; the setters widen them back into the

@@ -858,11 +858,11 @@ namespace QuaveNix.Data
             correction.Corrected = "Y";
             if (this.GDist.HasValue)
             {
-                correction.GDist = new decimal?(0m);
+                correction.GDist = 0m;
             }
             if (this.TaxAmt.HasValue)
             {
-                correction.TaxAmt = new decimal?(0m);
+                correction.TaxAmt = 0m;
             }
             // Yes/no flags, codes, years, states and locality names are carried over unchanged
             // because they identify the filing rather than report money.
@@ -870,43 +870,43 @@ namespace QuaveNix.Data
             correction.TotDist = this.TotDist;
             if (this.CapGain.HasValue)
             {
-                correction.CapGain = new decimal?(0m);
+                correction.CapGain = 0m;
             }
             if (this.FedTax.HasValue)
             {
-                correction.FedTax = new decimal?(0m);
+                correction.FedTax = 0m;
             }
             if (this.EEContrib.HasValue)
             {
-                correction.EEContrib = new decimal?(0m);
+                correction.EEContrib = 0m;
             }
             if (this.ErSec.HasValue)
             {
-                correction.ErSec = new decimal?(0m);
+                correction.ErSec = 0m;
             }
             correction.Category = this.Category;
             correction.RothYear = this.RothYear;
             correction.IraSep = this.IraSep;
             if (this.OtherAmt.HasValue)
             {
-                correction.OtherAmt = new decimal?(0m);
+                correction.OtherAmt = 0m;
             }
             // Percentages are zeroed the same way as amounts, using 0.0 for the double fields.
             if (this.OtherPerc.HasValue)
             {
-                correction.OtherPerc = new double?(0.0);
+                correction.OtherPerc = 0.0;
             }
             if (this.Perc.HasValue)
             {
-                correction.Perc = new double?(0.0);
+                correction.Perc = 0.0;
             }
             if (this.TotalEmpContrib.HasValue)
             {
-                correction.TotalEmpContrib = new decimal?(0m);
+                correction.TotalEmpContrib = 0m;
             }
             if (this.Irr.HasValue)
             {
-                correction.Irr = new decimal?(0m);
+                correction.Irr = 0m;
             }
             // The payment date is cleared instead of zeroed because a date has no zero value.
             if (this.DateOfPayment.HasValue)
@@ -916,38 +916,38 @@ namespace QuaveNix.Data
             correction.St1 = this.St1;
             if (this.StDist1.HasValue)
             {
-                correction.StDist1 = new decimal?(0m);
+                correction.StDist1 = 0m;
             }
             if (this.StTax1.HasValue)
             {
-                correction.StTax1 = new decimal?(0m);
+                correction.StTax1 = 0m;
             }
             correction.Local1 = this.Local1;
             if (this.LocalDist1.HasValue)
             {
-                correction.LocalDist1 = new decimal?(0m);
+                correction.LocalDist1 = 0m;
             }
             if (this.LocalTax1.HasValue)
             {
-                correction.LocalTax1 = new decimal?(0m);
+                correction.LocalTax1 = 0m;
             }
             correction.St2 = this.St2;
             if (this.StDist2.HasValue)
             {
-                correction.StDist2 = new decimal?(0m);
+                correction.StDist2 = 0m;
             }
             if (this.StTax2.HasValue)
             {
-                correction.StTax2 = new decimal?(0m);
+                correction.StTax2 = 0m;
             }
             correction.Local2 = this.Local2;
             if (this.LocalDist2.HasValue)
             {
-                correction.LocalDist2 = new decimal?(0m);
+                correction.LocalDist2 = 0m;
             }
             if (this.LocalTax2.HasValue)
             {
-                correction.LocalTax2 = new decimal?(0m);
+                correction.LocalTax2 = 0m;
             }
             return correction;
         }

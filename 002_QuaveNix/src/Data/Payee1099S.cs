@@ -320,14 +320,14 @@ namespace QuaveNix.Data
             payee.CloseDate = this.CloseDate;
             if (this.GProceeds != null)
             {
-                payee.GProceeds = new decimal?(0m);
+                payee.GProceeds = 0m;
             }
             
             payee.PST = this.PST;
             payee.ForeignTransferor = this.ForeignTransferor;
             if (this.Buyers != null)
             {
-                payee.Buyers = new decimal?(0m);
+                payee.Buyers = 0m;
             }
 
             payee.PropAddress = this.PropAddress;

@@ -251,15 +251,15 @@ namespace QuaveNix.Data
             payee.DateExercised = this.DateExercised;
             if (this.PriceExercised != null)
             {
-                payee.PriceExercised = new decimal?(0m);
+                payee.PriceExercised = 0m;
             }
             if (this.FMVExercised != null)
             {
-                payee.FMVExercised = new decimal?(0m);
+                payee.FMVExercised = 0m;
             }
             if (this.Shares != null)
             {
-                payee.Shares = new double?(0.0);
+                payee.Shares = 0.0;
             }
             payee.Description = this.Description;
             return payee;

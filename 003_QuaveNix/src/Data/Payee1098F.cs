@@ -198,7 +198,7 @@ namespace QuaveNix.Data
         {
             decimal?[] amts = GetPaymentAmounts();
             return new Tuple<decimal?, decimal?, bool>(
-                new decimal?(0m),
+                0m,
                 amts[0],
                 false);
         }
