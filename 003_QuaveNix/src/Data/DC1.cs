@@ -201,41 +201,41 @@ namespace QuaveNix.Data
         /// </summary>
         public static class FormNums
         {
-            public const float Payer = (float)0;
-            public const float Payee1042S = (float)21;
-            public const float Payee1097BTC = (float)30;
-            public const float Payee1098 = (float)1;
-            public const float Payee1098C = (float)26;
-            public const float Payee1098E = (float)19;
-            public const float Payee1098F = (float)33;
-            public const float Payee1098T = (float)20;
-            public const float Payee1098Q = (float)32;
-            public const float Payee1099A = (float)2;
-            public const float Payee1099B = (float)3;
-            public const float Payee1099C = (float)15;
-            public const float Payee1099CAP = (float)23;
-            public const float Payee1099DIV = (float)4;
-            public const float Payee1099G = (float)5;
-            public const float Payee1099INT = (float)6;
-            public const float Payee1099K = (float)31;
-            public const float Payee1099LS = (float)34;
-            public const float Payee1099LTC = (float)16;
-            public const float Payee1099MISC = (float)7;
-            public const float Payee1099NEC = (float)36;
-            public const float Payee1099OID = (float)8;
-            public const float Payee1099PATR = (float)9;
-            public const float Payee1099Q = (float)22;
-            public const float Payee1099R = (float)10;
-            public const float Payee1099S = (float)13;
-            public const float Payee1099SA = (float)17;
-            public const float Payee1099SB = (float)35;
-            public const float Payee3921 = (float)27;
-            public const float Payee3922 = (float)28;
-            public const float Payee5498 = (float)11;
-            public const float Payee5498ESA = (float)25;
-            public const float Payee5498SA = (float)18;
-            public const float PayeeW2 = (float)14;
-            public const float PayeeW2G = (float)12;
+            public const float Payer = 0;
+            public const float Payee1042S = 21;
+            public const float Payee1097BTC = 30;
+            public const float Payee1098 = 1;
+            public const float Payee1098C = 26;
+            public const float Payee1098E = 19;
+            public const float Payee1098F = 33;
+            public const float Payee1098T = 20;
+            public const float Payee1098Q = 32;
+            public const float Payee1099A = 2;
+            public const float Payee1099B = 3;
+            public const float Payee1099C = 15;
+            public const float Payee1099CAP = 23;
+            public const float Payee1099DIV = 4;
+            public const float Payee1099G = 5;
+            public const float Payee1099INT = 6;
+            public const float Payee1099K = 31;
+            public const float Payee1099LS = 34;
+            public const float Payee1099LTC = 16;
+            public const float Payee1099MISC = 7;
+            public const float Payee1099NEC = 36;
+            public const float Payee1099OID = 8;
+            public const float Payee1099PATR = 9;
+            public const float Payee1099Q = 22;
+            public const float Payee1099R = 10;
+            public const float Payee1099S = 13;
+            public const float Payee1099SA = 17;
+            public const float Payee1099SB = 35;
+            public const float Payee3921 = 27;
+            public const float Payee3922 = 28;
+            public const float Payee5498 = 11;
+            public const float Payee5498ESA = 25;
+            public const float Payee5498SA = 18;
+            public const float PayeeW2 = 14;
+            public const float PayeeW2G = 12;
         }
         #endregion
     }

@@ -104,7 +104,7 @@ namespace QuaveNix.Import.Quickbooks
 					pageSize = reader.GetPageSize(pageNumber);
 
 					// Some of the fields are positioned relative to margin
-					marginLeft = ((float)pageSize.Left / DPI) + 0.25f;
+					marginLeft = (pageSize.Left / DPI) + 0.25f;
 
 					// For each W-2 in the four on a page
 					for (formNumber = 1; formNumber <= payeesPerPage; formNumber++)
