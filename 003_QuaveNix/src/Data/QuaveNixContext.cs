@@ -1329,7 +1329,7 @@ namespace QuaveNix.Data
                     }
                     payee.PropAddress = "this is the address" + Environment.NewLine + "address line 2";
                     // The property count is a whole number from 0 to 9998, stored as a double.
-                    payee.NumProp = (double)random.Next(9999);
+                    payee.NumProp = random.Next(9999);
                     payee.Optional = "other desc" + Environment.NewLine + "Other desc line 2";
                     payee.MtgAcquisistionDate = GetRandomDate();
 
@@ -2961,8 +2961,8 @@ namespace QuaveNix.Data
                     }
                     payee.OtherAmt = GetRandomAmount();
                     // Percentages are whole numbers from 0 to 99 stored as doubles.
-                    payee.OtherPerc = (double)random.Next(100);
-                    payee.Perc = (double)random.Next(100);
+                    payee.OtherPerc = random.Next(100);
+                    payee.Perc = random.Next(100);
                     payee.TotalEmpContrib = GetRandomAmount();
                     payee.Irr = GetRandomAmount();
                     payee.RothYear = string.Format("{0}", DateTime.Now.Year);
