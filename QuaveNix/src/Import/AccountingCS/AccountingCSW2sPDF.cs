@@ -119,7 +119,7 @@ namespace QuaveNix.Import.AccountingCS
                     pageSize = reader.GetPageSize(pageNumber);
                     // PDF coordinates are in points, 72 to the inch. This converts the page's left
                     // edge to inches and adds a 0.25 in margin.
-                    marginLeft = (pageSize.Left / 72) + 0.25f;
+                    marginLeft = (pageSize.Left / DPI) + 0.25f;
                     // Each page holds two forms, top and bottom. Both are tried even when the
                     // bottom half is blank.
                     for (formNumber = 1; formNumber <= 2; formNumber++)
@@ -128,21 +128,21 @@ namespace QuaveNix.Import.AccountingCS
                         // through a record.
                         cancellationToken.ThrowIfCancellationRequested();
 
-                        string zipTin = GetValue(BoxA);
+                        string tin = GetValue(BoxA);
                         string firstName = GetValue(BoxE1);
                         string lastName = GetValue(BoxE2);
                         string suffix = GetValue(BoxE3);
 
                         // A form counts only if the Tin or any name part has text. Blank halves
                         // produce no record and do not advance the count.
-                        if (!string.IsNullOrEmpty(zipTin) || !string.IsNullOrEmpty(firstName) || !string.IsNullOrEmpty(lastName) || !string.IsNullOrEmpty(suffix))
+                        if (!string.IsNullOrEmpty(tin) || !string.IsNullOrEmpty(firstName) || !string.IsNullOrEmpty(lastName) || !string.IsNullOrEmpty(suffix))
                         {
                             // Two forms make one page, so after a full page of two forms the count
                             // has gone up by 1.0.
                             CurrentRecordNumber += 0.5;
 
                             var formDictionary = new Dictionary<string, string>();
-                            formDictionary["Tin"] = zipTin;
+                            formDictionary["Tin"] = tin;
                             // Gives "Last Suffix, First", e.g. "Smith Jr, John". With no suffix
                             // the inner Trim drops the trailing space: "Smith, John".
                             formDictionary["Name"] = $"{lastName.Trim()} {suffix.Trim()}".Trim() + ", " + firstName.Trim();
