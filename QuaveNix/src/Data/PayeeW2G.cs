@@ -74,8 +74,7 @@ namespace QuaveNix.Data
             get => gProceeds;
             set
             {
-                var original_value = gProceeds;
-                if (Nullable.Equals(original_value, value))
+                if (Nullable.Equals(gProceeds, value))
                     return;
                 gProceeds = value;
                 OnPropertyChanged(nameof(GProceeds));
@@ -90,8 +89,7 @@ namespace QuaveNix.Data
             get => dateWon;
             set
             {
-                var original_value = dateWon;
-                if (Nullable.Equals(original_value, value))
+                if (Nullable.Equals(dateWon, value))
                     return;
                 dateWon = value;
                 OnPropertyChanged(nameof(DateWon));
@@ -107,8 +105,7 @@ namespace QuaveNix.Data
             get => wager;
             set
             {
-                var original_value = wager;
-                if (string.Equals(original_value, value, StringComparison.Ordinal))
+                if (string.Equals(wager, value, StringComparison.Ordinal))
                     return;
                 wager = value;
                 // Wager is raised first because it is the property bound to the UI. The mapped
@@ -157,8 +154,7 @@ namespace QuaveNix.Data
                 // "6" while "6 - Bingo" is stored is therefore a no-op. Any value starting with a
                 // listed digit is rewritten to that digit's fixed label, so "6" and "6 - anything"
                 // both store "6 - Bingo".
-                var original_value = Wager;
-                if (string.Equals(original_value, value, StringComparison.Ordinal))
+                if (string.Equals(Wager, value, StringComparison.Ordinal))
                     return;
                 if (value?.StartsWith("6") == true)
                     _Wager = "6 - Bingo";
@@ -193,8 +189,7 @@ namespace QuaveNix.Data
             get => otherWager;
             set
             {
-                var original_value = otherWager;
-                if (string.Equals(original_value, value, StringComparison.Ordinal))
+                if (string.Equals(otherWager, value, StringComparison.Ordinal))
                     return;
                 otherWager = value;
                 OnPropertyChanged(nameof(OtherWager));
@@ -209,8 +204,7 @@ namespace QuaveNix.Data
             get => fedTax;
             set
             {
-                var original_value = fedTax;
-                if (Nullable.Equals(original_value, value))
+                if (Nullable.Equals(fedTax, value))
                     return;
                 fedTax = value;
                 OnPropertyChanged(nameof(FedTax));
@@ -226,8 +220,7 @@ namespace QuaveNix.Data
             get => transNum;
             set
             {
-                var original_value = transNum;
-                if (string.Equals(original_value, value, StringComparison.Ordinal))
+                if (string.Equals(transNum, value, StringComparison.Ordinal))
                     return;
                 transNum = value;
                 OnPropertyChanged(nameof(TransNum));
@@ -243,8 +236,7 @@ namespace QuaveNix.Data
             get => race;
             set
             {
-                var original_value = race;
-                if (string.Equals(original_value, value, StringComparison.Ordinal))
+                if (string.Equals(race, value, StringComparison.Ordinal))
                     return;
                 race = value;
                 OnPropertyChanged(nameof(Race));
@@ -259,8 +251,7 @@ namespace QuaveNix.Data
             get => identWager;
             set
             {
-                var original_value = identWager;
-                if (Nullable.Equals(original_value, value))
+                if (Nullable.Equals(identWager, value))
                     return;
                 identWager = value;
                 OnPropertyChanged(nameof(IdentWager));
@@ -276,8 +267,7 @@ namespace QuaveNix.Data
             get => cashier;
             set
             {
-                var original_value = cashier;
-                if (string.Equals(original_value, value, StringComparison.Ordinal))
+                if (string.Equals(cashier, value, StringComparison.Ordinal))
                     return;
                 cashier = value;
                 OnPropertyChanged(nameof(Cashier));
@@ -293,8 +283,7 @@ namespace QuaveNix.Data
             get => window;
             set
             {
-                var original_value = window;
-                if (string.Equals(original_value, value, StringComparison.Ordinal))
+                if (string.Equals(window, value, StringComparison.Ordinal))
                     return;
                 window = value;
                 OnPropertyChanged(nameof(Window));
@@ -310,8 +299,7 @@ namespace QuaveNix.Data
             get => id1;
             set
             {
-                var original_value = id1;
-                if (string.Equals(original_value, value, StringComparison.Ordinal))
+                if (string.Equals(id1, value, StringComparison.Ordinal))
                     return;
                 id1 = value;
                 OnPropertyChanged(nameof(Id1));
@@ -327,8 +315,7 @@ namespace QuaveNix.Data
             get => id2;
             set
             {
-                var original_value = id2;
-                if (string.Equals(original_value, value, StringComparison.Ordinal))
+                if (string.Equals(id2, value, StringComparison.Ordinal))
                     return;
                 id2 = value;
                 OnPropertyChanged(nameof(Id2));
@@ -344,8 +331,7 @@ namespace QuaveNix.Data
             get => st1;
             set
             {
-                var original_value = st1;
-                if (string.Equals(original_value, value, StringComparison.Ordinal))
+                if (string.Equals(st1, value, StringComparison.Ordinal))
                     return;
                 st1 = value;
                 OnPropertyChanged(nameof(St1));
@@ -360,8 +346,7 @@ namespace QuaveNix.Data
             get => stWinnings1;
             set
             {
-                var original_value = stWinnings1;
-                if (Nullable.Equals(original_value, value))
+                if (Nullable.Equals(stWinnings1, value))
                     return;
                 stWinnings1 = value;
                 OnPropertyChanged(nameof(StWinnings1));
@@ -376,8 +361,7 @@ namespace QuaveNix.Data
             get => stTax1;
             set
             {
-                var original_value = stTax1;
-                if (Nullable.Equals(original_value, value))
+                if (Nullable.Equals(stTax1, value))
                     return;
                 stTax1 = value;
                 OnPropertyChanged(nameof(StTax1));
@@ -392,8 +376,7 @@ namespace QuaveNix.Data
             get => localWinnings1;
             set
             {
-                var original_value = localWinnings1;
-                if (Nullable.Equals(original_value, value))
+                if (Nullable.Equals(localWinnings1, value))
                     return;
                 localWinnings1 = value;
                 OnPropertyChanged(nameof(LocalWinnings1));
@@ -408,8 +391,7 @@ namespace QuaveNix.Data
             get => localTax1;
             set
             {
-                var original_value = localTax1;
-                if (Nullable.Equals(original_value, value))
+                if (Nullable.Equals(localTax1, value))
                     return;
                 localTax1 = value;
                 OnPropertyChanged(nameof(LocalTax1));
@@ -425,8 +407,7 @@ namespace QuaveNix.Data
             get => local1;
             set
             {
-                var original_value = local1;
-                if (string.Equals(original_value, value, StringComparison.Ordinal))
+                if (string.Equals(local1, value, StringComparison.Ordinal))
                     return;
                 local1 = value;
                 OnPropertyChanged(nameof(Local1));
