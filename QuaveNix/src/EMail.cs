@@ -1,17 +1,19 @@
 using System;
+using System.Configuration;
 using System.Net;
 using System.Net.Mail;
 
 namespace QuaveNix {
     /// <summary>This has an email send function</summary>
     public static class EMail {
-        /// <summary>Sends the message through the mail server on port 8080</summary>
+        /// <summary>Sends the message through the mail server on port 8080, signed in with the
+        /// SmtpUser and SmtpPassword of the program's appSettings</summary>
         public static bool SendEmail(MailMessage mailMessage) {
             try {
                 // Timeout is in milliseconds, so a send taking over one second fails.
                 using (var client = new SmtpClient("smtp.mailhost.example", 8080) {
                     Timeout = 1000,
-                    Credentials = new NetworkCredential("SMTP_USER", "SMTP_PASSWORD"),
+                    Credentials = new NetworkCredential(ConfigurationManager.AppSettings["SmtpUser"], ConfigurationManager.AppSettings["SmtpPassword"]),
                 }) {client.Send(mailMessage);
                 }
                 return true;

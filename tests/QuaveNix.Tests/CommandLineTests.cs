@@ -123,6 +123,8 @@ namespace QuaveNix.Tests
 
                 Assert.Equal(Path.Combine(Path.GetTempPath(), "QuaveNixTest", "Payroll.mdb"), Settings.DatabaseName);
                 Assert.Equal(Path.Combine(Path.GetTempPath(), "QuaveNixTest", "Payroll.mdb"), MagDataIni.RawDatabaseName);
+                Assert.True(IniKeys.Exist(MagDataIni.Filename, "DatabaseName", IniFile.Sections.GlobalSettings));
+                Assert.False(IniKeys.Exist(MagDataIni.Filename, "NoSuchKey", IniFile.Sections.GlobalSettings));
                 Assert.True(Settings.AutoCreateDatabase);
                 Assert.Equal("Acme Payroll", Settings.PrivateLabelName);
                 Assert.Equal("help@acme.example", Settings.PrivateLabelEMail);
@@ -140,6 +142,11 @@ namespace QuaveNix.Tests
                 Settings.PrivateLabelName = null;
                 Settings.PrivateLabelEMail = null;
             }
+        }
+
+        private class IniKeys : IniFile
+        {
+            public static bool Exist(string filename, string key, string section) => KeyExists(filename, key, section);
         }
 
         [DatabaseFact]

@@ -40,7 +40,7 @@ namespace QuaveNix.Tests
             var payer = NewPayer("1099NEC");
             payer.State1 = "NC";
             payer.StateNum1 = "600123456";
-            AddPayee(payer, new Payee1099NEC { Name = "JOHN DOE", NonEE = 1500m, FedTax = 100m, St1 = "NC", StTax1 = 50m, StIncome1 = 1500m });
+            AddPayee(payer, new Payee1099NEC { Name = "JOHN DOE", NonEE = 1500m, GPara = 250m, FedTax = 100m, St1 = "NC", StTax1 = 50m, StIncome1 = 1500m });
             AddPayee(payer, new Payee1099NEC { Name = "JANE ROE", NonEE = 900.40m });
             var request = NewRequest(Kinds.IRS_1220, "FILING1099", "IRS_IRIS");
 
@@ -72,6 +72,8 @@ namespace QuaveNix.Tests
             Assert.Equal(new[] { "Form1099NECDetail", "Form1099NECDetail" }, details.Select(d => d.Name.LocalName));
             Assert.Equal(new[] { "123456781", "123456782" }, details.Select(d => (string)d.Element(ir + "RecipientDetail").Element(ir + "TIN")));
             Assert.Equal(new[] { "1500.00", "900.40" }, details.Select(d => (string)d.Element(ir + "NonemployeeCompensationAmt")));
+            Assert.Equal("250.00", (string)details[0].Element(ir + "ExcessParachutePaymentAmt"));
+            Assert.Equal("250.00", (string)totals.Element(ir + "Form1099NECTotalAmtGrp").Element(ir + "ExcessParachutePaymentAmt"));
             var stateGroup = details[0].Element(ir + "StateLocalTaxGrp");
             Assert.Equal("600123456", (string)stateGroup.Element(ir + "StateTaxGrp").Element(ir + "StateIdNum"));
             Assert.Null(details[1].Element(ir + "StateLocalTaxGrp"));
@@ -128,9 +130,11 @@ namespace QuaveNix.Tests
         }
 
         [Fact]
-        public void Iris1098FWithoutACodeIsFiledWithCodeE()
+        public void IrisForeignIssuerCarriesItsCountryAnd1098FWithoutACodeIsFiledWithCodeE()
         {
             var payer = NewPayer("1098F");
+            payer.ForeignCorp = "Y";
+            payer.WHAgentCountryCode = "CA";
             AddPayee(payer, new Payee1098F { Name = "JOHN DOE", RequiredAmt = 500m });
             var request = NewRequest(Kinds.IRS_1220, "FILING1099", "IRS_IRIS");
 
@@ -138,6 +142,7 @@ namespace QuaveNix.Tests
 
             var detail = XDocument.Load(request.Filename).Descendants(ir + "Form1098FDetail").Single();
             Assert.Equal("E", (string)detail.Element(ir + "Form1098FCd"));
+            Assert.Equal("CA", (string)XDocument.Load(request.Filename).Descendants(ir + "IssuerDetail").Single().Descendants(ir + "CountryCd").Single());
         }
 
         [Fact]
@@ -177,6 +182,7 @@ namespace QuaveNix.Tests
             Assert.Equal("2", (string)manifest.Element(p1 + "TotalPayeeRecordCnt"));
             Assert.Equal("1", (string)manifest.Element(p1 + "TotalPayerRecordCnt"));
             Assert.Equal("1094/1095C", (string)manifest.Element(p1 + "FormTypeCd"));
+            Assert.Equal("P", (string)manifest.Element(p1 + "TestFileCd"));
             Assert.Equal("EFILE.TXT", (string)manifest.Element(p1 + "DocumentSystemFileNm"));
             var formsAttachment = response.eFile.Attachments.Single(a => a.Kind == "E-File").Data.ToArray();
             using (var md5 = MD5.Create())

@@ -33,10 +33,13 @@ namespace QuaveNix.Tests
             c.DateIdEvent = new System.DateTime(2025, 3, 1);
             c.AmtDebt = 1000m;
             c.IdEventCode = "E";
+            var donation = Valid<Payee1098C>();
+            donation.ContributionDate = new System.DateTime(2025, 3, 1);
 
             Assert.Empty(Errors(nec));
             Assert.Empty(Errors(w2));
             Assert.Empty(Errors(c));
+            Assert.Empty(Errors(donation));
             Assert.NotEqual("Error", nec.Other);
         }
 
@@ -53,6 +56,9 @@ namespace QuaveNix.Tests
             var s = Valid<Payee1042S>();
             s.Corrected = "Y";
             s.AmendmentNumber = null;
+            var sold = Valid<Payee1098C>();
+            sold.ContributionDate = new System.DateTime(2025, 3, 1);
+            sold.ArmsLength = "Y";
 
             Assert.Contains("City is a required entry", Errors(nec));
             Assert.Contains("Nonemployee compensation must be a positive amount", Errors(nec));
@@ -60,6 +66,7 @@ namespace QuaveNix.Tests
             Assert.Contains("Box 12 code is required", Errors(w2));
             Assert.Contains(Errors(w2), e => e.StartsWith("Soc Sec Tax is 1000 but expected"));
             Assert.Contains("Amendment# is required for amendments", Errors(s));
+            Assert.Contains("Sale Date must be a valid date", Errors(sold));
             Assert.Contains("Valid Origin of the Health Coverage is required", Errors(Valid<Payee1095B>()));
             Assert.Contains("City is a required entry", nec[nameof(Payee.City)]);
         }

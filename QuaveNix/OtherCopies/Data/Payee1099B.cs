@@ -34,8 +34,8 @@ namespace QuaveNix.Data
         }
 
         /// <summary>
-        /// This is the column actually persisted. It holds the long form of the code, for example
-        /// "A - SHORT-TERM TRANS REPORTED". It raises change notices for both names so bindings on
+        /// This is the column actually persisted. It holds the long form of the code cut to 20
+        /// characters, for example "A - SHORT-TERM TRANS". It raises change notices for both names so bindings on
         /// the public Form8949Code also refresh when this value is loaded or set directly.
         /// </summary>
         [MaxLength(20)]
@@ -102,6 +102,10 @@ namespace QuaveNix.Data
                     _Form8949Code = $"{Form8949Codes.TransactionUndetermined} - TRANSACTION UNDETERMINED";
                 else
                     _Form8949Code = value;
+                // The column holds at most 20 characters, so stored labels are cut to 20; the cut
+                // label still starts with its code letter.
+                if (_Form8949Code?.Length > 20)
+                    _Form8949Code = _Form8949Code.Substring(0, 20);
 
                 OnPropertyChanged("Form8949Code");
             }

@@ -40,9 +40,9 @@ namespace QuaveNix.Data
             Write(filename, null, null, Section);
         }
 
-        protected static bool KeyExists(string Key, string Section = null)
+        protected static bool KeyExists(string filename, string Key, string Section = null)
         {
-            return Read(Key, Section, null).Length > 0;
+            return Read(filename, Key, Section).Length > 0;
         }
 
         public static class Sections

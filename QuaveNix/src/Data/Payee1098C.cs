@@ -536,15 +536,15 @@ namespace QuaveNix.Data {
         }
 
         /// <summary>
-        /// Both dates are required even when box 4a is "N". A null amount passes, and so does zero;
-        /// only negative amounts are rejected.
+        /// The contribution date is always required, the sale date only when box 4a is "Y". A null
+        /// amount passes, and so does zero; only negative amounts are rejected.
         /// </summary>
         public override IEnumerable<ValidationResult> Validate2(ValidationContext validationContext) {            
             if (!ContributionDate.HasValue) {
                 yield return new ValidationResult("Contribution Date must be a valid date", new [] { "ContributionDate" });
             }
 
-            if (!SaleDate.HasValue) {
+            if (ArmsLength == "Y" && !SaleDate.HasValue) {
                 yield return new ValidationResult("Sale Date must be a valid date", new [] { "SaleDate" });
             }
 

@@ -13,8 +13,7 @@ namespace QuaveNix.EFile
 
     public override EFileResponse CreateEFile(EFileRequest eFileRequest)
     {
-      // Overwrites the caller's request, so every 2023 filing is forced to Test and to that year.
-      eFileRequest.Test = true;
+      // Overwrites the caller's year, so every filing through this class is for 2023.
       eFileRequest.YearToFile = 2023;
       return base.CreateEFile(eFileRequest);
     }

@@ -16,9 +16,8 @@ namespace QuaveNix.EFile
 
     public override EFileResponse CreateEFile(EFileRequest eFileRequest)
     {
-      // Every request through this class is overwritten to be a test for year 2024, whatever the
-      // caller set.
-      eFileRequest.Test = true;
+      // Every request through this class is overwritten to be for year 2024, whatever the caller
+      // set.
       eFileRequest.YearToFile = 2024;
       return base.CreateEFile(eFileRequest);
     }

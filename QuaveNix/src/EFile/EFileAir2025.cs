@@ -25,9 +25,8 @@ namespace QuaveNix.EFile
 
         public override EFileResponse CreateEFile(EFileRequest eFileRequest)
         {
-            // As in the earlier years, every request through this class is a test for its year,
-            // whatever the caller set.
-            eFileRequest.Test = true;
+            // As in the earlier years, every request through this class is for its year, whatever
+            // the caller set.
             eFileRequest.YearToFile = 2025;
             return base.CreateEFile(eFileRequest);
         }

@@ -388,6 +388,7 @@ namespace QuaveNix.EFile
             form1099NECDetailElement.SetChildElementValue(defaultNamespace + "SecondTINNoticeInd", ConvertYesNoToDigitBool(payee.TinNot));
             form1099NECDetailElement.SetChildElementValue(defaultNamespace + "NonemployeeCompensationAmt", FormatUSDecimalAmountNNType(payee.NonEE));
             form1099NECDetailElement.SetChildElementValue(defaultNamespace + "DirectSaleAboveThresholdInd", ConvertYesNoToDigitBool(payee.Sales));
+            form1099NECDetailElement.SetChildElementValue(defaultNamespace + "ExcessParachutePaymentAmt", FormatUSDecimalAmountNNType(payee.GPara));
             form1099NECDetailElement.SetChildElementValue(defaultNamespace + "FederalIncomeTaxWithheldAmt", FormatUSDecimalAmountNNType(payee.FedTax));
             // The returned elements are not used; the call is made for the elements and state
             // totals it adds.
@@ -397,8 +398,6 @@ namespace QuaveNix.EFile
             // Update payer totals
             currentPayerTotals.AddAmount("FederalIncomeTaxWithheldAmt", payee.FedTax);
             currentPayerTotals.AddAmount("NonemployeeCompensationAmt", payee.NonEE);
-            // GPara goes into the payer and state totals, but no detail element is written for it
-            // in this method.
             currentPayerTotals.AddAmount("ExcessParachutePaymentAmt", payee.GPara);
 
             return form1099NECDetailElement;

@@ -307,7 +307,7 @@ namespace QuaveNix.EFile
                 xForeignAddress.SetChildElementValue(defaultNamespace + "AddressLine2Txt", FormatStreetAddressType(payer.Address2), false);
                 xForeignAddress.SetChildElementValue(defaultNamespace + "CityNm", FormatStringType(payer.City, 50), false);
                 xForeignAddress.SetChildElementValue(defaultNamespace + "ProvinceOrStateNm", FormatProvinceOrStateNm(payer.State), false);
-                xForeignAddress.SetChildElementValue(defaultNamespace + "CountryCd", FormatCountryType(""), false);
+                xForeignAddress.SetChildElementValue(defaultNamespace + "CountryCd", FormatCountryType(payer.WHAgentCountryCode), false);
                 xForeignAddress.SetChildElementValue(defaultNamespace + "ForeignPostalCd", FormatForeignPostalCd(payer.Zip), false);
             }
             else

@@ -203,6 +203,7 @@ namespace QuaveNix.Printing
 
             ReportWindow reportWindow = null;
             Dispatcher.Invoke(() => reportWindow = new ReportWindow());
+            var errors = new List<string>();
 
 
             foreach (var payee in payees)
@@ -321,13 +322,17 @@ namespace QuaveNix.Printing
                         File.Delete(filename);
                     }
                 }
-                catch
-                { }
+                catch (Exception ex)
+                {
+                    errors.Add($"{payee.Name}: {ex.Message}");
+                }
 
             Dispatcher.Invoke(() =>
             {
                 reportWindow.reportViewer.Dispose();
                 reportWindow.Close();
+                if (errors.Count > 0)
+                    MessageBox.Show($"Not sent to {errors.Count} recipients:{Environment.NewLine}{string.Join(Environment.NewLine, errors)}");
             });
 
             return numberOfEmails;
