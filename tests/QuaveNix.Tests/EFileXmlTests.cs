@@ -140,9 +140,10 @@ namespace QuaveNix.Tests
 
             Assert.True(new Iris { Payers = { payer } }.CreateEFile(request).Success);
 
-            var detail = XDocument.Load(request.Filename).Descendants(ir + "Form1098FDetail").Single();
+            var xml = XDocument.Load(request.Filename);
+            var detail = xml.Descendants(ir + "Form1098FDetail").Single();
             Assert.Equal("E", (string)detail.Element(ir + "Form1098FCd"));
-            Assert.Equal("CA", (string)XDocument.Load(request.Filename).Descendants(ir + "IssuerDetail").Single().Descendants(ir + "CountryCd").Single());
+            Assert.Equal("CA", (string)xml.Descendants(ir + "IssuerDetail").Single().Descendants(ir + "CountryCd").Single());
         }
 
         [Fact]

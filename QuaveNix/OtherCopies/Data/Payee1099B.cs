@@ -35,8 +35,9 @@ namespace QuaveNix.Data
 
         /// <summary>
         /// This is the column actually persisted. It holds the long form of the code cut to 20
-        /// characters, for example "A - SHORT-TERM TRANS". It raises change notices for both names so bindings on
-        /// the public Form8949Code also refresh when this value is loaded or set directly.
+        /// characters, for example "A - SHORT-TERM TRANS". It raises change notices for both names
+        /// so bindings on the public Form8949Code also refresh when this value is loaded or set
+        /// directly.
         /// </summary>
         [MaxLength(20)]
         [Column("Form8949Code")]
